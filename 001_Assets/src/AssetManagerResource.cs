@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+public class AssetManagerResource : ScriptableObject
+{
+    public UnityEngine.Object obj;
+}

@@ -1,0 +1,9 @@
+using System;
+
+
+[Serializable]
+[JsonDataWrapper]
+public class AssetStorageData
+{
+    public AssetStorageEntry[] entries;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class AssetStorageDataUnlinkedWrapper : JsonWrapper
+{
+    public AssetStorageDataUnlinked data;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class AssetStorageDataWrapper : JsonWrapper
+{
+    public AssetStorageData data;
+}

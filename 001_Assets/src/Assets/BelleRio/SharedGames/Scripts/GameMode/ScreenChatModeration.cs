@@ -1,0 +1,8 @@
+using UnityEngine;
+using SharedGameData;
+
+[AddComponentMenu("")]
+public class ScreenChatModeration : PoolScreen
+{
+
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class AutoBuildDataSettingsWrapper : JsonWrapper
+{
+    public AutoBuildDataSettings data;
+}

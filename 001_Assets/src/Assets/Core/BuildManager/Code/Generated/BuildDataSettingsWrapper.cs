@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class BuildDataSettingsWrapper : JsonWrapper
+{
+    public BuildDataSettings data;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class BundleListWrapper : JsonWrapper
+{
+    public BundleList data;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+[JsonDataWrapper]
+public class SceneToBuildData
+{
+    public SceneToBuildEntry[] entries;
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[AttributeUsage(
+    AttributeTargets.Field |
+    AttributeTargets.Property,
+    AllowMultiple = false)]
+public class DefaultNameField : Attribute
+{
+
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class JsonWrapper : ScriptableObject
+{
+	[HideInInspector]
+	public string path;
+}

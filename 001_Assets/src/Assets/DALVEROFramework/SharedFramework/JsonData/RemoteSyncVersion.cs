@@ -1,0 +1,9 @@
+using UnityEngine;
+using System;
+
+public class RemoteSyncVersion : ScriptableObject
+{
+	public static RemoteSyncVersion instance = null;
+
+	public Double oaDate;
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Facebook
+{
+    public class IOSFacebookLoader : FB.CompiledFacebookLoader
+    {
+        protected override IFacebook fb
+        {
+
+            get
+            {
+                return FBComponentFactory.GetComponent<IOSFacebook>(FBComponentFactory.IfNotExist.AddNew);
+            }
+        }
+    }
+}

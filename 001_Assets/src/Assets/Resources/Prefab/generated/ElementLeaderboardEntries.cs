@@ -1,0 +1,18 @@
+using System;
+using co.uk.MonkeyUIToolkit.JsonToMonoSubRoutines;
+
+[Serializable]
+[JsonDataWrapper]
+public class ElementLeaderboardEntries
+{
+	public ElementLeaderboardEntry[] entries;
+	public void OnSave()
+	{
+		if(entries != null)
+		{
+			Array.Sort<ElementLeaderboardEntry>(entries, (a,b) => { 
+ 				int cmp = String.Compare(a.displayName,b.displayName); return (cmp == 0) ? a.id.CompareTo(b.id) : cmp; 
+			});
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using co.uk.MonkeyUIToolkit.JsonToMonoSubRoutines;
+
+[Serializable]
+[JsonDataWrapper]
+public class ElementTrickEntries
+{
+	public ElementTrickEntry[] entries;
+	public void OnSave()
+	{
+		if(entries != null)
+		{
+			Array.Sort<ElementTrickEntry>(entries, (a,b) => { 
+ 				int cmp = String.Compare(a.displayName,b.displayName); return (cmp == 0) ? a.id.CompareTo(b.id) : cmp; 
+			});
+		}
+	}
+}

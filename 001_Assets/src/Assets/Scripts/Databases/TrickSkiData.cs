@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+[JsonDataWrapper]
+public class TrickSnowboardData
+{
+    public TrickSnowboardEntry[] entries;
+
+    public void OnSave()
+    {
+    }
+}

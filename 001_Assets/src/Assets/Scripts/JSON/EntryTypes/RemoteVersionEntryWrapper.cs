@@ -1,0 +1,6 @@
+using System;
+
+[System.Serializable]
+public class RemoteVersionEntriesWrapper : JsonWrapper {
+  public RemoteVersionEntries data;
+}

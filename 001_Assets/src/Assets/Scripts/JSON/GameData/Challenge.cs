@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[JsonDataClass(true, true, true)]
+public class Challenge : BaseChallenge
+{
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+[JsonDataWrapper]
+public class AutoBuildDataSettings
+{
+    public AutoBuildSetting[] entries;
+}

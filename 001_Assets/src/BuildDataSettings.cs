@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+[JsonDataWrapper]
+public class BuildDataSettings
+{
+    public BuildSetting[] entries;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class BundleItem
+{
+    public string name;
+    public int version;
+}

@@ -1,0 +1,8 @@
+public enum TimeCurve
+{
+	Linear,
+	Sin,
+	Squared,
+	Sqrt,
+	BackEase
+}

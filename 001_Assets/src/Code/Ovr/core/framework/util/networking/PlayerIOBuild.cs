@@ -1,0 +1,6 @@
+public enum PlayerIOBuildMode
+{
+	dev,
+	qa,
+	live
+}

@@ -1,0 +1,9 @@
+public enum TerrainType
+{
+	Default,
+	Rock,
+	PackedSnow,
+	FuckYou,
+	Ice,
+	Powder
+}

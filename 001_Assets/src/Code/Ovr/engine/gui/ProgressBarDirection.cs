@@ -1,0 +1,7 @@
+public enum ProgressBarDirection
+{
+	Right,
+	Left,
+	Up,
+	Down
+}

@@ -1,0 +1,10 @@
+public enum SplashScreenType
+{
+	iPhone,
+	iPhoneRetina,
+	iPhone5Retina,
+	iPad,
+	iPadRetina,
+	Android,
+	Count
+}

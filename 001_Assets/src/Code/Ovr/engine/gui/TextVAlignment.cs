@@ -1,0 +1,6 @@
+public enum TextVAlignment
+{
+	Center,
+	Top,
+	Bottom
+}

@@ -1,0 +1,6 @@
+public enum LeaderboardType
+{
+	Bracket,
+	Global,
+	Friends
+}

@@ -1,0 +1,9 @@
+public enum LoginErrorCode
+{
+	AccountAlreadyExists,
+	BadUsername,
+	BadCredentials,
+	UserCanceled,
+	AccountFailure,
+	RefreshFailure
+}

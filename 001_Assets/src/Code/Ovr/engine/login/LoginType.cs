@@ -1,0 +1,7 @@
+public enum LoginType
+{
+	Anonymous,
+	Simple,
+	Facebook,
+	Yahoo
+}

@@ -1,0 +1,7 @@
+public enum MusicManagerState
+{
+	Idling,
+	FadingIn,
+	Playing,
+	FadingOut
+}

@@ -1,0 +1,7 @@
+public enum PreloaderState
+{
+	Startup,
+	Loading,
+	Waiting,
+	Done
+}

@@ -1,0 +1,13 @@
+public enum TalentTree
+{
+	LightWeapons,
+	MediumWeapons,
+	HeavyWeapons,
+	EnergyWeapons,
+	RangedCombat,
+	MeleeWeapons,
+	Guardian,
+	TacticalSupport,
+	Toughness,
+	NumTrees
+}

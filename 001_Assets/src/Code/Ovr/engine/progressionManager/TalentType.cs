@@ -1,0 +1,12 @@
+public enum TalentType
+{
+	None = -1,
+	Ability,
+	Passive,
+	Proficiency,
+	HeavyWeapons,
+	MediumWeapons,
+	LightWeapons,
+	EnergyWeapons,
+	MeleeWeapons
+}

@@ -1,0 +1,6 @@
+public enum SocialEventType
+{
+	Facebook,
+	Twitter,
+	AskForReview
+}

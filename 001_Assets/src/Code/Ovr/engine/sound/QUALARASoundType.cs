@@ -1,0 +1,5 @@
+public enum QUALARASoundType
+{
+	Default,
+	Quiet
+}

@@ -1,0 +1,5 @@
+public enum SoundGroupType
+{
+	SFX,
+	Music
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface SoundSpawnInterface : JsonSpawnInterface, PoolObjectSpawnInterface
+{
+	SoundGroupType soundGroupType
+	{
+		get;
+	}
+}

@@ -1,0 +1,6 @@
+public enum LeagueMajorComponent
+{
+	Bronze,
+	Silver,
+	Gold
+}

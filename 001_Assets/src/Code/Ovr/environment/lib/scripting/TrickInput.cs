@@ -1,0 +1,11 @@
+  
+public enum TrickInput
+{
+    NONE,
+    TAP,
+    UP,
+    DOWN,
+	LEFT,
+	RIGHT,
+    SUCCESS
+}

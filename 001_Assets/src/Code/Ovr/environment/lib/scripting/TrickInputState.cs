@@ -1,0 +1,11 @@
+  
+public enum TrickInputState
+{
+    NONE,
+    RAMP,
+    LAUNCH,
+    GRAB,
+    GRAB_MISSED,
+    TWEAK,
+    LAND
+}

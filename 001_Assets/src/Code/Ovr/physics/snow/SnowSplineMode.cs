@@ -1,0 +1,6 @@
+public enum SnowSplineMode
+{
+	SolidCollision,
+	OutOfBoundsTriggers,
+	DownhillPath
+}

@@ -1,0 +1,5 @@
+public enum QUALARAListDirection
+{
+	Vertical,
+	Horizontal
+}

@@ -1,0 +1,6 @@
+public enum QUALARAListElementAlign
+{
+	Left,
+	Center,
+	Right
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface JsonSpawnInterface : PoolObjectSpawnInterface
+{
+	JsonToMonoEntry data
+	{
+		get;
+	}
+}

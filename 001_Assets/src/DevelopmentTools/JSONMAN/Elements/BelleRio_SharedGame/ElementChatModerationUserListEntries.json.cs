@@ -1,0 +1,28 @@
+using UnityEngine;
+using System;
+
+
+[System.Serializable]
+[JsonDataWrapper]
+public class ElementChatModerationUserListEntries
+{
+	public ElementChatModerationUserListEntry[] entries;
+
+
+	// ======================================================================
+	public void OnSave()
+	{
+		if(entries != null)
+		{
+			Array.Sort(entries, delegate(ElementChatModerationUserListEntry a, ElementChatModerationUserListEntry b)
+			{
+				int cmp = string.Compare(a.displayName, b.displayName);
+				if(cmp == 0)
+				{
+					cmp = a.id.CompareTo(b.id);
+				}
+				return cmp;
+			});
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class ElementChatModerationUserListEntriesWrapper : JsonWrapper
+{
+	public ElementChatModerationUserListEntries data;
+}

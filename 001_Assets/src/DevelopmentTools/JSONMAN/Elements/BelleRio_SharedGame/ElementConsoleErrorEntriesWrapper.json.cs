@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class ElementConsoleErrorEntriesWrapper : JsonWrapper
+{
+	public ElementConsoleErrorEntries data;
+}

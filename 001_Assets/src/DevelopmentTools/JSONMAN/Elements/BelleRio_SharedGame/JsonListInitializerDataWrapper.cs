@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class JsonListInitializerDataWrapper : JsonWrapper
+{
+	public JsonListInitializerData data;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[AddComponentMenu("")]
+public class ScreenHelpBuffs : ScreenHelpBase {
+
+	public ScreenHelpBuffs()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[AddComponentMenu("")]
+public class ScreenHelpCash : ScreenHelpBase {
+
+	public ScreenHelpCash()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[AddComponentMenu("")]
+public class ScreenHelpCollectibles : ScreenHelpBase {
+
+	public ScreenHelpCollectibles()
+	{
+	}
+}

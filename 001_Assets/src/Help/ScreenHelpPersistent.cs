@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[AddComponentMenu("")]
+public class ScreenHelpPersistent : ScreenHelpBase {
+
+	public ScreenHelpPersistent()
+	{
+	}
+}

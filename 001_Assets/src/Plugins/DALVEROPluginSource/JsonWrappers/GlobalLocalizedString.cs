@@ -1,0 +1,9 @@
+public class GlobalLocalizedString : GlobalManagedEntry
+{
+	public string defaultValue;
+
+	public GlobalLocalizedString(string defaultValueIn)
+	{
+		defaultValue = defaultValueIn;
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[UseDALVEROPropertyDrawer ("ToolTipDrawer")]
+public class ToolTip : PropertyAttribute
+{
+	public string toolTip;
+
+	public ToolTip (string toolTipIn)
+	{
+		toolTip = toolTipIn;
+	}
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class DebugMenuInfoElementEntriesWrapper : JsonWrapper
+{
+	public DebugMenuInfoElementEntries data;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class QUALARAButtonAdvancedListObjectEntriesWrapper : JsonWrapper
+{
+	public QUALARAButtonAdvancedListObjectEntries data;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class QUALARAButtonAdvancedObjectEntriesWrapper : JsonWrapper
+{
+	public QUALARAButtonAdvancedObjectEntries data;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class QUALARAEditorOptions : ScriptableObject
+{
+	public QUALARAEditorOptions()
+	{
+	}
+}

@@ -1,0 +1,27 @@
+using System;
+using JsonFx.Json;
+
+[Serializable]
+[JsonDataWrapper]
+public class AchievementEntries
+{
+	public AchievementEntry[] entries;
+
+	public void OnSave()
+	{
+		if (entries != null)
+		{
+			Array.Sort(
+				entries, 
+				delegate(AchievementEntry a, AchievementEntry b)
+				{
+					int compare = string.Compare(a.displayName, b.displayName);
+					if(compare == 0)
+					{
+						compare = a.id.CompareTo(b.id);
+					}
+					return compare;
+				});
+		}
+	}
+}

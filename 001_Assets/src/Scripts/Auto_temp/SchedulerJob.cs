@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("")]
+[JsonDataClass(true, true, true)]
+public class SchedulerJob : BaseSchedulerJob
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("")]
+public class ScreenProgressIndicator : BaseScreenProgressIndicator
+{
+	
+}

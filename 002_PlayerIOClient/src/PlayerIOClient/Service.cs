@@ -1,0 +1,1100 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PlayerIOClient.Internal;
+using PlayerIOClient.Internal.MPB;
+
+namespace PlayerIOClient.Internal
+{
+    #region identifier136
+    public abstract partial class identifier136
+    {
+        #region Message identifier497
+        public partial class identifier497 : identifier937
+        {
+            /// <summary>
+            ///  Gets or sets the LastUpdated value.
+            /// </summary>
+            public long identifier504
+            {
+              get { return this.ns; }
+              set { this.ns = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier498 != null)
+                {
+                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteString(this.identifier498);
+                }
+
+                if (this.identifier499 != null)
+                {
+                    writer.WriteTag(2, identifier950.LengthDelimited);
+                    writer.WriteString(this.identifier499);
+                }
+
+                if (this.identifier500 != null)
+                {
+                    writer.WriteTag(3, identifier950.LengthDelimited);
+                    writer.WriteString(this.identifier500);
+                }
+
+                if (this.identifier501 != null)
+                {
+                    writer.WriteTag(4, identifier950.LengthDelimited);
+                    writer.WriteString(this.identifier501);
+                }
+
+                if (this.identifier502 != 0)
+                {
+                    writer.WriteTag(5, identifier950.Varint);
+                    writer.WriteUInt32(this.identifier502);
+                }
+
+                if (this.identifier503 != 0)
+                {
+                    writer.WriteTag(6, identifier950.Varint);
+                    writer.WriteUInt32(this.identifier503);
+                }
+
+                if (this.identifier504 != 0)
+                {
+                    writer.WriteTag(7, identifier950.Varint);
+                    writer.WriteInt64(this.identifier504);
+                }
+
+            }
+
+            public void Deserialize(identifier961 reader)
+            {
+                int tag;
+                identifier950 wt;
+
+                while (reader.ReadHeader(out tag, out wt))
+                {
+                    switch (tag)
+                    {
+                        case 1:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier498 = reader.ReadString();
+                            }
+                            else throw new identifier938.identifier939(1, "Identifier");
+                            break;
+                        case 2:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier499 = reader.ReadString();
+                            }
+                            else throw new identifier938.identifier939(2, "Title");
+                            break;
+                        case 3:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier500 = reader.ReadString();
+                            }
+                            else throw new identifier938.identifier939(3, "Description");
+                            break;
+                        case 4:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier501 = reader.ReadString();
+                            }
+                            else throw new identifier938.identifier939(4, "ImageUrl");
+                            break;
+                        case 5:
+                            if (wt == identifier950.Varint)
+                            {
+                                this.identifier502 = reader.ReadUInt32();
+                            }
+                            else throw new identifier938.identifier939(5, "ProgressGoal");
+                            break;
+                        case 6:
+                            if (wt == identifier950.Varint)
+                            {
+                                this.identifier503 = reader.ReadUInt32();
+                            }
+                            else throw new identifier938.identifier939(6, "Progress");
+                            break;
+                        case 7:
+                            if (wt == identifier950.Varint)
+                            {
+                                this.identifier504 = reader.ReadInt64();
+                            }
+                            else throw new identifier938.identifier939(7, "LastUpdated");
+                            break;
+                        default:
+                            reader.Skip(tag, wt);
+                            break;
+                    }
+                }
+            }
+
+            private object cachedSizeId = null;
+            private int cachedSize = 0;
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int currentSize = 0;
+              
+                if (this.identifier498 != null)
+                {
+                    currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(this.identifier498);
+                }
+
+                if (this.identifier499 != null)
+                {
+                    currentSize += identifier946.GetTagSize(2) + identifier946.GetStringSize(this.identifier499);
+                }
+
+                if (this.identifier500 != null)
+                {
+                    currentSize += identifier946.GetTagSize(3) + identifier946.GetStringSize(this.identifier500);
+                }
+
+                if (this.identifier501 != null)
+                {
+                    currentSize += identifier946.GetTagSize(4) + identifier946.GetStringSize(this.identifier501);
+                }
+
+                if (this.identifier502 != 0)
+                {
+                    currentSize += identifier946.GetTagSize(5) + identifier946.GetUInt32Size(this.identifier502);
+                }
+
+                if (this.identifier503 != 0)
+                {
+                    currentSize += identifier946.GetTagSize(6) + identifier946.GetUInt32Size(this.identifier503);
+                }
+
+                if (this.identifier504 != 0)
+                {
+                    currentSize += identifier946.GetTagSize(7) + identifier946.GetInt64Size(this.identifier504);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = currentSize;
+                return currentSize;
+            }
+
+        }
+
+        #endregion
+
+        #region Base Caller identifier505
+
+        public abstract class identifier505<T>
+        {
+            private bool inUse = false;
+            public identifier136 Channel;
+            private Callback<T> onSuccess;
+            
+            public string LastVersion;
+            
+            public abstract T Convert(identifier494 output);
+            
+            public T Call()
+            {
+                return Convert(Channel.Call<identifier492, identifier494, PlayerIOError>(271, new identifier492(){identifier493=LastVersion}));
+            }
+            
+            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier492, identifier494, PlayerIOError>(271, new identifier492(){identifier493=LastVersion}, success, onError);
+                }
+                else
+                {
+                    throw new System.Exception("Caller already in use");
+                }
+            }
+            
+            private void success(identifier494 output)
+            {
+                T result = Convert(output);
+                if(this.onSuccess != null)
+                {
+                    this.onSuccess(result);
+                }
+            }
+        }
+        #endregion
+
+        #region Message identifier506
+        public class identifier506 : identifier937
+        {
+            private List<string> userIds;
+
+            /// <summary>
+            ///  Gets or sets the UserIds value.
+            /// </summary>
+            public List<string> identifier507
+            {
+                get { return this.userIds; }
+                set { this.userIds = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier507 != null && this.identifier507.Count > 0)
+                {
+                    foreach (string element in this.identifier507)
+                    {
+                        if (element != null)
+                        {
+                            writer.WriteTag(1, identifier950.LengthDelimited);
+                            writer.WriteString(element);
+                        }
+                    }
+                }
+
+            }
+
+            public void Deserialize(identifier961 reader)
+            {
+                int tag;
+                identifier950 wt;
+
+                while (reader.ReadHeader(out tag, out wt))
+                {
+                    switch (tag)
+                    {
+                        case 1:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                if (this.identifier507 == null)
+                                {
+                                    this.identifier507 = new List<string>();
+                                }
+                                this.identifier507.Add(reader.ReadString());
+                            }
+                            else throw new identifier938.identifier939(1, "UserIds");
+                            break;
+                        default:
+                            reader.Skip(tag, wt);
+                            break;
+                    }
+                }
+            }
+
+            private object cachedSizeId = null;
+            private int cachedSize = 0;
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int currentSize = 0;
+
+                if (this.identifier507 != null && this.identifier507.Count > 0)
+                {
+                    foreach (string element in this.identifier507)
+                    {
+                        if (element != null)
+                        {
+                            currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(element);
+                        }
+                    }
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = currentSize;
+                return currentSize;
+            }
+
+        }
+
+        #endregion
+
+        #region Message identifier508
+        public class identifier508 : identifier937
+        {
+            private List<identifier510> userAchievements;
+
+            /// <summary>
+            ///  Gets or sets the UserAchievements value.
+            /// </summary>
+            public List<identifier510> identifier509
+            {
+                get { return this.userAchievements; }
+                set { this.userAchievements = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier509 != null && this.identifier509.Count > 0)
+                {
+                    foreach (identifier136.identifier510 element in this.identifier509)
+                    {
+                        if (element != null)
+                        {
+                            writer.WriteTag(1, identifier950.LengthDelimited);
+                            writer.WriteMessage(element, sizeCacheId);
+                        }
+                    }
+                }
+
+            }
+
+            public void Deserialize(identifier961 reader)
+            {
+                int tag;
+                identifier950 wt;
+
+                while (reader.ReadHeader(out tag, out wt))
+                {
+                    switch (tag)
+                    {
+                        case 1:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                if (this.identifier509 == null)
+                                {
+                                    this.identifier509 = new List<identifier510>();
+                                }
+                                this.identifier509.Add(reader.ReadMessage<identifier136.identifier510>(new identifier136.identifier510()));
+                            }
+                            else throw new identifier938.identifier939(1, "UserAchievements");
+                            break;
+                        default:
+                            reader.Skip(tag, wt);
+                            break;
+                    }
+                }
+            }
+
+            private object cachedSizeId = null;
+            private int cachedSize = 0;
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int currentSize = 0;
+
+                if (this.identifier509 != null && this.identifier509.Count > 0)
+                {
+                    foreach (identifier136.identifier510 element in this.identifier509)
+                    {
+                        if (element != null)
+                        {
+                            currentSize += identifier946.GetTagSize(1) + identifier946.GetMessageSize(element, sizeCacheId);
+                        }
+                    }
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = currentSize;
+                return currentSize;
+            }
+
+        }
+
+        #endregion
+
+        #region Message identifier510
+        public class identifier510 : identifier937
+        {
+            private string userId;
+            private List<identifier497> achievements;
+
+            /// <summary>
+            ///  Gets or sets the UserId value.
+            /// </summary>
+            public string identifier511
+            {
+                get { return this.userId; }
+                set { this.userId = value; }
+            }
+
+            /// <summary>
+            ///  Gets or sets the Achievements value.
+            /// </summary>
+            public List<identifier497> identifier512
+            {
+                get { return this.achievements; }
+                set { this.achievements = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier511 != null)
+                {
+                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteString(this.identifier511);
+                }
+
+                if (this.identifier512 != null && this.identifier512.Count > 0)
+                {
+                    foreach (identifier136.identifier497 element in this.identifier512)
+                    {
+                        if (element != null)
+                        {
+                            writer.WriteTag(2, identifier950.LengthDelimited);
+                            writer.WriteMessage(element, sizeCacheId);
+                        }
+                    }
+                }
+
+            }
+
+            public void Deserialize(identifier961 reader)
+            {
+                int tag;
+                identifier950 wt;
+
+                while (reader.ReadHeader(out tag, out wt))
+                {
+                    switch (tag)
+                    {
+                        case 1:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier511 = reader.ReadString();
+                            }
+                            else throw new identifier938.identifier939(1, "UserId");
+                            break;
+                        case 2:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                if (this.identifier512 == null)
+                                {
+                                    this.identifier512 = new List<identifier497>();
+                                }
+                                this.identifier512.Add(reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497()));
+                            }
+                            else throw new identifier938.identifier939(2, "Achievements");
+                            break;
+                        default:
+                            reader.Skip(tag, wt);
+                            break;
+                    }
+                }
+            }
+
+            private object cachedSizeId = null;
+            private int cachedSize = 0;
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int currentSize = 0;
+              
+                if (this.identifier511 != null)
+                {
+                    currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(this.identifier511);
+                }
+
+                if (this.identifier512 != null && this.identifier512.Count > 0)
+                {
+                    foreach (identifier136.identifier497 element in this.identifier512)
+                    {
+                        if (element != null)
+                        {
+                            currentSize += identifier946.GetTagSize(2) + identifier946.GetMessageSize(element, sizeCacheId);
+                        }
+                    }
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = currentSize;
+                return currentSize;
+            }
+
+        }
+
+        #endregion
+
+        #region Base Caller identifier513
+
+        public abstract class identifier513<T>
+        {
+            private bool inUse = false;
+            public identifier136 Channel;
+            private Callback<T> onSuccess;
+            
+            public List<string> UserIds;
+            
+            public abstract T Convert(identifier508 output);
+            
+            public T Call()
+            {
+                return Convert(Channel.Call<identifier506, identifier508, PlayerIOError>(274, new identifier506(){identifier507=UserIds}));
+            }
+            
+            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier506, identifier508, PlayerIOError>(274, new identifier506(){identifier507=UserIds}, success, onError);
+                }
+                else
+                {
+                    throw new System.Exception("Caller already in use");
+                }
+            }
+            
+            private void success(identifier508 output)
+            {
+                T result = Convert(output);
+                if(this.onSuccess != null)
+                {
+                    this.onSuccess(result);
+                }
+            }
+        }
+        #endregion
+
+        #region Message identifier514
+        public class identifier514 : identifier937
+        {
+            private string achievementId;
+            private int progress;
+
+            /// <summary>
+            ///  Gets or sets the AchievementId value.
+            /// </summary>
+            public string identifier515
+            {
+                get { return this.achievementId; }
+                set { this.achievementId = value; }
+            }
+
+            /// <summary>
+            ///  Gets or sets the Progress value.
+            /// </summary>
+            public int identifier516
+            {
+                get { return this.progress; }
+                set { this.progress = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier515 != null)
+                {
+                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteString(this.identifier515);
+                }
+
+                if (this.identifier516 != 0)
+                {
+                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteInt32(this.identifier516);
+                }
+
+            }
+
+            public void Deserialize(identifier961 reader)
+            {
+                int tag;
+                identifier950 wt;
+
+                while (reader.ReadHeader(out tag, out wt))
+                {
+                    switch (tag)
+                    {
+                        case 1:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier515 = reader.ReadString();
+                            }
+                            else throw new identifier938.identifier939(1, "AchievementId");
+                            break;
+                        case 2:
+                            if (wt == identifier950.Varint)
+                            {
+                                this.identifier516 = reader.ReadInt32();
+                            }
+                            else throw new identifier938.identifier939(2, "Progress");
+                            break;
+                        default:
+                            reader.Skip(tag, wt);
+                            break;
+                    }
+                }
+            }
+
+            private object cachedSizeId = null;
+            private int cachedSize = 0;
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int currentSize = 0;
+              
+                if (this.identifier515 != null)
+                {
+                    currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(this.identifier515);
+                }
+
+                if (this.identifier516 != 0)
+                {
+                    currentSize += identifier946.GetTagSize(2) + identifier946.GetInt32Size(this.identifier516);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = currentSize;
+                return currentSize;
+            }
+
+        }
+
+        #endregion
+
+        #region Message identifier517
+        public class identifier517 : identifier937
+        {
+            private identifier136.identifier497 achievement;
+            private bool completedNow;
+
+            /// <summary>
+            ///  Gets or sets the Achievement value.
+            /// </summary>
+            public identifier136.identifier497 identifier518
+            {
+                get { return this.achievement; }
+                set { this.achievement = value; }
+            }
+
+            /// <summary>
+            ///  Gets or sets the CompletedNow value.
+            /// </summary>
+            public bool identifier519
+            {
+                get { return this.completedNow; }
+                set { this.completedNow = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier518 != null)
+                {
+                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteMessage(this.identifier518, sizeCacheId);
+                }
+
+                if (this.identifier519)
+                {
+                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteBool(this.identifier519);
+                }
+
+            }
+
+            public void Deserialize(identifier961 reader)
+            {
+                int tag;
+                identifier950 wt;
+
+                while (reader.ReadHeader(out tag, out wt))
+                {
+                    switch (tag)
+                    {
+                        case 1:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier518 = reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497());
+                            }
+                            else throw new identifier938.identifier939(1, "Achievement");
+                            break;
+                        case 2:
+                            if (wt == identifier950.Varint)
+                            {
+                                this.identifier519 = reader.ReadBool();
+                            }
+                            else throw new identifier938.identifier939(2, "CompletedNow");
+                            break;
+                        default:
+                            reader.Skip(tag, wt);
+                            break;
+                    }
+                }
+            }
+
+            private object cachedSizeId = null;
+            private int cachedSize = 0;
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int currentSize = 0;
+              
+                if (this.identifier518 != null)
+                {
+                    currentSize += identifier946.GetTagSize(1) + identifier946.GetMessageSize(this.identifier518, sizeCacheId);
+                }
+
+                if (this.identifier519)
+                {
+                    currentSize += identifier946.GetTagSize(2) + identifier946.GetBoolSize(this.identifier519);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = currentSize;
+                return currentSize;
+            }
+
+        }
+
+        #endregion
+
+        #region Base Caller identifier520
+
+        public abstract class identifier520<T>
+        {
+            private bool inUse = false;
+            public identifier136 Channel;
+            private Callback<T> onSuccess;
+            
+            public string AchievementId;
+            
+            public int Progress;
+            
+            public abstract T Convert(identifier517 output);
+            
+            public T Call()
+            {
+                return Convert(Channel.Call<identifier514, identifier517, PlayerIOError>(277, new identifier514(){identifier515=AchievementId, identifier516=Progress}));
+            }
+            
+            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier514, identifier517, PlayerIOError>(277, new identifier514(){identifier515=AchievementId, identifier516=Progress}, success, onError);
+                }
+                else
+                {
+                    throw new System.Exception("Caller already in use");
+                }
+            }
+            
+            private void success(identifier517 output)
+            {
+                T result = Convert(output);
+                if(this.onSuccess != null)
+                {
+                    this.onSuccess(result);
+                }
+            }
+        }
+        #endregion
+
+        #region Message identifier521
+        public class identifier521 : identifier937
+        {
+            private string achievementId;
+            private int progressDelta;
+
+            /// <summary>
+            ///  Gets or sets the AchievementId value.
+            /// </summary>
+            public string identifier522
+            {
+                get { return this.achievementId; }
+                set { this.achievementId = value; }
+            }
+
+            /// <summary>
+            ///  Gets or sets the ProgressDelta value.
+            /// </summary>
+            public int identifier523
+            {
+                get { return this.progressDelta; }
+                set { this.progressDelta = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier522 != null)
+                {
+                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteString(this.identifier522);
+                }
+
+                if (this.identifier523 != 0)
+                {
+                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteInt32(this.identifier523);
+                }
+
+            }
+
+            public void Deserialize(identifier961 reader)
+            {
+                int tag;
+                identifier950 wt;
+
+                while (reader.ReadHeader(out tag, out wt))
+                {
+                    switch (tag)
+                    {
+                        case 1:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier522 = reader.ReadString();
+                            }
+                            else throw new identifier938.identifier939(1, "AchievementId");
+                            break;
+                        case 2:
+                            if (wt == identifier950.Varint)
+                            {
+                                this.identifier523 = reader.ReadInt32();
+                            }
+                            else throw new identifier938.identifier939(2, "ProgressDelta");
+                            break;
+                        default:
+                            reader.Skip(tag, wt);
+                            break;
+                    }
+                }
+            }
+
+            private object cachedSizeId = null;
+            private int cachedSize = 0;
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int currentSize = 0;
+              
+                if (this.identifier522 != null)
+                {
+                    currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(this.identifier522);
+                }
+
+                if (this.identifier523 != 0)
+                {
+                    currentSize += identifier946.GetTagSize(2) + identifier946.GetInt32Size(this.identifier523);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = currentSize;
+                return currentSize;
+            }
+
+        }
+
+        #endregion
+
+        #region Message identifier524
+        public class identifier524 : identifier937
+        {
+            private identifier136.identifier497 achievement;
+            private bool completedNow;
+
+            /// <summary>
+            ///  Gets or sets the Achievement value.
+            /// </summary>
+            public identifier136.identifier497 identifier525
+            {
+                get { return this.achievement; }
+                set { this.achievement = value; }
+            }
+
+            /// <summary>
+            ///  Gets or sets the CompletedNow value.
+            /// </summary>
+            public bool identifier526
+            {
+                get { return this.completedNow; }
+                set { this.completedNow = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier525 != null)
+                {
+                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteMessage(this.identifier525, sizeCacheId);
+                }
+
+                if (this.identifier526)
+                {
+                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteBool(this.identifier526);
+                }
+
+            }
+
+            public void Deserialize(identifier961 reader)
+            {
+                int tag;
+                identifier950 wt;
+
+                while (reader.ReadHeader(out tag, out wt))
+                {
+                    switch (tag)
+                    {
+                        case 1:
+                            if (wt == identifier950.LengthDelimited)
+                            {
+                                this.identifier525 = reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497());
+                            }
+                            else throw new identifier938.identifier939(1, "Achievement");
+                            break;
+                        case 2:
+                            if (wt == identifier950.Varint)
+                            {
+                                this.identifier526 = reader.ReadBool();
+                            }
+                            else throw new identifier938.identifier939(2, "CompletedNow");
+                            break;
+                        default:
+                            reader.Skip(tag, wt);
+                            break;
+                    }
+                }
+            }
+
+            private object cachedSizeId = null;
+            private int cachedSize = 0;
+            public int CalculateSize(object sizeCacheId)
+            {
+                if (cachedSizeId == sizeCacheId)
+                {
+                    return cachedSize;
+                }
+
+                int currentSize = 0;
+              
+                if (this.identifier525 != null)
+                {
+                    currentSize += identifier946.GetTagSize(1) + identifier946.GetMessageSize(this.identifier525, sizeCacheId);
+                }
+
+                if (this.identifier526)
+                {
+                    currentSize += identifier946.GetTagSize(2) + identifier946.GetBoolSize(this.identifier526);
+                }
+
+                cachedSizeId = sizeCacheId;
+                cachedSize = currentSize;
+                return currentSize;
+            }
+
+        }
+
+        #endregion
+
+        #region Base Caller identifier527
+
+        public abstract class identifier527<T>
+        {
+            private bool inUse = false;
+            public identifier136 Channel;
+            private Callback<T> onSuccess;
+            
+            public string AchievementId;
+            
+            public int ProgressDelta;
+            
+            public abstract T Convert(identifier524 output);
+            
+            public T Call()
+            {
+                return Convert(Channel.Call<identifier521, identifier524, PlayerIOError>(280, new identifier521(){identifier522=AchievementId, identifier523=ProgressDelta}));
+            }
+            
+            public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
+            {
+                if (!inUse)
+                {
+                    inUse = true;
+                    this.onSuccess = onSuccess;
+                    Channel.Call<identifier521, identifier524, PlayerIOError>(280, new identifier521(){identifier522=AchievementId, identifier523=ProgressDelta}, success, onError);
+                }
+                else
+                {
+                    throw new System.Exception("Caller already in use");
+                }
+            }
+            
+            private void success(identifier524 output)
+            {
+                T result = Convert(output);
+                if(this.onSuccess != null)
+                {
+                    this.onSuccess(result);
+                }
+            }
+        }
+        #endregion
+
+        #region Message identifier528
+        public partial class identifier528 : identifier937
+        {
+            private string achievementId;
+            private int progress;
+
+            /// <summary>
+            ///  Gets or sets the AchievementId value.
+            /// </summary>
+            public string identifier529
+            {
+                get { return this.achievementId; }
+                set { this.achievementId = value; }
+            }
+
+            /// <summary>
+            ///  Gets or sets the Progress value.
+            /// </summary>
+            public int identifier530
+            {
+                get { return this.progress; }
+                set { this.progress = value; }
+            }
+
+            public void Serialize(identifier960 writer, object sizeCacheId)
+            {
+                if (this.identifier529 != null)
+                {
+                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteString(this.identifier529);
+                }
+
+                if (this.identifier530 != 0)
+                {
+                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteInt32(this.identifier530);
+                }
+
+            }
+         }
+
+        #endregion
+
+    }
+    #endregion
+
+}

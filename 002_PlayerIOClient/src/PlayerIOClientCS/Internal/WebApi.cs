@@ -1,0 +1,483 @@
+using System;
+using System.Text;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+namespace PlayerIOClient.Internal
+{
+	public abstract partial class identifier136
+	{
+		public abstract O Call<A,O,E>(int methodId,A args) where A:MPB.identifier937,new() where O:MPB.identifier937,new() where E:Exception;
+		public abstract void Call<A,O,E>(int methodId,A args,Callback<O> success,Callback<E> error) where A:MPB.identifier937,new() where O:MPB.identifier937,new() where E:Exception;
+		public void ServerHeartbeat(string clusterAccessKey,string serverId,int appDomains,int serverTypes,int machineCPU,int processCPU,int memoryUsage,int avaliableMemory,int freeMemory,List<identifier136.identifier717> runningRooms,List<identifier136.identifier723> usedResources,uint aPIRequests,uint aPIRequestsError,uint aPIRequestsFailed,uint aPIRequestsExecuting,uint aPIRequestsQueued,uint aPIRequestsTime,long serverUnixTimeUtc,Callback<identifier136.identifier740> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.identifier740> success = onSuccess==null?null:new Callback<identifier136.identifier740>(delegate(identifier136.identifier740 args){onSuccess(args);});
+			identifier136.identifier698 input = new identifier136.identifier698{identifier699=clusterAccessKey,identifier700=serverId,identifier701=appDomains,identifier702=serverTypes,identifier703=machineCPU,identifier704=processCPU,identifier705=memoryUsage,identifier706=avaliableMemory,identifier707=freeMemory,identifier708=runningRooms,identifier709=usedResources,identifier710=aPIRequests,identifier711=aPIRequestsError,identifier712=aPIRequestsFailed,identifier713=aPIRequestsExecuting,identifier714=aPIRequestsQueued,identifier715=aPIRequestsTime,identifier716=serverUnixTimeUtc};
+			this.Call(510,input,success,onError);
+		}
+		public List<string> GetGameAssemblyUrl(string clusterAccessKey,string gameCodeId){
+			identifier136.identifier747 output=this.Call<identifier136.identifier744,identifier136.identifier747,PlayerIOError>(513,new identifier136.identifier744{identifier745=clusterAccessKey,identifier746=gameCodeId});
+			return output.identifier748;
+		}
+		public void GetGameAssemblyUrl(string clusterAccessKey,string gameCodeId,Callback<List<string>> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.identifier747> success = onSuccess==null?null:new Callback<identifier136.identifier747>(delegate(identifier136.identifier747 args){onSuccess(args.identifier748);});
+			identifier136.identifier744 input = new identifier136.identifier744{identifier745=clusterAccessKey,identifier746=gameCodeId};
+			this.Call(513,input,success,onError);
+		}
+		public identifier136.identifier753 DevServerLogin(string username,string password){
+			identifier136.identifier753 output=this.Call<identifier136.identifier750,identifier136.identifier753,PlayerIOError>(524,new identifier136.identifier750{identifier751=username,identifier752=password});
+			return output;
+		}
+		public void DevServerLogin(string username,string password,Callback<identifier136.identifier753> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.identifier753> success = onSuccess==null?null:new Callback<identifier136.identifier753>(delegate(identifier136.identifier753 args){onSuccess(args);});
+			identifier136.identifier750 input = new identifier136.identifier750{identifier751=username,identifier752=password};
+			this.Call(524,input,success,onError);
+		}
+		public string WebserviceOnlineTest(){
+			identifier136.identifier758 output=this.Call<identifier136.identifier757,identifier136.identifier758,PlayerIOError>(533,new identifier136.identifier757());
+			return output.identifier759;
+		}
+		public void WebserviceOnlineTest(Callback<string> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.identifier758> success = onSuccess==null?null:new Callback<identifier136.identifier758>(delegate(identifier136.identifier758 args){onSuccess(args.identifier759);});
+			this.Call(533,new identifier136.identifier757(),success,onError);
+		}
+		public identifier136.identifier762 SocialRefresh(){
+			identifier136.identifier762 output=this.Call<identifier136.identifier761,identifier136.identifier762,PlayerIOError>(601,new identifier136.identifier761());
+			return output;
+		}
+		public void SocialRefresh(Callback<identifier136.identifier762> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.identifier762> success = onSuccess==null?null:new Callback<identifier136.identifier762>(delegate(identifier136.identifier762 args){onSuccess(args);});
+			this.Call(601,new identifier136.identifier761(),success,onError);
+		}
+		public List<identifier136.identifier766> SocialLoadProfiles(List<string> userIds){
+			identifier136.identifier775 output=this.Call<identifier136.identifier773,identifier136.identifier775,PlayerIOError>(604,new identifier136.identifier773{identifier774=userIds});
+			return output.identifier776;
+		}
+		public void SocialLoadProfiles(List<string> userIds,Callback<List<identifier136.identifier766>> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.identifier775> success = onSuccess==null?null:new Callback<identifier136.identifier775>(delegate(identifier136.identifier775 args){onSuccess(args.identifier776);});
+			identifier136.identifier773 input = new identifier136.identifier773{identifier774=userIds};
+			this.Call(604,input,success,onError);
+		}
+		public class identifier138:identifier136
+		{
+			private string endpointUrl;
+			public identifier138(string endpointUrl){this.endpointUrl=endpointUrl;}
+			private System.Collections.Hashtable headers=new System.Collections.Hashtable();
+			public override string identifier137{
+				get{return headers["playertoken"]as string;}
+				set{headers=new System.Collections.Hashtable{{"playertoken",value}};}
+			}
+			private WWW getRequest<A>(int method,MPB.identifier937 args){
+				try{
+					byte[] payload=MPB.identifier933.Serialize(args);
+					return new WWW(endpointUrl+'/'+method,payload.Length>0?payload:new byte[1],headers);
+				}catch(Exception ex){UnityEngine.Debug.LogError(ex.ToString());throw;}
+			}
+			public override O Call<A,O,E>(int method,A args){
+				throw new PlayerIOError(ErrorCode.GeneralError,"Synchronous calls are not support with Unity3D, because they would stall the entire unity runtime");
+			}
+			public override void Call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error){
+				identifier20.Enqueue(call<A,O,E>(method,args,success,error));
+			}
+			private IEnumerator call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error) where A:MPB.identifier937,new() where O:MPB.identifier937,new() where E:Exception
+			{
+				WWW www=getRequest<A>(method,args);
+				yield return www;
+				try{
+					if(www.error==null){
+						using(MemoryStream response=new MemoryStream(www.bytes)){
+							if(readHeader(response)){
+								if(success!=null){
+									success(MPB.identifier933.Deserialize<O>(response));
+								}
+							}else{
+								if(error!=null){
+									error(GetError<E>(response));
+								}
+							}
+						}
+					}else
+					{
+						if(error!=null){
+							error(new PlayerIOError(ErrorCode.GeneralError,www.error)as E);
+						}else{
+							UnityEngine.Debug.LogError(new PlayerIOError(ErrorCode.GeneralError,www.error));
+						}
+					}
+				}catch(Exception ex){UnityEngine.Debug.LogError(ex.ToString());}
+			}
+			private bool readHeader(Stream responseStream){
+				bool isHeader=responseStream.ReadByte()==1;
+				if(isHeader){
+					ushort len=(ushort)((responseStream.ReadByte()<<8)|responseStream.ReadByte());
+					byte[] data=new byte[len];
+					responseStream.Read(data,0,data.Length);
+					this.identifier137=UTF8Encoding.UTF8.GetString(data,0,data.Length);
+				}
+				bool success=responseStream.ReadByte()==1;
+				return success;
+			}
+		}
+		public class identifier143:MPB.identifier937
+		{
+			private string _gameId;
+			private string _connectionId;
+			private string _userId;
+			private string _auth;
+			private string _partnerId;
+			private List<string> _playerInsightSegments;
+			private string _clientAPI;
+			private List<identifier152> _clientInfo;
+			public string identifier144{get{return _gameId;}set{_gameId=value;}}
+			public string identifier145{get{return _connectionId;}set{_connectionId=value;}}
+			public string identifier146{get{return _userId;}set{_userId=value;}}
+			public string identifier147{get{return _auth;}set{_auth=value;}}
+			public string identifier148{get{return _partnerId;}set{_partnerId=value;}}
+			public List<string> identifier149{get{return _playerInsightSegments;}set{_playerInsightSegments=value;}}
+			public string identifier150{get{return _clientAPI;}set{_clientAPI=value;}}
+			public List<identifier136.identifier152> identifier151{get{return _clientInfo;}set{_clientInfo=value;}}
+			private object cachedSizeId=null;
+			private int cachedSize=0;
+			public void Serialize(MPB.identifier960 writer,object sizeCacheId){
+				if(identifier144!=null){
+					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier144);
+				}
+				if(identifier145!=null){
+					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier145);
+				}
+				if(identifier146!=null){
+					writer.WriteTag(3,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier146);
+				}
+				if(identifier147!=null){
+					writer.WriteTag(4,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier147);
+				}
+				if(identifier148!=null){
+					writer.WriteTag(5,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier148);
+				}
+				if(identifier149!=null&&identifier149.Count>0){
+					foreach(string item in identifier149)
+					{
+						if(item!=null){
+							writer.WriteTag(6,MPB.identifier950.LengthDelimited);
+							writer.WriteString(item);
+						}
+					}
+				}
+				if(identifier150!=null){
+					writer.WriteTag(7,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier150);
+				}
+				if(identifier151!=null&&identifier151.Count>0){
+					foreach(identifier136.identifier152 item in identifier151)
+					{
+						if(item!=null){
+							writer.WriteTag(8,MPB.identifier950.LengthDelimited);
+							writer.WriteMessage(item,sizeCacheId);
+						}
+					}
+				}
+			}
+			public void Deserialize(MPB.identifier961 reader){
+				int tag;
+				MPB.identifier950 type;
+				while(reader.ReadHeader(out tag,out type))switch(tag){
+					case 1:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier144 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(1,"GameId");
+						}
+						break;
+					case 2:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier145 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(2,"ConnectionId");
+						}
+						break;
+					case 3:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier146 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(3,"UserId");
+						}
+						break;
+					case 4:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier147 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(4,"Auth");
+						}
+						break;
+					case 5:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier148 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(5,"PartnerId");
+						}
+						break;
+					case 6:
+						if(type==MPB.identifier950.LengthDelimited){
+							if(identifier149==null){
+								identifier149=new List<string>();
+							}
+							identifier149.Add(reader.ReadString());
+						}else{
+							throw new MPB.identifier938.identifier939(6,"PlayerInsightSegments");
+						}
+						break;
+					case 7:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier150 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(7,"ClientAPI");
+						}
+						break;
+					case 8:
+						if(type==MPB.identifier950.LengthDelimited){
+							if(identifier151==null){
+								identifier151=new List<identifier136.identifier152>();
+							}
+							identifier151.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+						}else{
+							throw new MPB.identifier938.identifier939(8,"ClientInfo");
+						}
+						break;
+					default:
+						reader.Skip(tag,type);
+						break;
+				}
+			}
+			public int CalculateSize(object sizeCacheId){
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier144!=null){
+					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier144);
+				}
+				if(identifier145!=null){
+					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier145);
+				}
+				if(identifier146!=null){
+					size+=MPB.identifier946.GetTagSize(3)+MPB.identifier946.GetStringSize(identifier146);
+				}
+				if(identifier147!=null){
+					size+=MPB.identifier946.GetTagSize(4)+MPB.identifier946.GetStringSize(identifier147);
+				}
+				if(identifier148!=null){
+					size+=MPB.identifier946.GetTagSize(5)+MPB.identifier946.GetStringSize(identifier148);
+				}
+				if(identifier149!=null&&identifier149.Count>0){
+					foreach(string item in identifier149)
+					{
+						if(item!=null){
+							size+=
+							MPB.identifier946.GetTagSize(6)+MPB.identifier946.GetStringSize(item);
+						}
+					}
+				}
+				if(identifier150!=null){
+					size+=MPB.identifier946.GetTagSize(7)+MPB.identifier946.GetStringSize(identifier150);
+				}
+				if(identifier151!=null&&identifier151.Count>0){
+					foreach(identifier136.identifier152 item in identifier151)
+					{
+						if(item!=null){
+							size+=MPB.identifier946.GetTagSize(8)+MPB.identifier946.GetMessageSize(item,sizeCacheId);
+						}
+					}
+				}
+				cachedSizeId=sizeCacheId;
+				cachedSize=size;
+				return size;
+			}
+		}
+		public class identifier152:MPB.identifier937
+		{
+			private string _key;
+			private string _value;
+			public string identifier153{get{return _key;}set{_key=value;}}
+			public string identifier154{get{return _value;}set{_value=value;}}
+			private object cachedSizeId=null;
+			private int cachedSize=0;
+			public void Serialize(MPB.identifier960 writer,object sizeCacheId){
+				if(identifier153!=null){
+					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier153);
+				}
+				if(identifier154!=null){
+					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier154);
+				}
+			}
+			public void Deserialize(MPB.identifier961 reader){
+				int tag;
+				MPB.identifier950 type;
+				while(reader.ReadHeader(out tag,out type))switch(tag){
+					case 1:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier153 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(1,"Key");
+						}
+						break;
+					case 2:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier154 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(2,"Value");
+						}
+						break;
+					default:
+						reader.Skip(tag,type);
+						break;
+				}
+			}
+			public int CalculateSize(object sizeCacheId){
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier153!=null){
+					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier153);
+				}
+				if(identifier154!=null){
+					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier154);
+				}
+				cachedSizeId=sizeCacheId;
+				cachedSize=size;
+				return size;
+			}
+		}
+		public class identifier155:MPB.identifier937
+		{
+			private string _token;
+			private string _userId;
+			private bool _showBranding;
+			private string _gameFSRedirectMap;
+			private string _partnerId;
+			private identifier162 _playerInsightState;
+			public string identifier156{get{return _token;}set{_token=value;}}
+			public string identifier157{get{return _userId;}set{_userId=value;}}
+			public bool identifier158{get{return _showBranding;}set{_showBranding=value;}}
+			public string identifier159{get{return _gameFSRedirectMap;}set{_gameFSRedirectMap=value;}}
+			public string identifier160{get{return _partnerId;}set{_partnerId=value;}}
+			public identifier136.identifier162 identifier161{get{return _playerInsightState;}set{_playerInsightState=value;}}
+			private object cachedSizeId=null;
+			private int cachedSize=0;
+			public void Serialize(MPB.identifier960 writer,object sizeCacheId){
+				if(identifier156!=null){
+					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier156);
+				}
+				if(identifier157!=null){
+					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier157);
+				}
+				if(identifier158){
+					writer.WriteTag(3,MPB.identifier950.Varint);
+					writer.WriteBool(identifier158);
+				}
+				if(identifier159!=null){
+					writer.WriteTag(4,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier159);
+				}
+				if(identifier160!=null){
+					writer.WriteTag(5,MPB.identifier950.LengthDelimited);
+					writer.WriteString(identifier160);
+				}
+				if(identifier161!=null){
+					writer.WriteTag(6,MPB.identifier950.LengthDelimited);
+					writer.WriteMessage(identifier161,sizeCacheId);
+				}
+			}
+			public void Deserialize(MPB.identifier961 reader){
+				int tag;
+				MPB.identifier950 type;
+				while(reader.ReadHeader(out tag,out type))switch(tag){
+					case 1:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier156 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(1,"Token");
+						}
+						break;
+					case 2:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier157 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(2,"UserId");
+						}
+						break;
+					case 3:
+						if(type==MPB.identifier950.Varint){
+							identifier158 = reader.ReadBool();
+						}else{
+							throw new MPB.identifier938.identifier939(3,"ShowBranding");
+						}
+						break;
+					case 4:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier159 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(4,"GameFSRedirectMap");
+						}
+						break;
+					case 5:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier160 = reader.ReadString();
+						}else{
+							throw new MPB.identifier938.identifier939(5,"PartnerId");
+						}
+						break;
+					case 6:
+						if(type==MPB.identifier950.LengthDelimited){
+							identifier161 = reader.ReadMessage<identifier136.identifier162>(new identifier136.identifier162());
+						}else{
+							throw new MPB.identifier938.identifier939(6,"PlayerInsightState");
+						}
+						break;
+					default:
+						reader.Skip(tag,type);
+						break;
+				}
+			}
+			public int CalculateSize(object sizeCacheId){
+				if(cachedSizeId==sizeCacheId)return cachedSize;
+				int size=0;
+				if(identifier156!=null){
+					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier156);
+				}
+				if(identifier157!=null){
+					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier157);
+				}
+				if(identifier158){
+					size+=MPB.identifier946.GetTagSize(3)+MPB.identifier946.GetBoolSize(identifier158);
+				}
+				if(identifier159!=null){
+					size+=MPB.identifier946.GetTagSize(4)+MPB.identifier946.GetStringSize(identifier159);
+				}
+				if(identifier160!=null){
+					size+=MPB.identifier946.GetTagSize(5)+MPB.identifier946.GetStringSize(identifier160);
+				}
+				if(identifier161!=null){
+					size+=
+					MPB.identifier946.GetTagSize(6)+MPB.identifier946.GetMessageSize(identifier161,sizeCacheId);
+				}
+				cachedSizeId=sizeCacheId;
+				cachedSize=size;
+				return size;
+			}
+		}
+		public partial class identifier162:MPB.identifier937
+		{
+			private int _schemaVersion;
+			private List<identifier152> _attributes;
+			public int identifier163{get{return _schemaVersion;}set{_schemaVersion=value;}}
+			public List<identifier136.identifier152> identifier164{get{return _attributes;}set{_attributes=value;}}
+		}
+	}
+}

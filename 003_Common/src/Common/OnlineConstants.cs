@@ -1,0 +1,6 @@
+namespace SharedGameData {
+    public class ServerVersion
+    {
+        public const string version = "14";
+    }
+}
