@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class Messages
+	using Messages = identifier136;
+	public abstract partial class identifier136
 	{
 		#region classes
 
@@ -31,14 +32,14 @@ namespace PlayerIOClient.Internal
 			uint _creator;
 
 			/// <summary>Properties of the object.</summary>
-			public System.Collections.Generic.List<PlayerIOClient.Internal.Messages.ObjectProperty> Properties
+			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.ObjectProperty> Properties
 			{
 				get { return _properties; }
 				set { _properties = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.Messages.ObjectProperty> _properties;
+			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.ObjectProperty> _properties;
 
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
 				if (Key != null)
 				{
@@ -68,7 +69,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
 			{
 				int field;
 				PlayerIOClient.Internal.MPB.WireType type;
@@ -96,9 +97,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (Properties == null)
-									Properties = new List<PlayerIOClient.Internal.Messages.ObjectProperty>();
+									Properties = new List<PlayerIOClient.Internal.identifier136.ObjectProperty>();
 
-								Properties.Add(reader.ReadMessage<PlayerIOClient.Internal.Messages.ObjectProperty>(new PlayerIOClient.Internal.Messages.ObjectProperty()));
+								Properties.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.ObjectProperty>(new PlayerIOClient.Internal.identifier136.ObjectProperty()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "Properties");
 							break;
@@ -162,14 +163,14 @@ namespace PlayerIOClient.Internal
 		public class GetObjectsOutput : PlayerIOClient.Internal.MPB.IMessage
 		{
 
-			public System.Collections.Generic.List<PlayerIOClient.Internal.Messages.DatabaseObject> Objects
+			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.DatabaseObject> Objects
 			{
 				get { return _objects; }
 				set { _objects = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.Messages.DatabaseObject> _objects;
+			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.DatabaseObject> _objects;
 
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
 				if (Objects != null && Objects.Count > 0)
 				{
@@ -184,7 +185,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
 			{
 				int field;
 				PlayerIOClient.Internal.MPB.WireType type;
@@ -198,9 +199,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (Objects == null)
-									Objects = new List<PlayerIOClient.Internal.Messages.DatabaseObject>();
+									Objects = new List<PlayerIOClient.Internal.identifier136.DatabaseObject>();
 
-								Objects.Add(reader.ReadMessage<PlayerIOClient.Internal.Messages.DatabaseObject>(new PlayerIOClient.Internal.Messages.DatabaseObject()));
+								Objects.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.DatabaseObject>(new PlayerIOClient.Internal.identifier136.DatabaseObject()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Objects");
 							break;
@@ -248,14 +249,14 @@ namespace PlayerIOClient.Internal
 			}
 			int _index;
 
-			public PlayerIOClient.Internal.Messages.PropertyItem Value
+			public PlayerIOClient.Internal.identifier136.ValueObject Value
 			{
 				get { return _value; }
 				set { _value = value; }
 			}
-			PlayerIOClient.Internal.Messages.PropertyItem _value;
+			PlayerIOClient.Internal.identifier136.ValueObject _value;
 
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
 				if (Index != 0)
 				{
@@ -269,7 +270,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
 			{
 				int field;
 				PlayerIOClient.Internal.MPB.WireType type;
@@ -288,7 +289,7 @@ namespace PlayerIOClient.Internal
 						// Value
 						case 2:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-								Value = reader.ReadMessage<PlayerIOClient.Internal.Messages.PropertyItem>(new PlayerIOClient.Internal.Messages.PropertyItem());
+								Value = reader.ReadMessage<PlayerIOClient.Internal.identifier136.ValueObject>(new PlayerIOClient.Internal.identifier136.ValueObject());
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Value");
 							break;
 
@@ -325,9 +326,9 @@ namespace PlayerIOClient.Internal
 			int cachedSize = 0;
 		}
 
-		public partial class PropertyItem : PlayerIOClient.Internal.MPB.IMessage
+		public partial class ValueObject : PlayerIOClient.Internal.MPB.IMessage
 		{
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
 			{
 				int field;
 				PlayerIOClient.Internal.MPB.WireType type;
@@ -339,7 +340,7 @@ namespace PlayerIOClient.Internal
 						// ValueType
 						case 1:
 							if (type == PlayerIOClient.Internal.MPB.WireType.Varint)
-								ValueType = (PlayerIOClient.Internal.Messages.ValueType)reader.ReadInt32();
+								ValueType = (PlayerIOClient.Internal.identifier136.ValueType)reader.ReadInt32();
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "ValueType");
 							break;
 
@@ -411,9 +412,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (ArrayProperties == null)
-									ArrayProperties = new List<PlayerIOClient.Internal.Messages.PropertyBagItem>();
+									ArrayProperties = new List<PlayerIOClient.Internal.identifier136.PropertyBagItem>();
 
-								ArrayProperties.Add(reader.ReadMessage<PlayerIOClient.Internal.Messages.PropertyBagItem>(new PlayerIOClient.Internal.Messages.PropertyBagItem()));
+								ArrayProperties.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.PropertyBagItem>(new PlayerIOClient.Internal.identifier136.PropertyBagItem()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(11, "ArrayProperties");
 							break;
@@ -423,9 +424,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (ObjectProperties == null)
-									ObjectProperties = new List<PlayerIOClient.Internal.Messages.ObjectProperty>();
+									ObjectProperties = new List<PlayerIOClient.Internal.identifier136.ObjectProperty>();
 
-								ObjectProperties.Add(reader.ReadMessage<PlayerIOClient.Internal.Messages.ObjectProperty>(new PlayerIOClient.Internal.Messages.ObjectProperty()));
+								ObjectProperties.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.ObjectProperty>(new PlayerIOClient.Internal.identifier136.ObjectProperty()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(12, "ObjectProperties");
 							break;
@@ -444,7 +445,7 @@ namespace PlayerIOClient.Internal
 
 				int size = 0;
 
-				if (ValueType != PlayerIOClient.Internal.Messages.ValueType.String)
+				if (ValueType != PlayerIOClient.Internal.identifier136.ValueType.String)
 				{
 					size += PlayerIOClient.Internal.MPB.MessageWriter.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageWriter.GetInt32Size((int)ValueType);
 				}
@@ -527,14 +528,14 @@ namespace PlayerIOClient.Internal
 
 		public class GetObjectsInput : PlayerIOClient.Internal.MPB.IMessage
 		{
-			public System.Collections.Generic.List<PlayerIOClient.Internal.Messages.ObjectID> ObjectIds
+			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.ObjectID> ObjectIds
 			{
 				get { return _objectIds; }
 				set { _objectIds = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.Messages.ObjectID> _objectIds;
+			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.ObjectID> _objectIds;
 
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
 				if (ObjectIds != null && ObjectIds.Count > 0)
 				{
@@ -549,7 +550,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
 			{
 				int field;
 				PlayerIOClient.Internal.MPB.WireType type;
@@ -563,9 +564,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (ObjectIds == null)
-									ObjectIds = new List<PlayerIOClient.Internal.Messages.ObjectID>();
+									ObjectIds = new List<PlayerIOClient.Internal.identifier136.ObjectID>();
 
-								ObjectIds.Add(reader.ReadMessage<PlayerIOClient.Internal.Messages.ObjectID>(new PlayerIOClient.Internal.Messages.ObjectID()));
+								ObjectIds.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.ObjectID>(new PlayerIOClient.Internal.identifier136.ObjectID()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "ObjectIds");
 							break;
@@ -663,7 +664,7 @@ namespace PlayerIOClient.Internal
 			}
 			System.Collections.Generic.List<string> _keys;
 
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
 				if (Table != null)
 				{
@@ -683,7 +684,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
 			{
 				int field;
 				PlayerIOClient.Internal.MPB.WireType type;
@@ -752,14 +753,14 @@ namespace PlayerIOClient.Internal
 
 		public class CreateObjectsOutput : PlayerIOClient.Internal.MPB.IMessage
 		{
-			public System.Collections.Generic.List<PlayerIOClient.Internal.Messages.DatabaseObject> Objects
+			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.DatabaseObject> Objects
 			{
 				get { return _objects; }
 				set { _objects = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.Messages.DatabaseObject> _objects;
+			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.DatabaseObject> _objects;
 
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
 				if (Objects != null && Objects.Count > 0)
 				{
@@ -774,7 +775,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader)
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
 			{
 				int field;
 				PlayerIOClient.Internal.MPB.WireType type;
@@ -788,9 +789,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (Objects == null)
-									Objects = new List<PlayerIOClient.Internal.Messages.DatabaseObject>();
+									Objects = new List<PlayerIOClient.Internal.identifier136.DatabaseObject>();
 
-								Objects.Add(reader.ReadMessage<PlayerIOClient.Internal.Messages.DatabaseObject>(new PlayerIOClient.Internal.Messages.DatabaseObject()));
+								Objects.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.DatabaseObject>(new PlayerIOClient.Internal.identifier136.DatabaseObject()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Objects");
 							break;
@@ -873,21 +874,21 @@ namespace PlayerIOClient.Internal
 			bool inUse = false;
 		}
 
-		public partial class LoadObjectsOnGamestateInput : PlayerIOClient.Internal.MPB.IMessage
+		public partial class identifier297 : PlayerIOClient.Internal.MPB.IMessage
 		{
-			public PlayerIOClient.Internal.Messages.LoadLockType LockType
+			public PlayerIOClient.Internal.identifier136.LoadLockType LockType
 			{
 				get { return _lockType; }
 				set { _lockType = value; }
 			}
-			PlayerIOClient.Internal.Messages.LoadLockType _lockType;
+			PlayerIOClient.Internal.identifier136.LoadLockType _lockType;
 
-			public System.Collections.Generic.List<PlayerIOClient.Internal.Messages.GamestateObjectID> ObjectIds
+			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.identifier301> ObjectIds
 			{
 				get { return _objectIds; }
 				set { _objectIds = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.Messages.GamestateObjectID> _objectIds;
+			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.identifier301> _objectIds;
 
 			public bool LoadExisting
 			{
@@ -896,9 +897,9 @@ namespace PlayerIOClient.Internal
 			}
 			bool _loadExisting;
 
-			public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId)
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
-				if (LockType != PlayerIOClient.Internal.Messages.LoadLockType.NoLocks)
+				if (LockType != PlayerIOClient.Internal.identifier136.LoadLockType.NoLocks)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteInt32((int)LockType);

@@ -4,7 +4,7 @@ namespace PlayerIOClient.Internal
     public abstract partial class identifier136 {
         public partial class identifier614 : PlayerIOClient.Internal.MPB.identifier937
         {
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier615 != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
@@ -45,7 +45,7 @@ namespace PlayerIOClient.Internal
                 }
             }
 
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
                 PlayerIOClient.Internal.MPB.identifier950 type;
                 while (reader.ReadHeader(out tag, out type)) {
@@ -166,7 +166,7 @@ namespace PlayerIOClient.Internal
             private identifier136.identifier162 qu;
             public identifier136.identifier162 identifier626 { get { return this.qu; } set { this.qu = value; } }
 
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier622 != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
@@ -194,7 +194,7 @@ namespace PlayerIOClient.Internal
                 }
             }
 
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
                 PlayerIOClient.Internal.MPB.identifier950 type;
                 while (reader.ReadHeader(out tag, out type)) {
@@ -329,7 +329,7 @@ namespace PlayerIOClient.Internal
             private global::System.Int32 qx = default(global::System.Int32);
             public global::System.Int32 identifier631 { get { return this.qx; } set { this.qx = value; } }
 
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier629 != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
@@ -347,7 +347,7 @@ namespace PlayerIOClient.Internal
                 }
             }
 
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
                 PlayerIOClient.Internal.MPB.identifier950 type;
                 while (reader.ReadHeader(out tag, out type)) {
@@ -414,7 +414,7 @@ namespace PlayerIOClient.Internal
             private global::System.String qz;
             public global::System.String identifier634 { get { return this.qz; } set { this.qz = value; } }
 
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier633 != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
@@ -427,7 +427,7 @@ namespace PlayerIOClient.Internal
                 }
             }
 
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
                 PlayerIOClient.Internal.MPB.identifier950 type;
                 while (reader.ReadHeader(out tag, out type)) {
@@ -508,7 +508,7 @@ namespace PlayerIOClient.Internal
                 if (onSuccess != null) onSuccess(converted);
             }
         }
-        public class identifier636 : PlayerIOClient.Internal.MPB.identifier937
+        public partial class FacebookOAuthConnectRequest : PlayerIOClient.Internal.MPB.identifier937
         {
             private global::System.String ra;
             public global::System.String identifier637 { get { return this.ra; } set { this.ra = value; } }
@@ -523,7 +523,7 @@ namespace PlayerIOClient.Internal
             private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152> rf;
             public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152> identifier642 { get { return this.rf; } set { this.rf = value; } }
 
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier637 != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
@@ -564,7 +564,7 @@ namespace PlayerIOClient.Internal
                 }
             }
 
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
                 PlayerIOClient.Internal.MPB.identifier950 type;
                 while (reader.ReadHeader(out tag, out type)) {
@@ -672,7 +672,7 @@ namespace PlayerIOClient.Internal
                 return totalSize;
             }
         }
-         public partial class identifier643 : PlayerIOClient.Internal.MPB.identifier937
+         public partial class FacebookOAuthConnectResponse : PlayerIOClient.Internal.MPB.identifier937
         {
             private global::System.String rg;
             public global::System.String identifier644 { get { return this.rg; } set { this.rg = value; } }

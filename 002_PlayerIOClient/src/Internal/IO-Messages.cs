@@ -5,8 +5,13 @@ using PlayerIOClient.Internal.MPB;
 using System.Linq;
 
 namespace PlayerIOClient.Internal {
+	using IO = identifier136;
+	using WireFormat = MPB.WireType;
+	using SizeCalculator = MPB.MessageSize;
+	using Exceptions = MPB.ProtocolErrors;
+	using Dictionary = identifier864;
 	
-	public abstract partial class IO {
+	public abstract partial class identifier136 {
 		public partial class JoinResult: IMessage {
 			private Int32 cachedSize = 0;
 			private Object cachedSizeId = null;
@@ -35,8 +40,8 @@ namespace PlayerIOClient.Internal {
 						}
 						case 3: {
 							if (wireFormat == WireFormat.LengthDelimited) {
-								if (Endpoints == null) { Endpoints = new List<IO.JoinKeyEndpoint>(); }
-								Endpoints.Add(reader.ReadMessage(new IO.JoinKeyEndpoint()));
+								if (Endpoints == null) { Endpoints = new List<IO.identifier204>(); }
+								Endpoints.Add(reader.ReadMessage(new IO.identifier204()));
 							} else {
 								throw new Exceptions.InvalidProtocolBufferException(3, "Endpoints");
 							}
@@ -144,7 +149,7 @@ namespace PlayerIOClient.Internal {
 			private Object cachedSizeId = null;
 
 			private System.String roomType;
-			private System.Collections.Generic.List<IO.DictionaryEntry> searchCriteria;
+			private System.Collections.Generic.List<IO.identifier152> searchCriteria;
 			private System.Int32 resultLimit;
 			private System.Int32 resultOffset;
 			private System.Boolean onlyDevRooms;
@@ -154,7 +159,7 @@ namespace PlayerIOClient.Internal {
 				set { roomType = value; }
 			}
 
-			public System.Collections.Generic.List<IO.DictionaryEntry> SearchCriteria {
+			public System.Collections.Generic.List<IO.identifier152> SearchCriteria {
 				get { return searchCriteria; }
 				set { searchCriteria = value; }
 			}
@@ -219,8 +224,8 @@ namespace PlayerIOClient.Internal {
 						}
 						case 2: {
 							if (wireFormat == WireFormat.LengthDelimited) {
-								if (SearchCriteria == null) { SearchCriteria = new List<IO.DictionaryEntry>(); }
-								SearchCriteria.Add(reader.ReadMessage(new IO.DictionaryEntry()));
+								if (SearchCriteria == null) { SearchCriteria = new List<IO.identifier152>(); }
+								SearchCriteria.Add(reader.ReadMessage(new IO.identifier152()));
 							} else {
 								throw new Exceptions.InvalidProtocolBufferException(2, "SearchCriteria");
 							}
@@ -355,7 +360,7 @@ namespace PlayerIOClient.Internal {
 			private System.Int32 onlineUsers;
 			private System.String roomType;
 			private System.String id;
-			private System.Collections.Generic.List<IO.DictionaryEntry> roomData;
+			private System.Collections.Generic.List<IO.identifier152> roomData;
 
 			public String Id {
 				get { return id; }
@@ -372,7 +377,7 @@ namespace PlayerIOClient.Internal {
 				set { onlineUsers = value; }
 			}
 
-			public System.Collections.Generic.List<IO.DictionaryEntry> RoomData {
+			public System.Collections.Generic.List<IO.identifier152> RoomData {
 				get { return roomData; }
 				set { roomData = value; }
 			}
@@ -434,8 +439,8 @@ namespace PlayerIOClient.Internal {
 						}
 						case 4: {
 							if (wireFormat == WireFormat.LengthDelimited) {
-								if (RoomData == null) { RoomData = new List<IO.DictionaryEntry>(); }
-								RoomData.Add(reader.ReadMessage(new IO.DictionaryEntry()));
+								if (RoomData == null) { RoomData = new List<IO.identifier152>(); }
+								RoomData.Add(reader.ReadMessage(new IO.identifier152()));
 							} else {
 								throw new Exceptions.InvalidProtocolBufferException(4, "RoomData");
 							}
@@ -708,12 +713,12 @@ namespace PlayerIOClient.Internal {
 			}
 		}
 
-		public partial class ErrorLog: IMessage {
+		public partial class LogItemArgs: IMessage {
 			private System.String source;
 			private System.String error;
 			private System.String details;
 			private System.String stacktrace;
-			private System.Collections.Generic.List<IO.DictionaryEntry> extraData;
+			private System.Collections.Generic.List<IO.identifier152> extraData;
 
 			public String Source {
 				get { return source; }
@@ -735,7 +740,7 @@ namespace PlayerIOClient.Internal {
 				set { stacktrace = value; }
 			}
 
-			public System.Collections.Generic.List<IO.DictionaryEntry> ExtraData {
+			public System.Collections.Generic.List<IO.identifier152> ExtraData {
 				get { return extraData; }
 				set { extraData = value; }
 			}
@@ -809,8 +814,8 @@ namespace PlayerIOClient.Internal {
 						}
 						case 5: {
 							if (wireFormat == WireFormat.LengthDelimited) {
-								if (ExtraData == null) { ExtraData = new List<IO.DictionaryEntry>(); }
-								ExtraData.Add(reader.ReadMessage(new IO.DictionaryEntry()));
+								if (ExtraData == null) { ExtraData = new List<IO.identifier152>(); }
+								ExtraData.Add(reader.ReadMessage(new IO.identifier152()));
 							} else {
 								throw new Exceptions.InvalidProtocolBufferException(5, "ExtraData");
 							}

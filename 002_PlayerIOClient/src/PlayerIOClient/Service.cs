@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using PlayerIOClient.Internal;
 using PlayerIOClient.Internal.MPB;
+using identifier960 = PlayerIOClient.Internal.MPB.Writer;
+using identifier961 = PlayerIOClient.Internal.MPB.Reader;
 
 namespace PlayerIOClient.Internal
 {

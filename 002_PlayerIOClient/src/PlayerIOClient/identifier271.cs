@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
+using identifier960 = PlayerIOClient.Internal.MPB.Writer;
+using identifier961 = PlayerIOClient.Internal.MPB.Reader;
 
 namespace PlayerIOClient.Internal
 {
@@ -517,7 +519,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier208 : identifier937
+		public partial class JoinRoom : identifier937
 		{
 			private string @__roomId;
 			public string identifier209 { get { return @__roomId; } set { @__roomId = value; } }
@@ -674,7 +676,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public partial class identifier215 : identifier937
+		public partial class JoinResult : identifier937
 		{
 			private string @__roomId;
 			public string identifier216 { get { return @__roomId; } set { @__roomId = value; } }

@@ -8,7 +8,7 @@ namespace PlayerIOClient.Internal
     {
         public partial class identifier297 : PlayerIOClient.Internal.MPB.identifier937
         {
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
                 PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
@@ -19,7 +19,7 @@ namespace PlayerIOClient.Internal
                         case 1:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
-                                    this.identifier298 = (identifier136.identifier309)reader.ReadInt32();
+                                    this.identifier298 = (identifier136.LoadLockType)reader.ReadInt32();
                                 else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "LockType");
                                 break;
                             }
@@ -50,7 +50,7 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier298 != identifier136.identifier309.NoLocks) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetInt32Size((int)this.identifier298);
+                if (this.identifier298 != identifier136.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetInt32Size((int)this.identifier298);
                 if (this.identifier299 != null && this.identifier299.Count > 0)
                 {
                     foreach(identifier136.identifier301 m in this.identifier299)
@@ -104,8 +104,8 @@ namespace PlayerIOClient.Internal
                     this.onlyIfVersion = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.identifier261> changes;
-            public System.Collections.Generic.List<identifier136.identifier261> identifier305
+            private System.Collections.Generic.List<identifier136.ObjectProperty> changes;
+            public System.Collections.Generic.List<identifier136.ObjectProperty> identifier305
             {
                 get
                 {
@@ -128,7 +128,7 @@ namespace PlayerIOClient.Internal
                     this.fullOverwrite = value;
                 }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (this.identifier302 != null)
                 {
@@ -147,7 +147,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (this.identifier305 != null && this.identifier305.Count > 0)
                 {
-                    foreach (identifier136.identifier261 m in this.identifier305)
+                    foreach (identifier136.ObjectProperty m in this.identifier305)
                     {
                         if (m != null)
                         {
@@ -162,7 +162,7 @@ namespace PlayerIOClient.Internal
                     writer.WriteBool(this.identifier306);
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
                 PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
@@ -195,8 +195,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
                                 {
-                                    if (this.identifier305 == null) this.identifier305 = new System.Collections.Generic.List<identifier136.identifier261>();
-                                    this.identifier305.Add(reader.ReadMessage<identifier136.identifier261>(new identifier136.identifier261()));
+                                    if (this.identifier305 == null) this.identifier305 = new System.Collections.Generic.List<identifier136.ObjectProperty>();
+                                    this.identifier305.Add(reader.ReadMessage<identifier136.ObjectProperty>(new identifier136.ObjectProperty()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "Changes");
                                 break;
@@ -223,7 +223,7 @@ namespace PlayerIOClient.Internal
                 if (this.identifier304 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier304);
                 if (this.identifier305 != null && this.identifier305.Count > 0)
                 {
-                    foreach(identifier136.identifier261 m in this.identifier305)
+                    foreach(identifier136.ObjectProperty m in this.identifier305)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
                     }
@@ -250,7 +250,7 @@ namespace PlayerIOClient.Internal
                     this.versions = value;
                 }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (this.identifier308 != null && this.identifier308.Count > 0)
                 {
@@ -264,7 +264,7 @@ namespace PlayerIOClient.Internal
                     }
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
                 PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
@@ -310,7 +310,7 @@ namespace PlayerIOClient.Internal
         {
             public PlayerIOClient.Internal.identifier136 Channel;
             private Callback<T> onSuccess;
-            public identifier136.identifier309 LockType;
+            public identifier136.LoadLockType LockType;
             public System.Collections.Generic.List<identifier136.identifier301> Changesets;
             public bool CreateIfMissing;
             private bool inUse = false;
@@ -340,8 +340,8 @@ namespace PlayerIOClient.Internal
         }
         public class identifier311 : PlayerIOClient.Internal.MPB.identifier937
         {
-            private System.Collections.Generic.List<identifier136.identifier291> objectIds;
-            public System.Collections.Generic.List<identifier136.identifier291> identifier312
+            private System.Collections.Generic.List<identifier136.ObjectID> objectIds;
+            public System.Collections.Generic.List<identifier136.ObjectID> identifier312
             {
                 get
                 {
@@ -352,11 +352,11 @@ namespace PlayerIOClient.Internal
                     this.objectIds = value;
                 }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (this.identifier312 != null && this.identifier312.Count > 0)
                 {
-                    foreach (identifier136.identifier291 m in this.identifier312)
+                    foreach (identifier136.ObjectID m in this.identifier312)
                     {
                         if (m != null)
                         {
@@ -366,7 +366,7 @@ namespace PlayerIOClient.Internal
                     }
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
                 PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
@@ -378,8 +378,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
                                 {
-                                    if (this.identifier312 == null) this.identifier312 = new System.Collections.Generic.List<identifier136.identifier291>();
-                                    this.identifier312.Add(reader.ReadMessage<identifier136.identifier291>(new identifier136.identifier291()));
+                                    if (this.identifier312 == null) this.identifier312 = new System.Collections.Generic.List<identifier136.ObjectID>();
+                                    this.identifier312.Add(reader.ReadMessage<identifier136.ObjectID>(new identifier136.ObjectID()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "ObjectIds");
                                 break;
@@ -396,7 +396,7 @@ namespace PlayerIOClient.Internal
                 int size = 0;
                 if (this.identifier312 != null && this.identifier312.Count > 0)
                 {
-                    foreach(identifier136.identifier291 m in this.identifier312)
+                    foreach(identifier136.ObjectID m in this.identifier312)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
                     }
@@ -410,10 +410,10 @@ namespace PlayerIOClient.Internal
         }
         public class identifier313 : PlayerIOClient.Internal.MPB.identifier937
         {
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
                 PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
@@ -437,7 +437,7 @@ namespace PlayerIOClient.Internal
         {
             public PlayerIOClient.Internal.identifier136 Channel;
             private Callback onSuccess;
-            public System.Collections.Generic.List<identifier136.identifier291> ObjectIds;
+            public System.Collections.Generic.List<identifier136.ObjectID> ObjectIds;
             private bool inUse = false;
             public void Call()
             {
@@ -487,8 +487,8 @@ namespace PlayerIOClient.Internal
                     this.index = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.identifier264> indexValue;
-            public System.Collections.Generic.List<identifier136.identifier264> identifier318
+            private System.Collections.Generic.List<identifier136.ValueObject> indexValue;
+            public System.Collections.Generic.List<identifier136.ValueObject> identifier318
             {
                 get
                 {
@@ -511,7 +511,7 @@ namespace PlayerIOClient.Internal
                     this.limit = value;
                 }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (this.identifier316 != null)
                 {
@@ -525,7 +525,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (this.identifier318 != null && this.identifier318.Count > 0)
                 {
-                    foreach (identifier136.identifier264 m in this.identifier318)
+                    foreach (identifier136.ValueObject m in this.identifier318)
                     {
                         if (m != null)
                         {
@@ -540,7 +540,7 @@ namespace PlayerIOClient.Internal
                     writer.WriteInt32(this.identifier319);
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
                 PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
@@ -566,8 +566,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
                                 {
-                                    if (this.identifier318 == null) this.identifier318 = new System.Collections.Generic.List<identifier136.identifier264>();
-                                    this.identifier318.Add(reader.ReadMessage<identifier136.identifier264>(new identifier136.identifier264()));
+                                    if (this.identifier318 == null) this.identifier318 = new System.Collections.Generic.List<identifier136.ValueObject>();
+                                    this.identifier318.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "IndexValue");
                                 break;
@@ -593,7 +593,7 @@ namespace PlayerIOClient.Internal
                 if (this.identifier317 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier317);
                 if (this.identifier318 != null && this.identifier318.Count > 0)
                 {
-                    foreach(identifier136.identifier264 m in this.identifier318)
+                    foreach(identifier136.ValueObject m in this.identifier318)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
                     }
@@ -608,8 +608,8 @@ namespace PlayerIOClient.Internal
         }
         public class identifier320 : PlayerIOClient.Internal.MPB.identifier937
         {
-            private System.Collections.Generic.List<identifier136.identifier282> objects;
-            public System.Collections.Generic.List<identifier136.identifier282> identifier321
+            private System.Collections.Generic.List<identifier136.DatabaseObject> objects;
+            public System.Collections.Generic.List<identifier136.DatabaseObject> identifier321
             {
                 get
                 {
@@ -620,11 +620,11 @@ namespace PlayerIOClient.Internal
                     this.objects = value;
                 }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (this.identifier321 != null && this.identifier321.Count > 0)
                 {
-                    foreach (identifier136.identifier282 m in this.identifier321)
+                    foreach (identifier136.DatabaseObject m in this.identifier321)
                     {
                         if (m != null)
                         {
@@ -634,7 +634,7 @@ namespace PlayerIOClient.Internal
                     }
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
                 PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
@@ -646,8 +646,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
                                 {
-                                    if (this.identifier321 == null) this.identifier321 = new System.Collections.Generic.List<identifier136.identifier282>();
-                                    this.identifier321.Add(reader.ReadMessage<identifier136.identifier282>(new identifier136.identifier282()));
+                                    if (this.identifier321 == null) this.identifier321 = new System.Collections.Generic.List<identifier136.DatabaseObject>();
+                                    this.identifier321.Add(reader.ReadMessage<identifier136.DatabaseObject>(new identifier136.DatabaseObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Objects");
                                 break;
@@ -664,7 +664,7 @@ namespace PlayerIOClient.Internal
                 int size = 0;
                 if (this.identifier321 != null && this.identifier321.Count > 0)
                 {
-                    foreach(identifier136.identifier282 m in this.identifier321)
+                    foreach(identifier136.DatabaseObject m in this.identifier321)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
                     }
@@ -682,7 +682,7 @@ namespace PlayerIOClient.Internal
             private Callback<T> onSuccess;
             public string Table;
             public string Index;
-            public System.Collections.Generic.List<identifier136.identifier264> IndexValue;
+            public System.Collections.Generic.List<identifier136.ValueObject> IndexValue;
             public int Limit;
             private bool inUse = false;
             public T Call()
@@ -709,7 +709,7 @@ namespace PlayerIOClient.Internal
             }
             public abstract T Convert(identifier136.identifier320 output);
         }
-        public partial class identifier323 : PlayerIOClient.Internal.MPB.identifier937
+        public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.identifier937
         {
             private string table;
             public string identifier324
@@ -735,8 +735,8 @@ namespace PlayerIOClient.Internal
                     this.index = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.identifier264> startIndexValue;
-            public System.Collections.Generic.List<identifier136.identifier264> identifier326
+            private System.Collections.Generic.List<identifier136.ValueObject> startIndexValue;
+            public System.Collections.Generic.List<identifier136.ValueObject> identifier326
             {
                 get
                 {
@@ -747,8 +747,8 @@ namespace PlayerIOClient.Internal
                     this.startIndexValue = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.identifier264> stopIndexValue;
-            public System.Collections.Generic.List<identifier136.identifier264> identifier327
+            private System.Collections.Generic.List<identifier136.ValueObject> stopIndexValue;
+            public System.Collections.Generic.List<identifier136.ValueObject> identifier327
             {
                 get
                 {
@@ -771,7 +771,7 @@ namespace PlayerIOClient.Internal
                     this.limit = value;
                 }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.identifier960 writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (this.identifier324 != null)
                 {
@@ -785,7 +785,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (this.identifier326 != null && this.identifier326.Count > 0)
                 {
-                    foreach (identifier136.identifier264 m in this.identifier326)
+                    foreach (identifier136.ValueObject m in this.identifier326)
                     {
                         if (m != null)
                         {
@@ -796,7 +796,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (this.identifier327 != null && this.identifier327.Count > 0)
                 {
-                    foreach (identifier136.identifier264 m in this.identifier327)
+                    foreach (identifier136.ValueObject m in this.identifier327)
                     {
                         if (m != null)
                         {
@@ -811,7 +811,7 @@ namespace PlayerIOClient.Internal
                     writer.WriteInt32(this.identifier328);
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.identifier961 reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
                 PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
@@ -837,8 +837,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
                                 {
-                                    if (this.identifier326 == null) this.identifier326 = new System.Collections.Generic.List<identifier136.identifier264>();
-                                    this.identifier326.Add(reader.ReadMessage<identifier136.identifier264>(new identifier136.identifier264()));
+                                    if (this.identifier326 == null) this.identifier326 = new System.Collections.Generic.List<identifier136.ValueObject>();
+                                    this.identifier326.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "StartIndexValue");
                                 break;
@@ -847,8 +847,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
                                 {
-                                    if (this.identifier327 == null) this.identifier327 = new System.Collections.Generic.List<identifier136.identifier264>();
-                                    this.identifier327.Add(reader.ReadMessage<identifier136.identifier264>(new identifier136.identifier264()));
+                                    if (this.identifier327 == null) this.identifier327 = new System.Collections.Generic.List<identifier136.ValueObject>();
+                                    this.identifier327.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "StopIndexValue");
                                 break;

@@ -2,12 +2,14 @@ using pb = PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class P2PGameNetwork {
+    using P2PGameNetwork = identifier136;
+    using Converter = identifier864;
+    public abstract partial class identifier136 {
         public partial class CommerceGetProvidersOutput : pb::IExtensible {
             public void Serialize(pb::Writer writer, object sizeCacheId) {
                 if (ProviderResults != null && ProviderResults.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse i in ProviderResults)
+                    foreach (global::PlayerIOClient.Internal.identifier136.identifier152 i in ProviderResults)
                     {
                         if (i != null)
                         {
@@ -33,15 +35,15 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (ProviderResults == null) ProviderResults = new System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse>();
-                                ProviderResults.Add(reader.ReadMessage<global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse>(new global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse()));
+                                if (ProviderResults == null) ProviderResults = new System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152>();
+                                ProviderResults.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier152>(new global::PlayerIOClient.Internal.identifier136.identifier152()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(1, "ProviderResults");
                             break;
                         case 2:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                VaultContents = reader.ReadMessage<global::PlayerIOClient.Internal.P2PGameNetwork.VaultContents>(new global::PlayerIOClient.Internal.P2PGameNetwork.VaultContents());
+                                VaultContents = reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.VaultContents>(new global::PlayerIOClient.Internal.identifier136.VaultContents());
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(2, "VaultContents");
                             break;
@@ -59,7 +61,7 @@ namespace PlayerIOClient.Internal
                 int size = 0;
                 if (ProviderResults != null && ProviderResults.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse i in ProviderResults)
+                    foreach (global::PlayerIOClient.Internal.identifier136.identifier152 i in ProviderResults)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -378,8 +380,8 @@ namespace PlayerIOClient.Internal
                 set { _Version = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint> _Endpoints;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint> Endpoints
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> _Endpoints;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> Endpoints
             {
                 get { return _Endpoints; }
                 set { _Endpoints = value; }
@@ -393,7 +395,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null)
                         {
@@ -421,8 +423,8 @@ namespace PlayerIOClient.Internal
                         case 2:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint>();
-                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint>(new global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint()));
+                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>();
+                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>(new global::PlayerIOClient.Internal.identifier136.TransactionEndpoint()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(2, "Endpoints");
                             break;
@@ -441,7 +443,7 @@ namespace PlayerIOClient.Internal
                 if (Version != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetStringSize(Version);
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -467,8 +469,8 @@ namespace PlayerIOClient.Internal
                 set { _Identifier = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse> _Configuration;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse> Configuration
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152> _Configuration;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152> Configuration
             {
                 get { return _Configuration; }
                 set { _Configuration = value; }
@@ -494,7 +496,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Configuration != null && Configuration.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse i in Configuration)
+                    foreach (global::PlayerIOClient.Internal.identifier136.identifier152 i in Configuration)
                     {
                         if (i != null)
                         {
@@ -534,8 +536,8 @@ namespace PlayerIOClient.Internal
                         case 3:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Configuration == null) Configuration = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse>();
-                                Configuration.Add(reader.ReadMessage<global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse>(new global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse()));
+                                if (Configuration == null) Configuration = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152>();
+                                Configuration.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier152>(new global::PlayerIOClient.Internal.identifier136.identifier152()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(3, "Configuration");
                             break;
@@ -562,7 +564,7 @@ namespace PlayerIOClient.Internal
                 if (Identifier != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetStringSize(Identifier);
                 if (Configuration != null && Configuration.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.ProviderResponse i in Configuration)
+                    foreach (global::PlayerIOClient.Internal.identifier136.identifier152 i in Configuration)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(3) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -612,8 +614,8 @@ namespace PlayerIOClient.Internal
                 set { _LastVersion = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint> _Endpoints;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint> Endpoints
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> _Endpoints;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> Endpoints
             {
                 get { return _Endpoints; }
                 set { _Endpoints = value; }
@@ -627,7 +629,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null)
                         {
@@ -655,8 +657,8 @@ namespace PlayerIOClient.Internal
                         case 2:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint>();
-                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint>(new global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint()));
+                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>();
+                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>(new global::PlayerIOClient.Internal.identifier136.TransactionEndpoint()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(2, "Endpoints");
                             break;
@@ -675,7 +677,7 @@ namespace PlayerIOClient.Internal
                 if (LastVersion != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetStringSize(LastVersion);
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -694,8 +696,8 @@ namespace PlayerIOClient.Internal
                 set { _Version = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint> _Endpoints;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint> Endpoints
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> _Endpoints;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> Endpoints
             {
                 get { return _Endpoints; }
                 set { _Endpoints = value; }
@@ -709,7 +711,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null)
                         {
@@ -737,8 +739,8 @@ namespace PlayerIOClient.Internal
                         case 2:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint>();
-                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint>(new global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint()));
+                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>();
+                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>(new global::PlayerIOClient.Internal.identifier136.TransactionEndpoint()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(2, "Endpoints");
                             break;
@@ -757,7 +759,7 @@ namespace PlayerIOClient.Internal
                 if (Version != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetStringSize(Version);
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.P2PGameNetwork.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }

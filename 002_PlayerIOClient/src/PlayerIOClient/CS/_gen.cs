@@ -8,7 +8,15 @@ namespace PlayerIOClient
 {
     namespace Internal
     {
-        public abstract partial class PlayerIOChannel
+        using KeyValuePairMessage = identifier136.identifier152;
+        using PlayerInsightStateMessage = identifier136.identifier162;
+        using PlayerIOChannel = identifier136;
+        using Message = MPB.IMessage;
+        using MessageStream = MPB.Writer;
+        using MPReader = MPB.Reader;
+        using MPExceptions = MPB.ProtocolErrors;
+        using DictionaryConverter = identifier864;
+        public abstract partial class identifier136
         {
             public partial class RegisterArgs : Message
             {
@@ -599,7 +607,7 @@ namespace PlayerIOClient
                 bool inUse = false;
             }
 
-            public partial class TokenConnectArgs : Message
+            public partial class identifier614 : Message
             {
                 string gameId;
                 string token;

@@ -3,8 +3,13 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
+    using EmptyOutput = identifier136.CreateUserOutput;
+    using Messages = identifier136;
+    using MessageWriter = MPB.Writer;
+    using MessageReader = MPB.Reader;
+    using InvalidProtocolBufferException = MPB.ProtocolErrors;
 
-public abstract partial class Messages {
+public abstract partial class identifier136 {
 
     public class EmptyCall : IMessage {
         public void Serialize(MessageWriter writer, object sizeCacheId) {
@@ -425,7 +430,7 @@ public abstract partial class Messages {
         }
     }
 
-    public abstract partial class EmptyOutputCaller<T> {
+    public abstract partial class CreateUserCaller<T> {
         void success(EmptyOutput output) {
             T returnValue = Convert(output);
             if (onSuccess != null) onSuccess(returnValue);

@@ -1,6 +1,10 @@
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class Service
+    using KeyValuePair = identifier136.identifier152;
+    using ArrayProperty = identifier136.PropertyBagItem;
+    using ValueObjectType = identifier136.ValueType;
+    using Convert = identifier864;
+    public abstract partial class identifier136
     {
         public partial class LogItemArgs : MPB.IBuildable
         {
@@ -46,10 +50,10 @@ namespace PlayerIOClient.Internal
         }
         public class LogItemResult : MPB.IBuildable
         {
-            public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+            public void Serialize(MPB.Writer writer, object sizeCacheId)
             {
             }
-            public void Deserialize(MPB.MessageReader reader)
+            public void Deserialize(MPB.Reader reader)
             {
                 int fieldNumber;
                 MPB.WireType wireType;
@@ -72,7 +76,7 @@ namespace PlayerIOClient.Internal
         }
         public class LogItemCaller
         {
-            public Internal.Service Channel;
+            public Internal.identifier136 Channel;
             public string Source;
             public string Error;
             public string Details;
@@ -127,7 +131,7 @@ namespace PlayerIOClient.Internal
                 get { return roomData; }
                 set { roomData = value; }
             }
-            public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+            public void Serialize(MPB.Writer writer, object sizeCacheId)
             {
                 if (ExtendedRoomId != null)
                 {
@@ -151,7 +155,7 @@ namespace PlayerIOClient.Internal
                     }
                 }
             }
-            public void Deserialize(MPB.MessageReader reader)
+            public void Deserialize(MPB.Reader reader)
             {
                 int fieldNumber;
                 MPB.WireType wireType;
@@ -224,10 +228,10 @@ namespace PlayerIOClient.Internal
         }
         public class CreateRoomResult : MPB.IBuildable
         {
-            public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+            public void Serialize(MPB.Writer writer, object sizeCacheId)
             {
             }
-            public void Deserialize(MPB.MessageReader reader)
+            public void Deserialize(MPB.Reader reader)
             {
                 int fieldNumber;
                 MPB.WireType wireType;
@@ -250,7 +254,7 @@ namespace PlayerIOClient.Internal
         }
         public class CreateRoomCaller
         {
-            public Internal.Service Channel;
+            public Internal.identifier136 Channel;
             public string ExtendedRoomId;
             public int Visible;
             public System.Collections.Generic.Dictionary<string, string> RoomData;
@@ -297,7 +301,7 @@ namespace PlayerIOClient.Internal
                 get { return loadExisting; }
                 set { loadExisting = value; }
             }
-            public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+            public void Serialize(MPB.Writer writer, object sizeCacheId)
             {
                 if (Objects != null && Objects.Count > 0)
                 {
@@ -316,7 +320,7 @@ namespace PlayerIOClient.Internal
                     writer.WriteBool(LoadExisting);
                 }
             }
-            public void Deserialize(MPB.MessageReader reader)
+            public void Deserialize(MPB.Reader reader)
             {
                 int fieldNumber;
                 MPB.WireType wireType;
@@ -396,7 +400,7 @@ namespace PlayerIOClient.Internal
                 get { return properties; }
                 set { properties = value; }
             }
-            public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+            public void Serialize(MPB.Writer writer, object sizeCacheId)
             {
                 if (Table != null)
                 {
@@ -420,7 +424,7 @@ namespace PlayerIOClient.Internal
                     }
                 }
             }
-            public void Deserialize(MPB.MessageReader reader)
+            public void Deserialize(MPB.Reader reader)
             {
                 int fieldNumber;
                 MPB.WireType wireType;
@@ -505,7 +509,7 @@ namespace PlayerIOClient.Internal
                 get { return this.value; }
                 set { this.value = value; }
             }
-            public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+            public void Serialize(MPB.Writer writer, object sizeCacheId)
             {
                 if (Name != null)
                 {
@@ -518,7 +522,7 @@ namespace PlayerIOClient.Internal
                     writer.WriteMessage(Value, sizeCacheId);
                 }
             }
-            public void Deserialize(MPB.MessageReader reader)
+            public void Deserialize(MPB.Reader reader)
             {
                 int fieldNumber;
                 MPB.WireType wireType;
@@ -642,7 +646,7 @@ namespace PlayerIOClient.Internal
                 get { return objectProperties; }
                 set { objectProperties = value; }
             }
-            public void Serialize(MPB.MessageWriter writer, object sizeCacheId)
+            public void Serialize(MPB.Writer writer, object sizeCacheId)
             {
                 if (ValueType != ValueObjectType.String)
                 {

@@ -1,12 +1,15 @@
 namespace PlayerIOClient.Internal
 {
+    using WebApi = identifier136;
+    using IProto = MPB.IMessage;
+    using ProtoBuf = MPB.ProtocolErrors;
     using System;
     using System.Collections.Generic;
     using PlayerIOClient.Internal.MPB;
 
-    public abstract partial class WebApi
+    public abstract partial class identifier136
     {
-        public partial class GetLiveMetricsInput : IProto
+        public partial class ServerStatusMessageUsedResources : IProto
         {
             public void Serialize(Writer writer, object sizeCacheId)
             {
@@ -512,8 +515,8 @@ namespace PlayerIOClient.Internal
             public int MemoryUsage;
             public int AvaliableMemory;
             public int FreeMemory;
-            public List<WebApi.RunningRoom> RunningRooms;
-            public List<WebApi.GetLiveMetricsInput> UsedResources;
+            public List<WebApi.ServerStatusMessageRunningRoom> RunningRooms;
+            public List<WebApi.ServerStatusMessageUsedResources> UsedResources;
             public uint APIRequests;
             public uint APIRequestsError;
             public uint APIRequestsFailed;
@@ -525,7 +528,7 @@ namespace PlayerIOClient.Internal
             
             public T Call()
             {
-                return Convert(Channel.Call<WebApi.GetLiveMetricsArguments, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.GetLiveMetricsArguments()
+                return Convert(Channel.Call<WebApi.identifier698, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.identifier698()
                 {
                     ClusterAccessKey = ClusterAccessKey,
                     ServerId = ServerId,
@@ -554,7 +557,7 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<WebApi.GetLiveMetricsArguments, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.GetLiveMetricsArguments()
+                    Channel.Call<WebApi.identifier698, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.identifier698()
                     {
                         ClusterAccessKey = ClusterAccessKey,
                         ServerId = ServerId,

@@ -11,52 +11,52 @@ namespace PlayerIOClient.Internal
 	{
 		public abstract O Call<A,O,E>(int methodId,A args) where A:MPB.identifier937,new() where O:MPB.identifier937,new() where E:Exception;
 		public abstract void Call<A,O,E>(int methodId,A args,Callback<O> success,Callback<E> error) where A:MPB.identifier937,new() where O:MPB.identifier937,new() where E:Exception;
-		public void ServerHeartbeat(string clusterAccessKey,string serverId,int appDomains,int serverTypes,int machineCPU,int processCPU,int memoryUsage,int avaliableMemory,int freeMemory,List<identifier136.identifier717> runningRooms,List<identifier136.identifier723> usedResources,uint aPIRequests,uint aPIRequestsError,uint aPIRequestsFailed,uint aPIRequestsExecuting,uint aPIRequestsQueued,uint aPIRequestsTime,long serverUnixTimeUtc,Callback<identifier136.identifier740> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.identifier740> success = onSuccess==null?null:new Callback<identifier136.identifier740>(delegate(identifier136.identifier740 args){onSuccess(args);});
-			identifier136.identifier698 input = new identifier136.identifier698{identifier699=clusterAccessKey,identifier700=serverId,identifier701=appDomains,identifier702=serverTypes,identifier703=machineCPU,identifier704=processCPU,identifier705=memoryUsage,identifier706=avaliableMemory,identifier707=freeMemory,identifier708=runningRooms,identifier709=usedResources,identifier710=aPIRequests,identifier711=aPIRequestsError,identifier712=aPIRequestsFailed,identifier713=aPIRequestsExecuting,identifier714=aPIRequestsQueued,identifier715=aPIRequestsTime,identifier716=serverUnixTimeUtc};
+		public void ServerHeartbeat(string clusterAccessKey,string serverId,int appDomains,int serverTypes,int machineCPU,int processCPU,int memoryUsage,int avaliableMemory,int freeMemory,List<identifier136.ServerStatusMessageRunningRoom> runningRooms,List<identifier136.ServerStatusMessageUsedResources> usedResources,uint aPIRequests,uint aPIRequestsError,uint aPIRequestsFailed,uint aPIRequestsExecuting,uint aPIRequestsQueued,uint aPIRequestsTime,long serverUnixTimeUtc,Callback<identifier136.GetLiveMetricsOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.GetLiveMetricsOutput> success = onSuccess==null?null:new Callback<identifier136.GetLiveMetricsOutput>(delegate(identifier136.GetLiveMetricsOutput args){onSuccess(args);});
+			identifier136.identifier698 input = new identifier136.identifier698{identifier699=clusterAccessKey,identifier700=serverId,AppDomains=appDomains,ServerTypes=serverTypes,MachineCPU=machineCPU,ProcessCPU=processCPU,MemoryUsage=memoryUsage,AvaliableMemory=avaliableMemory,FreeMemory=freeMemory,RunningRooms=runningRooms,UsedResources=usedResources,APIRequests=aPIRequests,APIRequestsError=aPIRequestsError,APIRequestsFailed=aPIRequestsFailed,APIRequestsExecuting=aPIRequestsExecuting,APIRequestsQueued=aPIRequestsQueued,APIRequestsTime=aPIRequestsTime,ServerUnixTimeUtc=serverUnixTimeUtc};
 			this.Call(510,input,success,onError);
 		}
 		public List<string> GetGameAssemblyUrl(string clusterAccessKey,string gameCodeId){
-			identifier136.identifier747 output=this.Call<identifier136.identifier744,identifier136.identifier747,PlayerIOError>(513,new identifier136.identifier744{identifier745=clusterAccessKey,identifier746=gameCodeId});
-			return output.identifier748;
+			identifier136.GetFileUrlsOutput output=this.Call<identifier136.GetFileUrlsInput,identifier136.GetFileUrlsOutput,PlayerIOError>(513,new identifier136.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId});
+			return output.FileUrls;
 		}
 		public void GetGameAssemblyUrl(string clusterAccessKey,string gameCodeId,Callback<List<string>> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.identifier747> success = onSuccess==null?null:new Callback<identifier136.identifier747>(delegate(identifier136.identifier747 args){onSuccess(args.identifier748);});
-			identifier136.identifier744 input = new identifier136.identifier744{identifier745=clusterAccessKey,identifier746=gameCodeId};
+			Callback<identifier136.GetFileUrlsOutput> success = onSuccess==null?null:new Callback<identifier136.GetFileUrlsOutput>(delegate(identifier136.GetFileUrlsOutput args){onSuccess(args.FileUrls);});
+			identifier136.GetFileUrlsInput input = new identifier136.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId};
 			this.Call(513,input,success,onError);
 		}
-		public identifier136.identifier753 DevServerLogin(string username,string password){
-			identifier136.identifier753 output=this.Call<identifier136.identifier750,identifier136.identifier753,PlayerIOError>(524,new identifier136.identifier750{identifier751=username,identifier752=password});
+		public identifier136.CreateUserOutput DevServerLogin(string username,string password){
+			identifier136.CreateUserOutput output=this.Call<identifier136.CreateUserInput,identifier136.CreateUserOutput,PlayerIOError>(524,new identifier136.CreateUserInput{Username=username,Password=password});
 			return output;
 		}
-		public void DevServerLogin(string username,string password,Callback<identifier136.identifier753> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.identifier753> success = onSuccess==null?null:new Callback<identifier136.identifier753>(delegate(identifier136.identifier753 args){onSuccess(args);});
-			identifier136.identifier750 input = new identifier136.identifier750{identifier751=username,identifier752=password};
+		public void DevServerLogin(string username,string password,Callback<identifier136.CreateUserOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.CreateUserOutput> success = onSuccess==null?null:new Callback<identifier136.CreateUserOutput>(delegate(identifier136.CreateUserOutput args){onSuccess(args);});
+			identifier136.CreateUserInput input = new identifier136.CreateUserInput{Username=username,Password=password};
 			this.Call(524,input,success,onError);
 		}
 		public string WebserviceOnlineTest(){
-			identifier136.identifier758 output=this.Call<identifier136.identifier757,identifier136.identifier758,PlayerIOError>(533,new identifier136.identifier757());
-			return output.identifier759;
+			identifier136.StringParameter output=this.Call<identifier136.EmptyCall,identifier136.StringParameter,PlayerIOError>(533,new identifier136.EmptyCall());
+			return output.Value;
 		}
 		public void WebserviceOnlineTest(Callback<string> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.identifier758> success = onSuccess==null?null:new Callback<identifier136.identifier758>(delegate(identifier136.identifier758 args){onSuccess(args.identifier759);});
-			this.Call(533,new identifier136.identifier757(),success,onError);
+			Callback<identifier136.StringParameter> success = onSuccess==null?null:new Callback<identifier136.StringParameter>(delegate(identifier136.StringParameter args){onSuccess(args.Value);});
+			this.Call(533,new identifier136.EmptyCall(),success,onError);
 		}
-		public identifier136.identifier762 SocialRefresh(){
-			identifier136.identifier762 output=this.Call<identifier136.identifier761,identifier136.identifier762,PlayerIOError>(601,new identifier136.identifier761());
+		public identifier136.MyProfileOutput SocialRefresh(){
+			identifier136.MyProfileOutput output=this.Call<identifier136.MyProfileInput,identifier136.MyProfileOutput,PlayerIOError>(601,new identifier136.MyProfileInput());
 			return output;
 		}
-		public void SocialRefresh(Callback<identifier136.identifier762> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.identifier762> success = onSuccess==null?null:new Callback<identifier136.identifier762>(delegate(identifier136.identifier762 args){onSuccess(args);});
-			this.Call(601,new identifier136.identifier761(),success,onError);
+		public void SocialRefresh(Callback<identifier136.MyProfileOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.MyProfileOutput> success = onSuccess==null?null:new Callback<identifier136.MyProfileOutput>(delegate(identifier136.MyProfileOutput args){onSuccess(args);});
+			this.Call(601,new identifier136.MyProfileInput(),success,onError);
 		}
-		public List<identifier136.identifier766> SocialLoadProfiles(List<string> userIds){
-			identifier136.identifier775 output=this.Call<identifier136.identifier773,identifier136.identifier775,PlayerIOError>(604,new identifier136.identifier773{identifier774=userIds});
-			return output.identifier776;
+		public List<identifier136.FriendsOnlineUpdateProfile> SocialLoadProfiles(List<string> userIds){
+			identifier136.GetProfilesOutput output=this.Call<identifier136.GetProfilesInput,identifier136.GetProfilesOutput,PlayerIOError>(604,new identifier136.GetProfilesInput{UserIds=userIds});
+			return output.Profiles;
 		}
-		public void SocialLoadProfiles(List<string> userIds,Callback<List<identifier136.identifier766>> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.identifier775> success = onSuccess==null?null:new Callback<identifier136.identifier775>(delegate(identifier136.identifier775 args){onSuccess(args.identifier776);});
-			identifier136.identifier773 input = new identifier136.identifier773{identifier774=userIds};
+		public void SocialLoadProfiles(List<string> userIds,Callback<List<identifier136.FriendsOnlineUpdateProfile>> onSuccess,Callback<PlayerIOError> onError){
+			Callback<identifier136.GetProfilesOutput> success = onSuccess==null?null:new Callback<identifier136.GetProfilesOutput>(delegate(identifier136.GetProfilesOutput args){onSuccess(args.Profiles);});
+			identifier136.GetProfilesInput input = new identifier136.GetProfilesInput{UserIds=userIds};
 			this.Call(604,input,success,onError);
 		}
 		public class identifier138:identifier136
@@ -139,7 +139,7 @@ namespace PlayerIOClient.Internal
 			public List<identifier136.identifier152> identifier151{get{return _clientInfo;}set{_clientInfo=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
-			public void Serialize(MPB.identifier960 writer,object sizeCacheId){
+			public void Serialize(MPB.Writer writer,object sizeCacheId){
 				if(identifier144!=null){
 					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
 					writer.WriteString(identifier144);
@@ -183,7 +183,7 @@ namespace PlayerIOClient.Internal
 					}
 				}
 			}
-			public void Deserialize(MPB.identifier961 reader){
+			public void Deserialize(MPB.Reader reader){
 				int tag;
 				MPB.identifier950 type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){
@@ -305,7 +305,7 @@ namespace PlayerIOClient.Internal
 			public string identifier154{get{return _value;}set{_value=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
-			public void Serialize(MPB.identifier960 writer,object sizeCacheId){
+			public void Serialize(MPB.Writer writer,object sizeCacheId){
 				if(identifier153!=null){
 					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
 					writer.WriteString(identifier153);
@@ -315,7 +315,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(identifier154);
 				}
 			}
-			public void Deserialize(MPB.identifier961 reader){
+			public void Deserialize(MPB.Reader reader){
 				int tag;
 				MPB.identifier950 type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){
@@ -368,7 +368,7 @@ namespace PlayerIOClient.Internal
 			public identifier136.identifier162 identifier161{get{return _playerInsightState;}set{_playerInsightState=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
-			public void Serialize(MPB.identifier960 writer,object sizeCacheId){
+			public void Serialize(MPB.Writer writer,object sizeCacheId){
 				if(identifier156!=null){
 					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
 					writer.WriteString(identifier156);
@@ -394,7 +394,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteMessage(identifier161,sizeCacheId);
 				}
 			}
-			public void Deserialize(MPB.identifier961 reader){
+			public void Deserialize(MPB.Reader reader){
 				int tag;
 				MPB.identifier950 type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){

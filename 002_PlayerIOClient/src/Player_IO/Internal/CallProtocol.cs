@@ -2,14 +2,15 @@ using System;
 using System.Collections.Generic;
 
 namespace PlayerIOClient.Internal {
-    public abstract partial class CallProtocol {
+    using CallProtocol = identifier136;
+    public abstract partial class identifier136 {
         public partial class FacebookOAuthConnectResponse : PlayerIOClient.Internal.MPB.IMessage {
             /// <summary>
             /// State for Player Insight
             /// </summary>
-            public global::PlayerIOClient.Internal.CallProtocol.PlayerInsightState PlayerInsightState { get => rm; set => rm = value; }
+            public global::PlayerIOClient.Internal.identifier136.identifier162 PlayerInsightState { get => rm; set => rm = value; }
 
-            public void Serialize(PlayerIOClient.Internal.MPB.ISerializationContext writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (AuthToken != null) {
                     writer.WriteTag( 1, PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited );
@@ -41,7 +42,7 @@ namespace PlayerIOClient.Internal {
                 }
             }
 
-            public void Deserialize(PlayerIOClient.Internal.MPB.IDeserializationContext reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int num; PlayerIOClient.Internal.MPB.SerializationWireType type;
                 while (reader.ReadHeader(out num, out type)) {
@@ -90,7 +91,7 @@ namespace PlayerIOClient.Internal {
                         }
                         case 7: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
-                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.CallProtocol.PlayerInsightState>( new global::PlayerIOClient.Internal.CallProtocol.PlayerInsightState() );
+                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier162>( new global::PlayerIOClient.Internal.identifier136.identifier162() );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 7, "PlayerInsightState" ); }
                             break;
@@ -161,7 +162,7 @@ namespace PlayerIOClient.Internal {
                     PartnerId = PartnerId,
                     PlayerInsightSegments = PlayerInsightSegments,
                     ClientAPI = ClientAPI,
-                    ClientInfo = PlayerIOClient.Internal.ClientInfo.Convert( ClientInfo )
+                    ClientInfo = PlayerIOClient.Internal.identifier864.Convert( ClientInfo )
                 } ));
             }
 
@@ -181,7 +182,7 @@ namespace PlayerIOClient.Internal {
                         PartnerId = PartnerId,
                         PlayerInsightSegments = PlayerInsightSegments,
                         ClientAPI = ClientAPI,
-                        ClientInfo = PlayerIOClient.Internal.ClientInfo.Convert( ClientInfo )
+                        ClientInfo = PlayerIOClient.Internal.identifier864.Convert( ClientInfo )
                     }, new Callback<FacebookOAuthConnectResponse>( success ), onError );
                 } else {
                     throw new Exception( "Caller already in use" );
@@ -205,7 +206,7 @@ namespace PlayerIOClient.Internal {
             private string steamSessionTicket;
             private List<string> playerInsightSegments;
             private string clientAPI;
-            private List<global::PlayerIOClient.Internal.CallProtocol.ClientInfo> clientInfo;
+            private List<global::PlayerIOClient.Internal.identifier136.identifier152> clientInfo;
             public string GameId { get => gameId; set => gameId = value; }
             public string SteamAppId { get => steamAppId; set => steamAppId = value; }
             public string SteamSessionTicket { get => steamSessionTicket; set => steamSessionTicket = value; }
@@ -213,9 +214,9 @@ namespace PlayerIOClient.Internal {
 
             public string ClientAPI { get => clientAPI; set => clientAPI = value; }
 
-            public List<global::PlayerIOClient.Internal.CallProtocol.ClientInfo> ClientInfo { get => clientInfo; set => clientInfo = value; }
+            public List<global::PlayerIOClient.Internal.identifier136.identifier152> ClientInfo { get => clientInfo; set => clientInfo = value; }
 
-            public void Serialize(PlayerIOClient.Internal.MPB.ISerializationContext writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (GameId != null) {
                     writer.WriteTag( 1, PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited );
@@ -251,7 +252,7 @@ namespace PlayerIOClient.Internal {
                 }
             }
 
-            public void Deserialize(PlayerIOClient.Internal.MPB.IDeserializationContext reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int num; PlayerIOClient.Internal.MPB.SerializationWireType type;
                 while (reader.ReadHeader(out num, out type)) {
@@ -297,9 +298,9 @@ namespace PlayerIOClient.Internal {
                         case 6: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
                                 if (ClientInfo == null) {
-                                    ClientInfo = new List<global::PlayerIOClient.Internal.CallProtocol.ClientInfo>();
+                                    ClientInfo = new List<global::PlayerIOClient.Internal.identifier136.identifier152>();
                                 }
-                                ClientInfo.Add( reader.ReadMessage<global::PlayerIOClient.Internal.CallProtocol.ClientInfo>( new global::PlayerIOClient.Internal.CallProtocol.ClientInfo() ) );
+                                ClientInfo.Add( reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier152>( new global::PlayerIOClient.Internal.identifier136.identifier152() ) );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 6, "ClientInfo" ); }
                             break;
@@ -379,7 +380,7 @@ namespace PlayerIOClient.Internal {
                     SteamSessionTicket = SteamSessionTicket,
                     PlayerInsightSegments = PlayerInsightSegments,
                     ClientAPI = ClientAPI,
-                    ClientInfo = PlayerIOClient.Internal.ClientInfo.Convert( ClientInfo )
+                    ClientInfo = PlayerIOClient.Internal.identifier864.Convert( ClientInfo )
                 } ));
             }
 
@@ -399,7 +400,7 @@ namespace PlayerIOClient.Internal {
                         SteamSessionTicket = SteamSessionTicket,
                         PlayerInsightSegments = PlayerInsightSegments,
                         ClientAPI = ClientAPI,
-                        ClientInfo = PlayerIOClient.Internal.ClientInfo.Convert( ClientInfo )
+                        ClientInfo = PlayerIOClient.Internal.identifier864.Convert( ClientInfo )
                     }, new Callback<SingleSignOnResponse>( success ), onError );
                 } else {
                     throw new Exception( "Caller already in use" );
@@ -426,7 +427,7 @@ namespace PlayerIOClient.Internal {
             private bool showBranding;
             private string gameFSRedirectMap;
             private string partnerId;
-            private global::PlayerIOClient.Internal.CallProtocol.PlayerInsightState playerInsightState;
+            private global::PlayerIOClient.Internal.identifier136.identifier162 playerInsightState;
             public string AuthToken { get => authToken; set => authToken = value; }
             public string UserId { get => userId; set => userId = value; }
             public bool ShowBranding { get => showBranding; set => showBranding = value; }
@@ -435,9 +436,9 @@ namespace PlayerIOClient.Internal {
             /// <summary>
             /// State for Player Insight
             /// </summary>
-            public global::PlayerIOClient.Internal.CallProtocol.PlayerInsightState PlayerInsightState { get => playerInsightState; set => playerInsightState = value; }
+            public global::PlayerIOClient.Internal.identifier136.identifier162 PlayerInsightState { get => playerInsightState; set => playerInsightState = value; }
 
-            public void Serialize(PlayerIOClient.Internal.MPB.ISerializationContext writer, object sizeCacheId)
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
                 if (AuthToken != null) {
                     writer.WriteTag( 1, PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited );
@@ -465,7 +466,7 @@ namespace PlayerIOClient.Internal {
                 }
             }
 
-            public void Deserialize(PlayerIOClient.Internal.MPB.IDeserializationContext reader)
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int num; PlayerIOClient.Internal.MPB.SerializationWireType type;
                 while (reader.ReadHeader(out num, out type)) {
@@ -507,7 +508,7 @@ namespace PlayerIOClient.Internal {
                         }
                         case 6: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
-                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.CallProtocol.PlayerInsightState>( new global::PlayerIOClient.Internal.CallProtocol.PlayerInsightState() );
+                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier162>( new global::PlayerIOClient.Internal.identifier136.identifier162() );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 6, "PlayerInsightState" ); }
                             break;

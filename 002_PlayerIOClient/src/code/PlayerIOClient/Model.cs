@@ -7,8 +7,11 @@ using PlayerIOClient.Internal.MPB;
 //---------------------------------
 
 namespace PlayerIOClient.Internal {
+	using Runtime = identifier136;
+	using WireFormat = MPB.MessageSize;
+	using Serializer = MPB.ProtocolErrors;
 	
-	public abstract partial class Runtime {
+	public abstract partial class identifier136 {
 		
 		public abstract class GetCoins<T> {
 			public Runtime Channel;
@@ -18,10 +21,10 @@ namespace PlayerIOClient.Internal {
 			public uint Page;
 			public uint PageSize;
 			
-			public abstract T Convert(Runtime.getCoinsOutput output);
+			public abstract T Convert(Runtime.ReadPaymentHistoryOutput output);
 			
 			public T Call() {
-				return Convert(Channel.Call<Runtime.getCoinsInput, Runtime.getCoinsOutput, PlayerIOError>(160, new Runtime.getCoinsInput(){
+				return Convert(Channel.Call<Runtime.ReadPaymentHistoryArgs, Runtime.ReadPaymentHistoryOutput, PlayerIOError>(160, new Runtime.ReadPaymentHistoryArgs(){
 				    Page=Page, PageSize=PageSize
 				  }));
 			}
@@ -30,7 +33,7 @@ namespace PlayerIOClient.Internal {
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					Channel.Call<Runtime.getCoinsInput, Runtime.getCoinsOutput, PlayerIOError>(160, new Runtime.getCoinsInput(){
+					Channel.Call<Runtime.ReadPaymentHistoryArgs, Runtime.ReadPaymentHistoryOutput, PlayerIOError>(160, new Runtime.ReadPaymentHistoryArgs(){
 					    Page=Page, PageSize=PageSize
 					  }
 					, success, onError);
@@ -38,7 +41,7 @@ namespace PlayerIOClient.Internal {
 					throw new Exception("Caller already in use");
 			}
 			
-			private void success(Runtime.getCoinsOutput output) {
+			private void success(Runtime.ReadPaymentHistoryOutput output) {
 				T packed = Convert(output);
 				if(onSuccess != null) onSuccess(packed);
 			}
@@ -88,8 +91,8 @@ namespace PlayerIOClient.Internal {
 		}
 		
 		public class getVaultVersionOutput : PlayerIOClient.Internal.MPB.Message {
-			private PlayerIOClient.Internal.Runtime.VaultContents _VaultContents;
-			public PlayerIOClient.Internal.Runtime.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
+			private PlayerIOClient.Internal.identifier136.VaultContents _VaultContents;
+			public PlayerIOClient.Internal.identifier136.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (VaultContents != null) {
@@ -105,7 +108,7 @@ namespace PlayerIOClient.Internal {
 					switch (field) {
 					case 1: 
 						if(type == WireType.LengthDelimited)
-							VaultContents = (PlayerIOClient.Internal.Runtime.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.Runtime.VaultContents());
+							VaultContents = (PlayerIOClient.Internal.identifier136.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.VaultContents());
 						else
 							throw new Serializer.MissingFieldException(1, "VaultContents");
 						continue;
@@ -135,8 +138,8 @@ namespace PlayerIOClient.Internal {
 			private int _Coins;
 			public int Coins { get { return _Coins; } set { _Coins = value; } }
 			
-			private List<PlayerIOClient.Internal.Runtime.VaultItem> _Items;
-			public List<PlayerIOClient.Internal.Runtime.VaultItem> Items { get { return _Items; } set { _Items = value; } }
+			private List<PlayerIOClient.Internal.identifier136.VaultItem> _Items;
+			public List<PlayerIOClient.Internal.identifier136.VaultItem> Items { get { return _Items; } set { _Items = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (Version != null) {
@@ -148,7 +151,7 @@ namespace PlayerIOClient.Internal {
 						writer.WriteInt32(Coins);
 				}
 				if (Items != null && Items.Count > 0) {
-					foreach(PlayerIOClient.Internal.Runtime.VaultItem p in Items){
+					foreach(PlayerIOClient.Internal.identifier136.VaultItem p in Items){
 						if(p != null) {
 						  writer.WriteTag(3, WireType.LengthDelimited);
 						  writer.WriteMessage(p, sizeCacheId);
@@ -176,8 +179,8 @@ namespace PlayerIOClient.Internal {
 						continue;
 					case 3: 
 						if(type == WireType.LengthDelimited) {
-							if (Items == null) Items = new List<PlayerIOClient.Internal.Runtime.VaultItem>();
-							Items.Add((PlayerIOClient.Internal.Runtime.VaultItem)reader.ReadMessage(new PlayerIOClient.Internal.Runtime.VaultItem()));
+							if (Items == null) Items = new List<PlayerIOClient.Internal.identifier136.VaultItem>();
+							Items.Add((PlayerIOClient.Internal.identifier136.VaultItem)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.VaultItem()));
 						} else
 							throw new Serializer.MissingFieldException(3, "Items");
 						continue;
@@ -198,7 +201,7 @@ namespace PlayerIOClient.Internal {
 					totalSize += WireFormat.GetTagSize(2) + WireFormat.GetInt32Size(Coins);
 				}
 				if (Items != null && Items.Count > 0) {
-					foreach (PlayerIOClient.Internal.Runtime.VaultItem p in Items) {
+					foreach (PlayerIOClient.Internal.identifier136.VaultItem p in Items) {
 					  if(p != null) totalSize += WireFormat.GetTagSize(3) + WireFormat.GetMessageSize(p, sizeCacheId);
 					}
 				}
@@ -218,8 +221,8 @@ namespace PlayerIOClient.Internal {
 			private long _PurchaseDate;
 			public long PurchaseDate { get { return _PurchaseDate; } set { _PurchaseDate = value; } }
 			
-			private List<PlayerIOClient.Internal.Runtime.DatabaseProperty> _Properties;
-			public List<PlayerIOClient.Internal.Runtime.DatabaseProperty> Properties { get { return _Properties; } set { _Properties = value; } }
+			private List<PlayerIOClient.Internal.identifier136.ObjectProperty> _Properties;
+			public List<PlayerIOClient.Internal.identifier136.ObjectProperty> Properties { get { return _Properties; } set { _Properties = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (Id != null) {
@@ -235,7 +238,7 @@ namespace PlayerIOClient.Internal {
 						writer.WriteInt64(PurchaseDate);
 				}
 				if (Properties != null && Properties.Count > 0) {
-					foreach(PlayerIOClient.Internal.Runtime.DatabaseProperty p in Properties){
+					foreach(PlayerIOClient.Internal.identifier136.ObjectProperty p in Properties){
 						if(p != null) {
 						  writer.WriteTag(4, WireType.LengthDelimited);
 						  writer.WriteMessage(p, sizeCacheId);
@@ -269,8 +272,8 @@ namespace PlayerIOClient.Internal {
 						continue;
 					case 4: 
 						if(type == WireType.LengthDelimited) {
-							if (Properties == null) Properties = new List<PlayerIOClient.Internal.Runtime.DatabaseProperty>();
-							Properties.Add((PlayerIOClient.Internal.Runtime.DatabaseProperty)reader.ReadMessage(new PlayerIOClient.Internal.Runtime.DatabaseProperty()));
+							if (Properties == null) Properties = new List<PlayerIOClient.Internal.identifier136.ObjectProperty>();
+							Properties.Add((PlayerIOClient.Internal.identifier136.ObjectProperty)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.ObjectProperty()));
 						} else
 							throw new Serializer.MissingFieldException(4, "Properties");
 						continue;
@@ -294,7 +297,7 @@ namespace PlayerIOClient.Internal {
 					totalSize += WireFormat.GetTagSize(3) + WireFormat.GetInt64Size(PurchaseDate);
 				}
 				if (Properties != null && Properties.Count > 0) {
-					foreach (PlayerIOClient.Internal.Runtime.DatabaseProperty p in Properties) {
+					foreach (PlayerIOClient.Internal.identifier136.ObjectProperty p in Properties) {
 					  if(p != null) totalSize += WireFormat.GetTagSize(4) + WireFormat.GetMessageSize(p, sizeCacheId);
 					}
 				}
@@ -389,8 +392,8 @@ namespace PlayerIOClient.Internal {
 		}
 		
 		public class GetManyItemsOutput : PlayerIOClient.Internal.MPB.Message {
-			private PlayerIOClient.Internal.Runtime.VaultContents _VaultContents;
-			public PlayerIOClient.Internal.Runtime.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
+			private PlayerIOClient.Internal.identifier136.VaultContents _VaultContents;
+			public PlayerIOClient.Internal.identifier136.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (VaultContents != null) {
@@ -406,7 +409,7 @@ namespace PlayerIOClient.Internal {
 					switch (field) {
 					case 1: 
 						if(type == WireType.LengthDelimited)
-							VaultContents = (PlayerIOClient.Internal.Runtime.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.Runtime.VaultContents());
+							VaultContents = (PlayerIOClient.Internal.identifier136.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.VaultContents());
 						else
 							throw new Serializer.MissingFieldException(1, "VaultContents");
 						continue;
@@ -522,8 +525,8 @@ namespace PlayerIOClient.Internal {
 		}
 		
 		public class SpendCoinsOutput : PlayerIOClient.Internal.MPB.Message {
-			private PlayerIOClient.Internal.Runtime.VaultContents _VaultContents;
-			public PlayerIOClient.Internal.Runtime.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
+			private PlayerIOClient.Internal.identifier136.VaultContents _VaultContents;
+			public PlayerIOClient.Internal.identifier136.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (VaultContents != null) {
@@ -539,7 +542,7 @@ namespace PlayerIOClient.Internal {
 					switch (field) {
 					case 1: 
 						if(type == WireType.LengthDelimited)
-							VaultContents = (PlayerIOClient.Internal.Runtime.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.Runtime.VaultContents());
+							VaultContents = (PlayerIOClient.Internal.identifier136.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.VaultContents());
 						else
 							throw new Serializer.MissingFieldException(1, "VaultContents");
 						continue;
@@ -656,9 +659,9 @@ namespace PlayerIOClient.Internal {
 			}
 		}
 		
-		public partial class AwardCoinsOutput : PlayerIOClient.Internal.MPB.Message {
-			private PlayerIOClient.Internal.Runtime.VaultContents _VaultContents;
-			public PlayerIOClient.Internal.Runtime.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
+		public partial class identifier385 : PlayerIOClient.Internal.MPB.Message {
+			private PlayerIOClient.Internal.identifier136.VaultContents _VaultContents;
+			public PlayerIOClient.Internal.identifier136.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (VaultContents != null) {

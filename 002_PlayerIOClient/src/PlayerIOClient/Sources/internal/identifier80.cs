@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System;
 using PlayerIOClient.Internal.MPB;
+using identifier960 = PlayerIOClient.Internal.MPB.Writer;
+using identifier961 = PlayerIOClient.Internal.MPB.Reader;
 
 namespace PlayerIOClient.Internal
 {
@@ -1069,8 +1071,8 @@ namespace PlayerIOClient.Internal
 			private int maxPlayersToMove;
 			private int waitTimeOnMigratingRooms;
 			private int waitTimeWhileRoomHasConnectingPlayers;
-			private List<identifier136.identifier717> reshardResponses;
-			private List<identifier136.identifier723> reshardStartedRooms;
+			private List<identifier136.ServerStatusMessageRunningRoom> reshardResponses;
+			private List<identifier136.ServerStatusMessageUsedResources> reshardStartedRooms;
 			private uint uintSetting1;
 			private uint uintSetting2;
 			private uint uintSetting3;

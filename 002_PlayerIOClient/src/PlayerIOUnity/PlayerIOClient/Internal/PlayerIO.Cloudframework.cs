@@ -4,10 +4,20 @@ using PlayerIOClient;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
+    using KeyValue = identifier136.identifier152;
+    using PlayerInsightState = identifier136.identifier162;
+    using ConnectArgs = identifier136.identifier143;
+    using ConnectOutput = identifier136.identifier155;
+    using PlayerIO = identifier136;
+    using MessageWrapper = MPB.IMessage;
+    using MessageStream = MPB.Writer;
+    using MessageHandler = MPB.Reader;
+    using MessageErrors = MPB.ProtocolErrors;
+    using Serializer = identifier864;
 
-	public abstract partial class PlayerIO {
+	public abstract partial class identifier136 {
 
-		public partial class PlayerInsightState : MessageWrapper {
+		public partial class identifier162 : MessageWrapper {
 
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
@@ -643,7 +653,7 @@ namespace PlayerIOClient.Internal {
 		}
 
 
-		public partial class CreateRoomArgs : MessageWrapper {
+		public partial class identifier188 : MessageWrapper {
 
 			private string roomId;
 			public string RoomId {

@@ -1,5 +1,6 @@
 namespace PlayerIOClient.Internal {
-    public abstract partial class PlayerIOChannel {
+    using PlayerIOChannel = identifier136;
+    public abstract partial class identifier136 {
         public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.IMessage {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) {
@@ -40,14 +41,14 @@ namespace PlayerIOClient.Internal {
             }
         }
         public class LoadIndexRangeOutput : PlayerIOClient.Internal.MPB.IMessage {
-            private System.Collections.Generic.List<PlayerIOChannel.BigDBObject> objects;
-            public System.Collections.Generic.List<PlayerIOChannel.BigDBObject> Objects {
+            private System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> objects;
+            public System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> Objects {
                 get { return objects; }
                 set { objects = value; }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (Objects != null && Objects.Count > 0) {
-                    foreach (PlayerIOChannel.BigDBObject item in Objects) {
+                    foreach (PlayerIOChannel.DatabaseObject item in Objects) {
                         if (item != null) {
                             writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(item, sizeCacheId);
@@ -55,7 +56,7 @@ namespace PlayerIOClient.Internal {
                     }
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int fieldNumber;
                 PlayerIOClient.Internal.MPB.WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
@@ -63,9 +64,9 @@ namespace PlayerIOClient.Internal {
                     case 1:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                             if (Objects == null) {
-                                Objects = new System.Collections.Generic.List<PlayerIOChannel.BigDBObject>();
+                                Objects = new System.Collections.Generic.List<PlayerIOChannel.DatabaseObject>();
                             }
-                            Objects.Add(reader.ReadMessage<PlayerIOChannel.BigDBObject>(new PlayerIOChannel.BigDBObject()));
+                            Objects.Add(reader.ReadMessage<PlayerIOChannel.DatabaseObject>(new PlayerIOChannel.DatabaseObject()));
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageExceptions.InvalidWireTypeException(1, "Objects");
                         }
@@ -82,7 +83,7 @@ namespace PlayerIOClient.Internal {
                 } else {
                     int size = 0;
                     if (Objects != null && Objects.Count > 0) {
-                        foreach (PlayerIOChannel.BigDBObject item in Objects) {
+                        foreach (PlayerIOChannel.DatabaseObject item in Objects) {
                             if (item != null) {
                                 size += PlayerIOClient.Internal.MPB.WireSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.WireSize.GetMessageSize(item, sizeCacheId);
                             }
@@ -147,7 +148,7 @@ namespace PlayerIOClient.Internal {
                 get { return stopIndexValue; }
                 set { stopIndexValue = value; }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (Table != null) {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(Table);
@@ -173,7 +174,7 @@ namespace PlayerIOClient.Internal {
                     }
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int fieldNumber;
                 PlayerIOClient.Internal.MPB.WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
@@ -252,9 +253,9 @@ namespace PlayerIOClient.Internal {
             private int cachedSize = 0;
         }
         public class DeleteIndexRangeOutput : PlayerIOClient.Internal.MPB.IMessage {
-            public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int fieldNumber;
                 PlayerIOClient.Internal.MPB.WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
@@ -302,9 +303,9 @@ namespace PlayerIOClient.Internal {
             private bool inUse = false;
         }
         public class LoadMyPlayerObjectArgs : PlayerIOClient.Internal.MPB.IMessage {
-            public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int fieldNumber;
                 PlayerIOClient.Internal.MPB.WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
@@ -325,25 +326,25 @@ namespace PlayerIOClient.Internal {
             private int cachedSize = 0;
         }
         public class LoadMyPlayerObjectOutput : PlayerIOClient.Internal.MPB.IMessage {
-            private PlayerIOChannel.BigDBObject playerObject;
-            public PlayerIOChannel.BigDBObject PlayerObject {
+            private PlayerIOChannel.DatabaseObject playerObject;
+            public PlayerIOChannel.DatabaseObject PlayerObject {
                 get { return playerObject; }
                 set { playerObject = value; }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (PlayerObject != null) {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteMessage(PlayerObject, sizeCacheId);
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int fieldNumber;
                 PlayerIOClient.Internal.MPB.WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
                     switch (fieldNumber) {
                     case 1:
                         if (wireType == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                            PlayerObject = reader.ReadMessage<PlayerIOChannel.BigDBObject>(new PlayerIOChannel.BigDBObject());
+                            PlayerObject = reader.ReadMessage<PlayerIOChannel.DatabaseObject>(new PlayerIOChannel.DatabaseObject());
                         } else {
                             throw new PlayerIOClient.Internal.MPB.MessageExceptions.InvalidWireTypeException(1, "PlayerObject");
                         }
@@ -405,7 +406,7 @@ namespace PlayerIOClient.Internal {
                 get { return pageSize; }
                 set { pageSize = value; }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (Page != 0u) {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.Varint);
                     writer.WriteUInt32(Page);
@@ -415,7 +416,7 @@ namespace PlayerIOClient.Internal {
                     writer.WriteUInt32(PageSize);
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int fieldNumber;
                 PlayerIOClient.Internal.MPB.WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
@@ -465,7 +466,7 @@ namespace PlayerIOClient.Internal {
                 get { return entries; }
                 set { entries = value; }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (Entries != null && Entries.Count > 0) {
                     foreach (PlayerIOChannel.PaymentHistoryEntry entry in Entries) {
                         if (entry != null) {
@@ -475,7 +476,7 @@ namespace PlayerIOClient.Internal {
                     }
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int fieldNumber;
                 PlayerIOClient.Internal.MPB.WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {
@@ -552,7 +553,7 @@ namespace PlayerIOClient.Internal {
                 get { return providerPrice; }
                 set { providerPrice = value; }
             }
-            public void Serialize(PlayerIOClient.Internal.MPB.MessageWriter writer, object sizeCacheId) {
+            public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (Amount != 0) {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.Varint);
                     writer.WriteInt32(Amount);
@@ -586,7 +587,7 @@ namespace PlayerIOClient.Internal {
                     writer.WriteString(ProviderPrice);
                 }
             }
-            public void Deserialize(PlayerIOClient.Internal.MPB.MessageReader reader) {
+            public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int fieldNumber;
                 PlayerIOClient.Internal.MPB.WireType wireType;
                 while (reader.ReadHeader(out fieldNumber, out wireType)) {

@@ -10,7 +10,7 @@ namespace PlayerIOClient.Internal
     /// <summary>
     /// Private protocol between client and server.
     /// </summary>
-    public abstract partial class Client
+    public abstract partial class identifier136
     {
         public abstract string Server { get; set; }
         

@@ -5,7 +5,14 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal;
 using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal {
-public abstract partial class MessageBase {
+    using ClientInfo = identifier136.identifier152;
+    using PlayerInsightState = identifier136.identifier162;
+    using MessageBase = identifier136;
+    using Message = MPB.IMessage;
+    using Serializer = MPB.MessageSize;
+    using ProtocolBuffer = MPB.ProtocolErrors;
+    using Utils = identifier864;
+public abstract partial class identifier136 {
 public partial class PlayerInsightTrackEventsOutput : Message {
 public int CalculateSize(object sizeCacheId) {
 	if(cachedSizeId == sizeCacheId) {
@@ -404,7 +411,7 @@ public abstract class PlayerLoginCaller <ReturnType> {
 }
 }
 }
-public partial class SimpleRegisterInput : Message {
+public partial class RegisterArgs : Message {
 string _GameId;
 string _Username;
 string _Password;

@@ -4,9 +4,15 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class ManagementUtility {
+    using RoomData = identifier136.identifier152;
+    using INETSerializable = MPB.IMessage;
+    using PBWriter = MPB.Writer;
+    using BlockParser = MPB.Reader;
+    using SizeUtility = MPB.MessageSize;
+    using IPB = MPB.ProtocolErrors;
+    public abstract partial class identifier136 {
     #region ServerStatusMessage
-    public partial class ServerStatusMessage : INETSerializable
+    public partial class identifier698 : INETSerializable
     {
         #region Properties
 public int AppDomains

@@ -2,16 +2,20 @@ using System;
 using System.Collections.Generic;
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class GeneratedChannel
+    using IDEndpointResponse = identifier136.CommerceRefreshTransactionOutput;
+    using NotificationsEndpoint = identifier136.TransactionEndpoint;
+    using KeyValuePair = identifier136.identifier152;
+    using GeneratedChannel = identifier136;
+    public abstract partial class identifier136
     {
 		/// <summary>
 		/// Subscribe to push notifications with the specified endpoints.
 		/// </summary>
-		public abstract partial class RegisterCall<T>
+		public abstract partial class CommerceRefreshTransactionCall<T>
 		{
 			public T Call ()
 			{
-				return Convert (Channel.Call <RegisterArgs, IDEndpointResponse, PlayerIOError> (216, new RegisterArgs () {
+				return Convert (Channel.Call <CommerceRefreshTransactionInput, IDEndpointResponse, PlayerIOError> (216, new CommerceRefreshTransactionInput () {
 					LastVersion = this.LastVersion,
 					Endpoints = this.Endpoints,
 				}));
@@ -25,7 +29,7 @@ namespace PlayerIOClient.Internal
 				if (!inUse) {
 					inUse = true;
 					this.onSuccess = onSuccess;
-					this.Channel.Call <RegisterArgs, IDEndpointResponse, PlayerIOError> (216, new RegisterArgs () {
+					this.Channel.Call <CommerceRefreshTransactionInput, IDEndpointResponse, PlayerIOError> (216, new CommerceRefreshTransactionInput () {
 						LastVersion = this.LastVersion,
 						Endpoints = this.Endpoints,
 					}, success, onError);

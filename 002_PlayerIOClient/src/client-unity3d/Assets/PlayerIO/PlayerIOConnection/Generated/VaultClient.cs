@@ -7,13 +7,13 @@ using PlayerIOClient.Internal;
 namespace PlayerIOClient.Internal {
 	public abstract partial class @identifier136 {
 		public partial class @identifier385:PlayerIOClient.Internal.MPB.@identifier937 {
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"VaultContents");
-						identifier386=reader.ReadMessage<identifier136.identifier361>(new identifier136.identifier361());
+						identifier386=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -63,7 +63,7 @@ namespace PlayerIOClient.Internal {
 				get{return @storeItems;}
 				set{@storeItems=(value);}
 			}
-			public void Serialize(PlayerIOClient.Internal.MPB.@identifier960 writer,object sizeCacheId){
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier389!=null&&identifier389.Count>0)
 				foreach(identifier136.identifier391 msg in identifier389){
 					if(msg!=null){
@@ -76,7 +76,7 @@ namespace PlayerIOClient.Internal {
 					writer.WriteBool(identifier390);
 				}
 			}
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
@@ -108,29 +108,29 @@ namespace PlayerIOClient.Internal {
 		}
 		public class @identifier391:PlayerIOClient.Internal.MPB.@identifier937 {
 			private string @itemKey;
-			private System.Collections.Generic.List<identifier136.identifier261>@payload;
+			private System.Collections.Generic.List<identifier136.ObjectProperty>@payload;
 			public string @identifier392{
 				get{return @itemKey;}
 				set{@itemKey=(value);}
 			}
-			public System.Collections.Generic.List<identifier136.identifier261>@identifier393{
+			public System.Collections.Generic.List<identifier136.ObjectProperty>@identifier393{
 				get{return @payload;}
 				set{@payload=(value);}
 			}
-			public void Serialize(PlayerIOClient.Internal.MPB.@identifier960 writer,object sizeCacheId){
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier392!=null){
 					writer.WriteTag(1,identifier950.LengthDelimited);
 					writer.WriteString(identifier392);
 				}
 				if(identifier393!=null&&identifier393.Count>0)
-				foreach(identifier136.identifier261 msg in identifier393){
+				foreach(identifier136.ObjectProperty msg in identifier393){
 					if(msg!=null){
 						writer.WriteTag(2,identifier950.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 			}
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
@@ -140,8 +140,8 @@ namespace PlayerIOClient.Internal {
 						break;
 					case 2:
 						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(2,"Payload");
-						if(identifier393==null) identifier393=new System.Collections.Generic.List<identifier136.identifier261>();
-						identifier393.Add(reader.ReadMessage<identifier136.identifier261>(new identifier136.identifier261()));
+						if(identifier393==null) identifier393=new System.Collections.Generic.List<identifier136.ObjectProperty>();
+						identifier393.Add(reader.ReadMessage<identifier136.ObjectProperty>(new identifier136.ObjectProperty()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -151,7 +151,7 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier392!=null) size+=identifier946.GetTagSize(1)+identifier946.GetStringSize(identifier392);
 				if(identifier393!=null&&identifier393.Count>0)
-				foreach(identifier136.identifier261 msg in identifier393)
+				foreach(identifier136.ObjectProperty msg in identifier393)
 					if(msg!=null) size+=identifier946.GetTagSize(2)+identifier946.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -161,24 +161,24 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public class @identifier394:PlayerIOClient.Internal.MPB.@identifier937 {
-			private identifier136.identifier361@vaultContents;
-			public identifier136.identifier361@identifier395{
+			private identifier136.VaultContents@vaultContents;
+			public identifier136.VaultContents@identifier395{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
-			public void Serialize(PlayerIOClient.Internal.MPB.@identifier960 writer,object sizeCacheId){
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier395!=null){
 					writer.WriteTag(1,identifier950.LengthDelimited);
 					writer.WriteMessage(identifier395,sizeCacheId);
 				}
 			}
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"VaultContents");
-						identifier395=reader.ReadMessage<identifier136.identifier361>(new identifier136.identifier361());
+						identifier395=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -223,7 +223,7 @@ namespace PlayerIOClient.Internal {
 				get{return @items;}
 				set{@items=(value);}
 			}
-			public void Serialize(PlayerIOClient.Internal.MPB.@identifier960 writer,object sizeCacheId){
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier398!=null&&identifier398.Count>0)
 				foreach(identifier136.identifier391 msg in identifier398){
 					if(msg!=null){
@@ -232,7 +232,7 @@ namespace PlayerIOClient.Internal {
 					}
 				}
 			}
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
@@ -258,24 +258,24 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public class @identifier399:PlayerIOClient.Internal.MPB.@identifier937 {
-			private identifier136.identifier361@vaultContents;
-			public identifier136.identifier361@identifier400{
+			private identifier136.VaultContents@vaultContents;
+			public identifier136.VaultContents@identifier400{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
-			public void Serialize(PlayerIOClient.Internal.MPB.@identifier960 writer,object sizeCacheId){
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier400!=null){
 					writer.WriteTag(1,identifier950.LengthDelimited);
 					writer.WriteMessage(identifier400,sizeCacheId);
 				}
 			}
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"VaultContents");
-						identifier400=reader.ReadMessage<identifier136.identifier361>(new identifier136.identifier361());
+						identifier400=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -329,7 +329,7 @@ namespace PlayerIOClient.Internal {
 				get{return @items;}
 				set{@items=(value);}
 			}
-			public void Serialize(PlayerIOClient.Internal.MPB.@identifier960 writer,object sizeCacheId){
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier403!=null){
 					writer.WriteTag(1,identifier950.LengthDelimited);
 					writer.WriteString(identifier403);
@@ -349,7 +349,7 @@ namespace PlayerIOClient.Internal {
 					}
 				}
 			}
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
@@ -393,7 +393,7 @@ namespace PlayerIOClient.Internal {
 				get{return @providerArguments;}
 				set{@providerArguments=(value);}
 			}
-			public void Serialize(PlayerIOClient.Internal.MPB.@identifier960 writer,object sizeCacheId){
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier407!=null&&identifier407.Count>0)
 				foreach(identifier136.identifier152 msg in identifier407){
 					if(msg!=null){
@@ -402,7 +402,7 @@ namespace PlayerIOClient.Internal {
 					}
 				}
 			}
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
@@ -462,7 +462,7 @@ namespace PlayerIOClient.Internal {
 				get{return @providerArguments;}
 				set{@providerArguments=(value);}
 			}
-			public void Serialize(PlayerIOClient.Internal.MPB.@identifier960 writer,object sizeCacheId){
+			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier410!=null){
 					writer.WriteTag(1,identifier950.LengthDelimited);
 					writer.WriteString(identifier410);
@@ -475,7 +475,7 @@ namespace PlayerIOClient.Internal {
 					}
 				}
 			}
-			public void Deserialize(PlayerIOClient.Internal.MPB.@identifier961 reader){
+			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.@identifier950 wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
@@ -505,14 +505,14 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public partial class @identifier412:PlayerIOClient.Internal.MPB.@identifier937 {
+		public partial class @CommerceGetProvidersOutput:PlayerIOClient.Internal.MPB.@identifier937 {
 			private System.Collections.Generic.List<identifier136.identifier152>@keyValues;
-			private identifier136.identifier361@vaultContents;
+			private identifier136.VaultContents@vaultContents;
 			public System.Collections.Generic.List<identifier136.identifier152>@identifier413{
 				get{return @keyValues;}
 				set{@keyValues=(value);}
 			}
-			public identifier136.identifier361@identifier414{
+			public identifier136.VaultContents@identifier414{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
