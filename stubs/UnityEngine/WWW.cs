@@ -1,0 +1,64 @@
+// Stand-in for the Unity engine: a web request, handed on to .NET's HttpClient; a coroutine can yield it until it is done.
+using System;
+using System.Collections;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class WWW : IDisposable
+	{
+		static readonly HttpClient client = new HttpClient();
+		volatile bool done;
+		byte[] data;
+		string failure;
+
+		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		public WWW(string url, byte[] postData, Hashtable headers)
+		{
+			this.url = url;
+			HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+			if (postData != null)
+			{
+				request.Content = new ByteArrayContent(postData);
+				request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+			}
+			if (headers != null)
+				foreach (DictionaryEntry h in headers)
+				{
+					string key = h.Key.ToString(), value = h.Value?.ToString();
+					if (request.Content != null && key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
+					{
+						request.Content.Headers.Remove(key);
+						request.Content.Headers.TryAddWithoutValidation(key, value);
+					}
+					else request.Headers.TryAddWithoutValidation(key, value);
+				}
+			_ = Send(request);
+		}
+
+		async Task Send(HttpRequestMessage request)
+		{
+			try
+			{
+				using (HttpResponseMessage response = await client.SendAsync(request))
+				{
+					data = await response.Content.ReadAsByteArrayAsync();
+					if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+				}
+			}
+			catch (Exception e) { failure = e.GetBaseException().Message; }
+			done = true;
+		}
+
+		public string url { get; private set; }
+		public bool isDone { get { return done; } }
+		public float progress { get { return done ? 1f : 0f; } }
+		public string error { get { return done ? failure : null; } }
+		public byte[] bytes { get { return done && data != null ? data : new byte[0]; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public void Dispose() { }
+	}
+}
