@@ -1,0 +1,66 @@
+namespace SharedGameData
+{
+    /// <summary>
+    /// Where an item goes on the rider. The profile keeps one item for every slot before count, saved under the
+    /// slot's lower-case name; the game iterates slots by number, so every slot has its own value.
+    /// </summary>
+    public enum SkinSlot
+    {
+        NONE = 0,
+        // Other spellings of Board, Face and Buffs: they share those slots' saved names, and come first so that
+        // loading fills both and saving keeps the value of the slot below
+        BOARD,
+        FACE,
+        BUFFS,
+        Board,
+        Bindings,
+        BoardBoots,
+        Skis,
+        Poles,
+        SkiBoots,
+        TricksBoards,
+        TricksSkis,
+        Buffs,
+        Body,
+        Outfit,
+        Ski,
+        Face,
+        Goggles,
+        Hat,
+        Helmet,
+        Boards,
+        LeftPole,
+        Swag,
+        Triangular,
+        Buff,
+        Skater,
+        Shoes,
+        Pants,
+        Sunglasses,
+        Jacket,
+        Skateboard,
+        Skier_Skis,
+        SKIER_BOARD,
+        XTRAS,
+        Destroyedboard,
+        Suspension,
+        Binding,
+        Destroyedbinding,
+        Head,
+        Hair,
+        Top,
+        Bottom,
+        Hand,
+        Feet,
+        SkierTrick,
+        BasicTrick,
+        Trick,
+        equippedTricks,
+        Ticket,
+        Resource,
+        StoreButton,
+        count,
+        // Items that go in no slot
+        UNDEFINED,
+    }
+}

@@ -1,0 +1,8 @@
+namespace SharedGameData
+{
+    public enum TournamentState
+    {
+        WaitingForMorePlayers,
+        InProgress,
+    }
+}
