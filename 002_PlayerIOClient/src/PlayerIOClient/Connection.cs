@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using PlayerIOClient.Internal;
+
+namespace PlayerIOClient
+{
+	/// <summary>
+	/// Delegate for the end of a connection
+	/// </summary>
+	public delegate void DisconnectEventHandler(object sender, string reason);
+
+	/// <summary>
+	/// A connection to a multiplayer room. It joins the room over TCP with a join key: it sends the protocol byte
+	/// (BinaryProtocol.Binary) and a "Join"(joinKey) message, and the room server answers "Joined" or
+	/// "JoinFailed"(reason). Messages then go both ways in the format of BinarySerializer. The join result, received
+	/// messages and the disconnect are queued and handed to the game on its frame loop.
+	/// </summary>
+	public class Connection
+	{
+		private static readonly ConcurrentQueue<Action> pending = new ConcurrentQueue<Action>();
+
+		public event MessageReceivedEventHandler OnMessage;
+		public event DisconnectEventHandler OnDisconnect;
+
+		public bool Connected { get; private set; }
+
+		private readonly TcpClient socket = new TcpClient();
+		private BinaryWriter writer;
+
+		internal Connection(string host, int port, string joinKey, Action<Connection> onJoined, Action<string> onJoinFailed)
+		{
+			new Thread(() => Run(host, port, joinKey, onJoined, onJoinFailed)) { IsBackground = true }.Start();
+		}
+
+		/// <summary>
+		/// Hands the join results, messages and disconnects that arrived since the last call to their handlers
+		/// </summary>
+		public static void DispatchPending()
+		{
+			Action action;
+			while (pending.TryDequeue(out action))
+			{
+				action();
+			}
+		}
+
+		public void Send(string type, params object[] parameters)
+		{
+			Send(Message.Create(type, parameters));
+		}
+
+		public void Send(Message message)
+		{
+			if (!Connected)
+			{
+				return;
+			}
+			lock (writer)
+			{
+				try
+				{
+					BinarySerializer.Write(writer, message);
+				}
+				catch (IOException)
+				{
+					// the reader sees the lost connection and reports it
+				}
+			}
+		}
+
+		public void Disconnect()
+		{
+			Connected = false;
+			socket.Close();
+		}
+
+		private void Run(string host, int port, string joinKey, Action<Connection> onJoined, Action<string> onJoinFailed)
+		{
+			BinaryReader reader;
+			try
+			{
+				socket.Connect(host, port);
+				NetworkStream stream = socket.GetStream();
+				reader = new BinaryReader(stream);
+				writer = new BinaryWriter(stream);
+				writer.Write((byte)BinaryProtocol.Binary);
+				BinarySerializer.Write(writer, Message.Create("Join", joinKey));
+				Message result = BinarySerializer.Read(reader, Message.Create);
+				if (result.Type != "Joined")
+				{
+					socket.Close();
+					pending.Enqueue(() => onJoinFailed(result.Count > 0 ? result.GetString(0) : result.Type));
+					return;
+				}
+			}
+			catch (Exception e)
+			{
+				socket.Close();
+				pending.Enqueue(() => onJoinFailed(e.Message));
+				return;
+			}
+			Connected = true;
+			pending.Enqueue(() => onJoined(this));
+			string reason;
+			try
+			{
+				while (true)
+				{
+					Message message = BinarySerializer.Read(reader, Message.Create);
+					pending.Enqueue(() => { if (OnMessage != null) OnMessage(this, message); });
+				}
+			}
+			catch (Exception e)
+			{
+				reason = Connected ? "Connection lost: " + e.Message : "Disconnected";
+			}
+			Connected = false;
+			socket.Close();
+			pending.Enqueue(() => { if (OnDisconnect != null) OnDisconnect(this, reason); });
+		}
+	}
+}

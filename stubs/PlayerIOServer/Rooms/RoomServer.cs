@@ -1,0 +1,168 @@
+// Stand-in for the Player.IO room server: accepts the client's room connections over TCP on 127.0.0.1, joins each
+// to the room that its join key names (creating the room with the handler registered for its room type) and hands
+// the room its players' messages.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using PlayerIOClient;
+using PlayerIOClient.Internal;
+
+namespace PlayerIOServer.Rooms
+{
+	public class RoomServer
+	{
+		private class JoinRequest
+		{
+			public string RoomId, RoomType, ConnectUserId;
+			public Dictionary<string, string> RoomData, JoinData;
+		}
+
+		/// <summary>The room handler of each room type, by the room type name that the client joins</summary>
+		public readonly Dictionary<string, Func<Room>> RoomTypes = new Dictionary<string, Func<Room>>
+		{
+			{ "Initialization14", () => new InitializationRoom() },
+		};
+
+		public int Port { get; private set; }
+
+		private readonly object sync = new object();
+		private readonly Dictionary<string, JoinRequest> joinKeys = new Dictionary<string, JoinRequest>();
+		private readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
+		private readonly List<TcpClient> sockets = new List<TcpClient>();
+		private TcpListener listener;
+
+		public int Start(int port)
+		{
+			listener = new TcpListener(IPAddress.Loopback, port);
+			listener.Start();
+			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			new Thread(Accept) { IsBackground = true }.Start();
+			return Port;
+		}
+
+		public void Stop()
+		{
+			listener.Stop();
+			lock (sync)
+			{
+				sockets.ForEach(s => s.Close());
+			}
+		}
+
+		/// <summary>
+		/// Issues a one-time key that joins its holder to the room roomId (a new room when null) of roomType, or
+		/// returns null when no handler serves roomType
+		/// </summary>
+		public string CreateJoinKey(string roomId, string roomType, Dictionary<string, string> roomData, Dictionary<string, string> joinData, string connectUserId)
+		{
+			if (!RoomTypes.ContainsKey(roomType))
+			{
+				return null;
+			}
+			string key = Guid.NewGuid().ToString("N");
+			lock (sync)
+			{
+				joinKeys[key] = new JoinRequest
+				{
+					RoomId = roomId ?? Guid.NewGuid().ToString("N"), RoomType = roomType, ConnectUserId = connectUserId,
+					RoomData = roomData ?? new Dictionary<string, string>(), JoinData = joinData ?? new Dictionary<string, string>(),
+				};
+			}
+			return key;
+		}
+
+		private void Accept()
+		{
+			try
+			{
+				while (true)
+				{
+					TcpClient socket = listener.AcceptTcpClient();
+					lock (sync)
+					{
+						sockets.Add(socket);
+					}
+					new Thread(() => Serve(socket)) { IsBackground = true }.Start();
+				}
+			}
+			catch (Exception)
+			{
+				// stopped
+			}
+		}
+
+		private void Serve(TcpClient socket)
+		{
+			Room room = null;
+			RoomPlayer player = null;
+			try
+			{
+				NetworkStream stream = socket.GetStream();
+				BinaryReader reader = new BinaryReader(stream);
+				if (reader.ReadByte() != (byte)BinaryProtocol.Binary)
+				{
+					return;
+				}
+				Message join = BinarySerializer.Read(reader, Message.Create);
+				player = new RoomPlayer(socket, new BinaryWriter(stream));
+				lock (sync)
+				{
+					JoinRequest request;
+					if (join.Type != "Join" || !joinKeys.Remove(join.GetString(0), out request))
+					{
+						player.Send("JoinFailed", "Unknown join key");
+						return;
+					}
+					if (!rooms.TryGetValue(request.RoomId, out room))
+					{
+						room = RoomTypes[request.RoomType]();
+						room.RoomId = request.RoomId;
+						room.RoomType = request.RoomType;
+						room.RoomData = request.RoomData;
+						rooms[room.RoomId] = room;
+					}
+					player.ConnectUserId = request.ConnectUserId;
+					player.JoinData = request.JoinData;
+					player.Send("Joined");
+					room.Players.Add(player);
+					room.UserJoined(player);
+				}
+				while (true)
+				{
+					Message message = BinarySerializer.Read(reader, Message.Create);
+					lock (sync)
+					{
+						room.GotMessage(player, message);
+					}
+				}
+			}
+			catch (IOException)
+			{
+				// the client went away
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine("Room server: connection closed after an error: " + e);
+			}
+			finally
+			{
+				socket.Close();
+				lock (sync)
+				{
+					sockets.Remove(socket);
+					if (room != null && room.Players.Remove(player))
+					{
+						room.UserLeft(player);
+						if (room.Players.Count == 0)
+						{
+							rooms.Remove(room.RoomId);
+						}
+					}
+				}
+			}
+		}
+	}
+}
