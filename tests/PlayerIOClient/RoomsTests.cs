@@ -41,7 +41,7 @@ namespace PlayerIOClientTests
 				joined = c;
 				c.OnMessage += (sender, m) => received.Add(m);
 				c.OnDisconnect += (sender, reason) => disconnect = reason;
-			}, reason => failure = reason);
+			}, error => failure = error.Message);
 			Pump(() => joined != null || failure != null);
 			return joined;
 		}

@@ -30,9 +30,9 @@ namespace PlayerIOClient
 		private readonly TcpClient socket = new TcpClient();
 		private BinaryWriter writer;
 
-		internal Connection(string host, int port, string joinKey, Action<Connection> onJoined, Action<string> onJoinFailed)
+		internal Connection(string host, int port, string joinKey, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			new Thread(() => Run(host, port, joinKey, onJoined, onJoinFailed)) { IsBackground = true }.Start();
+			new Thread(() => Run(host, port, joinKey, successCallback, errorCallback)) { IsBackground = true }.Start();
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace PlayerIOClient
 			socket.Close();
 		}
 
-		private void Run(string host, int port, string joinKey, Action<Connection> onJoined, Action<string> onJoinFailed)
+		private void Run(string host, int port, string joinKey, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 		{
 			BinaryReader reader;
 			try
@@ -92,18 +92,18 @@ namespace PlayerIOClient
 				if (result.Type != "Joined")
 				{
 					socket.Close();
-					pending.Enqueue(() => onJoinFailed(result.Count > 0 ? result.GetString(0) : result.Type));
+					pending.Enqueue(() => errorCallback(new PlayerIOError(ErrorCode.GeneralError, result.GetString(0))));
 					return;
 				}
 			}
 			catch (Exception e)
 			{
 				socket.Close();
-				pending.Enqueue(() => onJoinFailed(e.Message));
+				pending.Enqueue(() => errorCallback(new PlayerIOError(ErrorCode.GeneralError, e.Message)));
 				return;
 			}
 			Connected = true;
-			pending.Enqueue(() => onJoined(this));
+			pending.Enqueue(() => successCallback(this));
 			string reason;
 			try
 			{
