@@ -4,13 +4,25 @@ namespace PlayerIOClient.Internal
 {
 	// Where the two halves of one message (or a message and its caller) name the same field differently,
 	// the second name is joined here to the first.
-	public abstract partial class identifier136
+	public abstract partial class identifier136 : Client
 	{
 		/// <summary>The kind of value a BigDB property holds (ValueObject field 1).</summary>
 		public enum ValueType { String, Int, UInt, Long, Bool, Float, Double, ByteArray, DateTime, Array, Obj }
 
 		/// <summary>How BigDB objects are locked while they are loaded or saved.</summary>
 		public enum LoadLockType { NoLocks, LockIndividual, LockAll }
+
+		public partial class identifier143
+		{
+			public string GameId { get { return identifier144; } set { identifier144 = value; } }
+			public string ConnectionId { get { return identifier145; } set { identifier145 = value; } }
+			public string UserId { get { return identifier146; } set { identifier146 = value; } }
+			public string Auth { get { return identifier147; } set { identifier147 = value; } }
+			public string PartnerId { get { return identifier148; } set { identifier148 = value; } }
+			public List<string> PlayerInsightSegments { get { return identifier149; } set { identifier149 = value; } }
+			public string ClientAPI { get { return identifier150; } set { identifier150 = value; } }
+			public List<identifier152> ClientInfo { get { return identifier151; } set { identifier151 = value; } }
+		}
 
 		public partial class identifier188
 		{
@@ -62,6 +74,22 @@ namespace PlayerIOClient.Internal
 		{
 			public string ClusterAccessKey { get { return identifier699; } set { identifier699 = value; } }
 			public string ServerId { get { return identifier700; } set { identifier700 = value; } }
+			int tf { get { return sourceGamePort; } set { sourceGamePort = value; } }
+			int tg { get { return sourceThinkingPort; } set { sourceThinkingPort = value; } }
+			int th { get { return destinationGamePort; } set { destinationGamePort = value; } }
+			int ti { get { return destinationThinkingPort; } set { destinationThinkingPort = value; } }
+			int tj { get { return maxPlayersToMove; } set { maxPlayersToMove = value; } }
+			int tk { get { return waitTimeOnMigratingRooms; } set { waitTimeOnMigratingRooms = value; } }
+			int tl { get { return waitTimeWhileRoomHasConnectingPlayers; } set { waitTimeWhileRoomHasConnectingPlayers = value; } }
+			List<ServerStatusMessageRunningRoom> tm { get { return reshardResponses; } set { reshardResponses = value; } }
+			List<ServerStatusMessageUsedResources> tn { get { return reshardStartedRooms; } set { reshardStartedRooms = value; } }
+			uint to { get { return uintSetting1; } set { uintSetting1 = value; } }
+			uint tp { get { return uintSetting2; } set { uintSetting2 = value; } }
+			uint tq { get { return uintSetting3; } set { uintSetting3 = value; } }
+			uint tr { get { return uintSetting4; } set { uintSetting4 = value; } }
+			uint ts { get { return uintSetting5; } set { uintSetting5 = value; } }
+			uint tt { get { return uintSetting6; } set { uintSetting6 = value; } }
+			long tu { get { return longSetting; } set { longSetting = value; } }
 		}
 
 		public partial class CommerceGetProvidersOutput
@@ -97,6 +125,30 @@ namespace PlayerIOClient.Internal
 			public string GameFSRedirectMap { get { return identifier647; } set { identifier647 = value; } }
 			public string FacebookUserId { get { return identifier648; } set { identifier648 = value; } }
 			public string PartnerId { get { return identifier649; } set { identifier649 = value; } }
+		}
+		public partial class identifier409
+		{
+			public string Provider { get { return identifier410; } set { identifier410 = value; } }
+			public List<identifier152> ProviderArguments { get { return identifier411; } set { identifier411 = value; } }
+		}
+		public partial class ServerStatusMessageUsedResources
+		{
+			public uint GameId { get { return SimulationsPerSecond; } set { SimulationsPerSecond = value; } }
+			public long CodeTicks { get { return ExecutionTimeInTicks; } set { ExecutionTimeInTicks = value; } }
+			public uint ServerToClientBytesSent { get { return SimulationTime; } set { SimulationTime = value; } }
+			public uint ServerToClientBytesReceived { get { return BroadcastTime; } set { BroadcastTime = value; } }
+			public uint ServerToClientMessagesSent { get { return CallbackTime; } set { CallbackTime = value; } }
+			public uint ServerToClientMessagesReceived { get { return CallbackCalls; } set { CallbackCalls = value; } }
+			public uint ServerToWebserviceBytesSent { get { return CallbackTimeAvg; } set { CallbackTimeAvg = value; } }
+			public uint ServerToWebserviceBytesReceived { get { return CallbackTimeLast; } set { CallbackTimeLast = value; } }
+			public uint ServerToWebserviceRequests { get { return CallbackTimeMax; } set { CallbackTimeMax = value; } }
+			public uint ServerToWebserviceRequestsError { get { return CallbackTimeMin; } set { CallbackTimeMin = value; } }
+			public uint ServerToWebserviceRequestsFailed { get { return MessagesIn; } set { MessagesIn = value; } }
+			public uint ServerToWebserviceRequestsTime { get { return MessagesOut; } set { MessagesOut = value; } }
+			public uint ServerToExternalSiteBytesSent { get { return IOTasks; } set { IOTasks = value; } }
+			public uint ServerToExternalSiteBytesReceived { get { return WebCommPerSecond; } set { WebCommPerSecond = value; } }
+			public uint ServerToExternalSiteRequests { get { return DatabaseWrites; } set { DatabaseWrites = value; } }
+			public uint ServerCPUAborts { get { return DatabaseWritesUnbuffered; } set { DatabaseWritesUnbuffered = value; } }
 		}
 	}
 }

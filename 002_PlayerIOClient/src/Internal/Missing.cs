@@ -213,5 +213,35 @@ namespace PlayerIOClient.Internal
 			string[] States { get { return new string[] { StateBrowser, StateDesktop, StateIos, StateAndroid, StateMobileWeb }; } }
 			uint[] Times { get { return new uint[] { TimePlayed, PlayDuration, SpentDuration, LastMinuteUpdated, FirstMinutePlayed, LastMinutePlayed }; } }
 		}
+		/// <summary>An achievement (methods 271-280): the fields its serializer reads and writes.</summary>
+		public partial class identifier497
+		{
+			public string identifier498 { get; set; }
+			public string identifier499 { get; set; }
+			public string identifier500 { get; set; }
+			public string identifier501 { get; set; }
+			public uint identifier502 { get; set; }
+			public uint identifier503 { get; set; }
+			long ns;
+		}
+
+		/// <summary>ServerRegister arguments (method 504): the fields its serializer and caller use.</summary>
+		public partial class identifier667
+		{
+			public string identifier668 { get; set; }
+			public bool identifier669 { get; set; }
+			public List<int> identifier670 { get; set; }
+			public string identifier671 { get; set; }
+			public string identifier672 { get; set; }
+			public string identifier673 { get; set; }
+			public string identifier674 { get; set; }
+			public string identifier675 { get; set; }
+			public uint identifier676 { get; set; }
+			public uint identifier677 { get; set; }
+			public uint identifier678 { get; set; }
+			public uint identifier679 { get; set; }
+			public uint identifier680 { get; set; }
+			public uint identifier681 { get; set; }
+		}
 	}
 }

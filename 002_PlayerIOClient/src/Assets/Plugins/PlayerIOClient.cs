@@ -2,6 +2,7 @@ using pb = PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
+    using CommerceGetProvidersInput = identifier136.identifier409;
     using P2PGameNetwork = identifier136;
     using Converter = identifier864;
     public abstract partial class identifier136 {

@@ -287,7 +287,7 @@ namespace PlayerIOClient.Internal
                 }
             }
         }
-        public class SaveObjectsArgs : MPB.IBuildable
+        public class CreateObjectsInput : MPB.IBuildable
         {
             private System.Collections.Generic.List<NewDatabaseObject> objects;
             private bool loadExisting;

@@ -9,8 +9,6 @@ namespace PlayerIOClient.Internal
 {
 	public abstract partial class identifier136
 	{
-		public abstract O Call<A,O,E>(int methodId,A args) where A:MPB.identifier937,new() where O:MPB.identifier937,new() where E:Exception;
-		public abstract void Call<A,O,E>(int methodId,A args,Callback<O> success,Callback<E> error) where A:MPB.identifier937,new() where O:MPB.identifier937,new() where E:Exception;
 		public void ServerHeartbeat(string clusterAccessKey,string serverId,int appDomains,int serverTypes,int machineCPU,int processCPU,int memoryUsage,int avaliableMemory,int freeMemory,List<identifier136.ServerStatusMessageRunningRoom> runningRooms,List<identifier136.ServerStatusMessageUsedResources> usedResources,uint aPIRequests,uint aPIRequestsError,uint aPIRequestsFailed,uint aPIRequestsExecuting,uint aPIRequestsQueued,uint aPIRequestsTime,long serverUnixTimeUtc,Callback<identifier136.GetLiveMetricsOutput> onSuccess,Callback<PlayerIOError> onError){
 			Callback<identifier136.GetLiveMetricsOutput> success = onSuccess==null?null:new Callback<identifier136.GetLiveMetricsOutput>(delegate(identifier136.GetLiveMetricsOutput args){onSuccess(args);});
 			identifier136.identifier698 input = new identifier136.identifier698{identifier699=clusterAccessKey,identifier700=serverId,AppDomains=appDomains,ServerTypes=serverTypes,MachineCPU=machineCPU,ProcessCPU=processCPU,MemoryUsage=memoryUsage,AvaliableMemory=avaliableMemory,FreeMemory=freeMemory,RunningRooms=runningRooms,UsedResources=usedResources,APIRequests=aPIRequests,APIRequestsError=aPIRequestsError,APIRequestsFailed=aPIRequestsFailed,APIRequestsExecuting=aPIRequestsExecuting,APIRequestsQueued=aPIRequestsQueued,APIRequestsTime=aPIRequestsTime,ServerUnixTimeUtc=serverUnixTimeUtc};
@@ -68,7 +66,7 @@ namespace PlayerIOClient.Internal
 				get{return headers["playertoken"]as string;}
 				set{headers=new System.Collections.Hashtable{{"playertoken",value}};}
 			}
-			private WWW getRequest<A>(int method,MPB.identifier937 args){
+			private WWW getRequest<A>(int method,MPB.IMessage args){
 				try{
 					byte[] payload=MPB.identifier933.Serialize(args);
 					return new WWW(endpointUrl+'/'+method,payload.Length>0?payload:new byte[1],headers);
@@ -80,7 +78,7 @@ namespace PlayerIOClient.Internal
 			public override void Call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error){
 				identifier20.Enqueue(call<A,O,E>(method,args,success,error));
 			}
-			private IEnumerator call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error) where A:MPB.identifier937,new() where O:MPB.identifier937,new() where E:Exception
+			private IEnumerator call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error) where A:MPB.IMessage,new() where O:MPB.IMessage,new() where E:Exception
 			{
 				WWW www=getRequest<A>(method,args);
 				yield return www;
@@ -119,7 +117,7 @@ namespace PlayerIOClient.Internal
 				return success;
 			}
 		}
-		public class identifier143:MPB.identifier937
+		public partial class identifier143:MPB.identifier937
 		{
 			private string _gameId;
 			private string _connectionId;

@@ -4,16 +4,16 @@ using PlayerIOClient;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-    using KeyValue = identifier136.identifier152;
-    using PlayerInsightState = identifier136.identifier162;
-    using ConnectArgs = identifier136.identifier143;
-    using ConnectOutput = identifier136.identifier155;
-    using PlayerIO = identifier136;
-    using MessageWrapper = MPB.IMessage;
-    using MessageStream = MPB.Writer;
-    using MessageHandler = MPB.Reader;
-    using MessageErrors = MPB.ProtocolErrors;
-    using Serializer = identifier864;
+	using KeyValue = identifier136.identifier152;
+	using PlayerInsightState = identifier136.identifier162;
+	using ConnectArgs = identifier136.identifier143;
+	using ConnectOutput = identifier136.identifier155;
+	using PlayerIO = identifier136;
+	using MessageWrapper = MPB.IMessage;
+	using MessageStream = MPB.Writer;
+	using MessageHandler = MPB.Reader;
+	using MessageErrors = MPB.ProtocolErrors;
+	using Serializer = identifier864;
 
 	public abstract partial class identifier136 {
 

@@ -37,13 +37,13 @@ namespace PlayerIOClient.Internal {
 			public string Reason;
 			public abstract T Convert(identifier136.identifier385 output);
 			public T Call(){
-				return Convert(Channel.Call<identifier136.identifier382,identifier136.identifier385,PlayerIOError>(172,new identifier136.identifier382{identifier383=Amount,identifier384=Reason}));
+				return Convert(Channel.Call<identifier136.AwardCoinsInput,identifier136.identifier385,PlayerIOError>(172,new identifier136.AwardCoinsInput{Amount=Amount,Reason=Reason}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier136.identifier382,identifier136.identifier385,PlayerIOError>(172,new identifier136.identifier382{identifier383=Amount,identifier384=Reason},success,onError);
+					Channel.Call<identifier136.AwardCoinsInput,identifier136.identifier385,PlayerIOError>(172,new identifier136.AwardCoinsInput{Amount=Amount,Reason=Reason},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
@@ -451,7 +451,7 @@ namespace PlayerIOClient.Internal {
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public class @identifier409:PlayerIOClient.Internal.MPB.@identifier937 {
+		public partial class @identifier409:PlayerIOClient.Internal.MPB.@identifier937 {
 			private string@provider;
 			private System.Collections.Generic.List<identifier136.identifier152>@providerArguments;
 			public string@identifier410{
