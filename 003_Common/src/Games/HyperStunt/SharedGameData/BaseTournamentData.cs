@@ -36,7 +36,7 @@ namespace SharedGameData
             playersPerBracket = gameModeData.playersPerGame;
             numberOfRounds = gameModeData.numberOfRounds;
 
-            if (numberOfRounds < 0)
+            if (numberOfRounds < 1)
             {
                 Print.Log("Error, cannot create Tournament with less than 1 round");
                 return;
