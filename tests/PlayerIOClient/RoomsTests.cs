@@ -51,7 +51,7 @@ namespace PlayerIOClientTests
 			Stopwatch watch = Stopwatch.StartNew();
 			while (!done() && watch.ElapsedMilliseconds < 5000)
 			{
-				Connection.DispatchPending();
+				UnityEngine.PlayerLoop.RunFrame();
 				Thread.Sleep(5);
 			}
 			Assert.True(done());

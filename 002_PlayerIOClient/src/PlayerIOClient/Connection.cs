@@ -4,6 +4,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using PlayerIOClient.Internal;
+using UnityEngine;
 
 namespace PlayerIOClient
 {
@@ -16,11 +17,21 @@ namespace PlayerIOClient
 	/// A connection to a multiplayer room. It joins the room over TCP with a join key: it sends the protocol byte
 	/// (BinaryProtocol.Binary) and a "Join"(joinKey) message, and the room server answers "Joined" or
 	/// "JoinFailed"(reason). Messages then go both ways in the format of BinarySerializer. The join result, received
-	/// messages and the disconnect are queued and handed to the game on its frame loop.
+	/// messages and the disconnect are queued and handed to the game on its frame loop, by a script that lives on a
+	/// hidden object from the first connection on.
 	/// </summary>
 	public class Connection
 	{
+		private class Dispatcher : MonoBehaviour
+		{
+			private void Update()
+			{
+				DispatchPending();
+			}
+		}
+
 		private static readonly ConcurrentQueue<Action> pending = new ConcurrentQueue<Action>();
+		private static Dispatcher dispatcher;
 
 		public event MessageReceivedEventHandler OnMessage;
 		public event DisconnectEventHandler OnDisconnect;
@@ -32,13 +43,19 @@ namespace PlayerIOClient
 
 		internal Connection(string host, int port, string joinKey, Callback<Connection> successCallback, Callback<PlayerIOError> errorCallback)
 		{
+			if (dispatcher == null)
+			{
+				GameObject go = new GameObject("PlayerIOConnections") { hideFlags = HideFlags.HideAndDontSave };
+				UnityEngine.Object.DontDestroyOnLoad(go);
+				dispatcher = go.AddComponent<Dispatcher>();
+			}
 			new Thread(() => Run(host, port, joinKey, successCallback, errorCallback)) { IsBackground = true }.Start();
 		}
 
 		/// <summary>
 		/// Hands the join results, messages and disconnects that arrived since the last call to their handlers
 		/// </summary>
-		public static void DispatchPending()
+		internal static void DispatchPending()
 		{
 			Action action;
 			while (pending.TryDequeue(out action))
