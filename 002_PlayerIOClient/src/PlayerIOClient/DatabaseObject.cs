@@ -18,6 +18,9 @@ namespace PlayerIOClient
 		/// <summary>The BigDB table that holds the object.</summary>
 		public string Table { get; internal set; }
 
+		/// <summary>The database the object was loaded from or created in, which saves it.</summary>
+		internal BigDB owner;
+
 		public void Set(string path, int value) { Put(this, path, value); }
 		public void Set(string path, uint value) { Put(this, path, value); }
 		public void Set(string path, long value) { Put(this, path, value); }
@@ -54,6 +57,16 @@ namespace PlayerIOClient
 		public bool Contains(string path)
 		{
 			return Find(this, path) != null;
+		}
+
+		/// <summary>Saves the object over its stored copy in BigDB.</summary>
+		public void Save() { Save(null, null); }
+
+		public void Save(Callback successCallback, Callback<PlayerIOError> errorCallback)
+		{
+			if (owner == null)
+				throw new PlayerIOError(ErrorCode.GeneralError, "The object was not loaded from or created in BigDB");
+			owner.Save(this, successCallback, errorCallback);
 		}
 
 		/// <summary>Removes every property.</summary>

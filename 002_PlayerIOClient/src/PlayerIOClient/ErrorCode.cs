@@ -9,8 +9,10 @@ namespace PlayerIOClient
 		UnknownUser = 3,
 		InvalidPassword = 4,
 		InvalidRegistrationData = 5,
-		BigDBObjectDoesNotExist = 6,
-		NotEnoughCoins = 7,
-		ItemNotInVault = 8
+		UnknownRoomType = 6,
+		BigDBObjectDoesNotExist = 7,
+		BigDBObjectAlreadyExists = 8,
+		NotEnoughCoins = 9,
+		UnknownPayVaultItem = 10
 	}
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using PlayerIOClient.Internal;
 
 [assembly: InternalsVisibleTo("Tests")]
 
@@ -11,9 +13,60 @@ namespace PlayerIOClient
 
 		public int Coins { get; internal set; }
 
-		internal PayVault()
+		readonly identifier136 channel;
+		string version;
+
+		internal PayVault(identifier136 channel = null)
 		{
+			this.channel = channel;
 			Items = new VaultItem[0];
+		}
+
+		/// <summary>Reads the coins and items from the server.</summary>
+		public void Refresh(Callback successCallback, Callback<PlayerIOError> errorCallback)
+		{
+			channel.PayVaultRefresh(version, contents => Update(contents, successCallback), errorCallback);
+		}
+
+		/// <summary>Adds coins to the vault.</summary>
+		public void Credit(uint coinAmount, string reason, Callback successCallback, Callback<PlayerIOError> errorCallback)
+		{
+			channel.PayVaultCredit(coinAmount, reason, contents => Update(contents, successCallback), errorCallback);
+		}
+
+		/// <summary>Takes coins from the vault; fails when it holds fewer.</summary>
+		public void Debit(uint coinAmount, string reason, Callback successCallback, Callback<PlayerIOError> errorCallback)
+		{
+			channel.PayVaultDebit(coinAmount, reason, contents => Update(contents, successCallback), errorCallback);
+		}
+
+		/// <summary>Buys the items with coins at their PayVault prices; the vault keeps them when storeItems is set.</summary>
+		public void Buy(bool storeItems, string[] itemKeys, Callback successCallback, Callback<PlayerIOError> errorCallback)
+		{
+			List<identifier136.identifier391> items = new List<identifier136.identifier391>();
+			foreach (string itemKey in itemKeys)
+				items.Add(new identifier136.identifier391 { identifier392 = itemKey });
+			channel.PayVaultBuy(items, storeItems, contents => Update(contents, successCallback), errorCallback);
+		}
+
+		void Update(identifier136.VaultContents contents, Callback successCallback)
+		{
+			if (contents != null)
+			{
+				version = contents.Version;
+				Coins = contents.Coins;
+				List<VaultItem> items = new List<VaultItem>();
+				if (contents.Items != null)
+					foreach (identifier136.VaultItem item in contents.Items)
+					{
+						VaultItem vaultItem = new VaultItem(item.ItemKey);
+						BigDB.Fill(vaultItem, item.Properties);
+						items.Add(vaultItem);
+					}
+				Items = items.ToArray();
+			}
+			if (successCallback != null)
+				successCallback();
 		}
 
 		public bool Has(string itemKey)
