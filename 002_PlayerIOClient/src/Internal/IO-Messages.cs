@@ -7,7 +7,6 @@ using System.Linq;
 namespace PlayerIOClient.Internal {
 	using IO = identifier136;
 	using WireFormat = MPB.WireType;
-	using SizeCalculator = MPB.MessageSize;
 	using Exceptions = MPB.ProtocolErrors;
 	using Dictionary = identifier864;
 	
