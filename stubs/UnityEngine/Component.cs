@@ -8,6 +8,9 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public Collider collider { get { return gameObject.collider; } }
+		public Camera camera { get { return gameObject.camera; } }
+		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }

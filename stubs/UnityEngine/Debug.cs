@@ -20,6 +20,10 @@ namespace UnityEngine
 		public static void LogException(Exception exception) { Write(exception, LogType.Exception); }
 		public static void LogException(Exception exception, Object context) { Write(exception, LogType.Exception); }
 		public static void Break() { }
+		public static void DrawLine(Vector3 start, Vector3 end) { }	// the lines appear in the editor's scene view only
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 
 		static void Write(object message, LogType type)
 		{

@@ -11,6 +11,12 @@ namespace UnityEngine
 	public static class PlayerLoop
 	{
 		public static float frameTime = 1f / 60f;
+		public static bool quitRequested;	// set by Application.Quit
+		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+
+		// The builder creates the scene's objects when a level of that name is loaded; their Awake and OnEnable
+		// follow once the builder has returned.
+		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
 		internal static readonly List<Object> objects = new List<Object>();
 		internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
@@ -21,7 +27,6 @@ namespace UnityEngine
 		static int holdWake;
 		internal static int loadingAssets;
 		internal static bool inFixed, inFrame;
-		internal static event Action fixedStep;	// physics checks after each FixedUpdate
 
 		const int FixedPhase = 0, UpdatePhase = 1, EndPhase = 2;
 
@@ -32,6 +37,7 @@ namespace UnityEngine
 			Time.delta = frameTime * Time.timeScale;
 			Time.now += Time.delta;
 			Time.real += frameTime;
+			Input.NextFrame();
 			StartScripts();
 			while (Time.fixedNow + Time.fixedDeltaTime <= Time.now)
 			{
@@ -39,7 +45,7 @@ namespace UnityEngine
 				inFixed = true;
 				Call("FixedUpdate");
 				Resume(FixedPhase);
-				fixedStep?.Invoke();
+				Physics.Step();
 				inFixed = false;
 			}
 			StartScripts();

@@ -9,6 +9,50 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentT;
 
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Vector3 localScale { get; set; } = Vector3.one;
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+
+		public Vector3 position
+		{
+			get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
+			set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
+		}
+
+		public Quaternion rotation
+		{
+			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
+			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+		}
+
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
+
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, p);
+			return parentT == null ? local : parentT.TransformPoint(local);
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 local = Quaternion.Inverse(localRotation) * ((parentT == null ? p : parentT.InverseTransformPoint(p)) - localPosition);
+			return new Vector3(Divide(local.x, localScale.x), Divide(local.y, localScale.y), Divide(local.z, localScale.z));
+		}
+
+		static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
+
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+
+		// Turns about an axis of this object's own space.
+		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
+
 		public Transform parent { get { return parentT; } set { SetParent(value); } }
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
@@ -22,6 +66,7 @@ namespace UnityEngine
 		}
 
 		// A path of child names separated by slashes; inactive children are found too.
+		public Transform FindChild(string name) { return Find(name); }
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -33,10 +78,17 @@ namespace UnityEngine
 			return t;
 		}
 
+		// Keeps the place in the world, as setting the parent does in the engine.
 		public void SetParent(Transform parent)
 		{
 			bool was = gameObject.activeInHierarchy;
+			Vector3 p = position, s = lossyScale;
+			Quaternion r = rotation;
 			AttachTo(parent);
+			position = p;
+			rotation = r;
+			Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
+			localScale = new Vector3(Divide(s.x, ps.x), Divide(s.y, ps.y), Divide(s.z, ps.z));
 			if (was != gameObject.activeInHierarchy) PlayerLoop.ActiveChanged(gameObject, !was);
 		}
 
@@ -47,6 +99,11 @@ namespace UnityEngine
 			if (parent != null) parent.children.Add(this);
 		}
 
-		internal void CopyLocal(Transform from) { }
+		internal void CopyLocal(Transform from)
+		{
+			localPosition = from.localPosition;
+			localRotation = from.localRotation;
+			localScale = from.localScale;
+		}
 	}
 }
