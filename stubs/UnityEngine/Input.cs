@@ -33,6 +33,20 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touchList[index]; }
 
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		public static bool GetKey(string name) { return GetKey(Key(name)); }
+
+		// The engine's key names: letters and digits as they are, arrows by direction.
+		static KeyCode Key(string name)
+		{
+			switch (name)
+			{
+				case "up": return KeyCode.UpArrow;
+				case "down": return KeyCode.DownArrow;
+				case "left": return KeyCode.LeftArrow;
+				case "right": return KeyCode.RightArrow;
+				default: return (KeyCode)System.Enum.Parse(typeof(KeyCode), name.Length == 1 && char.IsDigit(name[0]) ? "Alpha" + name : name, true);
+			}
+		}
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }

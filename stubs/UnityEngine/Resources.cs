@@ -107,8 +107,11 @@ namespace UnityEngine
 		{
 			string name = Path.GetFileName(path);
 			if (type == typeof(TextAsset)) return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = name, asset = true };
-			if (file == null) return Blank(name, type);
-			JObject data = JObject.Parse(File.ReadAllText(file));
+			return file == null ? Blank(name, type) : Read(JObject.Parse(File.ReadAllText(file)), name, type);
+		}
+
+		internal static Object Read(JObject data, string name, Type type)
+		{
 			Type declared = data["$type"] != null ? FindType((string)data["$type"]) : data["components"] != null || data["children"] != null ? typeof(GameObject) : type;
 			if (declared == typeof(GameObject)) return Prefab(data, name, null);
 			if (typeof(Component).IsAssignableFrom(declared)) return Prefab(data, name, declared);

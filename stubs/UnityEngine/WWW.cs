@@ -12,9 +12,20 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient();
 		volatile bool done;
 		byte[] data;
-		string failure;
+		string failure, key;
+		AssetBundle bundle;
 
 		public WWW(string url) : this(url, null, null) { }
+
+		WWW(string url, int version)
+		{
+			this.url = url;
+			key = url + "#" + version;
+			if (Caching.cached.TryGetValue(key, out data)) done = true;
+			else _ = Send(new HttpRequestMessage(HttpMethod.Get, url));
+		}
+
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, version); }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
@@ -47,6 +58,7 @@ namespace UnityEngine
 				{
 					data = await response.Content.ReadAsByteArrayAsync();
 					if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+					else if (key != null) lock (Caching.cached) Caching.cached[key] = data;
 				}
 			}
 			catch (Exception e) { failure = e.GetBaseException().Message; }
@@ -60,5 +72,19 @@ namespace UnityEngine
 		public byte[] bytes { get { return done && data != null ? data : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public void Dispose() { }
+
+		// The downloaded bytes read as an asset bundle; null (with an error logged) if they are not one.
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				try { return bundle ?? (bundle = done && failure == null ? new AssetBundle(bytes) : null); }
+				catch (Exception e)
+				{
+					Debug.LogError("The asset bundle '" + url + "' can't be loaded: " + e.Message);
+					return null;
+				}
+			}
+		}
 	}
 }
