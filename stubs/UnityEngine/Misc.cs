@@ -1,58 +1,9 @@
-// Stand-in for the Unity engine: the immediate-mode debug GUI and gizmos (drawn by the engine only while rendering
-// OnGUI/OnDrawGizmos, which this player never does), the clipboard, quality levels, memory figures and the bridge to
-// Android's Java classes.
+// Stand-in for the Unity engine: the bridge to Android's Java classes.
 using System;
 using System.Globalization;
 
 namespace UnityEngine
 {
-	public class GUI
-	{
-		public static Color color { get; set; } = Color.white;
-		public static bool Button(Rect position, string text) { return false; }	// nothing drawn, nothing clicked
-		public static void Label(Rect position, string text) { }
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
-	}
-
-	public sealed class Gizmos
-	{
-		public static Color color { get; set; } = Color.white;
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawIcon(Vector3 center, string name) { }
-	}
-
-	public class GUIContent
-	{
-		public string text;
-		public GUIContent(string text) { this.text = text; }
-	}
-
-	// Copies its content to the clipboard of this process.
-	public class TextEditor
-	{
-		internal static string clipboard = "";
-		public GUIContent content = new GUIContent("");
-		bool selected;
-		public void SelectAll() { selected = true; }
-		public void Copy() { if (selected) clipboard = content.text; }
-	}
-
-	public sealed class QualitySettings
-	{
-		static int level;
-		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int index) { level = index; }
-	}
-
-	// The managed heap's figures; engine-side sizes are not measured (0, as in a player without the profiler).
-	public sealed class Profiler
-	{
-		public static uint usedHeapSize { get { return (uint)GC.GetTotalMemory(false); } }
-		public static uint GetMonoUsedSize() { return (uint)GC.GetTotalMemory(false); }
-		public static uint GetMonoHeapSize() { return (uint)GC.GetGCMemoryInfo().HeapSizeBytes; }
-		public static int GetRuntimeMemorySize(Object o) { return 0; }
-	}
-
 	// Android's Java classes as far as the game reaches them: java.util.Locale, whose default is this machine's culture.
 	public class AndroidJavaObject
 	{
