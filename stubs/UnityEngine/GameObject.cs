@@ -30,7 +30,6 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return self; } internal set { self = value; } }
 		public bool activeInHierarchy { get { return self && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -103,13 +102,13 @@ namespace UnityEngine
 			return result;
 		}
 
-		// Active scene objects only; a name with slashes is a path from a root object.
+		// Active scene objects only; a name with slashes is a path (from a root object when it starts with one).
 		public static GameObject Find(string name)
 		{
 			string[] path = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject go in Scene())
 			{
-				if (go.name != path[0] || !go.activeInHierarchy || (path.Length > 1 || name.StartsWith("/")) && go.transform.parent != null) continue;
+				if (go.name != path[0] || !go.activeInHierarchy || name.StartsWith("/") && go.transform.parent != null) continue;
 				if (path.Length == 1) return go;
 				Transform t = go.transform.Find(path[1]);
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;

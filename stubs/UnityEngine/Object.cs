@@ -11,7 +11,7 @@ namespace UnityEngine
 	public class Object
 	{
 		static int lastId;
-		readonly int id = ++lastId;
+		int id = ++lastId;
 		internal bool destroyed;	// destruction done: the object compares equal to null from now on
 		internal bool asset;		// loaded from Resources (a prefab or a data asset), not part of a scene
 
@@ -37,7 +37,7 @@ namespace UnityEngine
 
 		// Destruction is done at the end of the frame (or after t seconds), as the engine does.
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) PlayerLoop.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
+		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) PlayerLoop.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.now + t)); }
 		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { if (!IsNull(obj)) obj.DestroyNow(); }
 
@@ -85,6 +85,7 @@ namespace UnityEngine
 			{
 				Object copy = (Object)original.MemberwiseClone();
 				copy.destroyed = copy.asset = false;
+				copy.id = ++lastId;
 				copy.name = original.name + "(Clone)";
 				PlayerLoop.objects.Add(copy);
 				return copy;
@@ -127,15 +128,17 @@ namespace UnityEngine
 			return go;
 		}
 
-		// The fields the engine keeps for an object: public or [SerializeField], not [NonSerialized], not static.
+		// The fields the engine keeps for an object: public or [SerializeField], not [NonSerialized], not static; all the
+		// state of the engine's own components (colliders, cameras, ...).
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			for (Type type = from.GetType(); type != null && type != typeof(Object); type = type.BaseType)
+			{
+				bool engine = type.Assembly == typeof(Object).Assembly && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour);
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
-					f.SetValue(to, CopyValue(f.GetValue(from), map));
-				}
+					if (engine || !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+						f.SetValue(to, CopyValue(f.GetValue(from), map));
+			}
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map)

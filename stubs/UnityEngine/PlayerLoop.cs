@@ -1,16 +1,20 @@
 // Stand-in for the Unity engine: the player's frame loop. A host calls RunFrame() once per frame; each frame advances
-// game time by frameTime (scaled by Time.timeScale), runs the physics steps (FixedUpdate), Start for new scripts,
-// Update, coroutines, LateUpdate, end-of-frame work (level loads) and the destructions asked for.
+// game time by a fixed frame time (scaled by Time.timeScale), so runs repeat exactly, and runs the physics steps
+// (FixedUpdate), Start for new scripts, Update, coroutines, LateUpdate, end-of-frame work (level loads) and the
+// destructions asked for.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
 {
 	public static class PlayerLoop
 	{
-		public static float frameTime = 1f / 60f;
+		// Seconds per frame; 0 (the default) follows Application.targetFrameRate, or 1/60 s while that is unset.
+		public static float frameTime;
+		static float FrameTime { get { return frameTime > 0f ? frameTime : 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60); } }
 		public static bool quitRequested;	// set by Application.Quit
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
@@ -19,7 +23,7 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
 		internal static readonly List<Object> objects = new List<Object>();
-		internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+		internal static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<AsyncOperation, Action>> endOfFrame = new List<KeyValuePair<AsyncOperation, Action>>();
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
@@ -34,9 +38,10 @@ namespace UnityEngine
 		{
 			inFrame = true;
 			Time.frameCount++;
-			Time.delta = frameTime * Time.timeScale;
+			float dt = FrameTime;
+			Time.delta = dt * Time.timeScale;
 			Time.now += Time.delta;
-			Time.real += frameTime;
+			Time.real += dt;
 			Input.NextFrame();
 			StartScripts();
 			while (Time.fixedNow + Time.fixedDeltaTime <= Time.now)
@@ -58,7 +63,10 @@ namespace UnityEngine
 		}
 
 		// Sends a message (e.g. "OnApplicationPause", true) to every running script, as the engine does for player events.
-		public static void Broadcast(string message, params object[] args) { Call(message, args); }
+		public static void Broadcast(string message, params object[] args)
+		{
+			foreach (MonoBehaviour mb in Running()) if (mb.awoken) Send(mb, message, args);
+		}
 
 		// Runs work at the end of this frame (or at once outside a frame); the operation reports when it is done.
 		internal static AsyncOperation Defer(Action work)
@@ -90,7 +98,7 @@ namespace UnityEngine
 				work.Value();
 				work.Key.done = true;
 			}
-			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
+			foreach (KeyValuePair<Object, double> d in destroyQueue.ToArray())
 				if (d.Value <= Time.now)
 				{
 					destroyQueue.Remove(d);
@@ -127,8 +135,8 @@ namespace UnityEngine
 			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
 			if (methods.TryGetValue(key, out MethodInfo found)) return found;
 			for (Type t = type; t != null && found == null && t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && !m.IsGenericMethod && m.GetParameters().Length <= 1) { found = m; break; }
+				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.Where(m => m.Name == name && !m.IsGenericMethod && m.GetParameters().Length <= 1).OrderBy(m => m.GetParameters().Length).FirstOrDefault();
 			return methods[key] = found;
 		}
 
@@ -213,7 +221,7 @@ namespace UnityEngine
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			Coroutine c = new Coroutine { owner = owner, routine = routine, method = method };

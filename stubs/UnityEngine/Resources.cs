@@ -229,7 +229,10 @@ namespace UnityEngine
 
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
-			return PlayerLoop.objects.Where(o => !o.destroyed && type.IsInstanceOfType(o)).ToArray();
+			Object[] found = PlayerLoop.objects.Where(o => !o.destroyed && type.IsInstanceOfType(o)).ToArray();
+			Array typed = Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return (Object[])typed;
 		}
 
 		public static AsyncOperation UnloadUnusedAssets() { return PlayerLoop.Defer(() => { }); }
