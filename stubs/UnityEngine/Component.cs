@@ -11,6 +11,9 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject.collider; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
+		public Renderer renderer { get { return gameObject.renderer; } }
+		public AudioSource audio { get { return gameObject.audio; } }
+		public Animation animation { get { return gameObject.animation; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }

@@ -67,57 +67,68 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 
-		Vector3[] Corners()
+		public override Bounds bounds { get { return Box.Bounds(transform, center, size); } }
+		internal override bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal) { return Box.Cast(transform, center, size, origin, direction, out distance, out normal); }
+		internal override Vector3 ClosestPoint(Vector3 p) { return Box.ClosestPoint(transform, center, size, p); }
+	}
+
+	// A terrain's surface: flat at its object's height over the terrain's size, from the object's corner.
+	public class TerrainCollider : Collider
+	{
+		Vector3 Size { get { Terrain t = GetComponent<Terrain>(); return t == null ? Vector3.zero : new Vector3(t.terrainData.size.x, 0f, t.terrainData.size.z); } }
+		Vector3 Center { get { return new Vector3(Size.x / 2f, 0f, Size.z / 2f); } }
+
+		public override Bounds bounds { get { return Box.Bounds(transform, Center, Size); } }
+		internal override bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal) { return Box.Cast(transform, Center, Size, origin, direction, out distance, out normal); }
+		internal override Vector3 ClosestPoint(Vector3 p) { return Box.ClosestPoint(transform, Center, Size, p); }
+	}
+
+	// A box in an object's own space.
+	static class Box
+	{
+		public static Bounds Bounds(Transform t, Vector3 center, Vector3 size)
 		{
 			Vector3 e = size * 0.5f;
-			Vector3[] c = new Vector3[8];
-			for (int i = 0; i < 8; i++)
-				c[i] = transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z));
-			return c;
+			Bounds b = new Bounds(t.TransformPoint(center - e), Vector3.zero);
+			for (int i = 1; i < 8; i++)
+				b.Encapsulate(t.TransformPoint(center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
+			return b;
 		}
 
-		public override Bounds bounds
+		// Slabs; a ray starting inside does not hit.
+		public static bool Cast(Transform t, Vector3 center, Vector3 size, Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
 		{
-			get
-			{
-				Vector3[] c = Corners();
-				Bounds b = new Bounds(c[0], Vector3.zero);
-				foreach (Vector3 p in c) b.Encapsulate(p);
-				return b;
-			}
-		}
-
-		// Slabs in the box's own space; a ray starting inside does not hit.
-		internal override bool Cast(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
-		{
-			Vector3 o = transform.InverseTransformPoint(origin) - center;
-			Vector3 d = transform.InverseTransformPoint(origin + direction) - center - o;
+			Vector3 o = t.InverseTransformPoint(origin) - center;
+			Vector3 d = t.InverseTransformPoint(origin + direction) - center - o;
 			Vector3 e = size * 0.5f;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			int axis = -1;
+			distance = 0f;
+			normal = Vector3.zero;
 			for (int i = 0; i < 3; i++)
 			{
 				if (Math.Abs(d[i]) < 1e-12f)
 				{
-					if (o[i] < -e[i] || o[i] > e[i]) { distance = 0f; normal = Vector3.zero; return false; }
+					if (o[i] < -e[i] || o[i] > e[i]) return false;
 					continue;
 				}
 				float t1 = (-e[i] - o[i]) / d[i], t2 = (e[i] - o[i]) / d[i];
-				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+				if (t1 > t2) { float x = t1; t1 = t2; t2 = x; }
 				if (t1 > near) { near = t1; axis = i; }
 				far = Math.Min(far, t2);
 			}
+			if (axis < 0 || near < 0f || near > far) return false;
 			distance = near;
 			Vector3 n = Vector3.zero;
-			if (axis >= 0) n[axis] = d[axis] > 0 ? -1f : 1f;
-			normal = transform.TransformDirection(n);
-			return axis >= 0 && near >= 0f && near <= far;
+			n[axis] = d[axis] > 0 ? -1f : 1f;
+			normal = t.TransformDirection(n);
+			return true;
 		}
 
-		internal override Vector3 ClosestPoint(Vector3 p)
+		public static Vector3 ClosestPoint(Transform t, Vector3 center, Vector3 size, Vector3 p)
 		{
-			Vector3 l = transform.InverseTransformPoint(p) - center, e = size * 0.5f;
-			return transform.TransformPoint(center + new Vector3(Mathf.Clamp(l.x, -e.x, e.x), Mathf.Clamp(l.y, -e.y, e.y), Mathf.Clamp(l.z, -e.z, e.z)));
+			Vector3 l = t.InverseTransformPoint(p) - center, e = size * 0.5f;
+			return t.TransformPoint(center + new Vector3(Mathf.Clamp(l.x, -e.x, e.x), Mathf.Clamp(l.y, -e.y, e.y), Mathf.Clamp(l.z, -e.z, e.z)));
 		}
 	}
 

@@ -73,6 +73,19 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public void Dispose() { }
 
+		// The downloaded image as a texture of its size (a PNG's from its header); anything else gives the engine's 8x8
+		// stand-in picture.
+		public Texture2D texture
+		{
+			get
+			{
+				byte[] b = bytes;
+				bool png = b.Length >= 24 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G';
+				return png ? new Texture2D(b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23], TextureFormat.ARGB32, false)
+					: new Texture2D(8, 8, TextureFormat.ARGB32, false);
+			}
+		}
+
 		// The downloaded bytes read as an asset bundle; null (with an error logged) if they are not one.
 		public AssetBundle assetBundle
 		{
