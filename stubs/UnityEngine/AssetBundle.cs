@@ -30,6 +30,6 @@ namespace UnityEngine
 	public sealed class Caching
 	{
 		internal static readonly Dictionary<string, byte[]> cached = new Dictionary<string, byte[]>();
-		public static bool IsVersionCached(string url, int version) { return cached.ContainsKey(url + "#" + version); }
+		public static bool IsVersionCached(string url, int version) { lock (cached) return cached.ContainsKey(url + "#" + version); }
 	}
 }

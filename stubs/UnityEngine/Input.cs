@@ -27,7 +27,7 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static Vector3 acceleration { get; private set; }
-		public static bool multiTouchEnabled { get; set; }
+		public static bool multiTouchEnabled { get; set; }	// the host says whether the device is a touch screen
 		public static string inputString { get; private set; } = "";
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
@@ -115,6 +115,16 @@ namespace UnityEngine
 		// Called by the frame loop at the start of each frame.
 		internal static void NextFrame()
 		{
+			if (multiTouchEnabled)	// a touch screen: the first finger also acts as the mouse, as in the engine
+			{
+				if (fingers.Count > 0)
+				{
+					Vector2 first = fingers.Values.First();
+					mouse = new Vector3(first.x, first.y, 0f);
+					held.Add(KeyCode.Mouse0);
+				}
+				else held.Remove(KeyCode.Mouse0);
+			}
 			down.Clear();
 			up.Clear();
 			down.UnionWith(held.Except(last));

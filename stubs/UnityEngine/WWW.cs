@@ -21,8 +21,8 @@ namespace UnityEngine
 		{
 			this.url = url;
 			key = url + "#" + version;
-			if (Caching.cached.TryGetValue(key, out data)) done = true;
-			else _ = Send(new HttpRequestMessage(HttpMethod.Get, url));
+			lock (Caching.cached) done = Caching.cached.TryGetValue(key, out data);
+			if (!done) _ = Send(new HttpRequestMessage(HttpMethod.Get, url));
 		}
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, version); }
