@@ -17,7 +17,7 @@ namespace UnityEngine
 
 		public Object() { PlayerLoop.objects.Add(this); }
 
-		string objectName;
+		string objectName = "";
 		public string name	// a component shares its GameObject's name
 		{
 			get { return this is Component c && c.gameObject != null ? c.gameObject.name : objectName; }
