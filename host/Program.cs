@@ -1,0 +1,246 @@
+// The start: does the Unity player's part for the game. It starts the stand-in Player.IO server on 127.0.0.1 (unless
+// told to use one already running) and points the client at it, registers the scenes, loads "Preloader" and runs the
+// frame loop until told to quit. Typed commands on standard input, one a line, are the touch screen, keyboard and
+// display:
+//   tap <name>               tap the active object of that name (a path with '/' also works) where it shows: its
+//                            collider's centre through the UI camera; the mouse goes down and up there over a few
+//                            frames, and the UI's own hit test decides what was hit
+//   key <KeyCode> down|up    hold or release a key (e.g. key Escape down)
+//   type <text>              type on the on-screen keyboard (\n ends the input, \b deletes a character)
+//   wait <N>                 run N frames
+//   print                    what the screen shows: its active texts and buttons
+//   quit                     quit (so does the end of the input, and the game's own Application.Quit)
+// Blank lines and lines starting with '#' are skipped.
+// Options:
+//   --server [URL]           use a server already running, its web API at URL (else PLAYERIO_API_URL, else the
+//                            client's default, 127.0.0.1:8183)
+//   --ports <api> <rooms>    the started server's ports (default 8183 8184; 0 takes a free one)
+//   --prefs <dir>            the PlayerPrefs folder (else UNITY_PLAYERPREFS_DIR)
+//   --resources <dir>        the game's Resources folder (else UNITY_RESOURCES_DIR, else the first
+//                            001_Assets/Resources above the program or the current folder)
+//   --frame-time <seconds>   game seconds per frame (default: the game's target frame rate)
+//   --pace <ms>              real milliseconds slept after each frame, so that replies from the network arrive
+//                            within the game's timeouts (default 2). With a terminal at the input, frames run in real
+//                            time and go on between commands.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using PlayerIOServer;
+using UnityEngine;
+using Debug = UnityEngine.Debug;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	public static class Program
+	{
+		// The port at which the game looks for its development server (LoginManager, RegistrationManager).
+		const int DevelopmentServerPort = 8184;
+
+		static bool realTime;
+		static int pace = 2;
+
+		public static int Main(string[] args)
+		{
+			return Run(args, Console.In, !Console.IsInputRedirected);
+		}
+
+		// Runs the game with the given options, reading commands from the input; in real time, frames also run between
+		// commands at the game's frame rate.
+		public static int Run(string[] args, TextReader input, bool inRealTime)
+		{
+			realTime = inRealTime;
+			bool external = false;
+			string url = null;
+			int apiPort = 8183, roomPort = DevelopmentServerPort;
+			for (int i = 0; i < args.Length; i++)
+			{
+				switch (args[i])
+				{
+					case "--server":
+						external = true;
+						if (i + 1 < args.Length && !args[i + 1].StartsWith("--")) url = args[++i];
+						break;
+					case "--ports":
+						apiPort = int.Parse(args[++i]);
+						roomPort = int.Parse(args[++i]);
+						break;
+					case "--prefs": PlayerPrefs.folder = args[++i]; break;
+					case "--resources": Resources.folder = args[++i]; break;
+					case "--frame-time": PlayerLoop.frameTime = float.Parse(args[++i], CultureInfo.InvariantCulture); break;
+					case "--pace": pace = int.Parse(args[++i]); break;
+					default:
+						Console.Error.WriteLine("host: unknown option " + args[i]);
+						return 2;
+				}
+			}
+
+			Server server = null;
+			if (external)
+			{
+				if (url != null) PlayerIOClient.PlayerIO.ApiUrl = url;
+			}
+			else
+			{
+				server = new Server();
+				server.Start(apiPort, roomPort);
+				PlayerIOClient.PlayerIO.ApiUrl = server.ApiUrl;
+				if (server.Rooms.Port != DevelopmentServerPort) NoDevelopmentServer();
+			}
+			Console.WriteLine("host: Player.IO web API at " + PlayerIOClient.PlayerIO.ApiUrl + (server != null ? ", rooms on 127.0.0.1:" + server.Rooms.Port : "") +
+				"; Resources " + (Resources.folder ?? "(none)") + "; PlayerPrefs " + PlayerPrefs.folder);
+
+			try
+			{
+				Scenes.Register();
+				Application.LoadLevel("Preloader");
+				Commands(input);
+			}
+			finally
+			{
+				server?.Stop();
+			}
+			return 0;
+		}
+
+		// The game joins rooms at its development server (GlobalDebugOptions, fixed port) in builds other than
+		// Release; with the rooms on another port it uses the endpoint that the web API hands out instead.
+		static void NoDevelopmentServer()
+		{
+			Type type = Scenes.GameType("GlobalDebugOptions");
+			Object options = type == null ? null : Resources.Load("GlobalDebugOptions", type);
+			if (options != null) type.GetField("DEBUG_USE_DEVELOPMENT_SERVER_ON_BUILDS").SetValue(options, false);
+		}
+
+		static void Commands(TextReader input)
+		{
+			BlockingCollection<string> lines = new BlockingCollection<string>();
+			new Thread(() =>
+			{
+				string read;
+				while ((read = input.ReadLine()) != null) lines.Add(read);
+				lines.CompleteAdding();
+			}) { IsBackground = true }.Start();
+
+			while (!PlayerLoop.quitRequested)
+			{
+				string line;
+				if (realTime)
+				{
+					while (!lines.TryTake(out line) && !lines.IsCompleted && !PlayerLoop.quitRequested) Frame();
+					if (line == null) break;
+				}
+				else if (!lines.TryTake(out line, Timeout.Infinite)) break;
+				line = line.Trim();
+				if (line.Length == 0 || line.StartsWith("#")) continue;
+				Console.WriteLine("> " + line);
+				string[] words = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+				string rest = words.Length > 1 ? words[1].Trim() : "";
+				switch (words[0])
+				{
+					case "tap": Tap(rest); break;
+					case "key": Key(rest); break;
+					case "type": Input.Type(rest.Replace("\\n", "\n").Replace("\\b", "\b")); break;
+					case "wait": Frames(int.TryParse(rest, out int n) ? n : 1); break;
+					case "print": Print(); break;
+					case "quit": Application.Quit(); break;
+					default: Console.WriteLine("host: unknown command " + words[0] + " (tap, key, type, wait, print, quit)"); break;
+				}
+			}
+			if (!PlayerLoop.quitRequested) Application.Quit();
+			foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))	// the player unloads the scene
+				if (go.transform.parent == null) Object.DestroyImmediate(go);
+		}
+
+		static void Frames(int count)
+		{
+			for (int i = 0; i < count && !PlayerLoop.quitRequested; i++) Frame();
+		}
+
+		static void Frame()
+		{
+			long start = Stopwatch.GetTimestamp();
+			try { PlayerLoop.RunFrame(); }
+			catch (Exception e) { Debug.LogException(e); }
+			if (realTime)
+			{
+				float frame = PlayerLoop.frameTime > 0f ? PlayerLoop.frameTime : 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
+				TimeSpan left = TimeSpan.FromSeconds(frame) - Stopwatch.GetElapsedTime(start);
+				if (left > TimeSpan.Zero) Thread.Sleep(left);
+			}
+			else if (pace > 0) Thread.Sleep(pace);
+		}
+
+		static void Key(string rest)
+		{
+			string[] words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length != 2 || !Enum.TryParse(words[0], true, out KeyCode key) || words[1] != "down" && words[1] != "up")
+				Console.WriteLine("host: key <KeyCode> down|up");
+			else Input.SetKey(key, words[1] == "down");
+		}
+
+		static void Tap(string name)
+		{
+			GameObject found = name.Contains('/') ? GameObject.Find(name) : null;
+			Collider target = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
+				.FirstOrDefault(c => c.enabled && (found != null ? c.gameObject == found : c.gameObject.name == name));
+			Camera camera = UiCamera();
+			if (target == null || camera == null)
+			{
+				Console.WriteLine(target == null ? "host: no active object " + name + " with a collider on the screen" : "host: no UI camera");
+				return;
+			}
+			Vector3 p = camera.WorldToScreenPoint(target.bounds.center);
+			Console.WriteLine("host: tap " + name + " at (" + p.x.ToString("0", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0", CultureInfo.InvariantCulture) + ")");
+			Input.SetMousePosition(new Vector2(p.x, p.y));
+			Frame();
+			Input.SetMouseButton(0, true);
+			Frames(2);
+			Input.SetMouseButton(0, false);
+			Frames(2);
+		}
+
+		// The camera that the UI is seen through (QUALARASystem's), else the main camera.
+		static Camera UiCamera()
+		{
+			Type type = Scenes.GameType("QUALARASystem");
+			Component system = type == null ? null : (Component)Object.FindObjectOfType(type);
+			if (system == null) return Camera.main;
+			return Member(type, "camera")?.GetValue(system) as Camera ?? system.GetComponent<Camera>();
+		}
+
+		// The most derived public instance property of that name.
+		static PropertyInfo Member(Type type, string name)
+		{
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				PropertyInfo p = t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (p != null) return p;
+			}
+			return null;
+		}
+
+		// The active texts and buttons on the screen, in the order they were made.
+		static void Print()
+		{
+			Console.WriteLine("-- screen at frame " + Time.frameCount + ", level " + Application.loadedLevelName);
+			Type text = Scenes.GameType("QUALARAText"), button = Scenes.GameType("QUALARAButton");
+			if (text == null || button == null)
+			{
+				Console.WriteLine("host: QUALARAText and QUALARAButton are not in the build yet; nothing can show");
+				return;
+			}
+			PropertyInfo value = Member(text, "text");
+			foreach (Behaviour t in Object.FindObjectsOfType(text).Cast<Behaviour>().Where(b => b.enabled))
+				Console.WriteLine("text   " + t.name + ": " + value.GetValue(t));
+			foreach (Behaviour b in Object.FindObjectsOfType(button).Cast<Behaviour>().Where(b => b.enabled))
+				Console.WriteLine("button " + b.name);
+			Console.WriteLine("--");
+		}
+	}
+}

@@ -1,0 +1,82 @@
+// The scenes that the game loads by name, built in code as the player's scene files would hold them: the preloader
+// with the self-contained singletons, the main scene with the game, and each level with the race manager on one plain
+// ground. Components are the game's own classes, found by name in its assembly; one not yet in the build is left out
+// with a note, so the start runs with whatever the build holds.
+using System;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	public static class Scenes
+	{
+		// The levels that the mountains (rawLevelName) and the debug menu load.
+		public static readonly string[] Levels = { "New_Level01", "New_Level02", "New_Level03", "New_Level04", "New_Level05" };
+
+		public static void Register()
+		{
+			PlayerLoop.RegisterScene("Preloader", BuildPreloader);
+			PlayerLoop.RegisterScene("Main", BuildMain);
+			foreach (string level in Levels) PlayerLoop.RegisterScene(level, BuildLevel);
+		}
+
+		// A class of the game, by name; null while it is not in the build.
+		public static Type GameType(string name)
+		{
+			return Type.GetType(name + ", Assembly-CSharp");
+		}
+
+		static void BuildPreloader()
+		{
+			LinkAssets(Add("Preloader", "GooglePlayObbPreloader"));
+			Add("FocusHandler", "FocusHandler");
+			Add("AnalyticsManager", "AnalyticsManager");
+			Add("DebugMenuSpawner", "DebugMenuSpawner");
+		}
+
+		static void BuildMain()
+		{
+			Add("Game", "Game", "PreseedManager");
+		}
+
+		// The race manager and the objects it looks up by name; the art is one flat ground centred on the start.
+		static void BuildLevel()
+		{
+			GameObject ground = new GameObject("Terrain");
+			Terrain terrain = ground.AddComponent<Terrain>();
+			ground.AddComponent<TerrainCollider>();
+			ground.transform.position = new Vector3(-terrain.terrainData.size.x / 2f, 0f, -terrain.terrainData.size.z / 2f);
+			GameObject spawns = new GameObject("Spawn Points");
+			GameObject spawn = new GameObject("Spawn Point");
+			spawn.transform.parent = spawns.transform;
+			spawn.transform.position = new Vector3(0f, 1f, 0f);
+			new GameObject("_OOBSplines");
+			new GameObject("_DownHillSplines");
+			new GameObject("_Respawns");
+			Add("RaceManager", "RaceManager");
+		}
+
+		// A root object carrying the named components of the game.
+		static GameObject Add(string name, params string[] components)
+		{
+			GameObject go = new GameObject(name);
+			foreach (string c in components)
+			{
+				Type type = GameType(c);
+				if (type == null) Console.WriteLine("host: " + c + " is not in the build yet; scene object " + name + " goes without it");
+				else if (go.GetComponent(type) == null) go.AddComponent(type);
+			}
+			return go;
+		}
+
+		// The scene's links to data assets (ScriptableObject fields), loaded from Resources by their class name.
+		static void LinkAssets(GameObject go)
+		{
+			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+				foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+					if (typeof(ScriptableObject).IsAssignableFrom(f.FieldType) && (Object)f.GetValue(mb) == null)
+						f.SetValue(mb, Resources.Load(f.FieldType.Name, f.FieldType));
+		}
+	}
+}
