@@ -19,6 +19,7 @@
 //   --resources <dir>        the game's Resources folder (else UNITY_RESOURCES_DIR, else the first
 //                            001_Assets/Resources above the program or the current folder)
 //   --frame-time <seconds>   game seconds per frame (default: the game's target frame rate)
+//   --touch                  the device is a touch screen (taps are touches; else a mouse)
 //   --pace <ms>              real milliseconds slept after each frame, so that replies from the network arrive
 //                            within the game's timeouts (default 2). With a terminal at the input, frames run in real
 //                            time and go on between commands.
@@ -74,6 +75,7 @@ namespace Host
 					case "--resources": Resources.folder = args[++i]; break;
 					case "--frame-time": PlayerLoop.frameTime = float.Parse(args[++i], CultureInfo.InvariantCulture); break;
 					case "--pace": pace = int.Parse(args[++i]); break;
+					case "--touch": Input.multiTouchEnabled = true; break;
 					default:
 						Console.Error.WriteLine("host: unknown option " + args[i]);
 						return 2;
@@ -197,11 +199,14 @@ namespace Host
 			}
 			Vector3 p = camera.WorldToScreenPoint(target.bounds.center);
 			Console.WriteLine("host: tap " + name + " at (" + p.x.ToString("0", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0", CultureInfo.InvariantCulture) + ")");
-			Input.SetMousePosition(new Vector2(p.x, p.y));
+			Vector2 at = new Vector2(p.x, p.y);
+			Input.SetMousePosition(at);
 			Frame();
-			Input.SetMouseButton(0, true);
+			if (Input.multiTouchEnabled) Input.SetTouch(0, at);
+			else Input.SetMouseButton(0, true);
 			Frames(2);
-			Input.SetMouseButton(0, false);
+			if (Input.multiTouchEnabled) Input.EndTouch(0);
+			else Input.SetMouseButton(0, false);
 			Frames(2);
 		}
 
