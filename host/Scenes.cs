@@ -5,7 +5,6 @@
 using System;
 using System.Reflection;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -29,7 +28,9 @@ namespace Host
 
 		static void BuildPreloader()
 		{
-			LinkAssets(Add("Preloader", "GooglePlayObbPreloader"));
+			GameObject preloader = Add("Preloader", "GooglePlayObbPreloader");
+			Link(preloader, "GooglePlayObbPreloader", "hardLinkToAvoidCrash", "QUALARASystemOptions",
+				"localizedStringAssetFile", "NonSync/LocalizedStrings", "globalLocalizedStringAssetFile", "NonSync/GlobalLocalizedStringData");
 			Add("FocusHandler", "FocusHandler");
 			Add("AnalyticsManager", "AnalyticsManager");
 			Add("DebugMenuSpawner", "DebugMenuSpawner");
@@ -70,13 +71,17 @@ namespace Host
 			return go;
 		}
 
-		// The scene's links to data assets (ScriptableObject fields), loaded from Resources by their class name.
-		static void LinkAssets(GameObject go)
+		// The scene's links from a component's fields to data assets in Resources.
+		static void Link(GameObject go, string component, params string[] fieldsAndPaths)
 		{
-			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-				foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-					if (typeof(ScriptableObject).IsAssignableFrom(f.FieldType) && (Object)f.GetValue(mb) == null)
-						f.SetValue(mb, Resources.Load(f.FieldType.Name, f.FieldType));
+			Type type = GameType(component);
+			Component c = type == null ? null : go.GetComponent(type);
+			if (c == null) return;
+			for (int i = 0; i < fieldsAndPaths.Length; i += 2)
+			{
+				FieldInfo f = type.GetField(fieldsAndPaths[i]);
+				f.SetValue(c, Resources.Load(fieldsAndPaths[i + 1], f.FieldType));
+			}
 		}
 	}
 }
