@@ -14,6 +14,7 @@ namespace HostTests
 			string prefs = Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
 			StringWriter output = new StringWriter();
 			TextWriter console = Console.Out;
+			string apiUrl = PlayerIOClient.PlayerIO.ApiUrl;
 			Console.SetOut(output);
 			try
 			{
@@ -23,6 +24,7 @@ namespace HostTests
 			finally
 			{
 				Console.SetOut(console);
+				PlayerIOClient.PlayerIO.ApiUrl = apiUrl;
 				PlayerLoop.quitRequested = false;
 				if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
 			}
