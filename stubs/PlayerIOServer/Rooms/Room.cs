@@ -9,6 +9,7 @@ namespace PlayerIOServer.Rooms
 		public string RoomId { get; internal set; }
 		public string RoomType { get; internal set; }
 		public Dictionary<string, string> RoomData { get; internal set; }
+		public RoomStore Store { get; internal set; }
 		public readonly List<RoomPlayer> Players = new List<RoomPlayer>();
 
 		/// <summary>Called when a player has joined (it is already in Players)</summary>

@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using System.Threading;
 using PlayerIOClient;
 using PlayerIOClient.Internal;
+using SharedGameData;
 
 namespace PlayerIOServer.Rooms
 {
@@ -24,7 +25,15 @@ namespace PlayerIOServer.Rooms
 		public readonly Dictionary<string, Func<Room>> RoomTypes = new Dictionary<string, Func<Room>>
 		{
 			{ "Initialization14", () => new InitializationRoom() },
+			{ "Registration14", () => new RegistrationRoom() },
+			{ "Lobby14", () => new LobbyRoom() },
+			{ "Admin14", () => new AdminRoom() },
+			{ "SingleEliminationOnly14", () => new TournamentRoom(RoomType.SingleEliminationOnly) },
+			{ "MergingBrackets14", () => new TournamentRoom(RoomType.MergingBrackets) },
 		};
+
+		/// <summary>The stored data that the rooms read and change</summary>
+		public RoomStore Store = new RoomStore();
 
 		public int Port { get; private set; }
 
@@ -122,6 +131,7 @@ namespace PlayerIOServer.Rooms
 						room.RoomId = request.RoomId;
 						room.RoomType = request.RoomType;
 						room.RoomData = request.RoomData;
+						room.Store = Store;
 						rooms[room.RoomId] = room;
 					}
 					player.ConnectUserId = request.ConnectUserId;
