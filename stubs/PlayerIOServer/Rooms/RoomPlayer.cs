@@ -1,4 +1,5 @@
 // Stand-in for the Player.IO room server: one connection joined to a room, with the state that came with its join key.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
@@ -34,7 +35,7 @@ namespace PlayerIOServer.Rooms
 				{
 					BinarySerializer.Write(writer, message);
 				}
-				catch (IOException)
+				catch (Exception e) when (e is IOException || e is ObjectDisposedException)
 				{
 					// the player's reader sees the lost connection and leaves the room
 				}

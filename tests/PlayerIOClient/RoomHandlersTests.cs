@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using PlayerIOClient;
+using PlayerIOServer.Rooms;
+using SharedGameData;
+using Xunit;
+
+namespace PlayerIOClientTests
+{
+	public class RoomHandlersTests : IDisposable
+	{
+		private readonly RoomServer server = new RoomServer();
+
+		public RoomHandlersTests()
+		{
+			server.Start(0);
+		}
+
+		public void Dispose()
+		{
+			server.Stop();
+		}
+
+		private Connection Join(string roomType, string userId, List<Message> received, string roomId = null)
+		{
+			Connection joined = null;
+			new Connection("127.0.0.1", server.Port, server.CreateJoinKey(roomId, roomType, null, null, userId), c =>
+			{
+				joined = c;
+				c.OnMessage += (sender, m) => received.Add(m);
+			}, error => { });
+			Pump(() => joined != null);
+			return joined;
+		}
+
+		private static void Pump(Func<bool> done)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!done() && watch.ElapsedMilliseconds < 5000)
+			{
+				UnityEngine.PlayerLoop.RunFrame();
+				Thread.Sleep(5);
+			}
+			Assert.True(done());
+		}
+
+		// Sends a request and waits for its one reply
+		private static Message Ask(Connection connection, List<Message> received, string type, params object[] values)
+		{
+			received.Clear();
+			connection.Send(type, values);
+			Pump(() => received.Count == 1);
+			return received[0];
+		}
+
+		private void StoreProfile(string userId, Action<SecureProfileData> change)
+		{
+			SecureProfileData profile = server.Store.LoadProfile(userId);
+			change(profile);
+			server.Store.SaveProfile(userId, profile);
+		}
+
+		[Fact]
+		public void RegistrationLooksUpFacebookAccountsByTheirProfiles()
+		{
+			StoreProfile("simpleAnna", p => p.facebookId = "fb-anna");
+			List<Message> received = new List<Message>();
+			Connection connection = Join("Registration14", "anonymous", received);
+			Assert.Equal("AccountAlreadyExists", Ask(connection, received, "LookupFacebook", "fb-anna").Type);
+			Assert.Equal("AccountDoesNotExist", Ask(connection, received, "LookupFacebook", "fb-bob").Type);
+		}
+
+		[Fact]
+		public void IncrementStatSpendsAStatPointOnlyWhenThereIsOne()
+		{
+			StoreProfile("simpleAnna", p => p.statPoints = 1);
+			List<Message> received = new List<Message>();
+			Connection connection = Join("Lobby14", "simpleAnna", received);
+
+			Message reply = Ask(connection, received, "IncrementStat", (int)Stat.Speed, 1f);
+			Assert.Equal("StatUpdated", reply.Type);
+			SecureProfileData profile = server.Store.LoadProfile("simpleAnna");
+			Assert.Equal(0, profile.statPoints);
+			Assert.Equal(1f, profile.stats.GetNative(Stat.Speed));
+
+			Assert.Equal("Error", Ask(connection, received, "IncrementStat", (int)Stat.Speed, 1f).Type);
+			Assert.Equal(1f, server.Store.LoadProfile("simpleAnna").stats.GetNative(Stat.Speed));
+		}
+
+		[Fact]
+		public void CompetitionTakesATicketAndARunOnATicketSetsTheBestTime()
+		{
+			DateTime today = DateTime.UtcNow.AddHours(-8).Date;
+			StoreProfile("simpleAnna", p => { p.ticketDate = today; p.dailyTickets = 1; p.purchasedTickets = 0; });
+			List<Message> received = new List<Message>();
+			Connection connection = Join("Lobby14", "simpleAnna", received);
+
+			CompetitionData run = new CompetitionData { startTime = DateTime.UtcNow.AddMinutes(-2), raceTime = TimeSpan.FromSeconds(75) };
+			Assert.Equal("InvalidData", Ask(connection, received, "SubmitCompetitionRun", run.WriteToBytes()).Type);
+
+			Assert.NotEqual("Error", Ask(connection, received, "AttemptToSpendTicket").Type);
+			Assert.Equal("Error", Ask(connection, received, "AttemptToSpendTicket").Type);
+			Assert.Equal(0, server.Store.LoadProfile("simpleAnna").GetTickets(2));
+
+			Message reply = Ask(connection, received, "SubmitCompetitionRun", run.WriteToBytes());
+			Assert.Equal("UpdatedBestTime", reply.Type);
+			CompetitorBestTime best = new CompetitorBestTime();
+			best.ReadFromBytes(reply.GetByteArray(2));
+			Assert.Equal("simpleAnna", best.playerId);
+			Assert.Equal(run.raceTime, best.raceTime);
+			Assert.True(server.Store.LoadProfile("simpleAnna").xp > 0);
+		}
+
+		[Fact]
+		public void GameRoomPlaysMovesInTurnAndMutedPlayersCannotChat()
+		{
+			List<Message> anna = new List<Message>(), bob = new List<Message>(), admin = new List<Message>();
+			Connection annaConnection = Join("SingleEliminationOnly14", "simpleAnna", anna, "tourney");
+			Connection bobConnection = Join("SingleEliminationOnly14", "simpleBob", bob, "tourney");
+			Pump(() => bob.Exists(m => m.Type == "TOURNEY_MSG_SetState") && anna.Exists(m => m.Type == "TOURNEY_MSG_SetState"));
+			SingleEliminationTournamentData tournament = BaseData.CreateFromBytes<SingleEliminationTournamentData>(bob.Find(m => m.Type == "TOURNEY_MSG_SetTournamentData").GetByteArray(0));
+			Assert.Equal(2, tournament.GetNumberOfPlayers());
+			string transmitId = tournament.GetTransmitIDForPlayer("simpleBob");
+
+			// Bob is second: his move is refused with the game as it stands; Anna's is played for both
+			Message refused = Ask(bobConnection, bob, "GAME_MSG_MakeMove", transmitId, 1, 1);
+			Assert.Equal("GAME_MSG_SetGameData", refused.Type);
+			Assert.Equal(BoardSlot.Blank, BaseData.CreateFromBytes<GameData>(refused.GetByteArray(1)).board[1, 1]);
+			bob.Clear();
+			Message played = Ask(annaConnection, anna, "GAME_MSG_MakeMove", transmitId, 1, 1);
+			Pump(() => bob.Count == 1);
+			Assert.Equal("GAME_MSG_SetBoardSlot", played.Type);
+			Assert.Equal(new object[] { transmitId, 1, 1, 1, 1 }, new object[] { played[0], played[1], played[2], played[3], played[4] });
+			Assert.Equal("GAME_MSG_SetBoardSlot", bob[0].Type);
+
+			Connection adminConnection = Join("Admin14", "simpleAdmin", admin);
+			Assert.Equal("OperationComplete", Ask(adminConnection, admin, "MuteUsers", "simpleBob").Type);
+			Assert.Equal("GAME_MSG_Muted", Ask(bobConnection, bob, "GAME_MSG_Chat", transmitId, "hi").Type);
+			anna.Clear();
+			bob.Clear();
+			annaConnection.Send("GAME_MSG_Chat", transmitId, "hello");
+			Pump(() => bob.Count == 1);
+			Assert.Equal(new object[] { "GAME_MSG_Chat", "hello" }, new object[] { bob[0].Type, bob[0][3] });
+			Assert.Empty(anna);
+		}
+	}
+}
