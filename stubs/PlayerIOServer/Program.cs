@@ -17,6 +17,7 @@ namespace PlayerIOServer
 		public Server()
 		{
 			WebApi = new WebApiServer(Store);
+			Rooms.Store = new RoomStore(Store);
 			Methods.Register(WebApi, Store, Rooms);
 		}
 

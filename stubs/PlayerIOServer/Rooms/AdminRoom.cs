@@ -42,6 +42,7 @@ namespace PlayerIOServer.Rooms
 						{
 							stored.Value.Set(message.GetString(i), (string)null);
 						}
+						Store.Save(message.GetString(0), stored.Key, stored.Value);
 					}
 					player.Send("OperationComplete");
 					break;
@@ -50,6 +51,7 @@ namespace PlayerIOServer.Rooms
 					if (obj != null)
 					{
 						obj.Set("SingleElimTournaments", (string)null);
+						Store.Save("PlayerObjects", player.ConnectUserId, obj);
 					}
 					player.Send("OperationComplete");
 					break;

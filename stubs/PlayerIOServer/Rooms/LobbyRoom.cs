@@ -233,7 +233,7 @@ namespace PlayerIOServer.Rooms
 		// A code that the registration room's RedeemShareCode turns back into this user's account
 		private Message CreateShareCode(string userId)
 		{
-			if (Store.Load("Accounts", userId) == null)
+			if (Store.AccountOf(userId) == null)
 			{
 				return Message.Create("Error", "Only a simple account can be moved with a share code");
 			}

@@ -31,13 +31,13 @@ namespace PlayerIOServer.Rooms
 					break;
 				case "RedeemShareCode":
 					DatabaseObject shareCode = Store.Load("ShareCodes", message.GetString(0));
-					DatabaseObject account = shareCode == null ? null : Store.Load("Accounts", shareCode.GetString("userId"));
+					WebApi.Store.Account account = shareCode == null ? null : Store.AccountOf(shareCode.GetString("userId"));
 					if (account == null)
 					{
 						player.Send("ShareCodeNotFound");
 						return;
 					}
-					player.Send("ShareCodeRedeemed", account.GetString("username"), account.GetString("password"));
+					player.Send("ShareCodeRedeemed", account.Username, account.Password);
 					break;
 				default:
 					player.Send("Error", "Unknown request: " + message.Type);

@@ -32,8 +32,8 @@ namespace PlayerIOServer.Rooms
 			{ "MergingBrackets14", () => new TournamentRoom(RoomType.MergingBrackets) },
 		};
 
-		/// <summary>The stored data that the rooms read and change</summary>
-		public RoomStore Store = new RoomStore();
+		/// <summary>The stored data that the rooms read and change (the web API's, when the two run together)</summary>
+		public RoomStore Store = new RoomStore(new WebApi.Store());
 
 		public int Port { get; private set; }
 

@@ -1,7 +1,11 @@
-// Stand-in for the Player.IO room server: the backend's stored data as the room handlers reach it - BigDB objects by
-// table and key, and each player's PayVault coins and items - kept in memory.
+// Stand-in for the Player.IO room server: the backend's stored data (the web API's Store) as the room handlers reach
+// it - BigDB objects by table and key as the client's DatabaseObjects, each player's PayVault coins and items, and the
+// simple accounts.
+using System;
 using System.Collections.Generic;
 using PlayerIOClient;
+using PlayerIOClient.Internal;
+using PlayerIOServer.WebApi;
 using SharedGameData;
 
 namespace PlayerIOServer.Rooms
@@ -17,72 +21,118 @@ namespace PlayerIOServer.Rooms
 		/// <summary>The item key of the diamonds (ice) that a PayVault counts, as the game's GlobalOptions.diamondItemEntry names it</summary>
 		public string DiamondItemKey = "701";
 
-		private readonly Dictionary<string, Dictionary<string, DatabaseObject>> tables = new Dictionary<string, Dictionary<string, DatabaseObject>>();
-		private readonly Dictionary<string, int> coins = new Dictionary<string, int>();
-		private readonly Dictionary<string, List<StoredItem>> items = new Dictionary<string, List<StoredItem>>();
+		public readonly Store Store;
 
-		/// <summary>The object at key in table, or null when there is none</summary>
+		public RoomStore(Store store)
+		{
+			Store = store;
+		}
+
+		/// <summary>A copy of the object at key in table, or null when there is none</summary>
 		public DatabaseObject Load(string table, string key)
 		{
-			DatabaseObject found = null;
-			Dictionary<string, DatabaseObject> objects;
-			if (key != null && tables.TryGetValue(table, out objects))
+			lock (Store.Sync)
 			{
-				objects.TryGetValue(key, out found);
+				Store.StoredObject stored = key == null ? null : Store.Find(table, key);
+				return stored == null ? null : ToObject(stored.Properties);
 			}
-			return found;
 		}
 
 		public void Save(string table, string key, DatabaseObject obj)
 		{
-			Dictionary<string, DatabaseObject> objects;
-			if (!tables.TryGetValue(table, out objects))
+			lock (Store.Sync)
 			{
-				tables[table] = objects = new Dictionary<string, DatabaseObject>();
+				Store.StoredObject stored = Store.Find(table, key);
+				if (stored == null)
+				{
+					Store.Add(table, key, BigDB.ToWire(obj.properties));
+					return;
+				}
+				stored.Properties = BigDB.ToWire(obj.properties);
+				stored.Version++;
 			}
-			objects[key] = obj;
 		}
 
-		/// <summary>Every object of table with its key</summary>
-		public IEnumerable<KeyValuePair<string, DatabaseObject>> All(string table)
+		/// <summary>A copy of every object of table with its key</summary>
+		public List<KeyValuePair<string, DatabaseObject>> All(string table)
 		{
-			Dictionary<string, DatabaseObject> objects;
-			return tables.TryGetValue(table, out objects) ? new List<KeyValuePair<string, DatabaseObject>>(objects) : new List<KeyValuePair<string, DatabaseObject>>();
+			List<KeyValuePair<string, DatabaseObject>> all = new List<KeyValuePair<string, DatabaseObject>>();
+			lock (Store.Sync)
+			{
+				foreach (KeyValuePair<string, Store.StoredObject> stored in Store.All(table))
+				{
+					all.Add(new KeyValuePair<string, DatabaseObject>(stored.Key, ToObject(stored.Value.Properties)));
+				}
+			}
+			return all;
 		}
 
 		public void DeleteTable(string table)
 		{
-			tables.Remove(table);
+			lock (Store.Sync)
+			{
+				Store.DeleteTable(table);
+			}
 		}
 
 		public int Coins(string userId)
 		{
-			int count;
-			coins.TryGetValue(userId, out count);
-			return count;
+			lock (Store.Sync)
+			{
+				return Store.VaultOf(userId).Coins;
+			}
 		}
 
 		public void SetCoins(string userId, int count)
 		{
-			coins[userId] = count;
+			lock (Store.Sync)
+			{
+				Store.Vault vault = Store.VaultOf(userId);
+				vault.Coins = count;
+				vault.Version++;
+			}
 		}
 
+		/// <summary>The items in the user's PayVault</summary>
 		public List<StoredItem> Items(string userId)
 		{
-			List<StoredItem> list;
-			if (!items.TryGetValue(userId, out list))
+			List<StoredItem> items = new List<StoredItem>();
+			lock (Store.Sync)
 			{
-				items[userId] = list = new List<StoredItem>();
+				foreach (identifier136.VaultItem item in Store.VaultOf(userId).Items)
+				{
+					items.Add(new StoredItem { ItemKey = item.ItemKey, Properties = ToObject(item.Properties) });
+				}
 			}
-			return list;
+			return items;
 		}
 
 		/// <summary>Gives the user an item, with the properties of its PayVault item data (table "PayVaultItems")</summary>
 		public void GiveItem(string userId, string itemKey)
 		{
-			Items(userId).Add(new StoredItem { ItemKey = itemKey, Properties = Load("PayVaultItems", itemKey) ?? new DatabaseObject() });
+			lock (Store.Sync)
+			{
+				Store.StoredObject data = Store.Find(Store.PayVaultItemsTable, itemKey);
+				Store.Vault vault = Store.VaultOf(userId);
+				vault.Items.Add(new identifier136.VaultItem
+				{
+					Id = Guid.NewGuid().ToString("N"), ItemKey = itemKey, PurchaseDate = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+					Properties = data == null ? new List<identifier136.ObjectProperty>() : data.Properties,
+				});
+				vault.Version++;
+			}
 		}
-	
+
+		/// <summary>The simple account that has the user id, or null</summary>
+		public Store.Account AccountOf(string userId)
+		{
+			lock (Store.Sync)
+			{
+				Store.Account account = userId.StartsWith("simple") ? Store.FindAccount(userId.Substring("simple".Length)) : null;
+				return account != null && account.UserId == userId ? account : null;
+			}
+		}
+
 		/// <summary>The user's profile (table "SecureProfileData"), a new one when the user has none yet</summary>
 		public SecureProfileData LoadProfile(string userId)
 		{
@@ -112,6 +162,13 @@ namespace PlayerIOServer.Rooms
 				settings.LoadFromDatabaseObject(stored);
 			}
 			return settings;
+		}
+
+		private static DatabaseObject ToObject(List<identifier136.ObjectProperty> properties)
+		{
+			DatabaseObject obj = new DatabaseObject();
+			BigDB.Fill(obj, properties);
+			return obj;
 		}
 	}
 }

@@ -82,6 +82,18 @@ namespace PlayerIOServer.WebApi
 			return stored;
 		}
 
+		/// <summary>Every object of the table with its key</summary>
+		public List<KeyValuePair<string, StoredObject>> All(string table)
+		{
+			Dictionary<string, StoredObject> objects;
+			return tables.TryGetValue(table, out objects) ? new List<KeyValuePair<string, StoredObject>>(objects) : new List<KeyValuePair<string, StoredObject>>();
+		}
+
+		public void DeleteTable(string table)
+		{
+			tables.Remove(table);
+		}
+
 		public Vault VaultOf(string userId)
 		{
 			Vault vault;
