@@ -23,10 +23,10 @@ namespace PlayerIOClientTests
 			server.Stop();
 		}
 
-		private Connection Join(string roomType, string userId, List<Message> received, string roomId = null)
+		private Connection Join(string roomType, string userId, List<Message> received, string roomId = null, Dictionary<string, string> roomData = null)
 		{
 			Connection joined = null;
-			new Connection("127.0.0.1", server.Port, server.CreateJoinKey(roomId, roomType, null, null, userId), c =>
+			new Connection("127.0.0.1", server.Port, server.CreateJoinKey(roomId, roomType, roomData, null, userId), c =>
 			{
 				joined = c;
 				c.OnMessage += (sender, m) => received.Add(m);
@@ -114,11 +114,16 @@ namespace PlayerIOClientTests
 		}
 
 		[Fact]
-		public void GameRoomPlaysMovesInTurnAndMutedPlayersCannotChat()
+		public void MatchedPlayersPlayMovesInTurnAndMutedPlayersCannotChat()
 		{
 			List<Message> anna = new List<Message>(), bob = new List<Message>(), admin = new List<Message>();
-			Connection annaConnection = Join("SingleEliminationOnly14", "simpleAnna", anna, "tourney");
-			Connection bobConnection = Join("SingleEliminationOnly14", "simpleBob", bob, "tourney");
+			Connection annaConnection = Join("SingleEliminationOnly14", "simpleAnna", anna, null, new Dictionary<string, string> { { "GameMode", "3" } });
+			Connection bobLobby = Join("Lobby14", "simpleBob", bob);
+			Assert.Equal("NoMatchFound", Ask(bobLobby, bob, "FindMatch", 4).Type);
+			Message match = Ask(bobLobby, bob, "FindMatch", 3);
+			Assert.Equal("MatchFound", match.Type);
+			bob.Clear();
+			Connection bobConnection = Join("SingleEliminationOnly14", "simpleBob", bob, match.GetString(0));
 			Pump(() => bob.Exists(m => m.Type == "TOURNEY_MSG_SetState") && anna.Exists(m => m.Type == "TOURNEY_MSG_SetState"));
 			SingleEliminationTournamentData tournament = BaseData.CreateFromBytes<SingleEliminationTournamentData>(bob.Find(m => m.Type == "TOURNEY_MSG_SetTournamentData").GetByteArray(0));
 			Assert.Equal(2, tournament.GetNumberOfPlayers());

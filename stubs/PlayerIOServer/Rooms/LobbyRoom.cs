@@ -50,7 +50,20 @@ namespace PlayerIOServer.Rooms
 					reply = owed > 0 ? Message.Create("DiamondsUpdated", owed) : Message.Create("NothingToUpdate");
 					break;
 				case "AttemptTicketPurchase":
-					reply = Buy(userId, profile, message.GetString(0), false, "TicketsPurchased", item => profile.purchasedTickets += item.GetInt("numTicketsAwarded", 0));
+					reply = Buy(userId, profile, message.GetString(0), null, "TicketsPurchased", item => profile.purchasedTickets += item.GetInt("numTicketsAwarded", 0));
+					break;
+				case "AttemptSlotIncrease":
+					reply = IncreaseSlots(userId, profile, settings, message.GetString(0));
+					break;
+				case "FindMatch":
+					reply = Message.Create("NoMatchFound");
+					foreach (KeyValuePair<string, DatabaseObject> listing in Store.All("MatchMaking"))
+					{
+						if (listing.Value.GetBool("open", false) && listing.Value.GetInt("GameMode", 0) == message.GetInt(0))
+						{
+							reply = Message.Create("MatchFound", listing.Key);
+						}
+					}
 					break;
 				case "CreateShareCode":
 					reply = CreateShareCode(userId);
@@ -191,14 +204,15 @@ namespace PlayerIOServer.Rooms
 		}
 
 		// Pays for an item, in PayVault coins (the ice price "PriceCoins") or in the profile's cash ("PriceGameCash"),
-		// then hands it over
-		private Message Buy(string userId, SecureProfileData profile, string itemKey, bool withCash, string replyType, Action<DatabaseObject> handOver)
+		// then hands it over; where the game lets either pay (paidInCash null), coins pay when they cover the price
+		private Message Buy(string userId, SecureProfileData profile, string itemKey, bool? paidInCash, string replyType, Action<DatabaseObject> handOver)
 		{
 			DatabaseObject item = Store.Load("PayVaultItems", itemKey);
 			if (item == null)
 			{
 				return Message.Create("Error", "Unknown item " + itemKey);
 			}
+			bool withCash = paidInCash ?? (item.GetInt("PriceCoins", 0) <= 0 || item.GetInt("PriceCoins", 0) > Store.Coins(userId));
 			int price = item.GetInt(withCash ? "PriceGameCash" : "PriceCoins", 0);
 			int funds = withCash ? profile.cash : Store.Coins(userId);
 			if (price > funds)
@@ -215,6 +229,29 @@ namespace PlayerIOServer.Rooms
 			}
 			handOver(item);
 			return Message.Create(replyType, itemKey);
+		}
+
+		// One more trick slot, or buff slot for a buff slot item, up to the game settings' most
+		private Message IncreaseSlots(string userId, SecureProfileData profile, GameSettingsServerData settings, string itemKey)
+		{
+			DatabaseObject item = Store.Load("PayVaultItems", itemKey);
+			SkinSlot slot = item == null ? SkinSlot.NONE : (SkinSlot)item.GetInt("skinSlot", 0);
+			bool buffs = slot == SkinSlot.Buffs || slot == SkinSlot.BUFFS || slot == SkinSlot.Buff;
+			if (buffs ? profile.numBuffSlots >= settings.maxBuffSlotCount : profile.numTrickSlots >= settings.maxTrickSlotCount)
+			{
+				return Message.Create("Error", "No more slots can be added");
+			}
+			return Buy(userId, profile, itemKey, null, "SlotIncreased", bought =>
+			{
+				if (buffs)
+				{
+					profile.numBuffSlots++;
+				}
+				else
+				{
+					profile.numTrickSlots++;
+				}
+			});
 		}
 
 		private Message Equip(string userId, SecureProfileData profile, string itemKey)

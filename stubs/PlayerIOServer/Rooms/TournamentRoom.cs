@@ -2,7 +2,8 @@
 // game's GameInstance. Players are seated into the brackets of the shared tournament rules; each full bracket plays
 // a game of three in a row (GameData's 3x3 board) whose moves, chat and results go to the bracket's players and
 // spectators as GAME_MSG_ messages (transmit id first); the tournament's own changes go to everyone as TOURNEY_MSG_
-// messages. The game mode comes from table "GameModes" under the room data's "gameMode" id, else its defaults.
+// messages. The game mode comes from table "GameModes" under the room data's "GameMode" id, else its defaults. While
+// seats are free the room is listed in table "MatchMaking", where the lobby's FindMatch looks.
 using System;
 using System.Collections.Generic;
 using PlayerIOClient;
@@ -76,10 +77,20 @@ namespace PlayerIOServer.Rooms
 				tournament.tournamentState = TournamentState.InProgress;
 				Broadcast("TOURNEY_MSG_SetState", (int)tournament.tournamentState);
 			}
+			ListForMatchMaking();
+		}
+
+		private void ListForMatchMaking()
+		{
+			DatabaseObject listing = new DatabaseObject();
+			listing.Set("GameMode", tournament.gameMode);
+			listing.Set("open", !tournament.IsFull() && Players.Count > 0);
+			Store.Save("MatchMaking", RoomId, listing);
 		}
 
 		public override void UserLeft(RoomPlayer player)
 		{
+			ListForMatchMaking();
 			foreach (List<RoomPlayer> watching in spectators.Values)
 			{
 				watching.Remove(player);
@@ -176,6 +187,7 @@ namespace PlayerIOServer.Rooms
 						}
 					}
 					tournament.RemovePlayer(id, true);
+					ListForMatchMaking();
 					SendToOthers(player, "TOURNEY_MSG_RemovePlayer", id, true);
 					player.Send("TOURNEY_MSG_PermissionToQuit");
 					break;
@@ -192,7 +204,7 @@ namespace PlayerIOServer.Rooms
 		{
 			GameModeServerData mode = new GameModeServerData();
 			string gameModeId;
-			if (RoomData.TryGetValue("gameMode", out gameModeId) && Store.Load("GameModes", gameModeId) != null)
+			if (RoomData.TryGetValue("GameMode", out gameModeId) && Store.Load("GameModes", gameModeId) != null)
 			{
 				mode.LoadFromDatabaseObject(Store.Load("GameModes", gameModeId));
 			}
