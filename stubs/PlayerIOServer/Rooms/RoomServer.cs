@@ -30,6 +30,7 @@ namespace PlayerIOServer.Rooms
 			{ "Admin14", () => new AdminRoom() },
 			{ "SingleEliminationOnly14", () => new TournamentRoom(RoomType.SingleEliminationOnly) },
 			{ "MergingBrackets14", () => new TournamentRoom(RoomType.MergingBrackets) },
+			{ "PrivateChat14", () => new PrivateChatRoom() },
 		};
 
 		/// <summary>The stored data that the rooms read and change (the web API's, when the two run together)</summary>
