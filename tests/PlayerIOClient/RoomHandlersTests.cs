@@ -23,10 +23,10 @@ namespace PlayerIOClientTests
 			server.Stop();
 		}
 
-		private Connection Join(string roomType, string userId, List<Message> received, string roomId = null, Dictionary<string, string> roomData = null)
+		private Connection Join(string roomType, string userId, List<Message> received, string roomId = null, Dictionary<string, string> roomData = null, Dictionary<string, string> joinData = null)
 		{
 			Connection joined = null;
-			new Connection("127.0.0.1", server.Port, server.CreateJoinKey(roomId, roomType, roomData, null, userId), c =>
+			new Connection("127.0.0.1", server.Port, server.CreateJoinKey(roomId, roomType, roomData, joinData, userId), c =>
 			{
 				joined = c;
 				c.OnMessage += (sender, m) => received.Add(m);
@@ -60,6 +60,30 @@ namespace PlayerIOClientTests
 			SecureProfileData profile = server.Store.LoadProfile(userId);
 			change(profile);
 			server.Store.SaveProfile(userId, profile);
+		}
+
+		[Fact]
+		public void InitializationGivesANewPlayerAProfileFromTheJoinDataAndTheGameSettings()
+		{
+			DatabaseObject settings = new DatabaseObject();
+			settings.Set("1.startingCoins", 500);
+			settings.Set("1.defaultItems", new DatabaseArray());
+			settings.GetArray("1.defaultItems").Set(0, 11);
+			server.Store.Save("TuningData", "GameSettings", settings);
+			DatabaseObject item = new DatabaseObject();
+			item.Set("skinSlot", (int)SkinSlot.Board);
+			server.Store.Save("PayVaultItems", "11", item);
+
+			List<Message> received = new List<Message>();
+			Join("Initialization14", "simpleAnna", received, null, null, new Dictionary<string, string>
+				{ { "Username", "anna" }, { "DisplayName", "Anna" }, { "CountryId", "1" }, { "IsSkier", "0" }, { "BuildType", "1" } });
+			Pump(() => received.Count == 2);
+			Assert.Equal("Initialized", received[1].Type);
+			SecureProfileData profile = server.Store.LoadProfile("simpleAnna");
+			Assert.Equal("Anna", profile.displayName);
+			Assert.Equal(Country.UnitedStates, profile.countryId);
+			Assert.Equal(11, profile.GetEquipment(SkinSlot.Board));
+			Assert.Equal(500, server.Store.Coins("simpleAnna"));
 		}
 
 		[Fact]

@@ -152,16 +152,38 @@ namespace PlayerIOServer.Rooms
 			Save("SecureProfileData", userId, obj);
 		}
 
-		/// <summary>The game settings that the game keeps in TuningData under "GameSettings", or their defaults</summary>
+		/// <summary>
+		/// The game settings that the game's TuningDataManager keeps in TuningData "GameSettings" (the one entry, under
+		/// its id), or their defaults
+		/// </summary>
 		public GameSettingsServerData GameSettings()
 		{
 			GameSettingsServerData settings = new GameSettingsServerData();
 			DatabaseObject stored = Load("TuningData", "GameSettings");
 			if (stored != null)
 			{
-				settings.LoadFromDatabaseObject(stored);
+				foreach (object entry in stored.properties.Values)
+				{
+					if (entry is DatabaseObject)
+					{
+						settings.LoadFromDatabaseObject((DatabaseObject)entry);
+						break;
+					}
+				}
 			}
 			return settings;
+		}
+
+		/// <summary>A game mode's settings from TuningData "GameModes" (entries under their ids), or their defaults</summary>
+		public GameModeServerData GameMode(string gameModeId)
+		{
+			GameModeServerData mode = new GameModeServerData();
+			DatabaseObject stored = Load("TuningData", "GameModes");
+			if (stored != null && gameModeId != null && stored.GetObject(gameModeId) != null)
+			{
+				mode.LoadFromDatabaseObject(stored.GetObject(gameModeId));
+			}
+			return mode;
 		}
 
 		private static DatabaseObject ToObject(List<identifier136.ObjectProperty> properties)

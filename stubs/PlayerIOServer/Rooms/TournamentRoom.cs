@@ -2,7 +2,7 @@
 // game's GameInstance. Players are seated into the brackets of the shared tournament rules; each full bracket plays
 // a game of three in a row (GameData's 3x3 board) whose moves, chat and results go to the bracket's players and
 // spectators as GAME_MSG_ messages (transmit id first); the tournament's own changes go to everyone as TOURNEY_MSG_
-// messages. The game mode comes from table "GameModes" under the room data's "GameMode" id, else its defaults. While
+// messages. The game mode is the TuningData game mode of the room data's "GameMode" id, else the defaults. While
 // seats are free the room is listed in table "MatchMaking", where the lobby's FindMatch looks.
 using System;
 using System.Collections.Generic;
@@ -202,12 +202,9 @@ namespace PlayerIOServer.Rooms
 
 		private void CreateTournament(string creatorId)
 		{
-			GameModeServerData mode = new GameModeServerData();
 			string gameModeId;
-			if (RoomData.TryGetValue("GameMode", out gameModeId) && Store.Load("GameModes", gameModeId) != null)
-			{
-				mode.LoadFromDatabaseObject(Store.Load("GameModes", gameModeId));
-			}
+			RoomData.TryGetValue("GameMode", out gameModeId);
+			GameModeServerData mode = Store.GameMode(gameModeId);
 			mode.roomType = roomType;
 			tournament = roomType == SharedGameData.RoomType.MergingBrackets ? (BaseTournamentData)new MergingBracketsTournamentData() : new SingleEliminationTournamentData();
 			tournament.gameModeData = mode;
