@@ -173,6 +173,20 @@ namespace PlayerIOClientTests
 			Pump(() => bob.Count == 1);
 			Assert.Equal(new object[] { "GAME_MSG_Chat", "hello" }, new object[] { bob[0].Type, bob[0][3] });
 			Assert.Empty(anna);
+
+			// Anna fills the middle column and wins the game, which is the whole tournament
+			Connection[] movers = { bobConnection, annaConnection, bobConnection, annaConnection };
+			int[,] moves = { { 0, 0 }, { 1, 0 }, { 0, 1 }, { 1, 2 } };
+			for (int i = 0; i < movers.Length; i++)
+			{
+				movers[i].Send("GAME_MSG_MakeMove", transmitId, moves[i, 0], moves[i, 1]);
+				Pump(() => bob.FindAll(m => m.Type == "GAME_MSG_SetBoardSlot").Count == i + 1);
+			}
+			Pump(() => bob.Exists(m => m.Type == "TOURNEY_MSG_SetTournamentWinner"));
+			Assert.Equal(0, bob.Find(m => m.Type == "GAME_MSG_SetWinner").GetInt(1));
+			Assert.Equal("simpleAnna", bob.Find(m => m.Type == "TOURNEY_MSG_SetTournamentWinner").GetString(0));
+			Assert.Equal(1, server.Store.LoadProfile("simpleAnna").tournamentsWon);
+			Assert.Equal(1, server.Store.LoadProfile("simpleBob").gamesLost);
 		}
 	}
 }

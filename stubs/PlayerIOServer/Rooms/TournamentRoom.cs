@@ -2,8 +2,9 @@
 // game's GameInstance. Players are seated into the brackets of the shared tournament rules; each full bracket plays
 // a game of three in a row (GameData's 3x3 board) whose moves, chat and results go to the bracket's players and
 // spectators as GAME_MSG_ messages (transmit id first); the tournament's own changes go to everyone as TOURNEY_MSG_
-// messages. The game mode is the TuningData game mode of the room data's "GameMode" id, else the defaults. While
-// seats are free the room is listed in table "MatchMaking", where the lobby's FindMatch looks.
+// messages. The game mode is the TuningData game mode of the room data's "GameMode" id, else the defaults; its
+// xpReward_wonTournament goes to the tournament's winner. While seats are free the room is listed in table
+// "MatchMaking", where the lobby's FindMatch looks.
 using System;
 using System.Collections.Generic;
 using PlayerIOClient;
@@ -15,6 +16,7 @@ namespace PlayerIOServer.Rooms
 	{
 		private readonly SharedGameData.RoomType roomType;
 		private BaseTournamentData tournament;
+		private int xpRewardWonTournament;
 		private readonly Dictionary<string, GameData> games = new Dictionary<string, GameData>();
 		private readonly Dictionary<string, List<RoomPlayer>> spectators = new Dictionary<string, List<RoomPlayer>>();
 
@@ -205,6 +207,8 @@ namespace PlayerIOServer.Rooms
 			string gameModeId;
 			RoomData.TryGetValue("GameMode", out gameModeId);
 			GameModeServerData mode = Store.GameMode(gameModeId);
+			DatabaseObject modes = Store.Load("TuningData", "GameModes");
+			xpRewardWonTournament = modes == null || gameModeId == null || modes.GetObject(gameModeId) == null ? 0 : modes.GetObject(gameModeId).GetInt("xpReward_wonTournament", 0);
 			mode.roomType = roomType;
 			tournament = roomType == SharedGameData.RoomType.MergingBrackets ? (BaseTournamentData)new MergingBracketsTournamentData() : new SingleEliminationTournamentData();
 			tournament.gameModeData = mode;
@@ -344,9 +348,23 @@ namespace PlayerIOServer.Rooms
 			}
 			tournament.completionTime = DateTime.UtcNow;
 			SecureProfileData winner = Store.LoadProfile(winnerId);
+			GameSettingsServerData settings = Store.GameSettings();
+			int oldLevel = winner.GetLevel(settings);
 			winner.tournamentsWon++;
+			winner.xp += xpRewardWonTournament;
+			winner.level = winner.GetLevel(settings);
+			winner.statPoints += (winner.level - oldLevel) * settings.statPointsPerLevel;
 			Store.SaveProfile(winnerId, winner);
 			Broadcast("TOURNEY_MSG_SetTournamentWinner", winnerId);
+			RoomPlayer winning = Players.Find(p => p.ConnectUserId == winnerId);
+			if (winning != null && xpRewardWonTournament > 0)
+			{
+				winning.Send("TOURNEY_MSG_XPUpdated", winner.level - oldLevel, winner.xp);
+				if (winner.level > oldLevel)
+				{
+					winning.Send("TOURNEY_MSG_LeveledUp", winner.level);
+				}
+			}
 		}
 
 		private bool IsMuted(string userId)
