@@ -103,12 +103,18 @@ namespace PlayerIOServer.Rooms
 					string buffKey = message.GetString(0);
 					reply = Buy(userId, profile, buffKey, message.GetBoolean(1), "BuffPurchased", item =>
 					{
+						// The buffs' stat boosts, by item key, for the ones that have any
 						Dictionary<string, ItemServerData> itemData = new Dictionary<string, ItemServerData>();
-						foreach (int buff in profile.buffSlot)
+						List<string> keys = profile.buffSlot.ConvertAll(buff => buff.ToString());
+						keys.Add(buffKey);
+						foreach (string key in keys)
 						{
-							itemData[buff.ToString()] = ItemData(buff.ToString());
+							ItemServerData data = ItemData(key);
+							if (data.stats != null)
+							{
+								itemData[key] = data;
+							}
 						}
-						itemData[buffKey] = ItemData(buffKey);
 						profile.SetBuffSlot(int.Parse(buffKey), itemData);
 					});
 					break;
