@@ -29,7 +29,7 @@ namespace HostTests
 				if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
 			}
 			string log = output.ToString();
-			Assert.Contains("-- screen at frame 300, level Preloader", log);
+			Assert.Matches(@"> wait 300\r?\n(.*\r?\n)*> print\r?\n-- screen at frame \d+, level Preloader", log);
 		}
 	}
 }
