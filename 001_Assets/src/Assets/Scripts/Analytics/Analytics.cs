@@ -175,7 +175,7 @@ public class Analytics
         logCount++;
 
         // only do this outside the editor (or for exceptions) on these build types
-        if (DialogManager.instance != null && GeneratedBuildData.instance.type != GeneratedBuildData.BuildType.GAME_CENTER)
+        if (DialogManager.instance != null && GeneratedBuildData.instance.type != BuildMode.GAME_CENTER)
         {
             if ((Application.platform != RuntimePlatform.OSXEditor &&
                 Application.platform != RuntimePlatform.WindowsEditor) ||

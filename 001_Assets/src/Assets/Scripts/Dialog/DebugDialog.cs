@@ -10,7 +10,7 @@ public class DebugDialog
         data.StringTextButton1 = button1Text;
         data.StringTextButton2 = button2Text;
 
-        if ( GeneratedBuildData.instance.type != PillowGlobal.BuildType.PILLOW )
+        if ( GeneratedBuildData.instance.type != BuildMode.PILLOW )
             return DialogManager.instance.DoDialog( Dialog.Spawn( "DebugDialog", data, button1Callback, button2Callback ) );
 
         return 0;

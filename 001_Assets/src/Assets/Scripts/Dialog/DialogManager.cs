@@ -11,6 +11,7 @@ public class DialogData
 public struct DialogHandle
 {
     public int id;
+    public static readonly DialogHandle invalid = new DialogHandle(0);
 
     public DialogHandle(int id) { this.id = id; }
     public static implicit operator int ( DialogHandle d ) { return d.id; }

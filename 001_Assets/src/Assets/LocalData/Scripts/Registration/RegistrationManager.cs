@@ -35,7 +35,7 @@ public class RegistrationManager : MonoBehaviour {
 			return;
 		}
 
-		if (GlobalDebugOptions.instance != null && GlobalDebugOptions.instance.DEBUG_USE_DEVELOPMENT_SERVER_ON_BUILDS && GeneratedBuildData.instance != null && GeneratedBuildData.instance.type != BuildType.Release) {
+		if (GlobalDebugOptions.instance != null && GlobalDebugOptions.instance.DEBUG_USE_DEVELOPMENT_SERVER_ON_BUILDS && GeneratedBuildData.instance != null && GeneratedBuildData.instance.type != BuildMode.release) {
 			GeneratedPlugin.DebugLog("Connecting to DEV registration server.");
 			client.Multiplayer.DevelopmentServer = new PlayerIOClient.ServerEndpoint (GlobalDebugOptions.instance.DEBUG_DEVELOPMENT_SERVER_IP, 8184);
 		}

@@ -410,7 +410,7 @@ public class GlobalDebugOptions : GlobalCommonDebugOptions
 		{
 			if (_instance == null)
 			{
-				if (GeneratedBuildData.instance.type != BuildType.Release)
+				if (GeneratedBuildData.instance.type != BuildMode.release)
 				{
 					var type = typeof(GlobalDebugOptions);
 					_instance = Util.ResourcesLoad(type.Name, type) as GlobalDebugOptions;

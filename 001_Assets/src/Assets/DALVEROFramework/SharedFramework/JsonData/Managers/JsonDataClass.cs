@@ -6,6 +6,7 @@ public sealed class JsonDataClass : System.Attribute
 	public bool generateJsonDataFile = true;
 	public bool generateServerDataFile = true;
 	public bool sortAlphaBetically = true;
+	public bool exportFields, includePrivateFields, nonAllocating;
 
 	public JsonDataClass(bool generateJsonDataFile = true, bool generateServerDataFile = true, bool sortAlphaBetically = true)
 	{

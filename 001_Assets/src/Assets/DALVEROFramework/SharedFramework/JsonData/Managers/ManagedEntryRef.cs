@@ -63,6 +63,7 @@ public struct ManagedEntryRefStruct
 public class ManagedEntryRef
 {
 	[LockedInEditor]
+	public static readonly ManagedEntryRef none = new ManagedEntryRef(0);
 	public int id; // will set to 0 if null.  Id 0 should never be in use, and valid ids are greater than 0
 
 	public ManagedEntryRef()

@@ -33,7 +33,7 @@ public class DebugMenuSpawner : MonoBehaviour
 		{
 			yield return 0;
 		}
-		if (GeneratedBuildData.instance.type == BuildData.BuildMode.Release)
+		if (GeneratedBuildData.instance.type == BuildMode.release)
 		{
 			yield break;
 		}

@@ -315,7 +315,7 @@ public static class LoginManager
 		isThread2Done_A = false;
 		isThread2Done_B = false;
 		
-		if((null != GlobalDebugOptions.instance) && GlobalDebugOptions.instance.DEBUG_USE_DEVELOPMENT_SERVER_ON_BUILDS && (null != GeneratedBuildData.instance) && (GeneratedBuildData.instance.type != BuildData.BuildType.Release))
+		if((null != GlobalDebugOptions.instance) && GlobalDebugOptions.instance.DEBUG_USE_DEVELOPMENT_SERVER_ON_BUILDS && (null != GeneratedBuildData.instance) && (GeneratedBuildData.instance.type != BuildMode.release))
 		{
 			GeneratedPlugin.DebugLog("Connecting to DEV server.");
 			BaseGame.MyClient.Multiplayer.DevelopmentServer = new PlayerIOClient.ServerEndpoint(GlobalDebugOptions.instance.DEBUG_DEVELOPMENT_SERVER_IP, 8184);
