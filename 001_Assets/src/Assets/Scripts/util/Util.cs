@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class Util : MonoBehaviour
+public partial class Util : MonoBehaviour
 {
 	// Screens without a reported density (desktop players) count as 96 dots per inch.
 	public static float dpi
@@ -17,16 +17,6 @@ public class Util : MonoBehaviour
 	public static UnityEngine.Object FindExpensivelyObjectOfType(Type t)
 	{
 		return UnityEngine.Object.FindObjectOfType(t);
-	}
-
-	public static Vector3 ScreenSpaceToUI(Vector3 screenPos)
-	{
-		return QUALARASystem.instance.camera.ScreenToWorldPoint(screenPos);
-	}
-
-	public static Vector3 UIToScreenSpace(Vector3 uiPos)
-	{
-		return QUALARASystem.instance.camera.WorldToScreenPoint(uiPos);
 	}
 
 	public static void LoadLevel(string levelName)
