@@ -15,6 +15,10 @@ public struct PoolRef
 		t = tIn;
 		handle = handleIn;
 	}
+
+	public PoolRef(PoolObjectSpawnInterface parametersIn) : this(parametersIn, null, 0)
+	{
+	}
 #endregion
 
 	public bool isValid

@@ -27,7 +27,7 @@ public class QUALARAListSlider : QUALARASlider
 		if(Application.isPlaying && list != null)
 		{
 			// don't support horizontal at the moment
-			if(list.scrollDirection != QUALARAList.Direction.Vertical)
+			if(list.scrollDirection != QUALARAListDirection.Vertical)
 			{
 				GeneratedPlugin.DebugLogError("QUALARAList only supports scrollbars with vertical lists!");
 				

@@ -200,9 +200,9 @@ public class ScreenStack
 	}
 
 	// ======================================================================
-	public static void ChangeScreen<T>(bool canGoBackTo = true, bool waitForTransition = true)
+	public static void ChangeScreen<T>(bool canGoBackTo = true, bool waitForTransition = true, bool addToBackStack = true, bool dontCache = false)
 	{
-		ChangeScreen(typeof(T), canGoBackTo, true);
+		ChangeScreen(typeof(T), canGoBackTo && addToBackStack, true);
 	}
 
 	// ======================================================================

@@ -1,0 +1,12 @@
+public interface DebugMenuOneButtonSpawnInterface : PoolObjectSpawnInterface
+{
+	string buttonName
+	{
+		get;
+	}
+
+	QUALARACallback callback
+	{
+		get;
+	}
+}
