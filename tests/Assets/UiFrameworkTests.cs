@@ -147,6 +147,7 @@ namespace Tests.Assets
 		public void MusicSliderSetsTheVolumeMusicManagerReads()
 		{
 			QUALARASystem ui = QUALARASystem.instance;
+			MusicManager.MaxVolume = 1.0f;
 			GameObject root = new GameObject("sliderMusic");
 			GameObject track = new GameObject("slider");
 			track.transform.parent = root.transform;
@@ -155,7 +156,7 @@ namespace Tests.Assets
 			QUALARASlider slider = track.AddComponent<QUALARASlider>();
 			root.AddComponent<SliderMusic>();
 			Frames(1);
-			Assert.Equal(MusicManager.MaxVolume, slider.GetScrollValue());
+			Assert.Equal(1.0f, slider.GetScrollValue());
 
 			Tap(new Vector3(-0.5f, -1.0f, 5.0f));	// a quarter along
 			Assert.Equal(0.25f, MusicManager.MaxVolume, 2);
