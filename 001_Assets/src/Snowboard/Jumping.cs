@@ -720,7 +720,7 @@ public class Jumping : MonoBehaviour
 	{
 	}
 
-	public bool TrajectoryPrediction(bool notVelBased, Vector3 offset)
+	public bool TrajectoryPrediction(bool notVelBased, Vector3 offset = default(Vector3))
 	{
 		bool ollieState = this.skater.OllieState(this.state);
 		Vector3 simVelocity = this.velocity;

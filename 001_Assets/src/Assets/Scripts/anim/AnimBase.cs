@@ -142,7 +142,7 @@ public class AnimBase : MonoBehaviour
 		return this.PlaySingleLoco( animName, trans, 1.0f ); 
 	}
 
-    protected bool PlaySingleLocoThenLooped( string animName, float trans, float speed )
+    protected bool PlaySingleLocoThenLooped( string animName, float trans, float speed = 1.0f )
 	{
 		return PlaySingleLocoThenLooped( animName, trans, speed, 0.0f );
 	} 
@@ -250,7 +250,7 @@ public class AnimBase : MonoBehaviour
 
     protected bool ThenPlayLoco( string animName ) { return ThenPlayLoco( animName, 0.25f, 1.0f ); }
 
-    protected bool ThenPlayLoco( string animName, float trans, float speed ) 
+    protected bool ThenPlayLoco( string animName, float trans, float speed = 1.0f ) 
 	{
 		numLocoAnims += 1;
 		if( LocoCounter == numLocoAnims )
@@ -295,7 +295,7 @@ public class AnimBase : MonoBehaviour
 		return false;
 	}
 
-	protected bool ThenPlayLocoLoop( string animName, float trans, float speed ) 
+	protected bool ThenPlayLocoLoop( string animName, float trans = 0.25f, float speed = 1.0f ) 
 	{
 		numLocoAnims += 1;
 		if( LocoCounter == numLocoAnims )

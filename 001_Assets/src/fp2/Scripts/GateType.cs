@@ -1,0 +1,7 @@
+// Points gates by colour, as the collectibles (green, blue, black).
+public enum GateType
+{
+	PointsGreen,
+	PointsBlue,
+	PointsBlack
+}
