@@ -265,7 +265,7 @@ public class AnimBase : MonoBehaviour
 		return false;
 	}
 
-	protected bool ThenPlayLocoStopAll( string animName, float trans, float speed ) 
+	protected bool ThenPlayLocoStopAll( string animName, float trans, float speed = 1.0f ) 
 	{
 		numLocoAnims += 1;
 		if( LocoCounter == numLocoAnims )
