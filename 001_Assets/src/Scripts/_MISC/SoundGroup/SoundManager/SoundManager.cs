@@ -26,9 +26,11 @@ public static class SoundManager
         Volume.SFX = Mathf.Clamp01(volume);
     }
 
+    // Plays a scene's own source, never louder than the SFX volume.
     public static void PlayAudioSource(AudioSource source)
     {
-        source.PlayOneShot(source.clip, Volume.SFX);
+        source.volume = Mathf.Min(source.volume, Volume.SFX);
+        source.Play();
     }
 
     // Plays data.clip once at data.pos on a temporary object that goes when the clip ends.
