@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Diagnostics;
 using System.IO;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// File preloader dedicated to pre-loading OBB files for Android
