@@ -125,7 +125,7 @@ public static class LoginManager
 		DALVEROAccountManager.RegisterFacebook(displayName, scope);
 	}
 
-	public static void LoginFacebook(string scope, Dictionary<string, string> initializationData = null)
+	public static void LoginFacebook(string scope = "", Dictionary<string, string> initializationData = null)
 	{
 		if(!PrepareLogin(LoginType.Facebook, false, null, initializationData))
 		{
@@ -135,7 +135,7 @@ public static class LoginManager
 		DALVEROAccountManager.LogInFacebook(scope);
 	}
 	
-	public static void RetryLogin(string facebookScope, Dictionary<string,string> initializationData = null)
+	public static void RetryLogin(string facebookScope = "", Dictionary<string,string> initializationData = null)
 	{
 		switch(nextLoginType) {
 		case LoginType.Anonymous: LoginAnonymous(); break;
