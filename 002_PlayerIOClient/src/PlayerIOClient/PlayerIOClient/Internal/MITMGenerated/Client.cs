@@ -7,12 +7,39 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
+	using Message = MPB.IMessage;
+	using ParameterSerializer = MPB.identifier933;
+	using FieldConvert = identifier864;
+	using PlayerIOErrorMessage = identifier136.ConnectError;
+	using PlayerIORegistrationErrorMessage = identifier136.RegistrationErrorOutput;
+	using ConnectOutputMessage = identifier136.identifier155;
+	using AuthenticateOutputMessage = identifier136.AuthenticateOutput;
+	using JoinRoomOutputMessage = identifier136.identifier201;
+	using CreateJoinRoomOutputMessage = identifier136.JoinResult;
+	using UserLeftRoomOutputMessage = identifier136.NoResult;
+	using WriteErrorOutputMessage = identifier136.LogItemResult;
+	using UpdateRoomOutputMessage = identifier136.CreateRoomResult;
+	using DeleteObjectsOutputMessage = identifier136.identifier313;
+	using DeleteIndexRangeOutputMessage = identifier136.DeleteIndexRangeOutput;
+	using LoadMyPlayerObjectInputMessage = identifier136.LoadMyPlayerObjectArgs;
+	using PayVaultUsePaymentInfoOutputMessage = identifier136.CommerceGetProvidersOutput;
+	using PartnerPayTriggerOutputMessage = identifier136.CommerceVaultConsumeOutput;
+	using PartnerPaySetTagOutputMessage = identifier136.SetPartnerOutput;
+	using BasicObjectMessage = identifier136.DatabaseObject;
+	using BasicObjectInputMessage = identifier136.NewDatabaseObject;
+	using BasicObjectIdInputMessage = identifier136.ObjectID;
+	using BasicObjectChangesetMessage = identifier136.identifier301;
+	using SerializableValueMessage = identifier136.ValueObject;
+	using SaveLockType = identifier136.LoadLockType;
+	using TransactionMessage = identifier136.PaymentHistoryEntry;
+	using PayVaultContentsMessage = identifier136.VaultContents;
+	using AvailableMessage = identifier136.identifier391;
     /// <summary>
     /// Private protocol between client and server.
     /// </summary>
     public abstract partial class Client
     {
-        public abstract string Server { get; set; }
+        public abstract string identifier137 { get; set; }
         
         public abstract O Call<A, O, E>(int methodId, A args)
             where A : Message, new()
@@ -27,10 +54,10 @@ namespace PlayerIOClient.Internal
 		public static E GetError<E>(Stream errorStream) where E : Exception {
 			if (typeof(E) == typeof(PlayerIOError)) {
 				PlayerIOErrorMessage message = ParameterSerializer.Deserialize<PlayerIOErrorMessage>(errorStream);
-				return new PlayerIOError((ErrorCode)message.errorCode, message.message) as E;
+				return new PlayerIOError((ErrorCode)message.ErrorCode, message.Message) as E;
 			} else if (typeof(E) == typeof(PlayerIORegistrationError)) {
 				PlayerIORegistrationErrorMessage message = ParameterSerializer.Deserialize<PlayerIORegistrationErrorMessage>(errorStream);
-				return new PlayerIORegistrationError((ErrorCode)message.errorCode, message.message, message.unauthUserKey, message.tempUnauthUserKey, message.unauthPartnerKey, message.registeredUserKey) as E;
+				return new PlayerIORegistrationError((ErrorCode)message.ErrorCode, message.Message, message.UsernameError, message.PasswordError, message.EmailError, message.CaptchaError) as E;
 			} else {
 				return new Exception("Unexpected error type: " + typeof(E)) as E;
 			}
