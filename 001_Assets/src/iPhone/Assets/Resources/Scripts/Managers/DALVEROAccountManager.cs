@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using PlayerIOClient;
 using UnityEngine;
 
@@ -48,9 +47,7 @@ public static class DALVEROAccountManager
 	{
 		object currentIdentity = BeginOperation();
 		NewCredentials();
-		Dictionary<string, string> extraData = new Dictionary<string, string>();
-		extraData["DisplayName"] = displayName;
-		PlayerIO.QuickConnect.SimpleRegister(BaseGame.GameID, LastSimpleAccountName, LastSimpleAccountPassword, null, null, null, extraData, null, null,
+		PlayerIO.QuickConnect.SimpleRegister(BaseGame.GameID, LastSimpleAccountName, LastSimpleAccountPassword, null,
 			client => Succeed(currentIdentity, client, LoginType.Simple),
 			error => Fail(currentIdentity, string.IsNullOrEmpty(error.UsernameError) ? LoginErrorCode.AccountFailure : LoginErrorCode.AccountAlreadyExists, error.ToString()));
 	}
@@ -138,12 +135,12 @@ public static class DALVEROAccountManager
 
 	private static void SimpleConnect(string name, string password, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 	{
-		PlayerIO.QuickConnect.SimpleConnect(BaseGame.GameID, name, password, null, successCallback, errorCallback);
+		PlayerIO.QuickConnect.SimpleConnect(BaseGame.GameID, name, password, successCallback, errorCallback);
 	}
 
 	private static void FacebookConnect(object currentIdentity, string scope)
 	{
-		Action connect = () => PlayerIO.QuickConnect.FacebookOAuthConnect(BaseGame.GameID, FacebookManager.AccessToken, null, null,
+		Action connect = () => PlayerIO.QuickConnect.FacebookOAuthConnect(BaseGame.GameID, FacebookManager.AccessToken, null,
 			client => Succeed(currentIdentity, client, LoginType.Facebook),
 			error => Fail(currentIdentity, error));
 		if (FacebookManager.IsLoggedIn)
