@@ -13,31 +13,22 @@ public static class MatchMakingManager
 
 	public static void JoinGame(int gameMode, string tournamentId, Dictionary<string, string> joinData = null)
 	{
-		GameModeEntry gameModeEntry = JsonManager.GetEntry<GameModeEntry>(gameMode);
-		if (gameModeEntry == null)
-		{
-			Fail("Unknown game mode " + gameMode);
-			return;
-		}
-		Connect(tournamentId, gameModeEntry, joinData);
+		Connect(tournamentId, JsonManager.GetEntry<GameModeEntry>(gameMode), null, joinData);
 	}
 
 	public static void CreateGame(GameModeEntry gameModeEntry, Dictionary<string, string> joinData)
 	{
-		Connect(null, gameModeEntry, joinData);
+		Connect(null, gameModeEntry, null, joinData);
 	}
 
-	public static void FindMatchOrCreate(GameModeEntry gameModeEntry, Dictionary<string, string> searchCriteria, Dictionary<string, string> joinData)
+	// The lobby server names an open room of the mode ("FindMatch" -> "MatchFound"(room id)); with none, a new room is made.
+	public static void FindMatchOrCreate(GameModeEntry gameModeEntry, Dictionary<string, string> roomData, Dictionary<string, string> joinData)
 	{
-		Dictionary<string, string> criteria = searchCriteria == null ? new Dictionary<string, string>() : new Dictionary<string, string>(searchCriteria);
-		criteria["GameMode"] = gameModeEntry.id.ToString();
-		BaseGame.MyClient.Multiplayer.ListRooms(gameModeEntry.roomType.ToString() + "14", criteria, 1, 0,
-			delegate(RoomInfo[] rooms) {
-				Connect(rooms.Length > 0 ? rooms[0].Id : null, gameModeEntry, joinData);
-			},
-			delegate(PlayerIOError error) {
-				Fail("Failed to list rooms: " + error);
-			});
+		LobbyManager.Send(delegate(Message message) {
+			Connect(message.Type == "MatchFound" ? message.GetString(0) : null, gameModeEntry, roomData, joinData);
+		}, delegate {
+			Fail("The lobby server could not look for a match.");
+		}, "FindMatch", gameModeEntry.id);
 	}
 
 	public static void GameInstanceIsReady(GameInstance gameInstance)
@@ -45,9 +36,9 @@ public static class MatchMakingManager
 		if (MatchMakingSuccessful != null) MatchMakingSuccessful(gameInstance);
 	}
 
-	static void Connect(string roomId, GameModeEntry gameModeEntry, Dictionary<string, string> joinData)
+	static void Connect(string roomId, GameModeEntry gameModeEntry, Dictionary<string, string> extraRoomData, Dictionary<string, string> joinData)
 	{
-		Dictionary<string, string> roomData = new Dictionary<string, string>();
+		Dictionary<string, string> roomData = extraRoomData == null ? new Dictionary<string, string>() : new Dictionary<string, string>(extraRoomData);
 		roomData["GameMode"] = gameModeEntry.id.ToString();
 		ConnectionManager connectionManager = new ConnectionManager();
 		connectionManager.ConnectSuccess += delegate {
