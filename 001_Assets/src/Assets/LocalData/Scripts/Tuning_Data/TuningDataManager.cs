@@ -64,7 +64,7 @@ public static class TuningDataManager {
 
 			for( int i = 0; i < dbObjs.Length; i++ ) {
 				if( dbObjs[i] == null ) {
-					continue;
+					InitializeEntriesOfType( LoadSettings[i] ); continue; // a missing key is made from the local data, then counted when loaded
 				}
 
 				LoadDataFromDatabaseObject( dbObjs[i], LoadSettings[i] );
