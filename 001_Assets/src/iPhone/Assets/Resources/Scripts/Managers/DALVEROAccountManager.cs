@@ -2,6 +2,8 @@ using System;
 using PlayerIOClient;
 using UnityEngine;
 
+// Signs in to Player.IO: the shared anonymous account, this device's simple account (kept in PlayerPrefs), a new
+// simple account, or Facebook; hands LoginManager the client, or a LoginErrorCode.
 public static class DALVEROAccountManager
 {
 	public static event Action<Client, LoginType> LoginSuccess;
