@@ -81,7 +81,7 @@ namespace PlayerIOClientTests
 			Assert.Equal("Initialized", received[1].Type);
 			SecureProfileData profile = server.Store.LoadProfile("simpleAnna");
 			Assert.Equal("Anna", profile.displayName);
-			Assert.Equal(Country.UnitedStates, profile.countryId);
+			Assert.Equal(SharedGameData.Country.UnitedStates, profile.countryId);
 			Assert.Equal(11, profile.GetEquipment(SkinSlot.Board));
 			Assert.Equal(500, server.Store.Coins("simpleAnna"));
 		}

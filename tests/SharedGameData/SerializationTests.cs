@@ -14,7 +14,7 @@ namespace SharedGameDataTests
             profile.xp = 150;
             profile.gamesWon = 4;
             profile.elo = 1234.5;
-            profile.countryId = Country.Global;
+            profile.countryId = SharedGameData.Country.Global;
             profile.bestPracticeTime = TimeSpan.FromSeconds(61);
             profile.SetEquipment(SkinSlot.Board, 11);
             profile.SetEquipment(SkinSlot.TricksBoards, 21);
@@ -31,7 +31,7 @@ namespace SharedGameDataTests
             Assert.Equal(40f, dbObj.GetFloat("stats.nativeSpeed"));
             Assert.Equal(new[] { 150, 4 }, new[] { loaded.xp, loaded.gamesWon });
             Assert.Equal(1234.5, loaded.elo);
-            Assert.Equal(Country.Global, loaded.countryId);
+            Assert.Equal(SharedGameData.Country.Global, loaded.countryId);
             Assert.Equal(TimeSpan.FromSeconds(61), loaded.bestPracticeTime);
             Assert.Equal(11, loaded.GetEquipment(SkinSlot.Board));
             Assert.Equal(11, loaded.GetEquipment(SkinSlot.BOARD));
