@@ -6,6 +6,8 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
+		// Nothing is drawn: an enabled renderer on an active object counts as seen.
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public bool castShadows = true;
 		public bool receiveShadows = true;
 		public int lightmapIndex = -1;

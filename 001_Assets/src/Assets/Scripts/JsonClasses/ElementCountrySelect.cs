@@ -4,7 +4,7 @@ using UnityEngine;
 // for registration and moves on to the log-in screen. The row of the guessed country blinks once the list
 // has scrolled to it.
 [AddComponentMenu("")]
-public class ElementCountrySelect : Country
+public class ElementCountrySelect : ElementCountry
 {
 	public static CountryEntry flashCountry;
 

@@ -1,6 +1,7 @@
 using System;
 using SharedGameData;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 [AddComponentMenu("")]
 public class ScreenPractice : ScreenLevelDisplay

@@ -51,7 +51,7 @@ public class ScreenLogin : ScreenHelpBase
 		ret["CountryId"] = ScreenCountrySelect.country_id.ToString();
 		
 		// ScreenSkiierOrSnowboarder
-		ret["IsSkier"] = (ScreenSkiierOrSnowboarder.skier ? 1 : 0).ToString();
+		ret["IsSkier"] = ScreenSkiierOrSnowboarder.skier.ToString();
 		
 		return ret;
 	}

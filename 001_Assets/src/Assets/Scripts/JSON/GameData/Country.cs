@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [JsonDataClass(true, true, true)]
-public class Country : PoolJson
+public class ElementCountry : PoolJson
 {
     [DefaultNameField, RequireType(typeof(LocalizedStringEntry)), JsonDataField]
     public ManagedEntryRef CountryName;

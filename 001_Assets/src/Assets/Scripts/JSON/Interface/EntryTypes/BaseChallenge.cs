@@ -76,7 +76,7 @@ public class BaseChallenge : PoolJson {
   }
 
   public static bool IsChallengeFinal(ChallengeEntry entry) {
-    ChallengeEntry[] entries = BaseGame.Challenges;
+    ChallengeEntry[] entries = BaseGame.Challenges.ToArray();
     foreach (ChallengeEntry check in entries) {
       if (check.unlockedBy.id == entry.id) {
         return false;
