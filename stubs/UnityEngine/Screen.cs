@@ -22,5 +22,7 @@ namespace UnityEngine
 	{
 		public static string deviceModel { get { return System.Environment.MachineName; } }
 		public static string graphicsDeviceVersion { get { return "None"; } }
+		// The same for every run on this machine.
+		public static string deviceUniqueIdentifier { get { return new System.Guid(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(System.Environment.MachineName))).ToString("N"); } }
 	}
 }

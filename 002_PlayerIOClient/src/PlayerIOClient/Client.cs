@@ -9,6 +9,7 @@ namespace PlayerIOClient
 		public BigDB BigDB { get; private set; }
 		public PayVault PayVault { get; private set; }
 		public Multiplayer Multiplayer { get; private set; }
+		public Notifications Notifications { get; private set; }
 
 		internal Client(identifier136 channel, string connectUserId)
 		{
@@ -16,6 +17,7 @@ namespace PlayerIOClient
 			BigDB = new BigDB(channel);
 			PayVault = new PayVault(channel);
 			Multiplayer = new Multiplayer(channel);
+			Notifications = new Notifications(channel);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using JsonFx.Json;
+using Country = ElementCountry;
 
 [Serializable]
 public class CountryEntry : JsonToMonoEntry

@@ -11,6 +11,8 @@ namespace SharedGameData
         Admin,
         SingleEliminationOnly,
         MergingBrackets,
+        Lobby,
+        PrivateChat,
     }
 
     /// <summary>A game mode's settings that games and tournaments play by.</summary>
