@@ -17,7 +17,11 @@ namespace Host
 		{
 			PlayerLoop.RegisterScene("Preloader", BuildPreloader);
 			PlayerLoop.RegisterScene("Main", BuildMain);
-			foreach (string level in Levels) PlayerLoop.RegisterScene(level, BuildLevel);
+			foreach (string level in Levels)
+			{
+				string name = level;
+				PlayerLoop.RegisterScene(name, () => BuildLevel(name));
+			}
 		}
 
 		// A class of the game, by name; null while it is not in the build.
@@ -39,11 +43,14 @@ namespace Host
 		static void BuildMain()
 		{
 			Add("Game", "Game", "PreseedManager");
+			Add("LevelManager", "LevelManager");
 		}
 
-		// The race manager and the objects it looks up by name; the art is one flat ground centred on the start.
-		static void BuildLevel()
+		// The race manager and the objects it looks up by name, under one root named after the level (which the level
+		// manager unloads as a whole); the art is one flat ground centred on the start.
+		static void BuildLevel(string name)
 		{
+			GameObject root = new GameObject(name);
 			GameObject ground = new GameObject("Terrain");
 			Terrain terrain = ground.AddComponent<Terrain>();
 			ground.AddComponent<TerrainCollider>();
@@ -52,10 +59,8 @@ namespace Host
 			GameObject spawn = new GameObject("Spawn Point");
 			spawn.transform.parent = spawns.transform;
 			spawn.transform.position = new Vector3(0f, 1f, 0f);
-			new GameObject("_OOBSplines");
-			new GameObject("_DownHillSplines");
-			new GameObject("_Respawns");
-			Add("RaceManager", "RaceManager");
+			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager") };
+			foreach (GameObject part in parts) part.transform.parent = root.transform;
 		}
 
 		// A root object carrying the named components of the game.

@@ -77,3 +77,9 @@ public class SchedulerJobEntriesWrapper : JsonWrapper
 {
 	public SchedulerJobEntries data;
 }
+
+[Serializable]
+public class MountainRotationEntriesWrapper : JsonWrapper
+{
+	public MountainRotationEntries data;
+}
