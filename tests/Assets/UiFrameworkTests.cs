@@ -10,8 +10,9 @@ namespace Tests.Assets
 	// Counts the pool's calls.
 	public class UiPooled : PoolObject
 	{
+		public static int created;
 		public int preseeds, spawns, despawns, updates;
-		public override void OnPreseed() { preseeds++; }
+		public override void OnPreseed() { preseeds++; created++; }
 		public override void OnSpawn() { spawns++; }
 		public override void OnDespawn() { despawns++; }
 		public override void PoolUpdate() { updates++; }
@@ -106,6 +107,27 @@ namespace Tests.Assets
 			second.Kill();
 			Frames(1);
 			Assert.True(po == null);
+		}
+
+		[Fact]
+		public void PreseededObjectsWaitInThePoolUntilTheirFirstSpawn()
+		{
+			Prefab<UiPooled>();
+			PreseedManager pm = new GameObject("preseed").AddComponent<PreseedManager>();
+			pm.preseedObjects = new AssetManagerRef[] { typeof(UiPooled).ToString() };
+			int before = UiPooled.created;
+			pm.Preseed();
+			Frames(1);
+			Assert.True(pm.IsPreseeded());
+			Assert.Equal(before + 1, UiPooled.created);
+
+			UiPooled po = PoolObject.Spawn(typeof(UiPooled).ToString()).GetPoolObject<UiPooled>();
+			Assert.Equal(before + 1, UiPooled.created);	// the preseeded one
+			Assert.Equal(1, po.spawns);
+			Assert.Equal(0, po.despawns);	// preseeding is no despawn
+			po.Kill(true);
+			Object.Destroy(pm.gameObject);
+			Frames(1);
 		}
 
 		// Presses and releases the mouse over a world point, a frame each, as the player's finger would.
