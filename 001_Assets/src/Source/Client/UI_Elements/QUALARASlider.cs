@@ -5,6 +5,7 @@ using UnityEngine;
  * its value from the pointer position, 0 at the left/bottom end to 1 at the right/top end, moves the thumb there
  * and calls the sliding callback.
  */
+[RequireComponent(typeof(BoxCollider))]
 [AddComponentMenu("")]
 public class QUALARASlider : QUALARAInputBase
 {

@@ -4,6 +4,7 @@ using UnityEngine;
  * A pressable element: QUALARASystem hit-tests the pointer against its collider and hands it the events;
  * the button turns them into its callbacks. A disabled button calls none of them.
  */
+[RequireComponent(typeof(BoxCollider))]
 [AddComponentMenu("")]
 public class QUALARAButtonBase : QUALARAInputBase
 {
