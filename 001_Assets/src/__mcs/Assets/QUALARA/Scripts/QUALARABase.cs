@@ -20,7 +20,8 @@ public class QUALARABase : MonoBehaviour
 			boxCollider = (BoxCollider)GetComponent(typeof(BoxCollider));
 		if (boxCollider != null)
 		{
-			if (this is QUALARAInputBase && gameObject.layer == 0)
+			// input elements are hit-tested by the QUALARASystem on their layer; the first one brings the system up
+			if (this is QUALARAInputBase && QUALARASystem.instance != null && gameObject.layer == 0)
 				gameObject.layer = QUALARASystem.QUALARALayer;
 			if (GetColliderWidth() > 0.0f && GetColliderHeight() > 0.0f)
 				boxCollider.size = new Vector3(GetColliderWidth(), GetColliderHeight(), boxCollider.size.z);
