@@ -92,6 +92,8 @@ namespace Host
 				server = new Server();
 				server.Start(apiPort, roomPort);
 				PlayerIOClient.PlayerIO.ApiUrl = server.ApiUrl;
+				// The shared account of anonymous players (GlobalOptions), which the backend's operator sets up.
+				server.Store.AddAccount(GlobalOptions.instance.anonymousAccountName, GlobalOptions.instance.anonymousAccountPassword, null);
 				if (server.Rooms.Port != DevelopmentServerPort) NoDevelopmentServer();
 			}
 			Console.WriteLine("host: Player.IO web API at " + PlayerIOClient.PlayerIO.ApiUrl + (server != null ? ", rooms on 127.0.0.1:" + server.Rooms.Port : "") +

@@ -27,8 +27,9 @@ namespace PlayerIOClient
 			channel.LoadObjects(ids, loaded =>
 			{
 				DatabaseObject[] result = new DatabaseObject[keys.Length];
-				foreach (WireObject o in loaded)
-					result[Array.IndexOf(keys, o.Key)] = FromWire(table, o);
+				if (loaded != null)
+					foreach (WireObject o in loaded)
+						result[Array.IndexOf(keys, o.Key)] = FromWire(table, o);
 				successCallback(result);
 			}, errorCallback);
 		}
