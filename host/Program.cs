@@ -236,10 +236,10 @@ namespace Host
 		static void Print()
 		{
 			Console.WriteLine("-- screen at frame " + Time.frameCount + ", level " + Application.loadedLevelName);
-			Type text = Scenes.GameType("QUALARAText"), button = Scenes.GameType("QUALARAButton");
+			Type text = Scenes.GameType("QUALARAText"), button = Scenes.GameType("QUALARAButtonBase");
 			if (text == null || button == null)
 			{
-				Console.WriteLine("host: QUALARAText and QUALARAButton are not in the build yet; nothing can show");
+				Console.WriteLine("host: QUALARAText and QUALARAButtonBase are not in the build yet; nothing can show");
 				return;
 			}
 			PropertyInfo value = Member(text, "text");

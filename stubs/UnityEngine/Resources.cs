@@ -2,7 +2,7 @@
 // environment variable UNITY_RESOURCES_DIR, else the first "001_Assets/Resources" found above the program or the
 // current folder).
 //   <path>.json  an asset: {"$type": "<class name>", <serialized fields>...}, "$type" optional when the caller names the
-//                type. A prefab: {"$type": "GameObject", "name", "tag", "layer", "active", "position", "rotation",
+//                type. A prefab: {"$type": "GameObject", "name", "tag", "layer" (number or name), "active", "position", "rotation",
 //                "scale", "components": [{"$type": "<component class>", <fields>...}], "children": [<same shape>]}.
 //                Fields are the ones the engine serializes (public or [SerializeField]). A field holding an engine
 //                object takes a string: "./child/grandchild" (or "." for the root) names an object inside the same
@@ -160,7 +160,7 @@ namespace UnityEngine
 			GameObject go = new GameObject((string)data["name"] ?? name);
 			go.transform.AttachTo(parent);
 			if (data["tag"] != null) go.tag = (string)data["tag"];
-			if (data["layer"] != null) go.layer = (int)data["layer"];
+			if (data["layer"] != null) go.layer = data["layer"].Type == JTokenType.String ? LayerMask.NameToLayer((string)data["layer"]) : (int)data["layer"];
 			if (data["active"] != null) go.activeSelf = (bool)data["active"];
 			if (data["position"] != null) go.transform.localPosition = data["position"].ToObject<Vector3>(serializer);
 			if (data["rotation"] != null) go.transform.localEulerAngles = data["rotation"].ToObject<Vector3>(serializer);

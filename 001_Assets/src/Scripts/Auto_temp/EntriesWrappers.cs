@@ -73,6 +73,12 @@ public class ProfessionalEntriesWrapper : JsonWrapper
 }
 
 [Serializable]
+public class ProfessionalPortraitEntriesWrapper : JsonWrapper
+{
+	public ProfessionalPortraitEntries data;
+}
+
+[Serializable]
 public class SchedulerJobEntriesWrapper : JsonWrapper
 {
 	public SchedulerJobEntries data;
