@@ -10,7 +10,9 @@ namespace UnityEngine
 		Transform parentT;
 
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		// As in the engine, a rotation is kept normalized (a zero quaternion, as default(Quaternion), is no rotation).
+		Quaternion localRot = Quaternion.identity;
+		public Quaternion localRotation { get { return localRot; } set { localRot = Quaternion.Normalized(value); } }
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
