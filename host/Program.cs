@@ -14,7 +14,8 @@
 // Options:
 //   --server [URL]           use a server already running, its web API at URL (else PLAYERIO_API_URL, else the
 //                            client's default, 127.0.0.1:8183)
-//   --ports <api> <rooms>    the started server's ports (default 8183 8184; 0 takes a free one)
+//   --ports <api> <rooms>    the started server's ports (default 8183 8184; 0 takes a free one); with --server, the
+//                            rooms port of that server
 //   --prefs <dir>            the PlayerPrefs folder (else UNITY_PLAYERPREFS_DIR)
 //   --resources <dir>        the game's Resources folder (else UNITY_RESOURCES_DIR, else the first
 //                            001_Assets/Resources above the program or the current folder)
@@ -94,8 +95,9 @@ namespace Host
 				PlayerIOClient.PlayerIO.ApiUrl = server.ApiUrl;
 				// The shared account of anonymous players (GlobalOptions), which the backend's operator sets up.
 				server.Store.AddAccount(GlobalOptions.instance.anonymousAccountName, GlobalOptions.instance.anonymousAccountPassword, null);
-				if (server.Rooms.Port != DevelopmentServerPort) NoDevelopmentServer();
+				roomPort = server.Rooms.Port;
 			}
+			if (roomPort != DevelopmentServerPort) NoDevelopmentServer();
 			Console.WriteLine("host: Player.IO web API at " + PlayerIOClient.PlayerIO.ApiUrl + (server != null ? ", rooms on 127.0.0.1:" + server.Rooms.Port : "") +
 				"; Resources " + (Resources.folder ?? "(none)") + "; PlayerPrefs " + PlayerPrefs.folder);
 
