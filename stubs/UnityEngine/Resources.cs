@@ -200,7 +200,8 @@ namespace UnityEngine
 			return go;
 		}
 
-		// The component and, for each of its public component fields, a child object carrying that component.
+		// The component and, for each of its public component fields, a child object carrying that component; the
+		// components that it requires likewise.
 		static void Wire(GameObject go, Type type, List<Type> path)
 		{
 			Component c = go.GetComponent(type) ?? go.AddComponent(type);
@@ -217,6 +218,9 @@ namespace UnityEngine
 					f.SetValue(c, child.GetComponent(t));
 				}
 			}
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))	// wired as the prefab's own
+				foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+					if (r != null && !r.IsAbstract && !path.Contains(r)) Wire(go, r, path);
 			path.Remove(type);
 		}
 

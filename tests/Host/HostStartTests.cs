@@ -90,6 +90,7 @@ namespace HostTests
 				Assert.DoesNotContain("Failed to login", second);
 				Assert.Contains("Login Success!", second);
 				Assert.Contains("text   text_username: rider1", second);
+				Assert.Contains("button button_compete", second);
 			}
 			finally
 			{
