@@ -43,25 +43,41 @@ namespace Tests.Assets
 		}
 
 		[Fact]
-		public void ScreensChangeGoBackAndResetToAUIState()
+		public void HelpButtonChangesTheScreenAndBackReturnsToTheSameScreen()
+		{
+			ScreenStack.Reset();
+			ScreenStack.ChangeScreen<ScreenHelp>();
+			ScreenHelp help = Singleton<ScreenHelp>.instance;
+			Assert.NotNull(help);
+			Assert.False(ScreenStack.CanGoBack());
+			// the engine reads the pool's default (all-zero) rotation as none; the stand-in's Transform does not yet
+			help.transform.rotation = Quaternion.identity;
+			// the placeholder prefab puts every button at the screen's center: lay two of them apart
+			help.buttonControls.transform.position += new Vector3(-2.0f, 0.0f, 0.0f);
+			help.buttonScoring.transform.position += new Vector3(2.0f, 0.0f, 0.0f);
+			Frames(1);
+
+			Tap(help.buttonControls.transform.position);
+			Assert.NotNull(Singleton<ScreenHelpControls>.instance);
+			Assert.Null(Singleton<ScreenHelp>.instance);
+			Assert.True(ScreenStack.CanGoBack());
+
+			ScreenStack.BackButtonClicked();
+			Assert.Same(help, Singleton<ScreenHelp>.instance);	// the pooled screen comes back
+			Assert.Null(Singleton<ScreenHelpControls>.instance);
+			Assert.False(ScreenStack.CanGoBack());
+			ScreenStack.KillAll();
+			Frames(1);
+		}
+
+		[Fact]
+		public void ResetToAUIStateSpawnsItsScreensAndBackStack()
 		{
 			Prefab<UiScreenA>();
 			Prefab<UiScreenB>();
 			Prefab<UiScreenPersistent>();
 			ScreenStack.Reset();
-
 			ScreenStack.ChangeScreen<UiScreenA>();
-			UiScreenA a = Current<UiScreenA>();
-			Assert.NotNull(a);
-			ScreenStack.ChangeScreen<UiScreenB>(addToBackStack: true);
-			Assert.Null(Current<UiScreenA>());
-			Assert.NotNull(Current<UiScreenB>());
-			Assert.True(ScreenStack.CanGoBack());
-
-			ScreenStack.BackButtonClicked();
-			Assert.Same(a, Current<UiScreenA>());	// the pooled screen comes back
-			Assert.Null(Current<UiScreenB>());
-			Assert.False(ScreenStack.CanGoBack());
 
 			UIStateEntry state = new UIStateEntry { id = 9001, screen = typeof(UiScreenB).ToString(), persistentScreens = new AssetManagerRef[] { typeof(UiScreenPersistent).ToString() }, backStack = new AssetManagerRef[] { typeof(UiScreenA).ToString() } };
 			JsonManager.CatalogEntry(typeof(UIStateEntry), state);
@@ -72,6 +88,7 @@ namespace Tests.Assets
 			ScreenStack.BackButtonClicked();
 			Assert.NotNull(Current<UiScreenA>());
 			Assert.NotNull(Current<UiScreenPersistent>());
+			Assert.False(ScreenStack.CanGoBack());
 			ScreenStack.KillAll();
 			Frames(1);
 			Assert.Null(Current<UiScreenA>());
