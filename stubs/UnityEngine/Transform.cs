@@ -10,8 +10,12 @@ namespace UnityEngine
 		Transform parentT;
 
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		Quaternion localRot = Quaternion.identity;
+		public Quaternion localRotation { get { return localRot; } set { localRot = Valid(value); } }
 		public Vector3 localScale { get; set; } = Vector3.one;
+
+		// Like the engine, an all-zero quaternion (a default value) counts as no rotation.
+		static Quaternion Valid(Quaternion q) { return q.x == 0f && q.y == 0f && q.z == 0f && q.w == 0f ? Quaternion.identity : q; }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
@@ -23,7 +27,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
-			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * Valid(value); }
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
