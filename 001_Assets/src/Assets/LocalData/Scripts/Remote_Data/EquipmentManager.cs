@@ -48,7 +48,7 @@ public static class EquipmentManager
 		List<ManagedEntryRef> items = new List<ManagedEntryRef>();
 		if (BaseGame.MySecureProfileData == null) return items;
 		List<int> ids = new List<int>();
-		foreach (SkinSlot slot in Enum.GetValues(typeof(SkinSlot)))
+		for (SkinSlot slot = 0; slot < SkinSlot.count; slot++) // the profile keeps a slot for each value before count
 		{
 			int id = BaseGame.MySecureProfileData.GetEquipment(slot);
 			if (id > 0 && !ids.Contains(id))
