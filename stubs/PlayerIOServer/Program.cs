@@ -1,5 +1,6 @@
 // Stand-in for the Player.IO backend: starts the web API and the room server on 127.0.0.1 and waits.
-// Usage: PlayerIOServer [web API port, default 8183] [room server port, default 8184]
+// Usage: PlayerIOServer [web API port, default 8183] [room server port, default 8184] [user name] [password]
+// (an account made at the start, as the operator made the game's shared anonymous account of GlobalOptions)
 using System;
 using System.Threading;
 using PlayerIOServer.Rooms;
@@ -43,6 +44,7 @@ namespace PlayerIOServer
 		{
 			Server server = new Server();
 			server.Start(args.Length > 0 ? int.Parse(args[0]) : 8183, args.Length > 1 ? int.Parse(args[1]) : 8184);
+			if (args.Length > 3) server.Store.AddAccount(args[2], args[3], null);
 			Console.WriteLine("Player.IO stand-in: web API at " + server.ApiUrl + ", rooms on 127.0.0.1:" + server.Rooms.Port);
 			Thread.Sleep(Timeout.Infinite);
 		}
