@@ -39,7 +39,8 @@ namespace HostTests
 			return output.ToString();
 		}
 
-		// First run: the shared anonymous account signs in, tuning data and remote sync arrive, the game logs in.
+		// First run: the shared anonymous account signs in, tuning data and remote sync arrive, the game logs in and
+		// starts the tutorial ride.
 		[Fact]
 		public void FirstRunLogsInAnonymously()
 		{
@@ -48,6 +49,8 @@ namespace HostTests
 			Assert.Contains("got RemoteSync", log);
 			Assert.Contains("Login Success!", log);
 			Assert.DoesNotContain("Failed to login", log);
+			Assert.Contains("racemanager - startgame", log);	// the tutorial ride
+			Assert.Matches(@"text   firstName: Sage\r?\ntext   lastName: Kotsenburg", log);	// its welcome screen
 		}
 
 		// Saved credentials that the server does not know: the game's bad-credentials dialog, whose button leads to
