@@ -8,7 +8,8 @@
 //                object takes a string: "./child/grandchild" (or "." for the root) names an object inside the same
 //                prefab (the field's component on it), any other string is an asset path loaded with the field's type.
 //                A placeholder with field values: {"$type": "<component class>", <fields>..., "children": [{"name":
-//                "<child>", "components": [...]}]} (components added to the children that the placeholder made).
+//                "<child>", "position", "components": [...]}]} (the children that the placeholder made, placed or given
+//                more components).
 //   <path>.*     any file asked for as a TextAsset (its text).
 // A prefab with no data file is a blank placeholder: a GameObject named after it carrying the component of that name
 // and a child object for each serialized public field of a component (or GameObject) type, wired to that field.
@@ -147,14 +148,17 @@ namespace UnityEngine
 			{
 				GameObject root = prefabRoot = component == null ? Node(data, name, null, fields) : Placeholder(name, component);
 				if (component != null) fields.Add(new KeyValuePair<JObject, Component>(data, root.GetComponent(component)));
-				if (component != null)	// more components on the placeholder's children: "children": [{"name", "components"}]
+				if (component != null)	// the placeholder's children placed or given more components: "children": [{"name", "position", "components"}]
 					foreach (JObject child in data["children"] ?? new JArray())
+					{
+						GameObject go = root.transform.Find((string)child["name"]).gameObject;
+						if (child["position"] != null) go.transform.localPosition = child["position"].ToObject<Vector3>(serializer);
 						foreach (JObject c in child["components"] ?? new JArray())
 						{
-							GameObject go = root.transform.Find((string)child["name"]).gameObject;
 							Type type = FindType((string)c["$type"]);
 							fields.Add(new KeyValuePair<JObject, Component>(c, go.GetComponent(type) ?? go.AddComponent(type)));
 						}
+					}
 				foreach (KeyValuePair<JObject, Component> f in fields) Populate(f.Key, f.Value);
 				return root;
 			}
