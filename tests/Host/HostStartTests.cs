@@ -66,7 +66,7 @@ namespace HostTests
 		}
 
 		// Registering a simple account on the log-in screen logs in to the main menu; the next start logs in again
-		// with the credentials it saved.
+		// with the credentials it saved, and the main menu leads on.
 		[Fact]
 		public void SimpleRegistrationThenTheNextStartLogsInWithTheSavedCredentials()
 		{
@@ -86,14 +86,15 @@ namespace HostTests
 				foreach (string a in new[] { typeof(Host.Program).Assembly.Location, "--server", server.ApiUrl, "--ports", "0", server.Rooms.Port.ToString(), "--prefs", prefs })
 					start.ArgumentList.Add(a);
 				Process process = Process.Start(start);
-				process.StandardInput.Write("wait 600\nprint\n");
+				process.StandardInput.Write("wait 600\nprint\ntap button_help\nwait 60\nprint\ntap button_back\nwait 60\nprint\n");
 				process.StandardInput.Close();
 				string second = process.StandardOutput.ReadToEnd();
 				process.WaitForExit();
 				Assert.DoesNotContain("Failed to login", second);
 				Assert.Contains("Login Success!", second);
 				Assert.Contains("text   text_username: rider1", second);
-				Assert.Contains("button button_compete", second);
+				// the main menu: its help button leads to the help screen, the top bar's back button back
+				Assert.Matches(@"> tap button_help\r?\n(.*\r?\n)*button buttonControls\r?\n(.*\r?\n)*> tap button_back\r?\n(.*\r?\n)*button button_compete", second);
 			}
 			finally
 			{
