@@ -59,7 +59,8 @@ namespace Host
 			GameObject spawn = new GameObject("Spawn Point");
 			spawn.transform.parent = spawns.transform;
 			spawn.transform.position = new Vector3(0f, 1f, 0f);
-			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager") };
+			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager"), Add("CharacterManager", "CharacterManager") };
+			Entry(parts[5], "RaceManager", "ambientTrackRef", 303);
 			foreach (GameObject part in parts) part.transform.parent = root.transform;
 		}
 
@@ -74,6 +75,16 @@ namespace Host
 				else if (go.GetComponent(type) == null) go.AddComponent(type);
 			}
 			return go;
+		}
+
+		// The scene's link from a component's field to a game data entry (ManagedEntryRef) by id.
+		static void Entry(GameObject go, string component, string field, int id)
+		{
+			Type type = GameType(component);
+			Component c = type == null ? null : go.GetComponent(type);
+			if (c == null) return;
+			FieldInfo f = type.GetField(field);
+			f.SetValue(c, f.FieldType.GetMethod("op_Implicit", new[] { typeof(int) }).Invoke(null, new object[] { id }));
 		}
 
 		// The scene's links from a component's fields to data assets in Resources.

@@ -240,6 +240,12 @@ namespace UnityEngine
 		// The fields the engine serializes: public or [SerializeField], not [NonSerialized], not read-only.
 		class FieldResolver : DefaultContractResolver
 		{
+			// An engine object is read field by field, even one that lists its parts (Animation).
+			protected override JsonContract CreateContract(Type objectType)
+			{
+				return typeof(Object).IsAssignableFrom(objectType) ? CreateObjectContract(objectType) : base.CreateContract(objectType);
+			}
+
 			protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
 			{
 				List<JsonProperty> list = new List<JsonProperty>();

@@ -83,3 +83,9 @@ public class MountainRotationEntriesWrapper : JsonWrapper
 {
 	public MountainRotationEntries data;
 }
+
+[Serializable]
+public class EquippableSkinEntriesWrapper : JsonWrapper
+{
+	public EquippableSkinEntries data;
+}
