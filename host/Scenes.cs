@@ -47,20 +47,23 @@ namespace Host
 		}
 
 		// The race manager and the objects it looks up by name, under one root named after the level (which the level
-		// manager unloads as a whole); the art is one flat ground centred on the start.
+		// manager unloads as a whole); the art is one plain sloped ground centred on the start.
 		static void BuildLevel(string name)
 		{
 			GameObject root = new GameObject(name);
 			GameObject ground = new GameObject("Terrain");
 			Terrain terrain = ground.AddComponent<Terrain>();
 			ground.AddComponent<TerrainCollider>();
-			ground.transform.position = new Vector3(-terrain.terrainData.size.x / 2f, 0f, -terrain.terrainData.size.z / 2f);
+			ground.transform.rotation = Quaternion.Euler(12f, 0f, 0f);	// the run falls away ahead (+z)
+			ground.transform.position = -(ground.transform.rotation * new Vector3(terrain.terrainData.size.x / 2f, 0f, terrain.terrainData.size.z / 2f));
 			GameObject spawns = new GameObject("Spawn Points");
 			GameObject spawn = new GameObject("Spawn Point");
 			spawn.transform.parent = spawns.transform;
 			spawn.transform.position = new Vector3(0f, 1f, 0f);
 			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager"), Add("CharacterManager", "CharacterManager") };
 			Entry(parts[5], "RaceManager", "ambientTrackRef", 303);
+			foreach (string sound in new[] { "pauseSoundRef", "unpauseSoundRef", "startRaceSoundRef", "endRaceSoundRef", "silverRaceSoundRef", "goldRaceSoundRef" })
+				Entry(parts[5], "RaceManager", sound, 304);
 			foreach (GameObject part in parts) part.transform.parent = root.transform;
 		}
 
