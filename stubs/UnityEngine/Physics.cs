@@ -162,8 +162,10 @@ namespace UnityEngine
 	{
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
-		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
+		[SerializeField] bool m_IsKinematic;	// as a prefab's data names them
+		[SerializeField] bool m_UseGravity = true;
+		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
+		public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
