@@ -66,7 +66,7 @@ namespace Host
 			box.size = new Vector3(terrain.terrainData.size.x, 20f, 4f);
 			end.transform.rotation = ground.transform.rotation;
 			end.transform.position = ground.transform.rotation * new Vector3(0f, 0f, 150f);	// 150 m down the slope
-			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager"), Add("CharacterManager", "CharacterManager"), end };
+			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager"), Add("CharacterManager", "CharacterManager"), Add("CollectibleManager", "CollectibleManager"), end };
 			Entry(parts[5], "RaceManager", "ambientTrackRef", 303);
 			foreach (string sound in new[] { "pauseSoundRef", "unpauseSoundRef", "startRaceSoundRef", "endRaceSoundRef", "silverRaceSoundRef", "goldRaceSoundRef" })
 				Entry(parts[5], "RaceManager", sound, 304);

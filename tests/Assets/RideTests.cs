@@ -1,0 +1,80 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Assets
+{
+	// The ride (J10) and its results (J11): a signed-in player's practice run on a level as LevelManager starts it, with
+	// the race manager, the "skaterMan" prefab and the level's finish as the game's own classes join them.
+	[Collection("Unity engine")]
+	public class RideTests : IDisposable
+	{
+		readonly GameObject main = new GameObject("Main");
+
+		public RideTests()
+		{
+			JsonManager.Load();
+			Host.Scenes.Register();
+			main.AddComponent<LevelManager>();
+			main.AddComponent<Game>().enabled = false;	// signed in already; no new log-in
+			BaseGame.MyUserId = "simple1";
+			BaseGame.MyUserName = "Rider";
+			BaseGame.MySecureProfileData = new SharedGameData.SecureProfileData { countryId = SharedGameData.Country.UnitedStates, isSkier = true };
+			BaseGame.GameSettings = JsonManager.GetEntry<GameSettingsEntry>(901);
+			PoolObject.Spawn("Main Camera");
+			LevelManager.StartLevel();
+			Frames(15);	// the start screen takes taps after a moment
+			Input.SetMouseButton(0, true);	// tap to start
+			Frames(1);
+			Input.SetMouseButton(0, false);
+		}
+
+		public void Dispose()
+		{
+			Input.SetAcceleration(Vector3.zero);
+			LevelManager.instance.UnloadCurrentMountain();
+			UnityEngine.Object.DestroyImmediate(main);
+			Frames(1);
+		}
+
+		static void Frames(int n)
+		{
+			for (int i = 0; i < n; i++)
+				PlayerLoop.RunFrame();
+		}
+
+		[Fact]
+		public void TheRiderRunsDownhillOnTheGroundAndCarvesWithTheTilt()
+		{
+			Skater skater = RaceManager.playerSkater;
+			Vector3 start = skater.transform.position;
+			Frames(60);
+			Vector3 p = skater.transform.position;
+			Assert.True(p.z - start.z > 10f && p.y < start.y - 2f, "downhill: " + p);
+			Terrain ground = Terrain.activeTerrain;
+			Assert.InRange(p.y - (ground.transform.position.y + ground.SampleHeight(p)), -0.5f, 0.5f);	// on the snow
+			float speed = (p - start).magnitude;
+			Frames(30);
+			Assert.True((skater.transform.position - p).magnitude > speed / 2f, "gravity keeps it going");
+
+			Vector3 heading = skater.transform.forward;
+			Input.SetAcceleration(new Vector3(-0.6f, -0.8f, 0f));	// the device tilted left
+			Frames(30);
+			Vector3 turned = skater.transform.forward;
+			Assert.True(turned.x < heading.x - 0.1f, "carved left: " + heading + " -> " + turned);
+		}
+
+		[Fact]
+		public void ReachingTheFinishShowsThePracticeResultsWithTheCalculatedRewards()
+		{
+			for (int i = 0; i < 600 && RaceManager.raceCalculator == null; i++)
+				Frames(1);
+			Assert.NotNull(RaceManager.raceCalculator);
+			Assert.InRange((float)RaceManager.raceCalculator.RaceTime.TotalSeconds, 5f, 20f);
+			Frames(2);
+			ScreenResultsPractice results = UnityEngine.Object.FindObjectOfType<ScreenResultsPractice>();
+			Assert.NotNull(results);
+			Assert.Equal(RaceManager.raceCalculator.TotalCash.ToString(), results.ExpEarned.text);
+		}
+	}
+}
