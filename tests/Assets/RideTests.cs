@@ -32,6 +32,8 @@ namespace Tests.Assets
 		public void Dispose()
 		{
 			Input.SetAcceleration(Vector3.zero);
+			if (RaceManager.playerSkater != null) RaceManager.playerSkater.Despawn(false);
+			RaceManager.playerSkater = null;
 			LevelManager.instance.UnloadCurrentMountain();
 			UnityEngine.Object.DestroyImmediate(main);
 			Frames(1);
@@ -65,7 +67,7 @@ namespace Tests.Assets
 		}
 
 		[Fact]
-		public void ReachingTheFinishShowsThePracticeResultsWithTheCalculatedRewards()
+		public void PassingTheGatesAndReachingTheFinishShowsThePracticeResultsWithTheCalculatedRewards()
 		{
 			for (int i = 0; i < 600 && RaceManager.raceCalculator == null; i++)
 				Frames(1);
@@ -75,6 +77,9 @@ namespace Tests.Assets
 			ScreenResultsPractice results = UnityEngine.Object.FindObjectOfType<ScreenResultsPractice>();
 			Assert.NotNull(results);
 			Assert.Equal(RaceManager.raceCalculator.TotalCash.ToString(), results.ExpEarned.text);
+			// the gates down the run were passed: their diamonds pay
+			Assert.True(RaceManager.raceCalculator.GetCollectibleTypeCash(SharedGameData.CollectibleType.Green) > 0);
+			Assert.Equal(RaceManager.raceCalculator.GetCollectibleTypeCash(SharedGameData.CollectibleType.Green).ToString(), results.greenDiamondCountReward.text);
 		}
 	}
 }
