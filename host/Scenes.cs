@@ -47,19 +47,29 @@ namespace Host
 		}
 
 		// The race manager and the objects it looks up by name, under one root named after the level (which the level
-		// manager unloads as a whole); the art is one flat ground centred on the start.
+		// manager unloads as a whole); the art is one plain sloped ground centred on the start.
 		static void BuildLevel(string name)
 		{
 			GameObject root = new GameObject(name);
 			GameObject ground = new GameObject("Terrain");
 			Terrain terrain = ground.AddComponent<Terrain>();
 			ground.AddComponent<TerrainCollider>();
-			ground.transform.position = new Vector3(-terrain.terrainData.size.x / 2f, 0f, -terrain.terrainData.size.z / 2f);
+			ground.transform.rotation = Quaternion.Euler(12f, 0f, 0f);	// the run falls away ahead (+z)
+			ground.transform.position = -(ground.transform.rotation * new Vector3(terrain.terrainData.size.x / 2f, 0f, terrain.terrainData.size.z / 2f));
 			GameObject spawns = new GameObject("Spawn Points");
 			GameObject spawn = new GameObject("Spawn Point");
 			spawn.transform.parent = spawns.transform;
 			spawn.transform.position = new Vector3(0f, 1f, 0f);
-			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager") };
+			// the finish: a trigger box across the slope a little way down the run
+			GameObject end = Add("EndOfRun", "EndOfRun");
+			BoxCollider box = end.AddComponent<BoxCollider>();
+			box.size = new Vector3(terrain.terrainData.size.x, 20f, 4f);
+			end.transform.rotation = ground.transform.rotation;
+			end.transform.position = ground.transform.rotation * new Vector3(0f, 0f, 150f);	// 150 m down the slope
+			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager"), Add("CharacterManager", "CharacterManager"), Add("CollectibleManager", "CollectibleManager"), end };
+			Entry(parts[5], "RaceManager", "ambientTrackRef", 303);
+			foreach (string sound in new[] { "pauseSoundRef", "unpauseSoundRef", "startRaceSoundRef", "endRaceSoundRef", "silverRaceSoundRef", "goldRaceSoundRef" })
+				Entry(parts[5], "RaceManager", sound, 304);
 			foreach (GameObject part in parts) part.transform.parent = root.transform;
 		}
 
@@ -74,6 +84,16 @@ namespace Host
 				else if (go.GetComponent(type) == null) go.AddComponent(type);
 			}
 			return go;
+		}
+
+		// The scene's link from a component's field to a game data entry (ManagedEntryRef) by id.
+		static void Entry(GameObject go, string component, string field, int id)
+		{
+			Type type = GameType(component);
+			Component c = type == null ? null : go.GetComponent(type);
+			if (c == null) return;
+			FieldInfo f = type.GetField(field);
+			f.SetValue(c, f.FieldType.GetMethod("op_Implicit", new[] { typeof(int) }).Invoke(null, new object[] { id }));
 		}
 
 		// The scene's links from a component's fields to data assets in Resources.
