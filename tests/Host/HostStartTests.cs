@@ -2,23 +2,19 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 namespace HostTests
 {
 	public class HostStartTests
 	{
-		// The start as a player runs it: the stand-in server on free ports, a command file piped in; the log it prints.
+		// The start as a player runs it, as its own process (the game keeps state in statics): the stand-in server on
+		// free ports, or the given one; a command file piped in; the log it prints.
 		static string Start(string commands, string prefsJson = null, PlayerIOServer.Server server = null, string prefs = null)
 		{
 			bool ownPrefs = prefs == null;
 			prefs = prefs ?? Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
 			string[] options = server == null ? new[] { "--ports", "0", "0" } : new[] { "--server", server.ApiUrl, "--ports", "0", server.Rooms.Port.ToString() };
-			StringWriter output = new StringWriter();
-			TextWriter console = Console.Out;
-			string apiUrl = PlayerIOClient.PlayerIO.ApiUrl;
-			Console.SetOut(output);
 			try
 			{
 				if (prefsJson != null)
@@ -26,17 +22,21 @@ namespace HostTests
 					Directory.CreateDirectory(prefs);
 					File.WriteAllText(Path.Combine(prefs, "playerprefs.json"), prefsJson);
 				}
-				PlayerPrefs.folder = prefs;
-				Assert.Equal(0, Host.Program.Run(options.Concat(new[] { "--prefs", prefs }).ToArray(), new StringReader(commands), false));
+				ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+				foreach (string a in new[] { typeof(Host.Program).Assembly.Location }.Concat(options).Concat(new[] { "--prefs", prefs }))
+					start.ArgumentList.Add(a);
+				Process process = Process.Start(start);
+				process.StandardInput.Write(commands);
+				process.StandardInput.Close();
+				string log = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				Assert.Equal(0, process.ExitCode);
+				return log;
 			}
 			finally
 			{
-				Console.SetOut(console);
-				PlayerIOClient.PlayerIO.ApiUrl = apiUrl;
-				PlayerLoop.quitRequested = false;
 				if (ownPrefs && Directory.Exists(prefs)) Directory.Delete(prefs, true);
 			}
-			return output.ToString();
 		}
 
 		// First run: the shared anonymous account signs in, tuning data and remote sync arrive, the game logs in and
@@ -81,15 +81,7 @@ namespace HostTests
 				Assert.Contains("text   text_username: rider1", first);
 				Assert.DoesNotContain("ghost", File.ReadAllText(Path.Combine(prefs, "playerprefs.json")));
 
-				// A second start is a new process (the game keeps state in statics).
-				ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-				foreach (string a in new[] { typeof(Host.Program).Assembly.Location, "--server", server.ApiUrl, "--ports", "0", server.Rooms.Port.ToString(), "--prefs", prefs })
-					start.ArgumentList.Add(a);
-				Process process = Process.Start(start);
-				process.StandardInput.Write("wait 600\nprint\ntap button_help\nwait 60\nprint\ntap button_back\nwait 60\nprint\n");
-				process.StandardInput.Close();
-				string second = process.StandardOutput.ReadToEnd();
-				process.WaitForExit();
+				string second = Start("wait 600\nprint\ntap button_help\nwait 60\nprint\ntap button_back\nwait 60\nprint\n", null, server, prefs);
 				Assert.DoesNotContain("Failed to login", second);
 				Assert.Contains("Login Success!", second);
 				Assert.Contains("text   text_username: rider1", second);
