@@ -73,5 +73,52 @@ namespace Tests.Assets
 			Assert.False(DialogManager.instance.IsDialogActive());
 			Frames(1);
 		}
+
+		// Taps a slider at a fraction of its length.
+		static void Slide(QUALARASlider slider, float at)
+		{
+			Vector3 p = QUALARASystem.instance.camera.WorldToScreenPoint(slider.transform.position + new Vector3((at - 0.5f) * slider.transform.lossyScale.x, 0.0f, 0.0f));
+			Input.SetMousePosition(new Vector2(p.x, p.y));
+			Input.SetMouseButton(0, true);
+			Frames(1);
+			Input.SetMouseButton(0, false);
+			Frames(1);
+		}
+
+		[Fact]
+		public void Options_SlidersSetTheVolumesAndSensitivitySyncOpensAndBackReturns()
+		{
+			GameObject main = new GameObject("Main");
+			main.AddComponent<Game>();
+			BaseGame.MySecureProfileData = new SharedGameData.SecureProfileData { isSkier = false };
+			ScreenStack.Reset();
+			ScreenStack.ChangeScreen<ScreenHelp>();
+			ScreenStack.ChangeScreen<ScreenOptions>(true);
+			ScreenOptions options = Singleton<ScreenOptions>.instance;
+			Assert.True(options.boarder.isDisabled());
+			Assert.False(options.skier.isDisabled());
+			Frames(1);
+
+			Slide(options.sliderSound, 0.25f);
+			AudioSource source = main.AddComponent<AudioSource>();
+			source.volume = 1.0f;
+			SoundManager.PlayAudioSource(source);
+			Assert.Equal(0.25f, source.volume, 2);
+			Assert.Equal(0.25f, PlayerPrefs.GetFloat("SoundGroupSFXVolume"), 2);
+			Slide(options.sliderMusic, 0.75f);
+			Assert.Equal(0.75f, PlayerPrefs.GetFloat("Music Volume"), 2);
+			Slide(options.GetComponentInChildren<MouseSensitivity>().GetComponentInChildren<QUALARASlider>(), 0.5f);
+			Assert.Equal(0.55f, PlayerPrefs.GetFloat("Mouse Sensitivity"), 2);
+
+			Tap(options.button_sync);
+			Assert.NotNull(Singleton<ScreenSyncOptions>.instance);
+			ScreenStack.BackButtonClicked();
+			Tap(Singleton<ScreenOptions>.instance.button_back);
+			Assert.NotNull(Singleton<ScreenHelp>.instance);
+			SoundManager.SetSFXVolume(1.0f);
+			ScreenStack.KillAll();
+			Object.DestroyImmediate(main);
+			Frames(1);
+		}
 	}
 }
