@@ -44,6 +44,7 @@ namespace Host
 		{
 			Add("Game", "Game", "PreseedManager");
 			Add("LevelManager", "LevelManager");
+			Add("MusicManager", "MusicManager", "MainMenuMusicManager");
 		}
 
 		// The race manager and the objects it looks up by name, under one root named after the level (which the level

@@ -120,5 +120,41 @@ namespace Tests.Assets
 			Object.DestroyImmediate(main);
 			Frames(1);
 		}
+
+		[Fact]
+		public void Music_DefaultPlaylistFadesInAndTheMenuRestartsItClickSoundsPlayAtTheSFXVolume()
+		{
+			GameObject music = new GameObject("MusicManager");
+			music.AddComponent<MusicManager>();
+			music.AddComponent<MainMenuMusicManager>();
+			AudioSource source = music.GetComponent<AudioSource>();
+			MusicManager.MaxVolume = 0.5f;
+			Frames(2);
+			Assert.Equal("MainMenuMusic", source.clip.name);
+			Assert.True(source.isPlaying && source.loop);
+			Assert.True(source.volume < 0.5f);
+			Frames(70);	// the fade-in
+			Assert.Equal(MusicManagerState.Playing, MusicManager.instance.GetState());
+			Assert.Equal(0.5f, source.volume);
+
+			MusicManager.Stop(0.0f);
+			Frames(3);
+			Assert.False(source.isPlaying);
+			MainMenuMusicManager.instance.resetMusicLoop();
+			Frames(2);
+			Assert.True(source.isPlaying);
+
+			// a button's click sound, at the SFX group's volume while it lasts
+			SoundManager.SetSFXVolume(0.5f);
+			PoolSound click = PoolSound.Spawn(GlobalPoolSoundData.instance.default_ButtonClick.Get<PoolSoundEntry>(), SoundGroupType.SFX).GetPoolObject<PoolSound>();
+			Assert.Equal("ButtonClick", click.audio.clip.name);
+			Assert.Equal(0.5f, click.audio.volume);
+			Assert.True(click.audio.isPlaying);
+			Frames(1);
+			Assert.False(click.gameObject.activeSelf);	// a clip of no length ends at once
+			SoundManager.SetSFXVolume(1.0f);
+			Object.DestroyImmediate(music);
+			Frames(1);
+		}
 	}
 }
