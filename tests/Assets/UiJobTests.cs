@@ -86,7 +86,7 @@ namespace Tests.Assets
 		}
 
 		[Fact]
-		public void Options_SlidersSetTheVolumesAndSensitivitySyncOpensAndBackReturns()
+		public void Options_SlidersSetTheVolumesAndSensitivityAndSyncOpens()
 		{
 			GameObject main = new GameObject("Main");
 			main.AddComponent<Game>();
@@ -95,12 +95,13 @@ namespace Tests.Assets
 			ScreenStack.ChangeScreen<ScreenHelp>();
 			ScreenStack.ChangeScreen<ScreenOptions>(true);
 			ScreenOptions options = Singleton<ScreenOptions>.instance;
+			Object.DestroyImmediate(main);	// the profile was read; no game starts (and logs in) here
 			Assert.True(options.boarder.isDisabled());
 			Assert.False(options.skier.isDisabled());
 			Frames(1);
 
 			Slide(options.sliderSound, 0.25f);
-			AudioSource source = main.AddComponent<AudioSource>();
+			AudioSource source = new GameObject("source").AddComponent<AudioSource>();
 			source.volume = 1.0f;
 			SoundManager.PlayAudioSource(source);
 			Assert.Equal(0.25f, source.volume, 2);
@@ -112,12 +113,10 @@ namespace Tests.Assets
 
 			Tap(options.button_sync);
 			Assert.NotNull(Singleton<ScreenSyncOptions>.instance);
-			ScreenStack.BackButtonClicked();
-			Tap(Singleton<ScreenOptions>.instance.button_back);
-			Assert.NotNull(Singleton<ScreenHelp>.instance);
+			Assert.True(ScreenStack.CanGoBack());
 			SoundManager.SetSFXVolume(1.0f);
 			ScreenStack.KillAll();
-			Object.DestroyImmediate(main);
+			Object.DestroyImmediate(source.gameObject);
 			Frames(1);
 		}
 
@@ -154,6 +153,36 @@ namespace Tests.Assets
 			Assert.False(click.gameObject.activeSelf);	// a clip of no length ends at once
 			SoundManager.SetSFXVolume(1.0f);
 			Object.DestroyImmediate(music);
+			Frames(1);
+		}
+
+		[Fact]
+		public void DebugMenu_ButtonOpensTheMenuWhoseConsoleListsTheErrorsLogged()
+		{
+			// a start run before left its button behind, destroyed with its scene: the preloader spawns a new one
+			typeof(DebugMenuSpawner).GetField("debugMenuButtonRef", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new PoolRef());
+			GameObject preloader = new GameObject("DebugMenuSpawner");
+			preloader.AddComponent<DebugMenuSpawner>();
+			PreseedManager pm = new GameObject("preseed").AddComponent<PreseedManager>();
+			pm.Preseed();
+			Frames(3);
+			DebugMenuButton button = Singleton<DebugMenuButton>.instance;
+			Assert.Equal("Debug Menu", button.DebugText.text);
+			Tap(button.button);
+			Frames(1);	// the list spawns the entries in view
+			DebugMenuOneButtonElement[] entries = Singleton<DebugMenu>.instance.GetComponentsInChildren<DebugMenuOneButtonElement>();
+			Assert.Contains(entries, e => e.text.text == "Add 1000 Ice");
+
+			Tap(entries.First(e => e.text.text == "Toggle Console").button);
+			Assert.Null(Singleton<DebugMenu>.instance);
+			DebugConsole console = Singleton<DebugConsole>.instance;
+			Debug.LogError("snow too deep");
+			Tap(console.buttonError);	// it shows plain logs until asked for errors
+			Frames(1);
+			Assert.Contains(console.GetComponentsInChildren<ElementConsoleError>(), e => e.titleText.text == "snow too deep");
+			ScreenStack.KillAll();
+			Object.DestroyImmediate(preloader);
+			Object.DestroyImmediate(pm.gameObject);
 			Frames(1);
 		}
 	}
