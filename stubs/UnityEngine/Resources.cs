@@ -2,11 +2,13 @@
 // environment variable UNITY_RESOURCES_DIR, else the first "001_Assets/Resources" found above the program or the
 // current folder).
 //   <path>.json  an asset: {"$type": "<class name>", <serialized fields>...}, "$type" optional when the caller names the
-//                type. A prefab: {"$type": "GameObject", "name", "tag", "layer", "active", "position", "rotation",
+//                type. A prefab: {"$type": "GameObject", "name", "tag", "layer" (number or name), "active", "position", "rotation",
 //                "scale", "components": [{"$type": "<component class>", <fields>...}], "children": [<same shape>]}.
 //                Fields are the ones the engine serializes (public or [SerializeField]). A field holding an engine
 //                object takes a string: "./child/grandchild" (or "." for the root) names an object inside the same
 //                prefab (the field's component on it), any other string is an asset path loaded with the field's type.
+//                A placeholder with field values: {"$type": "<component class>", <fields>..., "children": [{"name":
+//                "<child>", "components": [...]}]} (components added to the children that the placeholder made).
 //   <path>.*     any file asked for as a TextAsset (its text).
 // A prefab with no data file is a blank placeholder: a GameObject named after it carrying the component of that name
 // and a child object for each serialized public field of a component (or GameObject) type, wired to that field.
@@ -145,6 +147,14 @@ namespace UnityEngine
 			{
 				GameObject root = prefabRoot = component == null ? Node(data, name, null, fields) : Placeholder(name, component);
 				if (component != null) fields.Add(new KeyValuePair<JObject, Component>(data, root.GetComponent(component)));
+				if (component != null)	// more components on the placeholder's children: "children": [{"name", "components"}]
+					foreach (JObject child in data["children"] ?? new JArray())
+						foreach (JObject c in child["components"] ?? new JArray())
+						{
+							GameObject go = root.transform.Find((string)child["name"]).gameObject;
+							Type type = FindType((string)c["$type"]);
+							fields.Add(new KeyValuePair<JObject, Component>(c, go.GetComponent(type) ?? go.AddComponent(type)));
+						}
 				foreach (KeyValuePair<JObject, Component> f in fields) Populate(f.Key, f.Value);
 				return root;
 			}
@@ -160,7 +170,7 @@ namespace UnityEngine
 			GameObject go = new GameObject((string)data["name"] ?? name);
 			go.transform.AttachTo(parent);
 			if (data["tag"] != null) go.tag = (string)data["tag"];
-			if (data["layer"] != null) go.layer = (int)data["layer"];
+			if (data["layer"] != null) go.layer = data["layer"].Type == JTokenType.String ? LayerMask.NameToLayer((string)data["layer"]) : (int)data["layer"];
 			if (data["active"] != null) go.activeSelf = (bool)data["active"];
 			if (data["position"] != null) go.transform.localPosition = data["position"].ToObject<Vector3>(serializer);
 			if (data["rotation"] != null) go.transform.localEulerAngles = data["rotation"].ToObject<Vector3>(serializer);
@@ -200,7 +210,8 @@ namespace UnityEngine
 			return go;
 		}
 
-		// The component and, for each of its public component fields, a child object carrying that component.
+		// The component and, for each of its public component fields, a child object carrying that component; the
+		// components that it requires likewise.
 		static void Wire(GameObject go, Type type, List<Type> path)
 		{
 			Component c = go.GetComponent(type) ?? go.AddComponent(type);
@@ -217,6 +228,9 @@ namespace UnityEngine
 					f.SetValue(c, child.GetComponent(t));
 				}
 			}
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))	// wired as the prefab's own
+				foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+					if (r != null && !r.IsAbstract && !path.Contains(r)) Wire(go, r, path);
 			path.Remove(type);
 		}
 
@@ -240,6 +254,12 @@ namespace UnityEngine
 		// The fields the engine serializes: public or [SerializeField], not [NonSerialized], not read-only.
 		class FieldResolver : DefaultContractResolver
 		{
+			// An engine object is read field by field, even one that lists its parts (Animation).
+			protected override JsonContract CreateContract(Type objectType)
+			{
+				return typeof(Object).IsAssignableFrom(objectType) ? CreateObjectContract(objectType) : base.CreateContract(objectType);
+			}
+
 			protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
 			{
 				List<JsonProperty> list = new List<JsonProperty>();

@@ -73,6 +73,12 @@ public class ProfessionalEntriesWrapper : JsonWrapper
 }
 
 [Serializable]
+public class ProfessionalPortraitEntriesWrapper : JsonWrapper
+{
+	public ProfessionalPortraitEntries data;
+}
+
+[Serializable]
 public class SchedulerJobEntriesWrapper : JsonWrapper
 {
 	public SchedulerJobEntries data;
@@ -82,4 +88,10 @@ public class SchedulerJobEntriesWrapper : JsonWrapper
 public class MountainRotationEntriesWrapper : JsonWrapper
 {
 	public MountainRotationEntries data;
+}
+
+[Serializable]
+public class EquippableSkinEntriesWrapper : JsonWrapper
+{
+	public EquippableSkinEntries data;
 }
