@@ -185,5 +185,27 @@ namespace Tests.Assets
 			Object.DestroyImmediate(pm.gameObject);
 			Frames(1);
 		}
+
+		[Fact]
+		public void HelpScreens_TrickHelpShowsAProAndItsBackButtonReturns()
+		{
+			GameObject mountain = new GameObject("RaceManager");	// the mountain behind the menus, no run started
+			mountain.SetActive(false);
+			mountain.AddComponent<RaceManager>().enabled = false;
+			mountain.SetActive(true);
+			ScreenStack.Reset();
+			ScreenStack.ChangeScreen<ScreenHelp>();
+			ScreenStack.ChangeScreen<ScreenTrickHelp>(true, true);
+			ScreenTrickHelp help = Singleton<ScreenTrickHelp>.instance;
+			Assert.Equal("Sage", help.firstName.GetComponent<QUALARAText>().text);
+			Assert.Equal("Kotsenburg", help.lastName.GetComponent<QUALARAText>().text);
+			Frames(240);	// the names fly in
+			Tap(help.backButton);
+			Assert.NotNull(Singleton<ScreenHelp>.instance);
+			Assert.Null(Singleton<ScreenTrickHelp>.instance);
+			ScreenStack.KillAll();
+			Object.DestroyImmediate(mountain);
+			Frames(1);
+		}
 	}
 }
