@@ -28,6 +28,7 @@ namespace Tests.Assets
 			Frames(1);
 			Input.SetMouseButton(0, false);
 			Frames(1);
+			Input.SetMousePosition(Vector2.zero);	// the finger leaves the screen
 		}
 
 		static T Shown<T>() where T : Component
@@ -83,6 +84,7 @@ namespace Tests.Assets
 			Frames(1);
 			Input.SetMouseButton(0, false);
 			Frames(1);
+			Input.SetMousePosition(Vector2.zero);	// the finger leaves the screen
 		}
 
 		[Fact]
@@ -189,6 +191,7 @@ namespace Tests.Assets
 		[Fact]
 		public void HelpScreens_TrickHelpShowsAProAndItsBackButtonReturns()
 		{
+			int fps = Application.targetFrameRate;
 			GameObject mountain = new GameObject("RaceManager");	// the mountain behind the menus, no run started
 			mountain.SetActive(false);
 			mountain.AddComponent<RaceManager>().enabled = false;
@@ -205,6 +208,7 @@ namespace Tests.Assets
 			Assert.Null(Singleton<ScreenTrickHelp>.instance);
 			ScreenStack.KillAll();
 			Object.DestroyImmediate(mountain);
+			Application.targetFrameRate = fps;
 			Frames(1);
 		}
 	}
