@@ -1,11 +1,11 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 namespace Tests.Assets
 {
-	// The game's baked JSON data, loaded through JsonManager from the NonSync and RemoteSync folder collections.
-	[Collection("JsonManager")]
+	// The game's baked JSON data (001_Assets/Resources), loaded by JsonManager from the NonSync and RemoteSync
+	// folder collections.
+	[Collection("Unity engine")]
 	public class JsonDataTests
 	{
 		public JsonDataTests()
@@ -14,24 +14,24 @@ namespace Tests.Assets
 		}
 
 		[Fact]
-		public void LoadsEntriesByIdAndByType()
+		public void LoadsEntriesByIdTypeAndPath()
 		{
-			UIStateEntry login = GlobalOptions.instance.loginUIState.Get<UIStateEntry>();
+			UIStateEntry login = JsonManager.GetEntry<UIStateEntry>(101);
 			Assert.Equal("ScreenLogin", login.screen.name);
 			Assert.Empty(login.backStack);
+			Assert.Same(login, ((UIStateEntries)JsonManager.JsonData["NonSync/UIStates"]).entries[0]);
 
 			// global data is found by its type, and its references resolve across folders
 			var exitDialog = GlobalDialogData.instance.ExitGameDialog.Get<DialogTwoButtonEntry>();
 			Assert.Equal("Do you really want to quit?", exitDialog.Message.Get<LocalizedStringEntry>().GetLocalizedString());
+			Assert.Same(JsonManager.GetJsonData(typeof(GlobalLocalizedStringData)), GlobalLocalizedStringData.instance);
 
-			// tuning data from the remote-sync folders, by folder path
-			var modes = GlobalOptions.instance.gameModeFolderRef.GetEntries();
-			Assert.IsType<GameModeEntry>(Assert.Single(modes));
-			Assert.NotNull(JsonManager.GetEntry<GameSettingsEntry>(901));
+			// remote-sync data is read after the non-sync data
+			Assert.Equal(1, JsonManager.GetEntry<RemoteVersionEntry>(902).jsonVersion);
 
-			// every entry is also catalogued under its base types
-			Assert.Same(login, JsonManager.GetEntry<ManagedEntry>(login.id));
-			Assert.Null(JsonManager.GetEntry<GameSettingsEntry>(login.id));
+			// every entry is also catalogued under its base types, and only there
+			Assert.Same(login, JsonManager.GetEntry<ManagedEntry>(101));
+			Assert.Null(JsonManager.GetEntry<RemoteVersionEntry>(101));
 		}
 
 		[Fact]
@@ -58,24 +58,29 @@ namespace Tests.Assets
 		[Fact]
 		public void LocalizedStringWithFormatArguments()
 		{
-			var entry = GlobalLocalizedStringData.instance.Goal_Amount_Earned.Get<LocalizedStringEntry>();
-			Assert.Equal("3 of 10", string.Format(entry.GetLocalizedString(), 3, 10));
+			var text = new GameObject("text").AddComponent<QUALARAText>();
+			text.SetText(GlobalLocalizedStringData.instance.Goal_Amount_Earned, 3, 10);
+			Assert.Equal("3 of 10", text.text);
 
 			// a language without its own text falls back to English
+			var entry = GlobalLocalizedStringData.instance.Goal_Amount_Earned.Get<LocalizedStringEntry>();
 			string language = LocalizedStringEntry.currentLanguage;
 			var strings = entry.strings;
 			try
 			{
+				entry.strings = new[] { strings[0], new LocalizedStringEntry.LocalizedText { language = "de", text = "{0} von {1}" } };
 				LocalizedStringEntry.currentLanguage = "de";
-				entry.strings = new[] { entry.strings[0], new LocalizedStringEntry.LocalizedText { language = "de", text = "{0} von {1}" } };
-				Assert.Equal("3 von 10", string.Format(entry.GetLocalizedString(), 3, 10));
+				text.SetText(GlobalLocalizedStringData.instance.Goal_Amount_Earned, 3, 10);
+				Assert.Equal("3 von 10", text.text);
 				LocalizedStringEntry.currentLanguage = "fr";
-				Assert.Equal("3 of 10", string.Format(entry.GetLocalizedString(), 3, 10));
+				text.SetText(GlobalLocalizedStringData.instance.Goal_Amount_Earned, 3, 10);
+				Assert.Equal("3 of 10", text.text);
 			}
 			finally
 			{
 				LocalizedStringEntry.currentLanguage = language;
 				entry.strings = strings;
+				Object.Destroy(text.gameObject);
 			}
 		}
 	}
