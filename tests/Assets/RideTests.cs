@@ -4,8 +4,8 @@ using Xunit;
 
 namespace Tests.Assets
 {
-	// The ride (J10) and its results (J11): a signed-in player's practice run on a level as LevelManager starts it, with
-	// the race manager, the "skaterMan" prefab and the level's finish as the game's own classes join them.
+	// The ride (J10), its results (J11) and the pro's ghost (J9): a signed-in player's practice run on a level as
+	// LevelManager starts it, with the race manager, the "skaterMan" prefab and the level's finish as the game joins them.
 	[Collection("Unity engine")]
 	public class RideTests : IDisposable
 	{
@@ -80,6 +80,20 @@ namespace Tests.Assets
 			// the gates down the run were passed: their diamonds pay
 			Assert.True(RaceManager.raceCalculator.GetCollectibleTypeCash(SharedGameData.CollectibleType.Green) > 0);
 			Assert.Equal(RaceManager.raceCalculator.GetCollectibleTypeCash(SharedGameData.CollectibleType.Green).ToString(), results.greenDiamondCountReward.text);
+		}
+
+		[Fact]
+		public void ThePracticeRunRacesTheProsGhostAlongItsRecordedRun()
+		{
+			Skater ghost = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<Skater>(UnityEngine.Object.FindObjectsOfType(typeof(Skater))), s => s != RaceManager.playerSkater && s.transform.position.z < 5f);	// this run's ghost, at the start
+			Assert.NotNull(ghost);
+			Assert.Equal("Sage Kotsenburg", ghost.name);	// the professional's entry names the ghost
+			Vector3 start = ghost.transform.position;
+			Frames(90);
+			Vector3 p = ghost.transform.position;
+			Assert.True(p.z - start.z > 10f, "ghost rides down: " + p);
+			Assert.True(p.x < -2f, "the recorded run carves left, the rider here does not: " + p);
+			Assert.Contains(ghost.replay.replayData.transforms, t => Vector3.Distance(t.position, p) < 1f);
 		}
 	}
 }
