@@ -23,7 +23,9 @@ namespace Tests.Assets
 			BaseGame.GameSettings = JsonManager.GetEntry<GameSettingsEntry>(901);
 			PoolObject.Spawn("Main Camera");
 			LevelManager.StartLevel();
-			Frames(15);	// the start screen takes taps after a moment
+			for (int i = 0; i < 100 && (RaceManager.playerSkater == null || !RaceManager.instance.IsStarting()); i++)
+				Frames(1);
+			Frames(10);	// the start screen takes taps after a moment
 			Input.SetMouseButton(0, true);	// tap to start
 			Frames(1);
 			Input.SetMouseButton(0, false);
