@@ -1,5 +1,5 @@
 // Stand-in for the Player.IO backend: the web-API methods that the game calls - sign-in (10, 13, 400, 403, 418),
-// CreateJoinRoom (27), BigDB (82, 85, 88, 103) and PayVault (163, 169, 172, 175) - answered from the Store.
+// push endpoints (216), CreateJoinRoom (27), BigDB (82, 85, 88, 103) and PayVault (163, 169, 172, 175) - answered from the Store.
 using System;
 using System.Collections.Generic;
 using PlayerIOClient;
@@ -53,6 +53,19 @@ namespace PlayerIOServer.WebApi
 			api.On<identifier136.FacebookOAuthConnectRequest>(418, false, (args, call) =>
 			{
 				throw new ApiError(ErrorCode.AccessDenied, "Facebook sign-in is not available");
+			});
+
+			// Push notifications: adds or updates the user's endpoints; the version counts the changes
+			api.On<identifier136.CommerceRefreshTransactionInput>(216, true, (args, call) =>
+			{
+				if (!store.PushEndpoints.TryGetValue(call.UserId, out List<identifier136.TransactionEndpoint> endpoints))
+					store.PushEndpoints[call.UserId] = endpoints = new List<identifier136.TransactionEndpoint>();
+				foreach (identifier136.TransactionEndpoint endpoint in args.Endpoints)
+				{
+					endpoints.RemoveAll(old => old.Type == endpoint.Type && old.Identifier == endpoint.Identifier);
+					endpoints.Add(endpoint);
+				}
+				return new identifier136.CommerceRefreshTransactionOutput { Version = (int.TryParse(args.LastVersion, out int v) ? v + 1 : 1).ToString(), Endpoints = endpoints };
 			});
 
 			// Multiplayer

@@ -35,6 +35,8 @@ namespace PlayerIOServer.WebApi
 		readonly Dictionary<string, string> sessions = new Dictionary<string, string>();
 		readonly Dictionary<string, Dictionary<string, StoredObject>> tables = new Dictionary<string, Dictionary<string, StoredObject>>();
 		readonly Dictionary<string, Vault> vaults = new Dictionary<string, Vault>();
+		/// <summary>Each user's push-notification endpoints, by type and identifier</summary>
+		public readonly Dictionary<string, List<identifier136.TransactionEndpoint>> PushEndpoints = new Dictionary<string, List<identifier136.TransactionEndpoint>>();
 
 		public Account FindAccount(string usernameOrEmail)
 		{
