@@ -15,6 +15,12 @@ namespace Tests.Assets
 		{
 			JsonManager.Load();
 			Host.Scenes.Register();
+			foreach (Game other in UnityEngine.Object.FindObjectsOfType(typeof(Game)))
+				UnityEngine.Object.DestroyImmediate(other);	// a game left by an earlier start
+			foreach (RaceManager other in UnityEngine.Object.FindObjectsOfType(typeof(RaceManager)))
+				UnityEngine.Object.DestroyImmediate(other.transform.root.gameObject);	// and its level
+			foreach (LevelManager other in UnityEngine.Object.FindObjectsOfType(typeof(LevelManager)))
+				UnityEngine.Object.DestroyImmediate(other);	// this run's level manager loads the level
 			main.AddComponent<LevelManager>();
 			main.AddComponent<Game>().enabled = false;	// signed in already; no new log-in
 			BaseGame.MyUserId = "simple1";
@@ -25,6 +31,7 @@ namespace Tests.Assets
 			LevelManager.StartLevel();
 			for (int i = 0; i < 100 && (RaceManager.playerSkater == null || !RaceManager.instance.IsStarting()); i++)
 				Frames(1);
+			Input.SetMouseButton(0, false);
 			Frames(10);	// the start screen takes taps after a moment
 			Input.SetMouseButton(0, true);	// tap to start
 			Frames(1);
