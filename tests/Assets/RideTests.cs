@@ -20,8 +20,11 @@ namespace Tests.Assets
 			foreach (RaceManager other in UnityEngine.Object.FindObjectsOfType(typeof(RaceManager)))
 				UnityEngine.Object.DestroyImmediate(other.transform.root.gameObject);	// and its level
 			foreach (LevelManager other in UnityEngine.Object.FindObjectsOfType(typeof(LevelManager)))
-				UnityEngine.Object.DestroyImmediate(other);	// this run's level manager loads the level
-			main.AddComponent<LevelManager>();
+			{
+				other.UnloadCurrentMountain();	// this run's level manager loads the level
+				UnityEngine.Object.DestroyImmediate(other);
+			}
+			main.AddComponent<LevelManager>().UnloadCurrentMountain();	// no mountain counts as loaded yet
 			main.AddComponent<Game>().enabled = false;	// signed in already; no new log-in
 			BaseGame.MyUserId = "simple1";
 			BaseGame.MyUserName = "Rider";
@@ -33,9 +36,13 @@ namespace Tests.Assets
 				Frames(1);
 			Input.SetMouseButton(0, false);
 			Frames(10);	// the start screen takes taps after a moment
-			Input.SetMouseButton(0, true);	// tap to start
-			Frames(1);
-			Input.SetMouseButton(0, false);
+			for (int i = 0; i < 10 && RaceManager.instance.IsStarting(); i++)
+			{
+				Input.SetMouseButton(0, true);	// tap to start
+				Frames(1);
+				Input.SetMouseButton(0, false);
+				Frames(3);
+			}
 		}
 
 		public void Dispose()
