@@ -15,7 +15,16 @@ namespace Tests.Assets
 		{
 			JsonManager.Load();
 			Host.Scenes.Register();
-			main.AddComponent<LevelManager>();
+			foreach (Game other in UnityEngine.Object.FindObjectsOfType(typeof(Game)))
+				UnityEngine.Object.DestroyImmediate(other);	// a game left by an earlier start
+			foreach (RaceManager other in UnityEngine.Object.FindObjectsOfType(typeof(RaceManager)))
+				UnityEngine.Object.DestroyImmediate(other.transform.root.gameObject);	// and its level
+			foreach (LevelManager other in UnityEngine.Object.FindObjectsOfType(typeof(LevelManager)))
+			{
+				other.UnloadCurrentMountain();	// this run's level manager loads the level
+				UnityEngine.Object.DestroyImmediate(other);
+			}
+			main.AddComponent<LevelManager>().UnloadCurrentMountain();	// no mountain counts as loaded yet
 			main.AddComponent<Game>().enabled = false;	// signed in already; no new log-in
 			BaseGame.MyUserId = "simple1";
 			BaseGame.MyUserName = "Rider";
@@ -25,10 +34,15 @@ namespace Tests.Assets
 			LevelManager.StartLevel();
 			for (int i = 0; i < 100 && (RaceManager.playerSkater == null || !RaceManager.instance.IsStarting()); i++)
 				Frames(1);
-			Frames(10);	// the start screen takes taps after a moment
-			Input.SetMouseButton(0, true);	// tap to start
-			Frames(1);
 			Input.SetMouseButton(0, false);
+			Frames(10);	// the start screen takes taps after a moment
+			for (int i = 0; i < 10 && RaceManager.instance.IsStarting(); i++)
+			{
+				Input.SetMouseButton(0, true);	// tap to start
+				Frames(1);
+				Input.SetMouseButton(0, false);
+				Frames(3);
+			}
 		}
 
 		public void Dispose()
