@@ -138,6 +138,26 @@ namespace PlayerIOClientTests
 		}
 
 		[Fact]
+		public void ACompetitionRunShowsInItsBracketAndInTheDaysGlobalAndFriendsBestTimes()
+		{
+			StoreProfile("simpleBob", p => p.spentTicket = true);
+			List<Message> bob = new List<Message>(), anna = new List<Message>();
+			Connection bobConnection = Join("Lobby14", "simpleBob", bob);
+			Connection annaConnection = Join("Lobby14", "simpleAnna", anna);
+			CompetitionData run = new CompetitionData { startTime = DateTime.UtcNow.AddSeconds(-80), raceTime = TimeSpan.FromSeconds(75) };
+			Assert.Equal("UpdatedBestTime", Ask(bobConnection, bob, "SubmitCompetitionRun", run.WriteToBytes()).Type);
+
+			Message competition = Ask(bobConnection, bob, "GetCompetition");
+			Assert.Equal("Competition", competition.Type);
+			Assert.Equal(run.raceTime, BaseData.CreateFromBytes<CompetitorBestTime>(competition.GetByteArray(0)).raceTime);
+			Assert.Equal(0u, Ask(annaConnection, anna, "GetCompetition").Count);
+			Message global = Ask(annaConnection, anna, "GetGlobalBestTimes", run.startTime.Date.ToBinary());
+			Assert.Equal("simpleBob", BaseData.CreateFromBytes<CompetitorBestTime>(global.GetByteArray(0)).playerId);
+			Assert.Equal(1u, Ask(annaConnection, anna, "GetFriendsBestTimes", run.startTime.Date.ToBinary(), "simpleBob;x").Count);
+			Assert.Equal(0u, Ask(annaConnection, anna, "GetFriendsBestTimes", run.startTime.Date.AddDays(-1).ToBinary(), "simpleBob").Count);
+		}
+
+		[Fact]
 		public void MatchedPlayersPlayMovesInTurnAndMutedPlayersCannotChat()
 		{
 			List<Message> anna = new List<Message>(), bob = new List<Message>(), admin = new List<Message>();

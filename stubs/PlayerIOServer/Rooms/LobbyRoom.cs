@@ -1,7 +1,8 @@
 // Stand-in for the Player.IO room server: the "Lobby14" room, which answers each request of the game's LobbyManager
 // and EquipmentManager with one reply, computed with the shared game rules from the player's stored profile
 // (table "SecureProfileData"), PayVault and the PayVault item data (table "PayVaultItems"). A refused request is
-// answered "Error" with the reason. Facebook cannot be reached here, so an access token is read as the Facebook
+// answered "Error" with the reason. The day's competition brackets, global and friends' leaderboards are read from the
+// competitors' best times (table "CompetitorBestTimes", one per player and day, each placed in a bracket). Facebook cannot be reached here, so an access token is read as the Facebook
 // user id that it stands for.
 using System;
 using System.Collections.Generic;
@@ -74,6 +75,17 @@ namespace PlayerIOServer.Rooms
 				case "SubmitCompetitionRun":
 				case "SubmitPracticeRun":
 					reply = SubmitRun(userId, profile, settings, message.Type == "SubmitPracticeRun", message.GetByteArray(0));
+					break;
+				case "GetCompetition":
+					reply = BestTimes("Competition", DateTime.UtcNow.Date, BracketOf(userId, DateTime.UtcNow.Date), null);
+					break;
+				case "GetGlobalBestTimes":
+					reply = BestTimes("BestTimes", DateTime.FromBinary(message.GetLong(0)).Date, null, null);
+					break;
+				case "GetFriendsBestTimes":
+					HashSet<string> friends = new HashSet<string>(message.GetString(1).Split(';'));
+					friends.Add(userId);
+					reply = BestTimes("BestTimes", DateTime.FromBinary(message.GetLong(0)).Date, null, friends);
 					break;
 				case "Cheat":
 					int level = message.GetInt(0);
@@ -388,8 +400,61 @@ namespace PlayerIOServer.Rooms
 			best.raceTime = race.raceTime;
 			DatabaseObject bestObj = new DatabaseObject();
 			best.SaveToDatabaseObject(bestObj);
+			bestObj.Set("bracketId", stored != null ? stored.GetString("bracketId") : PlaceInBracket(best, settings));
 			Store.Save("CompetitorBestTimes", key, bestObj);
 			return Message.Create("UpdatedBestTime", userId, race.raceTime.Ticks, best.WriteToBytes());
+		}
+
+		// The day's best times, fastest first: of one bracket, of some players, or all of them
+		private Message BestTimes(string replyType, DateTime date, string bracketId, HashSet<string> playerIds)
+		{
+			List<CompetitorBestTime> bestTimes = new List<CompetitorBestTime>();
+			foreach (KeyValuePair<string, DatabaseObject> stored in DayBestTimes(date))
+			{
+				if ((playerIds == null || playerIds.Contains(stored.Value.GetString("playerId", ""))) && (bracketId == null || bracketId == stored.Value.GetString("bracketId", "")))
+				{
+					CompetitorBestTime bestTime = new CompetitorBestTime();
+					bestTime.LoadFromDatabaseObject(stored.Value);
+					bestTimes.Add(bestTime);
+				}
+			}
+			bestTimes.Sort((a, b) => a.raceTime.CompareTo(b.raceTime));
+			return Message.Create(replyType, bestTimes.ConvertAll(bestTime => (object)bestTime.WriteToBytes()).ToArray());
+		}
+
+		private List<KeyValuePair<string, DatabaseObject>> DayBestTimes(DateTime date)
+		{
+			return Store.All("CompetitorBestTimes").FindAll(stored => stored.Value.GetDateTime("date", DateTime.MinValue).Date == date);
+		}
+
+		// The bracket of the player's best time of the day; a player with none has no bracket (matching none)
+		private string BracketOf(string userId, DateTime date)
+		{
+			DatabaseObject stored = Store.Load("CompetitorBestTimes", userId + "_" + date.ToString("yyyy-MM-dd"));
+			return stored == null ? "" : stored.GetString("bracketId", "");
+		}
+
+		// The first bracket of the day that has room and whose first competitor's elo is near enough, else a new one
+		private string PlaceInBracket(CompetitorBestTime best, GameSettingsServerData settings)
+		{
+			Dictionary<string, List<DatabaseObject>> brackets = new Dictionary<string, List<DatabaseObject>>();
+			foreach (KeyValuePair<string, DatabaseObject> stored in DayBestTimes(best.date))
+			{
+				string id = stored.Value.GetString("bracketId", "");
+				if (!brackets.ContainsKey(id))
+				{
+					brackets[id] = new List<DatabaseObject>();
+				}
+				brackets[id].Add(stored.Value);
+			}
+			foreach (KeyValuePair<string, List<DatabaseObject>> bracket in brackets)
+			{
+				if (bracket.Value.Count < settings.competitorsPerBracket && Math.Abs(bracket.Value[0].GetDouble("elo", 0) - best.elo) <= settings.maxCompetitorEloDifference)
+				{
+					return bracket.Key;
+				}
+			}
+			return best.date.ToString("yyyy-MM-dd") + "_" + brackets.Count;
 		}
 	}
 }
