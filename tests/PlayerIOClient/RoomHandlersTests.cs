@@ -138,11 +138,19 @@ namespace PlayerIOClientTests
 		}
 
 		[Fact]
-		public void ACompetitionRunShowsInItsBracketAndInTheDaysGlobalAndFriendsBestTimes()
+		public void ACompetitionRunShowsInItsBracketAndInTheDaysGlobalAndFriendsBestTimesAndThePastDaysAreClosedOnJoining()
 		{
 			StoreProfile("simpleBob", p => p.spentTicket = true);
+			DatabaseObject yesterday = new DatabaseObject();
+			new CompetitorBestTime { playerId = "simpleBob", date = DateTime.UtcNow.Date.AddDays(-1), raceTime = TimeSpan.FromSeconds(70) }.SaveToDatabaseObject(yesterday);
+			yesterday.Set("bracketId", "b0");
+			server.Store.Save("CompetitorBestTimes", "simpleBob_yesterday", yesterday);
 			List<Message> bob = new List<Message>(), anna = new List<Message>();
 			Connection bobConnection = Join("Lobby14", "simpleBob", bob);
+			DatabaseObject result = server.Store.Load("PlayerObjects", "simpleBob").GetArray("competitionResults").GetObject(0);
+			Assert.Equal(1, result.GetInt("bracketRanking"));
+			Assert.Equal(TimeSpan.FromSeconds(70).Ticks, result.GetLong("raceTime"));
+			Assert.Equal(1, server.Store.Load("CompetitionBrackets", "b0").GetArray("bestTimes").Count);
 			Connection annaConnection = Join("Lobby14", "simpleAnna", anna);
 			CompetitionData run = new CompetitionData { startTime = DateTime.UtcNow.AddSeconds(-80), raceTime = TimeSpan.FromSeconds(75) };
 			Assert.Equal("UpdatedBestTime", Ask(bobConnection, bob, "SubmitCompetitionRun", run.WriteToBytes()).Type);
@@ -154,7 +162,7 @@ namespace PlayerIOClientTests
 			Message global = Ask(annaConnection, anna, "GetGlobalBestTimes", run.startTime.Date.ToBinary());
 			Assert.Equal("simpleBob", BaseData.CreateFromBytes<CompetitorBestTime>(global.GetByteArray(0)).playerId);
 			Assert.Equal(1u, Ask(annaConnection, anna, "GetFriendsBestTimes", run.startTime.Date.ToBinary(), "simpleBob;x").Count);
-			Assert.Equal(0u, Ask(annaConnection, anna, "GetFriendsBestTimes", run.startTime.Date.AddDays(-1).ToBinary(), "simpleBob").Count);
+			Assert.Equal(0u, Ask(annaConnection, anna, "GetFriendsBestTimes", run.startTime.Date.AddDays(-2).ToBinary(), "simpleBob").Count);
 		}
 
 		[Fact]

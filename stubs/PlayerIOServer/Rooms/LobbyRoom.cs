@@ -2,7 +2,10 @@
 // and EquipmentManager with one reply, computed with the shared game rules from the player's stored profile
 // (table "SecureProfileData"), PayVault and the PayVault item data (table "PayVaultItems"). A refused request is
 // answered "Error" with the reason. The day's competition brackets, global and friends' leaderboards are read from the
-// competitors' best times (table "CompetitorBestTimes", one per player and day, each placed in a bracket). Facebook cannot be reached here, so an access token is read as the Facebook
+// competitors' best times (table "CompetitorBestTimes", one per player and day, each placed in a bracket). When a player
+// joins, each bracket of the past days (up to the game settings' maxDaysToComputeRewards) is closed once: kept in table
+// "CompetitionBrackets", and each competitor gets its rankings, elo change and rewards ("competitionResults" of the
+// player object). Facebook cannot be reached here, so an access token is read as the Facebook
 // user id that it stands for.
 using System;
 using System.Collections.Generic;
@@ -14,6 +17,81 @@ namespace PlayerIOServer.Rooms
 	public class LobbyRoom : Room
 	{
 		private static readonly Random random = new Random();
+
+		public override void UserJoined(RoomPlayer player)
+		{
+			GameSettingsServerData settings = Store.GameSettings();
+			DateTime today = DateTime.UtcNow.Date;
+			for (DateTime date = today.AddDays(-settings.maxDaysToComputeRewards); date < today; date = date.AddDays(1))
+			{
+				List<CompetitorBestTime> day = BestTimesOf(date, null, null);
+				Dictionary<string, List<CompetitorBestTime>> brackets = new Dictionary<string, List<CompetitorBestTime>>();
+				foreach (KeyValuePair<string, DatabaseObject> stored in DayBestTimes(date))
+				{
+					string id = stored.Value.GetString("bracketId", "");
+					if (Store.Load("CompetitionBrackets", id) == null)
+					{
+						brackets[id] = BestTimesOf(date, id, null);
+					}
+				}
+				foreach (KeyValuePair<string, List<CompetitorBestTime>> bracket in brackets)
+				{
+					CloseBracket(bracket.Key, bracket.Value, day, settings);
+				}
+			}
+		}
+
+		// Ranks a bracket by race time; each competitor's elo moves by its results against each other competitor
+		private void CloseBracket(string bracketId, List<CompetitorBestTime> bracket, List<CompetitorBestTime> day, GameSettingsServerData settings)
+		{
+			DatabaseObject bracketObj = new DatabaseObject();
+			DatabaseArray bestTimes = new DatabaseArray();
+			for (int i = 0; i < bracket.Count; i++)
+			{
+				DatabaseObject bestObj = new DatabaseObject();
+				bracket[i].SaveToDatabaseObject(bestObj);
+				bestTimes.Set(i, bestObj);
+			}
+			bracketObj.Set("bestTimes", bestTimes);
+			Store.Save("CompetitionBrackets", bracketId, bracketObj);
+			for (int rank = 0; rank < bracket.Count; rank++)
+			{
+				CompetitorBestTime best = bracket[rank];
+				double eloChange = 0;
+				foreach (CompetitorBestTime other in bracket)
+				{
+					if (other != best)
+					{
+						double score = best.raceTime < other.raceTime ? 1 : best.raceTime == other.raceTime ? 0.5 : 0;
+						eloChange += 32 * (score - 1 / (1 + Math.Pow(10, (other.elo - best.elo) / 400))) / (bracket.Count - 1);
+					}
+				}
+				SecureProfileData profile = Store.LoadProfile(best.playerId);
+				eloChange = Math.Min(Math.Max(profile.elo + eloChange, settings.minimumElo), settings.maximumElo) - profile.elo;
+				profile.elo += eloChange;
+				int cash = settings.bracketRankingBaseCash != null && rank < settings.bracketRankingBaseCash.Length ? settings.bracketRankingBaseCash[rank] : 0;
+				int diamonds = settings.bracketDiamondReward != null && rank < settings.bracketDiamondReward.Length ? settings.bracketDiamondReward[rank] : 0;
+				profile.cash += cash;
+				Store.SaveProfile(best.playerId, profile);
+				GiveDiamonds(best.playerId, diamonds);
+
+				DatabaseObject result = new DatabaseObject();
+				result.Set("bracketId", bracketId);
+				result.Set("playerId", best.playerId);
+				result.Set("date", best.date);
+				result.Set("raceTime", best.raceTime.Ticks);
+				result.Set("bracketRanking", rank + 1);
+				result.Set("overallRanking", day.FindIndex(bestTime => bestTime.playerId == best.playerId) + 1);
+				result.Set("eloChange", eloChange);
+				result.Set("rewardedCash", cash);
+				result.Set("rewardedDiamonds", diamonds);
+				DatabaseObject playerObject = Store.Load("PlayerObjects", best.playerId) ?? new DatabaseObject();
+				DatabaseArray results = playerObject.GetArray("competitionResults") ?? new DatabaseArray();
+				results.Set(results.Count, result);
+				playerObject.Set("competitionResults", results);
+				Store.Save("PlayerObjects", best.playerId, playerObject);
+			}
+		}
 
 		public override void GotMessage(RoomPlayer player, Message message)
 		{
@@ -408,6 +486,11 @@ namespace PlayerIOServer.Rooms
 		// The day's best times, fastest first: of one bracket, of some players, or all of them
 		private Message BestTimes(string replyType, DateTime date, string bracketId, HashSet<string> playerIds)
 		{
+			return Message.Create(replyType, BestTimesOf(date, bracketId, playerIds).ConvertAll(bestTime => (object)bestTime.WriteToBytes()).ToArray());
+		}
+
+		private List<CompetitorBestTime> BestTimesOf(DateTime date, string bracketId, HashSet<string> playerIds)
+		{
 			List<CompetitorBestTime> bestTimes = new List<CompetitorBestTime>();
 			foreach (KeyValuePair<string, DatabaseObject> stored in DayBestTimes(date))
 			{
@@ -419,7 +502,7 @@ namespace PlayerIOServer.Rooms
 				}
 			}
 			bestTimes.Sort((a, b) => a.raceTime.CompareTo(b.raceTime));
-			return Message.Create(replyType, bestTimes.ConvertAll(bestTime => (object)bestTime.WriteToBytes()).ToArray());
+			return bestTimes;
 		}
 
 		private List<KeyValuePair<string, DatabaseObject>> DayBestTimes(DateTime date)
