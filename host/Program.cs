@@ -3,7 +3,7 @@
 // frame loop until told to quit. Typed commands on standard input, one a line, are the touch screen, keyboard and
 // display:
 //   tap <name>               tap the active object of that name (a path with '/' also works) where it shows: its
-//                            collider's centre through the UI camera; the mouse goes down and up there over a few
+//                            collider's centre (else its position) through the UI camera; the mouse goes down and up there over a few
 //                            frames, and the UI's own hit test decides what was hit
 //   key <KeyCode> down|up    hold or release a key (e.g. key Escape down)
 //   type <text>              type on the on-screen keyboard (\n ends the input, \b deletes a character)
@@ -195,13 +195,14 @@ namespace Host
 			GameObject found = name.Contains('/') ? GameObject.Find(name) : null;
 			Collider target = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
 				.FirstOrDefault(c => c.enabled && (found != null ? c.gameObject == found : c.gameObject.name == name));
+			GameObject plain = target != null ? null : found ?? GameObject.Find(name);
 			Camera camera = UiCamera();
-			if (target == null || camera == null)
+			if (target == null && plain == null || camera == null)
 			{
-				Console.WriteLine(target == null ? "host: no active object " + name + " with a collider on the screen" : "host: no UI camera");
+				Console.WriteLine(camera != null ? "host: no active object " + name + " on the screen" : "host: no UI camera");
 				return;
 			}
-			Vector3 p = camera.WorldToScreenPoint(target.bounds.center);
+			Vector3 p = camera.WorldToScreenPoint(target != null ? target.bounds.center : plain.transform.position);
 			Console.WriteLine("host: tap " + name + " at (" + p.x.ToString("0", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0", CultureInfo.InvariantCulture) + ")");
 			Vector2 at = new Vector2(p.x, p.y);
 			Input.SetMousePosition(at);
