@@ -42,7 +42,7 @@ namespace Host
 
 		static void BuildMain()
 		{
-			Add("Game", "Game", "PreseedManager");
+			Add("Game", "Game", "PreseedManager", "PracticeManager");
 			Add("LevelManager", "LevelManager");
 			Add("MusicManager", "MusicManager", "MainMenuMusicManager");
 		}
