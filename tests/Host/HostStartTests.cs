@@ -94,5 +94,56 @@ namespace HostTests
 				if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
 			}
 		}
+	
+
+		// A registered player's second start, given the stat points that the server keeps, runs the commands from the
+		// main menu.
+		static string StartRegistered(string user, int statPoints, string commands, Action<PlayerIOServer.Server, string> check = null)
+		{
+			PlayerIOServer.Server server = new PlayerIOServer.Server();
+			string prefs = Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
+			server.Start(0, 0);
+			try
+			{
+				string first = Start("wait 400\ntap Button1\nwait 60\ntap input_username\nwait 5\ntype " + user + "\\n\nwait 5\ntap button_doLogin\nwait 600\n",
+					"{\"last-account-type\": 1, \"simple-account-name\": \"ghost\", \"simple-account-password\": \"pw\"}", server, prefs);
+				string userId = System.Text.RegularExpressions.Regex.Match(first, @"Registering push notifications for (\S+)").Groups[1].Value;
+				SharedGameData.SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
+				profile.statPoints = statPoints;
+				server.Rooms.Store.SaveProfile(userId, profile);
+				string log = Start("wait 600\n" + commands, null, server, prefs);
+				check?.Invoke(server, userId);
+				return log;
+			}
+			finally
+			{
+				server.Stop();
+				if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
+			}
+		}
+
+		// The profile (J7): it shows the stats; a stat button spends a point through the lobby's "IncrementStat".
+		[Fact]
+		public void ProfileStatButtonSpendsAPointOnTheServer()
+		{
+			string log = StartRegistered("rider2", 2, "tap button_profile\nwait 60\ntap BTN_Speed\nwait 120\nprint\n", (server, userId) =>
+			{
+				SharedGameData.SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
+				Assert.Equal(1, profile.statPoints);
+				Assert.Equal(2, (int)profile.stats.GetNative(SharedGameData.Stat.Speed));
+			});
+			Assert.DoesNotContain("Exception", log);
+			Assert.Matches(@"text   statSpeed: 2\r?\n(.*\r?\n)*text   statPoints: 1", log);
+		}
+
+		// Practice (J9): the screen shows the player's best time and the pro to beat; its button starts the ride.
+		[Fact]
+		public void PracticeShowsTheProAndStartsTheRide()
+		{
+			string log = StartRegistered("rider3", 0, "tap button_practice\nwait 60\nprint\ntap button_practice\nwait 300\nprint\n");
+			Assert.DoesNotContain("Exception", log);
+			Assert.Matches(@"text   bestTime: ---\r?\n(.*\r?\n)*text   playerName3: Sage Kotsenburg", log);
+			Assert.Matches(@"> tap button_practice\r?\n(.*\r?\n)*> tap button_practice\r?\n(.*\r?\n)*text   raceTime: (.*\r?\n)*button pauseButton", log);
+		}
 	}
 }
