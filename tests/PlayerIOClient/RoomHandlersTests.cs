@@ -6,6 +6,7 @@ using PlayerIOClient;
 using PlayerIOServer.Rooms;
 using SharedGameData;
 using Xunit;
+using static Loop;
 
 namespace PlayerIOClientTests
 {
@@ -33,17 +34,6 @@ namespace PlayerIOClientTests
 			}, error => { });
 			Pump(() => joined != null);
 			return joined;
-		}
-
-		private static void Pump(Func<bool> done)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done() && watch.ElapsedMilliseconds < 5000)
-			{
-				UnityEngine.PlayerLoop.RunFrame();
-				Thread.Sleep(5);
-			}
-			Assert.True(done());
 		}
 
 		// Sends a request and waits for its one reply
@@ -147,6 +137,7 @@ namespace PlayerIOClientTests
 			server.Store.Save("CompetitorBestTimes", "simpleBob_yesterday", yesterday);
 			List<Message> bob = new List<Message>(), anna = new List<Message>();
 			Connection bobConnection = Join("Lobby14", "simpleBob", bob);
+			Pump(() => server.Store.Load("PlayerObjects", "simpleBob")?.GetArray("competitionResults") != null);	// closed as the room takes the join
 			DatabaseObject result = server.Store.Load("PlayerObjects", "simpleBob").GetArray("competitionResults").GetObject(0);
 			Assert.Equal(1, result.GetInt("bracketRanking"));
 			Assert.Equal(TimeSpan.FromSeconds(70).Ticks, result.GetLong("raceTime"));
