@@ -1,18 +1,13 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Loop;
 
 namespace Tests.Assets
 {
 	[Collection("Unity engine")]
 	public class LevelTests
 	{
-		static void Frames(int n)
-		{
-			for (int i = 0; i < n; i++)
-				PlayerLoop.RunFrame();
-		}
-
 		static void Catalog(ManagedEntry entry)
 		{
 			JsonManager.CatalogEntry(entry.GetType(), entry);

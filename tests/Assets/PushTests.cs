@@ -3,6 +3,7 @@ using System.Threading;
 using PlayerIOClient;
 using UnityEngine;
 using Xunit;
+using static Loop;
 
 namespace Tests.Assets
 {
@@ -36,15 +37,5 @@ namespace Tests.Assets
 			}
 		}
 
-		static void Pump(System.Func<bool> done)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done() && watch.ElapsedMilliseconds < 5000)
-			{
-				PlayerLoop.RunFrame();
-				Thread.Sleep(2);
-			}
-			Assert.True(done());
-		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Loop;
 
 namespace Tests.Assets
 {
@@ -53,12 +54,6 @@ namespace Tests.Assets
 			LevelManager.instance.UnloadCurrentMountain();
 			UnityEngine.Object.DestroyImmediate(main);
 			Frames(1);
-		}
-
-		static void Frames(int n)
-		{
-			for (int i = 0; i < n; i++)
-				PlayerLoop.RunFrame();
 		}
 
 		[Fact]

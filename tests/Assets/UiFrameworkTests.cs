@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Loop;
 
 namespace Tests.Assets
 {
@@ -29,12 +30,6 @@ namespace Tests.Assets
 			go.AddComponent<T>();
 			AssetManager.AddAsset(typeof(T).ToString(), go);
 			return go;
-		}
-
-		static void Frames(int n)
-		{
-			for (int i = 0; i < n; i++)
-				PlayerLoop.RunFrame();
 		}
 
 		static T Current<T>() where T : PoolScreen

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Loop;
 
 namespace Tests.Assets
 {
@@ -11,12 +12,6 @@ namespace Tests.Assets
 		public UiJobTests()
 		{
 			QUALARASystem ui = QUALARASystem.instance;	// the UI's input system runs from the first frame
-		}
-
-		static void Frames(int n)
-		{
-			for (int i = 0; i < n; i++)
-				PlayerLoop.RunFrame();
 		}
 
 		// Presses and releases the mouse over an object, a frame each.

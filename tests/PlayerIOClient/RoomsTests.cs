@@ -5,6 +5,7 @@ using System.Threading;
 using PlayerIOClient;
 using PlayerIOServer.Rooms;
 using Xunit;
+using static Loop;
 
 namespace PlayerIOClientTests
 {
@@ -44,17 +45,6 @@ namespace PlayerIOClientTests
 			}, error => failure = error.Message);
 			Pump(() => joined != null || failure != null);
 			return joined;
-		}
-
-		private static void Pump(Func<bool> done)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done() && watch.ElapsedMilliseconds < 5000)
-			{
-				UnityEngine.PlayerLoop.RunFrame();
-				Thread.Sleep(5);
-			}
-			Assert.True(done());
 		}
 
 		[Fact]

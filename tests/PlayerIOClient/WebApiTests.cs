@@ -4,6 +4,7 @@ using System.Threading;
 using PlayerIOClient;
 using PlayerIOServer;
 using Xunit;
+using static Loop;
 
 namespace PlayerIOClientTests
 {
@@ -23,17 +24,6 @@ namespace PlayerIOClientTests
 		public void Dispose()
 		{
 			server.Stop();
-		}
-
-		private static void Pump(Func<bool> done)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!done() && watch.ElapsedMilliseconds < 5000)
-			{
-				UnityEngine.PlayerLoop.RunFrame();
-				Thread.Sleep(2);
-			}
-			Assert.True(done());
 		}
 
 		private static T Call<T>(Action<Callback<T>, Callback<PlayerIOError>> call) where T : class
