@@ -72,6 +72,39 @@ namespace Host
 			foreach (string sound in new[] { "pauseSoundRef", "unpauseSoundRef", "startRaceSoundRef", "endRaceSoundRef", "silverRaceSoundRef", "goldRaceSoundRef" })
 				Entry(parts[5], "RaceManager", sound, 304);
 			foreach (GameObject part in parts) part.transform.parent = root.transform;
+			if (name == "New_Level01") BuildTutorial(root.transform, ground.transform.rotation);	// the tutorial mountain's level
+		}
+
+		// The tutorial's lessons on its mountain, as blank placeholder ground down the middle of the run: the trigger of
+		// the trick lesson, a ramp, the trigger of the second jump, the second ramp with its own trigger, the trigger of
+		// the ollie lesson; the finish comes after them.
+		static void BuildTutorial(Transform root, Quaternion slope)
+		{
+			Vector3 across = new Vector3(100f, 20f, 4f);
+			Box(root, slope, 200f, across).AddComponent<TutorialFirstRamp>();
+			foreach (float d in new[] { 240f, 340f })
+			{
+				GameObject ramp = Box(root, slope, d, new Vector3(8f, 0.1f, 6f));
+				ramp.transform.rotation = slope * Quaternion.Euler(0f, 90f, 0f);	// its right points back up the run, as the board reads it
+				ramp.transform.position -= ramp.transform.up * 0.04f;	// its top at the snow
+				ramp.AddComponent<TagComponent>().isRamp = true;
+			}
+			Box(root, slope, 300f, across).AddComponent<TutorialFirstRamp>();
+			Box(root, slope, 330f, across).AddComponent<TutorialSecondRamp>();
+			Box(root, slope, 400f, across).AddComponent<TutorialFirstRamp>().secondTrigger = true;
+			Transform end = root.Find("EndOfRun");
+			end.position = slope * new Vector3(0f, 0f, Mathf.Max((Quaternion.Inverse(slope) * end.position).z, 460f));
+		}
+
+		// A box of that size on the middle line of the run, that far down.
+		static GameObject Box(Transform root, Quaternion slope, float distance, Vector3 size)
+		{
+			GameObject go = new GameObject("Tutorial " + distance);
+			go.AddComponent<BoxCollider>().size = size;
+			go.transform.rotation = slope;
+			go.transform.position = slope * new Vector3(0f, 0f, distance);
+			go.transform.parent = root;
+			return go;
 		}
 
 		// A root object carrying the named components of the game.

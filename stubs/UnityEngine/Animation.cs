@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: legacy animation keeps its clips and the play state, time, weight and speed
-// of each; no bones move and time does not advance on its own.
+// of each; no bones move. The time of a playing clip of some length runs with the game's time, and the clip's events
+// call their function on the object's scripts as the time passes them (e.g. a screen's clip that despawns it at its
+// end); the default clip plays when the object becomes active.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,6 +14,14 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		public float length;
+		public AnimationEvent[] events = new AnimationEvent[0];
+	}
+
+	// A call that a clip makes at a time of its own: the function of that name on the animated object's scripts.
+	public sealed class AnimationEvent
+	{
+		public float time;
+		public string functionName;
 	}
 
 	public sealed class AnimationState
@@ -40,6 +50,8 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		readonly List<AnimationState> states = new List<AnimationState>();
+		public AnimationClip clip;				// the default clip
+		public bool playAutomatically = true;	// the default clip plays when the object becomes active
 
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 
@@ -89,6 +101,32 @@ namespace UnityEngine
 		{
 			foreach (AnimationState s in states)
 				if (s != keep && (mode == PlayMode.StopAll || s.layer == keep.layer)) Stop(s);
+		}
+
+		// The object became active: its default clip plays from the start.
+		internal void Activated()
+		{
+			if (!playAutomatically || clip == null) return;
+			AddClip(clip, clip.name);
+			Stop(clip.name);
+			Play(clip.name);
+		}
+
+		// One frame: the playing states of the active animations advance, and the events that they pass are called.
+		internal static void Advance(float deltaTime)
+		{
+			foreach (Object o in PlayerLoop.objects.ToArray())
+				if (o is Animation a && !a.destroyed && a.enabledSelf && !a.gameObject.asset && a.gameObject.activeInHierarchy)
+					foreach (AnimationState s in a.states.ToArray())
+					{
+						if (!s.enabled || s.length <= 0f) continue;
+						float from = s.time;
+						s.time += deltaTime * s.speed;
+						foreach (AnimationEvent e in s.clip.events)
+							if (e.time > from && e.time <= s.time && a.gameObject.activeInHierarchy)
+								foreach (Component c in a.gameObject.components.ToArray())
+									if (c is MonoBehaviour) PlayerLoop.Send(c, e.functionName);
+					}
 		}
 
 		static void Stop(AnimationState s)

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the player's frame loop. A host calls RunFrame() once per frame; each frame advances
 // game time by a fixed frame time (scaled by Time.timeScale), so runs repeat exactly, and runs the physics steps
-// (FixedUpdate), Start for new scripts, Update, coroutines, LateUpdate, end-of-frame work (level loads) and the
+// (FixedUpdate), Start for new scripts, Update, coroutines, animation, LateUpdate, end-of-frame work (level loads) and the
 // destructions asked for.
 using System;
 using System.Collections;
@@ -56,6 +56,7 @@ namespace UnityEngine
 			StartScripts();
 			Call("Update");
 			Resume(UpdatePhase);
+			Animation.Advance(Time.deltaTime);
 			Call("LateUpdate");
 			Resume(EndPhase);
 			EndFrame();
@@ -165,6 +166,7 @@ namespace UnityEngine
 
 		static void WakeOne(Component c)
 		{
+			if (c is Animation anim && anim.enabledSelf) anim.Activated();
 			if (!(c is MonoBehaviour mb) || mb.destroyed) return;
 			if (!mb.awoken)
 			{

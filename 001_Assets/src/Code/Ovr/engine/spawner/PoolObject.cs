@@ -48,9 +48,12 @@ public class PoolObject : MonoBehaviour
 		if (handle == 0)
 			return;
 
-		if (isSpawned && !preseeding)
+		bool wasSpawned = isSpawned;
+		isSpawned = false;	// a despawn from its own OnDespawn (a screen changing the screen away from itself) only returns it
+		if (wasSpawned && !preseeding)
 			OnDespawn();
-		isSpawned = false;
+		if (handle == 0)
+			return;
 		Pool.instance.Return(this);
 
 		QUALARACallback callback = DespawnCallback;
