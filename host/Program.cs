@@ -4,7 +4,9 @@
 // display:
 //   tap <name>               tap the active object of that name (a path with '/' also works) where it shows: its
 //                            collider's centre (else its position) through the UI camera; the mouse goes down and up there over a few
-//                            frames, and the UI's own hit test decides what was hit
+//                            frames, and the UI's own hit test decides what was hit. With no object of that name, the
+//                            button that shows that label (for buttons that share one name, e.g. the debug menu's)
+//   tilt <x> <y> <z>         tilt the device: its acceleration in g (x < 0 leans left), kept until the next tilt
 //   key <KeyCode> down|up    hold or release a key (e.g. key Escape down)
 //   type <text>              type on the on-screen keyboard (\n ends the input, \b deletes a character)
 //   wait <N>                 run N frames
@@ -151,11 +153,12 @@ namespace Host
 				{
 					case "tap": Tap(rest); break;
 					case "key": Key(rest); break;
+					case "tilt": Tilt(rest); break;
 					case "type": Input.Type(rest.Replace("\\n", "\n").Replace("\\b", "\b")); break;
 					case "wait": Frames(int.TryParse(rest, out int n) ? n : 1); break;
 					case "print": Print(); break;
 					case "quit": Application.Quit(); break;
-					default: Console.WriteLine("host: unknown command " + words[0] + " (tap, key, type, wait, print, quit)"); break;
+					default: Console.WriteLine("host: unknown command " + words[0] + " (tap, key, tilt, type, wait, print, quit)"); break;
 				}
 			}
 			if (!PlayerLoop.quitRequested) Application.Quit();
@@ -190,12 +193,20 @@ namespace Host
 			else Input.SetKey(key, words[1] == "down");
 		}
 
+		static void Tilt(string rest)
+		{
+			float[] g = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
+			if (g.Length != 3 || g.Any(float.IsNaN)) Console.WriteLine("host: tilt <x> <y> <z>");
+			else Input.SetAcceleration(new Vector3(g[0], g[1], g[2]));
+		}
+
 		static void Tap(string name)
 		{
 			GameObject found = name.Contains('/') ? GameObject.Find(name) : null;
 			Collider target = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
 				.FirstOrDefault(c => c.enabled && (found != null ? c.gameObject == found : c.gameObject.name == name));
 			GameObject plain = target != null ? null : found ?? GameObject.Find(name);
+			if (target == null && plain == null) target = Labelled(name);
 			Camera camera = UiCamera();
 			if (target == null && plain == null || camera == null)
 			{
@@ -213,6 +224,20 @@ namespace Host
 			if (Input.multiTouchEnabled) Input.EndTouch(0);
 			else Input.SetMouseButton(0, false);
 			Frames(2);
+		}
+
+		// The enabled collider of the button that shows this label: an active text of the game's with that text, on the
+		// button or under it.
+		static Collider Labelled(string label)
+		{
+			Type text = Scenes.GameType("QUALARAText"), button = Scenes.GameType("QUALARAButtonBase");
+			if (text == null || button == null) return null;
+			PropertyInfo value = Member(text, "text");
+			foreach (Behaviour t in Object.FindObjectsOfType(text).Cast<Behaviour>().Where(b => b.enabled))
+				if (string.Equals(((string)value.GetValue(t))?.Trim(), label, StringComparison.OrdinalIgnoreCase))
+					for (Transform at = t.transform; at != null; at = at.parent)
+						if (at.GetComponent(button) != null && at.GetComponent<Collider>() is Collider c && c.enabled) return c;
+			return null;
 		}
 
 		// The camera that the UI is seen through (QUALARASystem's), else the main camera.

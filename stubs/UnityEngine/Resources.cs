@@ -12,7 +12,8 @@
 //                more components).
 //   <path>.*     any file asked for as a TextAsset (its text).
 // A prefab with no data file is a blank placeholder: a GameObject named after it carrying the component of that name
-// and a child object for each serialized public field of a component (or GameObject) type, wired to that field.
+// and a child object for each serialized public field of a component (or GameObject) type, wired to that field; the
+// children that carry a collider each stand in a place of their own on the screen.
 // Other engine asset types (textures, sounds, ...) with no data file are blank objects of that name; game data assets
 // (ScriptableObjects) with no data file are missing (null), as in the engine.
 using System;
@@ -210,8 +211,21 @@ namespace UnityEngine
 		static GameObject Placeholder(string name, Type component)
 		{
 			GameObject go = new GameObject(name);
-			if (component != null) Wire(go, component, new List<Type>());
+			int previous = placed;
+			placed = 0;
+			try { if (component != null) Wire(go, component, new List<Type>()); }
+			finally { placed = previous; }
 			return go;
+		}
+
+		static int placed;	// the placeholder's children with a collider given a place so far
+
+		// A child that can be hit (a button, a slider) gets a place of its own on an 8 x 5 grid over the UI camera's
+		// view, below the top bar's row and clear of the centre, so that a tap reaches the one it aims at.
+		static void Place(GameObject go)
+		{
+			int i = placed++ % 40;
+			go.transform.position = new Vector3(-4.2f + 1.2f * (i % 8), 1.1f - 1.1f * (i / 8), go.transform.parent.position.z);
 		}
 
 		// The component and, for each of its public component fields, a child object carrying that component; the
@@ -229,6 +243,7 @@ namespace UnityEngine
 				{
 					GameObject child = Child(go, f.Name);
 					Wire(child, t, path);
+					if (child.GetComponent<Collider>() != null) Place(child);
 					f.SetValue(c, child.GetComponent(t));
 				}
 			}

@@ -47,9 +47,6 @@ namespace Tests.Assets
 			Assert.False(ScreenStack.CanGoBack());
 			// the engine reads the pool's default (all-zero) rotation as none; the stand-in's Transform does not yet
 			help.transform.rotation = Quaternion.identity;
-			// the placeholder prefab puts every button at the screen's center: lay two of them apart
-			help.buttonControls.transform.position += new Vector3(-2.0f, 0.0f, 0.0f);
-			help.buttonScoring.transform.position += new Vector3(2.0f, 0.0f, 0.0f);
 			Frames(1);
 
 			Tap(help.buttonControls.transform.position);

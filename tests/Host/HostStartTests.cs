@@ -95,13 +95,13 @@ namespace HostTests
 			}
 		}
 
-		// The tutorial ride of the first run: a tap closes the welcome screen, a tap starts the ride, the carving lesson
+		// The tutorial ride of the first run: its button closes the welcome screen, a tap starts the ride, the carving lesson
 		// pauses it until closed; with no turning the lesson fails ("Try Again") and the ride reaches the end of the
 		// run, which leaves the HUD for the first run's bear screen.
 		[Fact]
 		public void FirstRunTutorialRideReachesTheEnd()
 		{
-			string log = Start("wait 600\ntap TapToStart\nwait 30\ntap TapToStart\nwait 400\nprint\ntap backButton\nwait 800\nprint\n");
+			string log = Start("wait 600\ntap backButton\nwait 30\ntap TapToStart\nwait 400\nprint\ntap backButton\nwait 800\nprint\n");
 			Assert.DoesNotContain("Exception", log);
 			Assert.Matches(@"text   speed: [1-9]\d* MPH(.*\r?\n)*text   firstName: Sage(.*\r?\n)*button backButton", log);	// riding, then the lesson
 			Assert.Contains("text   message: Try Again", log);
