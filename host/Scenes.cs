@@ -84,7 +84,7 @@ namespace Host
 			Box(root, slope, 200f, across).AddComponent<TutorialFirstRamp>();
 			foreach (float d in new[] { 240f, 340f })
 			{
-				GameObject ramp = Box(root, slope, d, new Vector3(8f, 0.1f, 6f));
+				GameObject ramp = Box(root, slope, d, new Vector3(8f, 0.1f, 40f));	// 8 m along the run, 40 m across
 				ramp.transform.rotation = slope * Quaternion.Euler(0f, 90f, 0f);	// its right points back up the run, as the board reads it
 				ramp.transform.position -= ramp.transform.up * 0.04f;	// its top at the snow
 				ramp.AddComponent<TagComponent>().isRamp = true;
