@@ -18,7 +18,7 @@ public abstract class BaseScreenProgressIndicator : PoolScreen
 	public static void Show(ManagedEntryRefStruct mer)
 	{
 
-		if (!isActive)
+		if (!isActive || !progressIndicator.isValid)
 		{
 			//If we're not active, then we were hidden, so let's forcefully make sure this screen is gone..
 			progressIndicator.Kill();
