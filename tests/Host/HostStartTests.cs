@@ -96,17 +96,18 @@ namespace HostTests
 		}
 
 		// The tutorial ride of the first run: its button closes the welcome screen, a tap starts the ride, the carving lesson
-		// pauses it until closed; with no turning the lesson fails ("Try Again") and the ride reaches the end of the
-		// run, which leaves the HUD for the first run's bear screen.
+		// pauses it until closed; with no turning the lesson fails ("Try Again", gone at the end of its animation) and
+		// the rider is put back at the start to wait for a tap.
 		[Fact]
-		public void FirstRunTutorialRideReachesTheEnd()
+		public void FirstRunCarvingLessonFailsWithoutTurning()
 		{
-			string log = Start("wait 600\ntap backButton\nwait 30\ntap TapToStart\nwait 400\nprint\ntap backButton\nwait 800\nprint\n");
+			string log = Start("wait 600\ntap backButton\nwait 30\ntap TapToStart\nwait 400\nprint\ntap backButton\nwait 165\nprint\nwait 200\nprint\n");
 			Assert.DoesNotContain("Exception", log);
 			Assert.Matches(@"text   speed: [1-9]\d* MPH(.*\r?\n)*text   firstName: Sage(.*\r?\n)*button backButton", log);	// riding, then the lesson
 			Assert.Contains("text   message: Try Again", log);
-			Assert.Contains("endendrun", log);
-			Assert.DoesNotContain("speed:", log.Substring(log.LastIndexOf("-- screen")));	// the HUD is gone
+			string last = log.Substring(log.LastIndexOf("-- screen"));
+			Assert.DoesNotContain("Try Again", last);
+			Assert.Contains("text   speed: 0 MPH", last);
 		}
 
 		// A registered player's second start, given the stat points that the server keeps, runs the commands from the
