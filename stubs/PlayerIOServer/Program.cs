@@ -1,4 +1,5 @@
-// Stand-in for the Player.IO backend: starts the web API and the room server on 127.0.0.1 and waits.
+// Stand-in for the Player.IO backend: starts the web API and the room server on 127.0.0.1 (with the PayVault item
+// data filled from the game's item data) and waits.
 // Usage: PlayerIOServer [web API port, default 8183] [room server port, default 8184] [user name] [password]
 // (an account made at the start, as the operator made the game's shared anonymous account of GlobalOptions)
 using System;
@@ -19,6 +20,7 @@ namespace PlayerIOServer
 		{
 			WebApi = new WebApiServer(Store);
 			Rooms.Store = new RoomStore(Store);
+			ItemData.Seed(Rooms.Store);
 			Methods.Register(WebApi, Store, Rooms);
 		}
 
