@@ -41,7 +41,6 @@ namespace SharedGameData
         Skateboard,
         Skier_Skis,
         SKIER_BOARD,
-        XTRAS,
         Destroyedboard,
         Suspension,
         Binding,
@@ -52,8 +51,6 @@ namespace SharedGameData
         Bottom,
         Hand,
         Feet,
-        SkierTrick,
-        BasicTrick,
         Trick,
         equippedTricks,
         Ticket,
@@ -62,5 +59,10 @@ namespace SharedGameData
         count,
         // Items that go in no slot
         UNDEFINED,
+        // Other spellings of slots above: the store's trick items go in the trick slots, its extras (the ticket) are
+        // the currency store's buttons
+        BasicTrick = TricksBoards,
+        SkierTrick = TricksSkis,
+        XTRAS = StoreButton,
     }
 }
