@@ -1,0 +1,94 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using PlayerIOServer;
+using SharedGameData;
+using Xunit;
+
+namespace HostTests
+{
+	// The store (J5) and equipment (J6) as a registered player plays them through the host, against a stand-in server
+	// whose PayVault item data comes from the game's item data.
+	public class StoreTests
+	{
+		// One start of the host as its own process against the server, with the player's PlayerPrefs; the log it prints.
+		static string Start(Server server, string prefs, string commands)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+			foreach (string a in new[] { typeof(Host.Program).Assembly.Location, "--server", server.ApiUrl, "--ports", "0", server.Rooms.Port.ToString(), "--prefs", prefs })
+				start.ArgumentList.Add(a);
+			Process process = Process.Start(start);
+			process.StandardInput.Write(commands);
+			process.StandardInput.Close();
+			string log = process.StandardOutput.ReadToEnd();
+			process.WaitForExit();
+			Assert.Equal(0, process.ExitCode);
+			return log;
+		}
+
+		// A registered player (the account made on the server, the first start signs in and makes the profile) with
+		// the given cash; then each command list is one more start of the same player, its log checked in turn.
+		static void Play(string user, int cash, Action<Server, string> setUp, params (string commands, Action<Server, string, string> check)[] starts)
+		{
+			Server server = new Server();
+			string prefs = Path.Combine(Path.GetTempPath(), "store-test-" + Guid.NewGuid().ToString("N"));
+			server.Start(0, 0);
+			try
+			{
+				server.Store.AddAccount(user, "pw", null);
+				Directory.CreateDirectory(prefs);
+				File.WriteAllText(Path.Combine(prefs, "playerprefs.json"), "{\"last-account-type\": 1, \"simple-account-name\": \"" + user + "\", \"simple-account-password\": \"pw\"}");
+				Assert.Contains("Login Success!", Start(server, prefs, "wait 600\n"));
+				string userId = server.Store.FindAccount(user).UserId;
+				SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
+				profile.cash = cash;
+				server.Rooms.Store.SaveProfile(userId, profile);
+				setUp?.Invoke(server, userId);
+				foreach ((string commands, Action<Server, string, string> check) in starts)
+				{
+					string log = Start(server, prefs, "wait 600\n" + commands);
+					Assert.DoesNotContain("Exception", log);
+					check(server, userId, log);
+				}
+			}
+			finally
+			{
+				server.Stop();
+				if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
+			}
+		}
+
+		// Buying the clothes store's first unlocked item (the Red Jacket, 500 cash) with cash puts it in the PayVault
+		// and takes its price from the cash shown; the gear store's Helmet costs more cash and more ice than the player
+		// has, which opens the no-cash screen.
+		[Fact]
+		public void PurchaseWithCashThenTooLittleCashOpensTheNoCashScreen()
+		{
+			Play("buyer", 600, null, ("tap button_store\nwait 60\ntap clothes\nwait 60\nprint\ntap button_store\nwait 30\ntap cash\nwait 120\nprint\n" +
+				"tap button_back\nwait 60\ntap gear\nwait 60\ntap button_store\nwait 60\nprint\n", (server, userId, log) =>
+			{
+				Assert.Contains(server.Rooms.Store.Items(userId), item => item.ItemKey == "704");
+				Assert.Equal(100, server.Rooms.Store.LoadProfile(userId).cash);
+				Assert.Matches(@"text   panelUnlockedNotBought: \r?\ntext   text_itemID: Red Jacket\r?\ntext   text_price: 15\r?\ntext   text_price_cash: 500", log);
+				Assert.Matches(@"> tap cash\r?\n(.*\r?\n)*text   text_coins: 100\r?\n", log);
+				Assert.Matches(@"> tap gear\r?\n(.*\r?\n)*-- screen(.*\r?\n)*button goToStore\r?\n", log);
+			}));
+		}
+
+		// An owned item equipped in the clothes store (the Wool Hat) sets its slot on the server, and the next start
+		// lists it as equipped, with its experience boost counted in the store's boosts.
+		[Fact]
+		public void EquippedItemStaysEquippedAfterARestart()
+		{
+			Play("wearer", 0, (server, userId) => server.Rooms.Store.GiveItem(userId, "711"),
+				("tap button_store\nwait 60\ntap clothes\nwait 60\ntap button_equip\nwait 120\n", (server, userId, log) =>
+					Assert.Equal(711, server.Rooms.Store.LoadProfile(userId).GetEquipment(SkinSlot.Hat))),
+				("tap button_store\nwait 60\ntap clothes\nwait 60\nprint\n", (server, userId, log) =>
+				{
+					Assert.Matches(@"text   panelEquipped: \r?\ntext   text_itemID: Wool Hat\r?\n", log);
+					Assert.Contains("text   expBoostText: +10%", log);
+				}));
+		}
+	}
+}
