@@ -7,8 +7,14 @@ public class LocalizedStringEntry : ManagedEntry
 {
   public const string defaultLanguage = "en";
 
-  // language code (as in LocaleManager and QUALARAFontStyleGroup) of the text that screens show
-  public static string currentLanguage = defaultLanguage;
+  // language code (as in LocaleManager and QUALARAFontStyleGroup) of the text that screens show: unless set, the
+  // language of the culture that LocaleManager picks (the device's, else the one of the profile's country)
+  private static string language;
+  public static string currentLanguage
+  {
+    get { return language ?? LocaleManager.CurrentCulture.TwoLetterISOLanguageName; }
+    set { language = value; }
+  }
 
   [Serializable]
   public class LocalizedText

@@ -5,5 +5,6 @@ namespace SharedGameData
     {
         Global,
         UnitedStates,
+        Spain,
     }
 }
