@@ -136,10 +136,11 @@ namespace PlayerIOClientTests
 			yesterday.Set("bracketId", "b0");
 			server.Store.Save("CompetitorBestTimes", "simpleBob_yesterday", yesterday);
 			List<Message> bob = new List<Message>(), anna = new List<Message>();
-			Connection bobConnection = Join("Lobby14", "simpleBob", bob);
-			Pump(() => server.Store.Load("PlayerObjects", "simpleBob")?.GetArray("competitionResults") != null);	// closed as the room takes the join
+			Join("Initialization14", "simpleBob", new List<Message>());
+			Pump(() => server.Store.Load("PlayerObjects", "simpleBob")?.GetArray("competitionResults") != null);	// closed as the log-in's room takes the join
 			DatabaseObject result = server.Store.Load("PlayerObjects", "simpleBob").GetArray("competitionResults").GetObject(0);
-			Assert.Equal(1, result.GetInt("bracketRanking"));
+			Assert.Equal(0, result.GetInt("bracketRanking"));	// first place
+			Connection bobConnection = Join("Lobby14", "simpleBob", bob);
 			Assert.Equal(TimeSpan.FromSeconds(70).Ticks, result.GetLong("raceTime"));
 			Assert.Equal(1, server.Store.Load("CompetitionBrackets", "b0").GetArray("bestTimes").Count);
 			Connection annaConnection = Join("Lobby14", "simpleAnna", anna);

@@ -3,7 +3,8 @@
 // signed-in player (join data "Username") without a profile first gets one, made from the join data that the game's
 // LoginManager sends (DisplayName, BuildType, DefaultItemType, CountryId, IsSkier, FacebookAccessToken - read as the
 // Facebook user id, Facebook cannot be reached here) and the game settings: starting stats, slots, elo and tickets,
-// the starting coins and default items in the PayVault, and the default items that fit the rider equipped.
+// the starting coins and default items in the PayVault, and the default items that fit the rider equipped. The lobby
+// closes the past days' competition brackets first.
 using System;
 using System.Collections.Generic;
 using PlayerIOClient;
@@ -28,6 +29,7 @@ namespace PlayerIOServer.Rooms
 					return;
 				}
 			}
+			new LobbyRoom { Store = Store }.ClosePastDays();	// before the log-in reads the player object with its results
 			player.Send("Initialized");
 		}
 

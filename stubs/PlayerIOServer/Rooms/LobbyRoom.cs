@@ -3,10 +3,10 @@
 // (table "SecureProfileData"), PayVault and the PayVault item data (table "PayVaultItems"). A refused request is
 // answered "Error" with the reason. The day's competition brackets, global and friends' leaderboards are read from the
 // competitors' best times (table "CompetitorBestTimes", one per player and day, each placed in a bracket). When a player
-// joins, each bracket of the past days (up to the game settings' maxDaysToComputeRewards) is closed once: kept in table
-// "CompetitionBrackets", and each competitor gets its rankings, elo change and rewards ("competitionResults" of the
-// player object). Facebook cannot be reached here, so an access token is read as the Facebook
-// user id that it stands for.
+// logs in (ClosePastDays, from the Initialization14 room), each bracket of the past days (up to the game settings'
+// maxDaysToComputeRewards) is closed once: kept in table "CompetitionBrackets", and each competitor gets its rankings
+// (from 0), elo change and rewards ("competitionResults" of the player object). Facebook cannot be reached here, so an
+// access token is read as the Facebook user id that it stands for.
 using System;
 using System.Collections.Generic;
 using PlayerIOClient;
@@ -18,7 +18,7 @@ namespace PlayerIOServer.Rooms
 	{
 		private static readonly Random random = new Random();
 
-		public override void UserJoined(RoomPlayer player)
+		public void ClosePastDays()
 		{
 			GameSettingsServerData settings = Store.GameSettings();
 			DateTime today = DateTime.UtcNow.Date;
@@ -80,8 +80,8 @@ namespace PlayerIOServer.Rooms
 				result.Set("playerId", best.playerId);
 				result.Set("date", best.date);
 				result.Set("raceTime", best.raceTime.Ticks);
-				result.Set("bracketRanking", rank + 1);
-				result.Set("overallRanking", day.FindIndex(bestTime => bestTime.playerId == best.playerId) + 1);
+				result.Set("bracketRanking", rank);
+				result.Set("overallRanking", day.FindIndex(bestTime => bestTime.playerId == best.playerId));
 				result.Set("eloChange", eloChange);
 				result.Set("rewardedCash", cash);
 				result.Set("rewardedDiamonds", diamonds);
@@ -174,7 +174,7 @@ namespace PlayerIOServer.Rooms
 					}
 					profile.statPoints += message.GetInt(1);
 					profile.cash += message.GetInt(2);
-					GiveDiamonds(userId, message.GetInt(3));
+					Store.SetCoins(userId, Store.Coins(userId) + message.GetInt(3));
 					reply = Message.Create("Cheated");
 					break;
 				case "AttemptEquip":

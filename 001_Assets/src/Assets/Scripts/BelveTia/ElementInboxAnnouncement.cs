@@ -18,7 +18,7 @@ public class ElementInboxAnnouncement : PoolJson
 	public override void OnJsonSpawn()
 	{
 		DateTime postDateValue;
-		if( !DateTimeField.TryParse( PostDate, true, false, out postDateValue ) )
+		if( DateTimeField.TryParse( PostDate, true, false, out postDateValue ) )
 		{
 			Date.SetUnlocalizedText( postDateValue.ToString( "d", LocaleManager.CurrentCulture ) );
 		}
