@@ -95,3 +95,9 @@ public class EquippableSkinEntriesWrapper : JsonWrapper
 {
 	public EquippableSkinEntries data;
 }
+
+[Serializable]
+public class RankEntriesWrapper : JsonWrapper
+{
+	public RankEntries data;
+}
