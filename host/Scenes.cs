@@ -72,6 +72,15 @@ namespace Host
 			foreach (string sound in new[] { "pauseSoundRef", "unpauseSoundRef", "startRaceSoundRef", "endRaceSoundRef", "silverRaceSoundRef", "goldRaceSoundRef" })
 				Entry(parts[5], "RaceManager", sound, 304);
 			foreach (GameObject part in parts) part.transform.parent = root.transform;
+			AddMonitors(root);
+		}
+
+		// The frame-rate monitors of a ride: the FPS counter (a quality monitor that shows the rate on its text) and the
+		// game's own quality monitor; the first one is the monitor that the others defer to (QualityMonitor.instance).
+		static void AddMonitors(GameObject root)
+		{
+			Add("FPSCounter", "QUALARAText", "SimpleFPSCounter").transform.parent = root.transform;
+			Add("QualityMonitor", "QualityMonitorSkate").transform.parent = root.transform;
 		}
 
 		// A root object carrying the named components of the game.

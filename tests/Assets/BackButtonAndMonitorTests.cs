@@ -17,6 +17,8 @@ namespace Tests.Assets
 		[Fact]
 		public void BackOpensTheExitDialogThenCancelsItWhileTheCounterShowsTheFrameRate()
 		{
+			foreach (QualityMonitor other in Object.FindObjectsOfType(typeof(QualityMonitor)))
+				Object.DestroyImmediate(other);	// a level's monitors, left by an earlier ride
 			GameObject monitor = new GameObject("QualityMonitor");
 			QUALARAText counter = monitor.AddComponent<QUALARAText>();
 			monitor.AddComponent<SimpleFPSCounter>();
