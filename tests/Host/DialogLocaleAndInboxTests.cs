@@ -1,0 +1,93 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using PlayerIOClient;
+using SharedGameData;
+using Xunit;
+
+namespace HostTests
+{
+	public class DialogLocaleAndInboxTests
+	{
+		// Starts of the host as its own process, one per command file, for a player whose saved credentials name the
+		// given simple account, against a stand-in server made for the test (the account made on it when registered).
+		// The machine's own culture names no country (C locale), so the profile's country picks the language.
+		// 'beforeLast' changes the server's data before the last start. Returns the last start's log.
+		static string Play(string user, bool registered, Action<PlayerIOServer.Server, string> beforeLast, params string[] starts)
+		{
+			PlayerIOServer.Server server = new PlayerIOServer.Server();
+			string prefs = Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
+			server.Start(0, 0);
+			try
+			{
+				if (registered) server.Store.AddAccount(user, "secret", null);
+				Directory.CreateDirectory(prefs);
+				File.WriteAllText(Path.Combine(prefs, "playerprefs.json"), "{\"last-account-type\": 1, \"simple-account-name\": \"" + user + "\", \"simple-account-password\": \"secret\"}");
+				string log = null;
+				for (int i = 0; i < starts.Length; i++)
+				{
+					if (i == starts.Length - 1) beforeLast?.Invoke(server, "simple" + user);
+					ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+					start.Environment["LC_ALL"] = "C.UTF-8";
+					foreach (string a in new[] { typeof(Host.Program).Assembly.Location, "--server", server.ApiUrl, "--ports", "0", server.Rooms.Port.ToString(), "--prefs", prefs })
+						start.ArgumentList.Add(a);
+					Process process = Process.Start(start);
+					process.StandardInput.Write(starts[i]);
+					process.StandardInput.Close();
+					log = process.StandardOutput.ReadToEnd();
+					process.WaitForExit();
+					Assert.Equal(0, process.ExitCode);
+				}
+				return log;
+			}
+			finally
+			{
+				server.Stop();
+				if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
+			}
+		}
+
+		// Wrong saved credentials: the dialog's second button retries the log-in, which fails again the same way.
+		[Fact]
+		public void BadCredentialsDialogSecondButtonRetriesTheLogIn()
+		{
+			string log = Play("ghost", false, null, "wait 400\nprint\ntap Button2\nwait 200\n");
+			Assert.Matches(@"text   Message: Wrong user name or password\.\r?\ntext   Text: OK\r?\ntext   Text: Retry", log);
+			Assert.Equal(2, Regex.Matches(log, "errorCode=BadCredentials").Count);
+		}
+
+		// A profile of a Spanish-speaking country: after the log-in the main menu shows its texts in Spanish.
+		[Fact]
+		public void TheProfilesCountryPicksTheLanguageOfTheMainMenu()
+		{
+			string log = Play("rosa", true, (server, userId) =>
+			{
+				SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
+				profile.countryId = Country.Spain;
+				server.Rooms.Store.SaveProfile(userId, profile);
+			}, "wait 600\n", "wait 600\nprint\n");
+			Assert.Contains("Current locale: es-ES", log);
+			Assert.Contains("text   text_ranklevel: Bronce", log);
+		}
+
+		// Yesterday's bracket, where the player came second: the first start after the day closed shows "#2" in the
+		// inbox.
+		[Fact]
+		public void TheInboxShowsASecondPlaceAsNumberTwo()
+		{
+			string log = Play("rosa", true, (server, userId) =>
+			{
+				foreach ((string player, int seconds) in new[] { ("simplefast", 60), (userId, 70) })
+				{
+					DatabaseObject best = new DatabaseObject();
+					new CompetitorBestTime { playerId = player, date = DateTime.UtcNow.Date.AddDays(-1), raceTime = TimeSpan.FromSeconds(seconds) }.SaveToDatabaseObject(best);
+					best.Set("bracketId", "b0");
+					server.Rooms.Store.Save("CompetitorBestTimes", player + "_yesterday", best);
+				}
+			}, "wait 600\ntap button_inbox\nwait 100\nprint\n");
+			Assert.Contains("text   Message: You were #2 in your bracket and #2 overall!", log);
+		}
+	}
+}
