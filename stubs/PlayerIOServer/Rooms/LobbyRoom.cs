@@ -327,12 +327,12 @@ namespace PlayerIOServer.Rooms
 			return Message.Create(replyType, itemKey);
 		}
 
-		// One more trick slot, or buff slot for a buff slot item, up to the game settings' most
+		// One more trick slot, or buff slot for a buff slot item (of no slot, where the trick slot items are UNDEFINED),
+		// up to the game settings' most
 		private Message IncreaseSlots(string userId, SecureProfileData profile, GameSettingsServerData settings, string itemKey)
 		{
 			DatabaseObject item = Store.Load("PayVaultItems", itemKey);
-			SkinSlot slot = item == null ? SkinSlot.NONE : (SkinSlot)item.GetInt("skinSlot", 0);
-			bool buffs = slot == SkinSlot.Buffs || slot == SkinSlot.BUFFS || slot == SkinSlot.Buff;
+			bool buffs = item != null && (SkinSlot)item.GetInt("skinSlot", 0) == SkinSlot.NONE;
 			if (buffs ? profile.numBuffSlots >= settings.maxBuffSlotCount : profile.numTrickSlots >= settings.maxTrickSlotCount)
 			{
 				return Message.Create("Error", "No more slots can be added");

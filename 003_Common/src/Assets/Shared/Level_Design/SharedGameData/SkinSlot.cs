@@ -7,11 +7,10 @@ namespace SharedGameData
     public enum SkinSlot
     {
         NONE = 0,
-        // Other spellings of Board, Face and Buffs: they share those slots' saved names, and come first so that
-        // loading fills both and saving keeps the value of the slot below
+        // Other spellings of Board and Face: they share those slots' saved names, and come first so that loading
+        // fills both and saving keeps the value of the slot below
         BOARD,
         FACE,
-        BUFFS,
         Board,
         Bindings,
         BoardBoots,
@@ -32,7 +31,6 @@ namespace SharedGameData
         LeftPole,
         Swag,
         Triangular,
-        Buff,
         Skater,
         Shoes,
         Pants,
@@ -60,9 +58,11 @@ namespace SharedGameData
         // Items that go in no slot
         UNDEFINED,
         // Other spellings of slots above: the store's trick items go in the trick slots, its extras (the ticket) are
-        // the currency store's buttons
+        // the currency store's buttons, its buffs (Buff, BUFFS) go in the buff slots
         BasicTrick = TricksBoards,
         SkierTrick = TricksSkis,
         XTRAS = StoreButton,
+        Buff = Buffs,
+        BUFFS = Buffs,
     }
 }
