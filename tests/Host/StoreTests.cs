@@ -76,6 +76,21 @@ namespace HostTests
 			}));
 		}
 
+		// A buff bought with cash in the buff store (the Speed Buff, 200 cash) goes through the lobby's buff purchase
+		// into the profile's buff slots, which the store lists it as equipped by, and not into its equipment.
+		[Fact]
+		public void BoughtBuffLandsInABuffSlot()
+		{
+			Play("buffer", 300, null, ("tap button_store\nwait 60\ntap buffs\nwait 60\ntap button_store\nwait 30\ntap cash\nwait 120\nprint\n", (server, userId, log) =>
+			{
+				SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
+				Assert.Equal(new[] { 706 }, profile.buffSlot);
+				Assert.Equal(0, profile.GetEquipment(SkinSlot.Buff));
+				Assert.Equal(100, profile.cash);
+				Assert.Matches(@"> tap cash\r?\n(.*\r?\n)*text   panelEquipped: \r?\ntext   text_itemID: Speed Buff\r?\n", log);
+			}));
+		}
+
 		// An owned item equipped in the clothes store (the Wool Hat) sets its slot on the server, and the next start
 		// lists it as equipped, with its experience boost counted in the store's boosts.
 		[Fact]
