@@ -10,7 +10,7 @@ namespace HostTests
 	{
 		// The start as a player runs it, as its own process (the game keeps state in statics): the stand-in server on
 		// free ports, or the given one; a command file piped in; the log it prints.
-		static string Start(string commands, string prefsJson = null, PlayerIOServer.Server server = null, string prefs = null)
+		internal static string Start(string commands, string prefsJson = null, PlayerIOServer.Server server = null, string prefs = null)
 		{
 			bool ownPrefs = prefs == null;
 			prefs = prefs ?? Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
@@ -111,7 +111,7 @@ namespace HostTests
 
 		// A registered player's second start, given the stat points that the server keeps, runs the commands from the
 		// main menu.
-		static string StartRegistered(string user, int statPoints, string commands, Action<PlayerIOServer.Server, string> check = null)
+		internal static string StartRegistered(string user, int statPoints, string commands, Action<PlayerIOServer.Server, string> check = null)
 		{
 			PlayerIOServer.Server server = new PlayerIOServer.Server();
 			string prefs = Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
