@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using PlayerIOServer;
@@ -15,16 +14,7 @@ namespace HostTests
 		// One start of the host as its own process against the server, with the player's PlayerPrefs; the log it prints.
 		static string Start(Server server, string prefs, string commands)
 		{
-			ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-			foreach (string a in new[] { typeof(Host.Program).Assembly.Location, "--server", server.ApiUrl, "--ports", "0", server.Rooms.Port.ToString(), "--prefs", prefs })
-				start.ArgumentList.Add(a);
-			Process process = Process.Start(start);
-			process.StandardInput.Write(commands);
-			process.StandardInput.Close();
-			string log = process.StandardOutput.ReadToEnd();
-			process.WaitForExit();
-			Assert.Equal(0, process.ExitCode);
-			return log;
+			return HostStartTests.Start(commands, null, server, prefs);
 		}
 
 		// A registered player (the account made on the server, the first start signs in and makes the profile) with
