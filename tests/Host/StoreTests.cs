@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using PlayerIOServer;
@@ -15,16 +14,7 @@ namespace HostTests
 		// One start of the host as its own process against the server, with the player's PlayerPrefs; the log it prints.
 		static string Start(Server server, string prefs, string commands)
 		{
-			ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-			foreach (string a in new[] { typeof(Host.Program).Assembly.Location, "--server", server.ApiUrl, "--ports", "0", server.Rooms.Port.ToString(), "--prefs", prefs })
-				start.ArgumentList.Add(a);
-			Process process = Process.Start(start);
-			process.StandardInput.Write(commands);
-			process.StandardInput.Close();
-			string log = process.StandardOutput.ReadToEnd();
-			process.WaitForExit();
-			Assert.Equal(0, process.ExitCode);
-			return log;
+			return HostStartTests.Start(commands, null, server, prefs);
 		}
 
 		// A registered player (the account made on the server, the first start signs in and makes the profile) with
@@ -73,6 +63,21 @@ namespace HostTests
 				Assert.Matches(@"text   panelUnlockedNotBought: \r?\ntext   text_itemID: Red Jacket\r?\ntext   text_price: 15\r?\ntext   text_price_cash: 500", log);
 				Assert.Matches(@"> tap cash\r?\n(.*\r?\n)*text   text_coins: 100\r?\n", log);
 				Assert.Matches(@"> tap gear\r?\n(.*\r?\n)*-- screen(.*\r?\n)*button goToStore\r?\n", log);
+			}));
+		}
+
+		// A buff bought with cash in the buff store (the Speed Buff, 200 cash) goes through the lobby's buff purchase
+		// into the profile's buff slots, which the store lists it as equipped by, and not into its equipment.
+		[Fact]
+		public void BoughtBuffLandsInABuffSlot()
+		{
+			Play("buffer", 300, null, ("tap button_store\nwait 60\ntap buffs\nwait 60\ntap button_store\nwait 30\ntap cash\nwait 120\nprint\n", (server, userId, log) =>
+			{
+				SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
+				Assert.Equal(new[] { 706 }, profile.buffSlot);
+				Assert.Equal(0, profile.GetEquipment(SkinSlot.Buff));
+				Assert.Equal(100, profile.cash);
+				Assert.Matches(@"> tap cash\r?\n(.*\r?\n)*text   panelEquipped: \r?\ntext   text_itemID: Speed Buff\r?\n", log);
 			}));
 		}
 
