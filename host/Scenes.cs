@@ -3,6 +3,7 @@
 // ground. Components are the game's own classes, found by name in its assembly; one not yet in the build is left out
 // with a note, so the start runs with whatever the build holds.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -54,6 +55,7 @@ namespace Host
 			GameObject root = new GameObject(name);
 			GameObject ground = new GameObject("Terrain");
 			Terrain terrain = ground.AddComponent<Terrain>();
+			terrain.terrainData.size = new Vector3(1000f, 600f, 2000f);	// 1 km of run below the start
 			ground.AddComponent<TerrainCollider>();
 			ground.transform.rotation = Quaternion.Euler(12f, 0f, 0f);	// the run falls away ahead (+z)
 			ground.transform.position = -(ground.transform.rotation * new Vector3(terrain.terrainData.size.x / 2f, 0f, terrain.terrainData.size.z / 2f));
@@ -61,17 +63,71 @@ namespace Host
 			GameObject spawn = new GameObject("Spawn Point");
 			spawn.transform.parent = spawns.transform;
 			spawn.transform.position = new Vector3(0f, 1f, 0f);
-			// the finish: a trigger box across the slope a little way down the run
+			// the finish: a trigger box across the slope down the run
 			GameObject end = Add("EndOfRun", "EndOfRun");
 			BoxCollider box = end.AddComponent<BoxCollider>();
 			box.size = new Vector3(terrain.terrainData.size.x, 20f, 4f);
 			end.transform.rotation = ground.transform.rotation;
-			end.transform.position = ground.transform.rotation * new Vector3(0f, 0f, 150f);	// 150 m down the slope
+			end.transform.position = ground.transform.rotation * new Vector3(0f, 0f, RunLength(name));
 			GameObject[] parts = { ground, spawns, new GameObject("_OOBSplines"), new GameObject("_DownHillSplines"), new GameObject("_Respawns"), Add("RaceManager", "RaceManager"), Add("CharacterManager", "CharacterManager"), Add("CollectibleManager", "CollectibleManager"), end };
 			Entry(parts[5], "RaceManager", "ambientTrackRef", 303);
 			foreach (string sound in new[] { "pauseSoundRef", "unpauseSoundRef", "startRaceSoundRef", "endRaceSoundRef", "silverRaceSoundRef", "goldRaceSoundRef" })
 				Entry(parts[5], "RaceManager", sound, 304);
 			foreach (GameObject part in parts) part.transform.parent = root.transform;
+			BuildCourse(root.transform, ground.transform.rotation, RunLength(name));
+		}
+
+		// How far down the slope the finish is: far enough for a run that the race manager submits (30 s at least) on
+		// the levels that the mountains ride; a little way on the first run's tutorial level, whose runs are not submitted.
+		public static float RunLength(string level)
+		{
+			return level == Levels[0] ? 150f : 850f;
+		}
+
+		// What the rider's code looks up on the run, as blank placeholder ground: a ramp, a rail with its spline (both
+		// flush with the snow on the middle line), down-hill and out-of-bounds splines, and respawn points (triggers that
+		// the rider passes, each with the place it is put back at).
+		static void BuildCourse(Transform root, Quaternion slope, float length)
+		{
+			GameObject ramp = Piece(root, "Ramp", slope, 0f, 100f, new Vector3(8f, 0.1f, 6f), "isRamp");
+			ramp.transform.rotation = slope * Quaternion.Euler(0f, 90f, 0f);	// its right points back up the run, as the board reads it
+			GameObject rail = Piece(root, "Rail", slope, 0f, 180f, new Vector3(0.2f, 0.1f, 20f), "isRail");
+			Spline line = rail.AddComponent<Spline>();
+			line.InterpolatedPoints = new[] { new Vector3(0f, 0.05f, -10f), new Vector3(0f, 0.05f, 0f), new Vector3(0f, 0.05f, 10f) };
+			rail.AddComponent<SplineRail>().top = true;
+			foreach (float x in new[] { 0f, -40f, 40f })
+			{
+				GameObject path = new GameObject(x == 0f ? "DownHill" : "OutOfBounds");
+				path.AddComponent<SnowSpline>().Nodes = new[] { 0f, length / 2f, length + 20f }.Select(d => slope * new Vector3(x, 0f, d)).ToArray();
+				path.transform.parent = root.Find(x == 0f ? "_DownHillSplines" : "_OOBSplines");
+			}
+			for (float d = 150f; d < length; d += 150f)
+			{
+				GameObject box = new GameObject("Respawn " + d) { layer = 2 };	// a trigger that rays pass through
+				BoxCollider trigger = box.AddComponent<BoxCollider>();
+				trigger.isTrigger = true;
+				trigger.size = new Vector3(100f, 20f, 4f);
+				box.transform.rotation = slope;
+				box.transform.position = slope * new Vector3(0f, 0f, d);
+				GameObject at = new GameObject("Respawn Point");
+				at.transform.parent = box.transform;
+				at.transform.localPosition = new Vector3(0f, 1f, 0f);
+				at.transform.rotation = slope;
+				box.AddComponent<SpawnPoint>();
+				box.transform.parent = root.Find("_Respawns");
+			}
+		}
+
+		// A box of the given size at (x, distance down the run) with its top at the snow, marked for the board.
+		static GameObject Piece(Transform root, string name, Quaternion slope, float x, float d, Vector3 size, string mark)
+		{
+			GameObject go = new GameObject(name);
+			go.AddComponent<BoxCollider>().size = size;
+			go.transform.rotation = slope;
+			go.transform.position = slope * new Vector3(x, 0.01f - size.y / 2f, d);
+			typeof(TagComponent).GetField(mark).SetValue(go.AddComponent<TagComponent>(), true);
+			go.transform.parent = root;
+			return go;
 		}
 
 		// A root object carrying the named components of the game.

@@ -11,6 +11,8 @@ namespace UnityEngine
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
+		Material() { name = ""; }	// a material asset read from data
+
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 
 		public Material(Material source)

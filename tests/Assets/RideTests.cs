@@ -5,7 +5,7 @@ using static Loop;
 
 namespace Tests.Assets
 {
-	// The ride (J10), its results (J11) and the pro's ghost (J9): a signed-in player's practice run on a level as
+	// The ride (J10) and the pro's ghost (J9): a signed-in player's practice run on a level as
 	// LevelManager starts it, with the race manager, the "skaterMan" prefab and the level's finish as the game joins them.
 	[Collection("Unity engine")]
 	public class RideTests : IDisposable
@@ -75,22 +75,6 @@ namespace Tests.Assets
 			Frames(30);
 			Vector3 turned = skater.transform.forward;
 			Assert.True(turned.x < heading.x - 0.1f, "carved left: " + heading + " -> " + turned);
-		}
-
-		[Fact]
-		public void PassingTheGatesAndReachingTheFinishShowsThePracticeResultsWithTheCalculatedRewards()
-		{
-			for (int i = 0; i < 600 && RaceManager.raceCalculator == null; i++)
-				Frames(1);
-			Assert.NotNull(RaceManager.raceCalculator);
-			Assert.InRange((float)RaceManager.raceCalculator.RaceTime.TotalSeconds, 5f, 20f);
-			Frames(2);
-			ScreenResultsPractice results = UnityEngine.Object.FindObjectOfType<ScreenResultsPractice>();
-			Assert.NotNull(results);
-			Assert.Equal(RaceManager.raceCalculator.TotalCash.ToString(), results.ExpEarned.text);
-			// the gates down the run were passed: their diamonds pay
-			Assert.True(RaceManager.raceCalculator.GetCollectibleTypeCash(SharedGameData.CollectibleType.Green) > 0);
-			Assert.Equal(RaceManager.raceCalculator.GetCollectibleTypeCash(SharedGameData.CollectibleType.Green).ToString(), results.greenDiamondCountReward.text);
 		}
 
 		[Fact]

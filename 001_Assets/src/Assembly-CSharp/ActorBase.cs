@@ -68,7 +68,7 @@ public class ActorBase : PhysicsBase
 		this.iSpinHeldThisState = false;
 	}
 
-	// Senses gathered for one tick. The input flags belong to PlayerInput and iAir/iGrind to the board.
+	// Senses gathered for one tick (the board finds the rail again each tick). The input flags belong to PlayerInput and iAir to the board.
 	private void ClearFrameSenses()
 	{
 		this.iAerialBack = false;
@@ -87,6 +87,7 @@ public class ActorBase : PhysicsBase
 		this.iFlipTrick = false;
 		this.iFrontWheelCollide = false;
 		this.iGold = false;
+		this.iGrind = false;
 		this.iInternalCollision = false;
 		this.iKick = false;
 		this.iLandAhoy = false;

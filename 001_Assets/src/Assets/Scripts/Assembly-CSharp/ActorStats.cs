@@ -82,8 +82,8 @@ public class ActorStats : MonoBehaviour
             speed = (int)BaseGame.MySecureProfileData.stats.GetCappedSum(SharedGameData.Stat.Speed);
             edging = (int)BaseGame.MySecureProfileData.stats.GetCappedSum(SharedGameData.Stat.Edging);
             spin = (int)BaseGame.MySecureProfileData.stats.GetCappedSum(SharedGameData.Stat.Spin);
-            stability = (int)BaseGame.MySecureProfileData.stats.GetCappedSum(SharedGameData.Stat.Stability);
-            trickiness = (int)BaseGame.MySecureProfileData.stats.GetCappedSum(SharedGameData.Stat.Trickiness);
+            stability = (int)BaseGame.MySecureProfileData.stats.GetCappedSum(SharedGameData.Stat.Reflexes);
+            trickiness = (int)BaseGame.MySecureProfileData.stats.GetCappedSum(SharedGameData.Stat.Tricks);
         }
     }
 

@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+using Xunit;
+using static Loop;
+
+namespace Tests.Assets
+{
+	// The rider on the level's run (J10): bails and recovery, the ramp and the rail, as a signed-in player's practice
+	// run on a level as LevelManager starts it.
+	[Collection("Unity engine")]
+	public class RiderTests : IDisposable
+	{
+		readonly GameObject main = new GameObject("Main");
+
+		public RiderTests()
+		{
+			JsonManager.Load();
+			Host.Scenes.Register();
+			foreach (Game other in UnityEngine.Object.FindObjectsOfType(typeof(Game)))
+				UnityEngine.Object.DestroyImmediate(other);
+			foreach (RaceManager other in UnityEngine.Object.FindObjectsOfType(typeof(RaceManager)))
+				UnityEngine.Object.DestroyImmediate(other.transform.root.gameObject);
+			foreach (LevelManager other in UnityEngine.Object.FindObjectsOfType(typeof(LevelManager)))
+			{
+				other.UnloadCurrentMountain();
+				UnityEngine.Object.DestroyImmediate(other);
+			}
+			main.AddComponent<LevelManager>().UnloadCurrentMountain();
+			main.AddComponent<Game>().enabled = false;
+			BaseGame.MyUserId = "simple1";
+			BaseGame.MyUserName = "Rider";
+			BaseGame.MySecureProfileData = new SharedGameData.SecureProfileData { countryId = SharedGameData.Country.UnitedStates, isSkier = false };
+			foreach (SharedGameData.Stat stat in BaseGame.MySecureProfileData.stats.nativeStats)
+				BaseGame.MySecureProfileData.stats.SetNative(stat, 1f);	// a new player's stats
+			BaseGame.GameSettings = JsonManager.GetEntry<GameSettingsEntry>(901);
+			PoolObject.Spawn("Main Camera");
+			LevelManager.StartLevel();
+			for (int i = 0; i < 100 && (RaceManager.playerSkater == null || !RaceManager.instance.IsStarting()); i++)
+				Frames(1);
+			Input.SetMouseButton(0, false);
+			Frames(10);
+			for (int i = 0; i < 10 && RaceManager.instance.IsStarting(); i++)
+			{
+				Input.SetMouseButton(0, true);
+				Frames(1);
+				Input.SetMouseButton(0, false);
+				Frames(3);
+			}
+		}
+
+		public void Dispose()
+		{
+			Input.SetKey(KeyCode.B, false);
+			if (RaceManager.playerSkater != null) RaceManager.playerSkater.Despawn(false);
+			RaceManager.playerSkater = null;
+			LevelManager.instance.UnloadCurrentMountain();
+			UnityEngine.Object.DestroyImmediate(main);
+			Frames(1);
+		}
+
+		// A field of the rider's (kept internal by the game).
+		static object F(object o, string name)
+		{
+			return o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(o);
+		}
+
+		// A bail (the B key) throws the rag doll in the rider's place; the rider comes back at the respawn point that it
+		// passed last, with a new player's stability (which sets the recovery's speed and time penalty).
+		[Fact]
+		public void ABailThrowsTheDollAndTheRiderRecoversAtTheLastRespawnPoint()
+		{
+			Skater skater = RaceManager.playerSkater;
+			Assert.Equal(1, (int)F(F(skater, "actorStats"), "stability"));
+			for (int i = 0; i < 600 && skater.transform.position.z < 200f; i++)
+				Frames(1);	// past the first respawn point, 150 m down
+			Input.SetKey(KeyCode.B, true);
+			Frames(2);
+			Input.SetKey(KeyCode.B, false);
+			Assert.Equal("Bailing", F(skater, "lState").ToString());
+			Transform doll = (Transform)F(skater.GetComponent<Bailing>(), "dollInstance");
+			Assert.Equal("skaterDoll", doll.name);
+			Assert.True(doll.gameObject.activeInHierarchy);
+			for (int i = 0; i < 300 && F(skater, "lState").ToString() == "Bailing"; i++)
+				Frames(1);
+			Assert.Equal("Coasting", F(skater, "lState").ToString());
+			Assert.False(doll.gameObject.activeInHierarchy);
+			Assert.InRange(skater.transform.position.z, 140f, 160f);
+		}
+	}
+}
