@@ -5,8 +5,8 @@ using static Loop;
 
 namespace Tests.Assets
 {
-	// The rider on the level's run (J10): bails and recovery, the ramp and the rail, as a signed-in player's practice
-	// run on a level as LevelManager starts it.
+	// The rider on the level's run (J10): a bail and its recovery, a revert; a signed-in new player's practice run on a
+	// level as LevelManager starts it.
 	[Collection("Unity engine")]
 	public class RiderTests : IDisposable
 	{
@@ -85,6 +85,25 @@ namespace Tests.Assets
 			Assert.Equal("Coasting", F(skater, "lState").ToString());
 			Assert.False(doll.gameObject.activeInHierarchy);
 			Assert.InRange(skater.transform.position.z, 140f, 160f);
+		}
+
+		// A double tap reverts (rides on switch): the rider turns about with the revert clips and rides on.
+		[Fact]
+		public void ADoubleTapRevertsAndTheRiderRidesOn()
+		{
+			Skater skater = RaceManager.playerSkater;
+			Frames(60);
+			Input.SetMousePosition(new Vector2(512f, 200f));
+			for (int i = 0; i < 2; i++)
+			{
+				Input.SetMouseButton(0, true);
+				Frames(1);
+				Input.SetMouseButton(0, false);
+				Frames(1);
+			}
+			Assert.Equal("Revert", F(skater, "lState").ToString());
+			Frames(30);
+			Assert.Equal("Coasting", F(skater, "lState").ToString());
 		}
 	}
 }

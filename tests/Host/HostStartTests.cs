@@ -10,7 +10,7 @@ namespace HostTests
 	{
 		// The start as a player runs it, as its own process (the game keeps state in statics): the stand-in server on
 		// free ports, or the given one; a command file piped in; the log it prints.
-		static string Start(string commands, string prefsJson = null, PlayerIOServer.Server server = null, string prefs = null)
+		internal static string Start(string commands, string prefsJson = null, PlayerIOServer.Server server = null, string prefs = null)
 		{
 			bool ownPrefs = prefs == null;
 			prefs = prefs ?? Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));

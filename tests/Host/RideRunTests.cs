@@ -1,0 +1,53 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace HostTests
+{
+	public class RideRunTests
+	{
+		// A registered player's practice run (J9-J11) through the host: the practice screen's button starts the ride; a
+		// swipe up (finger down, stick up) on the ramp jumps and the landing scores a trick; the rail is ground; the B key
+		// bails and the rider is put back at the last respawn point; the gates' diamonds are collected; the run, longer
+		// than the 30 s that the race manager submits, goes to the lobby (SubmitPracticeRun); the results show the cash
+		// and experience that RaceCalculator computes, and the experience takes the player to level 2.
+		[Fact]
+		public void APracticeRunIsSubmittedAndItsExperienceLevelsThePlayerUp()
+		{
+			PlayerIOServer.Server server = new PlayerIOServer.Server();
+			string prefs = Path.Combine(Path.GetTempPath(), "host-test-" + System.Guid.NewGuid().ToString("N"));
+			server.Start(0, 0);
+			try
+			{
+				string first = HostStartTests.Start("wait 400\ntap Button1\nwait 60\ntap input_username\nwait 5\ntype rider9\\n\nwait 5\ntap button_doLogin\nwait 600\n",
+					"{\"last-account-type\": 1, \"simple-account-name\": \"ghost\", \"simple-account-password\": \"pw\"}", server, prefs);
+				string userId = Regex.Match(first, @"Registering push notifications for (\S+)").Groups[1].Value;
+				SharedGameData.SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
+				profile.xp = 60;	// level 1, 40 short of level 2
+				server.Rooms.Store.SaveProfile(userId, profile);
+
+				string log = HostStartTests.Start("wait 600\ntap button_practice\nwait 60\ntap button_practice\nwait 300\ntap TapToStart\nwait 232\n" +
+					"key Mouse0 down\nkey UpArrow down\nwait 20\nkey UpArrow up\nkey Mouse0 up\nwait 290\nkey B down\nwait 2\nkey B up\nwait 10\nprint\n" +
+					"wait 1290\nprint\ntap nextScreen\nwait 100\nprint\ntap mainmenu\nwait 300\nprint\n", null, server, prefs);
+				Assert.DoesNotContain("Exception", log);
+				Assert.Contains("grind enter", log);
+				Assert.Matches(@"text   speed: [1-9]\d* MPH", log);
+				Assert.Matches(@"End of Race with time (3\d|4\d)\.\d+ tricks 1 ", log);	// the jump's trick
+				Assert.Contains("Sent message SubmitPracticeRun", log);
+				Assert.Contains("Received UpdatedProfile", log);
+				// the results: the gates' diamonds pay; the experience of a level 1 player (GameSettings baseExperience)
+				Assert.Matches(@"text   greenDiamondCountReward: [1-9]\d*\r?\n(.*\r?\n)*text   ExpEarned: [1-9]\d*\r?\n", log);
+				Assert.Matches(@"text   baseExp: 50\r?\n(.*\r?\n)*text   totalExp: 50\r?\n(.*\r?\n)*button mainmenu", log);
+				Assert.Matches(@"> tap mainmenu\r?\n(.*\r?\n)*text   text_level: 2\r?\n", log);
+				profile = server.Rooms.Store.LoadProfile(userId);
+				Assert.Equal(110, profile.xp);
+				Assert.Equal(2, profile.level);
+			}
+			finally
+			{
+				server.Stop();
+				if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
+			}
+		}
+	}
+}
