@@ -56,6 +56,7 @@ namespace Host
 			GameObject ground = new GameObject("Terrain");
 			Terrain terrain = ground.AddComponent<Terrain>();
 			terrain.terrainData.size = new Vector3(1000f, 600f, 2000f);	// 1 km of run below the start
+			PaintGround(terrain.terrainData);
 			ground.AddComponent<TerrainCollider>();
 			ground.transform.rotation = Quaternion.Euler(12f, 0f, 0f);	// the run falls away ahead (+z)
 			ground.transform.position = -(ground.transform.rotation * new Vector3(terrain.terrainData.size.x / 2f, 0f, terrain.terrainData.size.z / 2f));
@@ -85,7 +86,8 @@ namespace Host
 		}
 
 		// What the rider's code looks up on the run, as blank placeholder ground: a ramp, a rail with its spline (both
-		// flush with the snow on the middle line), down-hill and out-of-bounds splines, and respawn points (triggers that
+		// flush with the snow on the middle line), down-hill and out-of-bounds splines (the middle line and the edges of
+		// the ground in bounds), and respawn points (triggers that
 		// the rider passes, each with the place it is put back at).
 		static void BuildCourse(Transform root, Quaternion slope, float length)
 		{
@@ -95,7 +97,7 @@ namespace Host
 			Spline line = rail.AddComponent<Spline>();
 			line.InterpolatedPoints = new[] { new Vector3(0f, 0.05f, -10f), new Vector3(0f, 0.05f, 0f), new Vector3(0f, 0.05f, 10f) };
 			rail.AddComponent<SplineRail>().top = true;
-			foreach (float x in new[] { 0f, -40f, 40f })
+			foreach (float x in new[] { 0f, -OutOfBounds, OutOfBounds })
 			{
 				GameObject path = new GameObject(x == 0f ? "DownHill" : "OutOfBounds");
 				path.AddComponent<SnowSpline>().Nodes = new[] { 0f, length / 2f, length + 20f }.Select(d => slope * new Vector3(x, 0f, d)).ToArray();
@@ -116,6 +118,20 @@ namespace Host
 				box.AddComponent<SpawnPoint>();
 				box.transform.parent = root.Find("_Respawns");
 			}
+		}
+
+		// The ground is out of bounds (the third ground type) more than this far to either side of the middle line.
+		const float OutOfBounds = 50f;
+
+		// The ground's make: 50 m wide strips across the 1 km wide run, in bounds (the first ground type) at the middle.
+		static void PaintGround(TerrainData data)
+		{
+			int cells = (int)(data.size.x / OutOfBounds);
+			float[,,] map = new float[cells, cells, 3];
+			for (int j = 0; j < cells; j++)
+				for (int i = 0; i < cells; i++)
+					map[j, i, Mathf.Abs((i + 0.5f) * OutOfBounds - data.size.x / 2f) < OutOfBounds ? 0 : 2] = 1f;
+			data.SetAlphamaps(0, 0, map);
 		}
 
 		// A box of the given size at (x, distance down the run) with its top at the snow, marked for the board.

@@ -21,10 +21,10 @@ namespace UnityEngine
 		}
 	}
 
-	// One cell, one layer (the first ground type) everywhere.
+	// One cell, one layer (the first ground type) everywhere, unless painted.
 	public sealed class TerrainData : Object
 	{
-		readonly float[,,] alphamaps = new float[1, 1, 1] { { { 1f } } };
+		float[,,] alphamaps = new float[1, 1, 1] { { { 1f } } };
 
 		public Vector3 size { get; set; } = new Vector3(1000f, 600f, 1000f);
 		public int alphamapWidth { get { return alphamaps.GetLength(1); } }
@@ -40,6 +40,21 @@ namespace UnityEngine
 					for (int l = 0; l < alphamapLayers; l++)
 						result[j, i, l] = alphamaps[Mathf.Clamp(y + j, 0, alphamapHeight - 1), Mathf.Clamp(x + i, 0, alphamapWidth - 1), l];
 			return result;
+		}
+
+		// Paints weights [y, x, layer] from the cell (x, y) on; the map grows to hold them.
+		public void SetAlphamaps(int x, int y, float[,,] map)
+		{
+			float[,,] old = alphamaps;
+			alphamaps = new float[Mathf.Max(alphamapHeight, y + map.GetLength(0)), Mathf.Max(alphamapWidth, x + map.GetLength(1)), Mathf.Max(alphamapLayers, map.GetLength(2))];
+			for (int j = 0; j < old.GetLength(0); j++)
+				for (int i = 0; i < old.GetLength(1); i++)
+					for (int l = 0; l < old.GetLength(2); l++)
+						alphamaps[j, i, l] = old[j, i, l];
+			for (int j = 0; j < map.GetLength(0); j++)
+				for (int i = 0; i < map.GetLength(1); i++)
+					for (int l = 0; l < alphamapLayers; l++)
+						alphamaps[y + j, x + i, l] = l < map.GetLength(2) ? map[j, i, l] : 0f;
 		}
 	}
 }

@@ -5,7 +5,7 @@ using static Loop;
 
 namespace Tests.Assets
 {
-	// The rider on the level's run (J10): a bail and its recovery, a revert; a signed-in new player's practice run on a
+	// The rider on the level's run (J10): a bail and its recovery, a revert, out of bounds; a signed-in new player's practice run on a
 	// level as LevelManager starts it.
 	[Collection("Unity engine")]
 	public class RiderTests : IDisposable
@@ -50,6 +50,7 @@ namespace Tests.Assets
 
 		public void Dispose()
 		{
+			Input.SetAcceleration(Vector3.zero);
 			Input.SetKey(KeyCode.B, false);
 			if (RaceManager.playerSkater != null) RaceManager.playerSkater.Despawn(false);
 			RaceManager.playerSkater = null;
@@ -104,6 +105,22 @@ namespace Tests.Assets
 			Assert.Equal("Revert", F(skater, "lState").ToString());
 			Frames(30);
 			Assert.Equal("Coasting", F(skater, "lState").ToString());
+		}
+
+		// Tilted to the left all the way, the rider reaches the out-of-bounds ground at the run's edge and is pushed back
+		// in along the out-of-bounds spline, again and again.
+		[Fact]
+		public void OutOfBoundsTheRiderIsPushedBackOntoTheRun()
+		{
+			Skater skater = RaceManager.playerSkater;
+			Input.SetAcceleration(new Vector3(-0.3f, -0.95f, 0f));
+			float least = 0f;
+			for (int i = 0; i < 400; i++)
+			{
+				Frames(1);
+				least = Mathf.Min(least, skater.transform.position.x);
+			}
+			Assert.InRange(least, -51f, -45f);	// at the edge, 50 m left of the middle line, and no further
 		}
 	}
 }
