@@ -76,6 +76,7 @@ namespace Host
 				Entry(parts[5], "RaceManager", sound, 304);
 			foreach (GameObject part in parts) part.transform.parent = root.transform;
 			BuildCourse(root.transform, ground.transform.rotation, RunLength(name));
+			AddMonitors(root);
 		}
 
 		// How far down the slope the finish is: far enough for a run that the race manager submits (30 s at least) on
@@ -87,8 +88,7 @@ namespace Host
 
 		// What the rider's code looks up on the run, as blank placeholder ground: a ramp, a rail with its spline (both
 		// flush with the snow on the middle line), down-hill and out-of-bounds splines (the middle line and the edges of
-		// the ground in bounds), and respawn points (triggers that
-		// the rider passes, each with the place it is put back at).
+		// the ground in bounds), and respawn points (triggers that the rider passes, each with the place it is put back at).
 		static void BuildCourse(Transform root, Quaternion slope, float length)
 		{
 			GameObject ramp = Piece(root, "Ramp", slope, 0f, 100f, new Vector3(8f, 0.1f, 6f), "isRamp");
@@ -144,6 +144,14 @@ namespace Host
 			typeof(TagComponent).GetField(mark).SetValue(go.AddComponent<TagComponent>(), true);
 			go.transform.parent = root;
 			return go;
+		}
+
+		// The frame-rate monitors of a ride: the FPS counter (a quality monitor that shows the rate on its text) and the
+		// game's own quality monitor; the first one is the monitor that the others defer to (QualityMonitor.instance).
+		static void AddMonitors(GameObject root)
+		{
+			Add("FPSCounter", "QUALARAText", "SimpleFPSCounter").transform.parent = root.transform;
+			Add("QualityMonitor", "QualityMonitorSkate").transform.parent = root.transform;
 		}
 
 		// A root object carrying the named components of the game.

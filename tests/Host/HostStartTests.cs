@@ -111,7 +111,7 @@ namespace HostTests
 
 		// A registered player's second start, given the stat points that the server keeps, runs the commands from the
 		// main menu.
-		static string StartRegistered(string user, int statPoints, string commands, Action<PlayerIOServer.Server, string> check = null)
+		internal static string StartRegistered(string user, int statPoints, string commands, Action<PlayerIOServer.Server, string> check = null)
 		{
 			PlayerIOServer.Server server = new PlayerIOServer.Server();
 			string prefs = Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N"));
