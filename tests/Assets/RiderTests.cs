@@ -123,4 +123,40 @@ namespace Tests.Assets
 			Assert.InRange(least, -51f, -45f);	// at the edge, 50 m left of the middle line, and no further
 		}
 	}
+
+	// The results of a competition run (J11), UI state 104: ScreenResults counts up the run's cash and experience;
+	// experience that crosses a level (RaceCalculator with the game settings) shows ScreenNewLevel and the new level.
+	[Collection("Unity engine")]
+	public class CompetitionResultsTests
+	{
+		[Fact]
+		public void ExperienceThatCrossesALevelShowsTheNewLevelScreen()
+		{
+			JsonManager.Load();
+			QUALARASystem ui = QUALARASystem.instance;
+			foreach (Skater left in UnityEngine.Object.FindObjectsOfType(typeof(Skater)))
+				UnityEngine.Object.DestroyImmediate(left.gameObject);	// riders (the pros' ghosts) left by an earlier ride
+			PlayerIOClient.DatabaseObject settingsData = new PlayerIOClient.DatabaseObject();
+			settingsData.SaveToDatabaseObject(JsonManager.GetEntry<GameSettingsEntry>(901));	// as RaceManager hands them on
+			SharedGameData.GameSettingsServerData settings = new SharedGameData.GameSettingsServerData();
+			settings.LoadFromDatabaseObject(settingsData);
+			SharedGameData.CompetitionData run = new SharedGameData.CompetitionData { raceTime = TimeSpan.FromSeconds(40) };
+			RaceManager.raceCalculator = new SharedGameData.RaceCalculator(run, new SharedGameData.SecureProfileData { xp = 60 }, null, settings);
+			try
+			{
+				Assert.Equal(50, RaceManager.raceCalculator.TotalExperience);	// a level 1 player's base experience
+				ScreenStack.ResetToState(GlobalOptions.instance.resultsUIState);
+				for (int i = 0; i < 600 && UnityEngine.Object.FindObjectOfType<ScreenNewLevel>() == null; i++)
+					Frames(1);
+				Assert.NotNull(UnityEngine.Object.FindObjectOfType<ScreenNewLevel>());
+				Assert.Equal("2", ScreenPersistent.instance.text_level.text);
+			}
+			finally
+			{
+				RaceManager.raceCalculator = null;
+				ScreenStack.KillAll();
+				Frames(1);
+			}
+		}
+	}
 }
