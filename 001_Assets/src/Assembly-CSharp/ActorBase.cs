@@ -68,7 +68,8 @@ public class ActorBase : PhysicsBase
 		this.iSpinHeldThisState = false;
 	}
 
-	// Senses gathered for one tick (the board finds the rail again each tick). The input flags belong to PlayerInput and iAir to the board.
+	// Senses gathered for one tick (the board finds the rail again each tick). The input flags belong to PlayerInput and
+	// iAir to the board.
 	private void ClearFrameSenses()
 	{
 		this.iAerialBack = false;
