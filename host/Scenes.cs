@@ -75,7 +75,7 @@ namespace Host
 			foreach (string sound in new[] { "pauseSoundRef", "unpauseSoundRef", "startRaceSoundRef", "endRaceSoundRef", "silverRaceSoundRef", "goldRaceSoundRef" })
 				Entry(parts[5], "RaceManager", sound, 304);
 			foreach (GameObject part in parts) part.transform.parent = root.transform;
-			BuildCourse(root.transform, ground.transform.rotation, RunLength(name));
+			BuildCourse(root.transform, ground.transform.rotation, RunLength(name), name != Levels[0]);	// the tutorial's lessons bring their own ramps
 			AddMonitors(root);
 		}
 
@@ -86,17 +86,20 @@ namespace Host
 			return level == Levels[0] ? 150f : 850f;
 		}
 
-		// What the rider's code looks up on the run, as blank placeholder ground: a ramp, a rail with its spline (both
+		// What the rider's code looks up on the run, as blank placeholder ground: a ramp and a rail with its spline (both
 		// flush with the snow on the middle line), down-hill and out-of-bounds splines (the middle line and the edges of
 		// the ground in bounds), and respawn points (triggers that the rider passes, each with the place it is put back at).
-		static void BuildCourse(Transform root, Quaternion slope, float length)
+		static void BuildCourse(Transform root, Quaternion slope, float length, bool rampAndRail)
 		{
-			GameObject ramp = Piece(root, "Ramp", slope, 0f, 100f, new Vector3(8f, 0.1f, 6f), "isRamp");
-			ramp.transform.rotation = slope * Quaternion.Euler(0f, 90f, 0f);	// its right points back up the run, as the board reads it
-			GameObject rail = Piece(root, "Rail", slope, 0f, 180f, new Vector3(0.2f, 0.1f, 20f), "isRail");
-			Spline line = rail.AddComponent<Spline>();
-			line.InterpolatedPoints = new[] { new Vector3(0f, 0.05f, -10f), new Vector3(0f, 0.05f, 0f), new Vector3(0f, 0.05f, 10f) };
-			rail.AddComponent<SplineRail>().top = true;
+			if (rampAndRail)
+			{
+				GameObject ramp = Piece(root, "Ramp", slope, 0f, 100f, new Vector3(8f, 0.1f, 6f), "isRamp");
+				ramp.transform.rotation = slope * Quaternion.Euler(0f, 90f, 0f);	// its right points back up the run, as the board reads it
+				GameObject rail = Piece(root, "Rail", slope, 0f, 180f, new Vector3(0.2f, 0.1f, 20f), "isRail");
+				Spline line = rail.AddComponent<Spline>();
+				line.InterpolatedPoints = new[] { new Vector3(0f, 0.05f, -10f), new Vector3(0f, 0.05f, 0f), new Vector3(0f, 0.05f, 10f) };
+				rail.AddComponent<SplineRail>().top = true;
+			}
 			foreach (float x in new[] { 0f, -OutOfBounds, OutOfBounds })
 			{
 				GameObject path = new GameObject(x == 0f ? "DownHill" : "OutOfBounds");
