@@ -81,10 +81,11 @@ namespace Host
 		}
 
 		// How far down the slope the finish is: far enough for a run that the race manager submits (30 s at least) on
-		// the levels that the mountains ride; a little way on the first run's tutorial level, whose runs are not submitted.
+		// the levels that the mountains ride; past the tutorial's lessons on the first run's level, whose runs are not
+		// submitted.
 		public static float RunLength(string level)
 		{
-			return level == Levels[0] ? 150f : 850f;
+			return level == Levels[0] ? 460f : 850f;
 		}
 
 		// What the rider's code looks up on the run, as blank placeholder ground: a ramp and a rail with its spline (both
@@ -160,7 +161,7 @@ namespace Host
 
 		// The tutorial's lessons on its mountain, as blank placeholder ground down the middle of the run: the trigger of
 		// the trick lesson, a ramp, the trigger of the second jump, the second ramp with its own trigger, the trigger of
-		// the ollie lesson; the finish comes after them.
+		// the ollie lesson (the finish comes after them: RunLength).
 		static void BuildTutorial(Transform root, Quaternion slope)
 		{
 			Vector3 across = new Vector3(100f, 20f, 4f);
@@ -175,8 +176,6 @@ namespace Host
 			Box(root, slope, 300f, across).AddComponent<TutorialFirstRamp>();
 			Box(root, slope, 330f, across).AddComponent<TutorialSecondRamp>();
 			Box(root, slope, 400f, across).AddComponent<TutorialFirstRamp>().secondTrigger = true;
-			Transform end = root.Find("EndOfRun");
-			end.position = slope * new Vector3(0f, 0f, Mathf.Max((Quaternion.Inverse(slope) * end.position).z, 460f));
 		}
 
 		// A box of that size on the middle line of the run, that far down.
