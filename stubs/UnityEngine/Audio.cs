@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine: audio sources keep their settings and play state; no sound is made.
+// Stand-in for the Unity engine: audio sources keep their settings, play state and play time; a clip that doesn't loop
+// ends at its length (time runs unscaled, as the engine's audio does). No sound is made: starting a clip prints it.
+using System;
+
 namespace UnityEngine
 {
 	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
@@ -22,14 +25,27 @@ namespace UnityEngine
 		public bool bypassEffects;
 		public bool ignoreListenerVolume;
 		public AudioRolloffMode rolloffMode;
-		bool playing;
+		bool playing, paused;
+		float played;		// seconds of the clip played up to the last Play or Pause
+		float playedFrom;	// Time.realtimeSinceStartup at the last Play
 
-		// Playing from Play() until Stop() or Pause(); nothing ends a clip on its own.
-		public bool isPlaying { get { return playing; } }
+		// Playing from Play() until Stop() or Pause(), or until a clip that doesn't loop reaches its length.
+		public bool isPlaying { get { return playing && (loop || PlayTime() < clip.length); } }
 
-		public void Play() { playing = clip != null; }
-		public void Pause() { playing = false; }
-		public void Stop() { playing = false; }
+		float PlayTime() { return played + (playing ? (Time.realtimeSinceStartup - playedFrom) * Math.Abs(pitch) : 0f); }
+
+		// Resumes a paused clip, else starts the clip from its beginning.
+		public void Play()
+		{
+			if (!paused && clip != null) Console.WriteLine("AudioSource " + name + ": plays " + clip.name);
+			played = paused ? played : 0f;
+			paused = false;
+			playing = clip != null;
+			playedFrom = Time.realtimeSinceStartup;
+		}
+
+		public void Pause() { played = PlayTime(); paused = playing; playing = false; }
+		public void Stop() { playing = paused = false; played = 0f; }
 	}
 
 	public sealed class AudioListener : Behaviour

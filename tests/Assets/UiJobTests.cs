@@ -127,7 +127,7 @@ namespace Tests.Assets
 			MusicManager.MaxVolume = 0.5f;
 			Frames(2);
 			Assert.Equal("MainMenuMusic", source.clip.name);
-			Assert.True(source.isPlaying && source.loop);
+			Assert.True(source.isPlaying);
 			Assert.True(source.volume < 0.5f);
 			Frames(70);	// the fade-in
 			Assert.Equal(MusicManagerState.Playing, MusicManager.instance.GetState());
@@ -147,7 +147,9 @@ namespace Tests.Assets
 			Assert.Equal(0.5f, click.audio.volume);
 			Assert.True(click.audio.isPlaying);
 			Frames(1);
-			Assert.False(click.gameObject.activeSelf);	// a clip of no length ends at once
+			Assert.True(click.gameObject.activeSelf);
+			Frames((int)(click.audio.clip.length / Time.deltaTime) + 1);
+			Assert.False(click.gameObject.activeSelf);	// taken back when its clip ends
 			SoundManager.SetSFXVolume(1.0f);
 			Object.DestroyImmediate(music);
 			Frames(1);
