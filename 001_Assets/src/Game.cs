@@ -358,6 +358,7 @@ public class Game : BaseGame
         InventoryManager.Init();
         EquipmentManager.RefreshItems();
         MailManager.Refresh();
+        CompetitionManager.RefreshCompetition();
         if (GameSettings != null && CompareVersions(GeneratedBuildData.build.bundleVersion, GameSettings.androidVersionId) <= 0)
         {
             GeneratedPlugin.DebugLog("version id: " + GameSettings.androidVersionId);
