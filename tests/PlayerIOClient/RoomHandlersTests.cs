@@ -132,7 +132,7 @@ namespace PlayerIOClientTests
 		{
 			StoreProfile("simpleBob", p => p.spentTicket = true);
 			DatabaseObject yesterday = new DatabaseObject();
-			new CompetitorBestTime { playerId = "simpleBob", date = DateTime.UtcNow.Date.AddDays(-1), raceTime = TimeSpan.FromSeconds(70) }.SaveToDatabaseObject(yesterday);
+			new CompetitorBestTime { playerId = "simpleBob", date = DateTime.UtcNow.AddHours(-8).Date.AddDays(-1), raceTime = TimeSpan.FromSeconds(70) }.SaveToDatabaseObject(yesterday);
 			yesterday.Set("bracketId", "b0");
 			server.Store.Save("CompetitorBestTimes", "simpleBob_yesterday", yesterday);
 			List<Message> bob = new List<Message>(), anna = new List<Message>();
@@ -143,7 +143,7 @@ namespace PlayerIOClientTests
 			Assert.Equal(TimeSpan.FromSeconds(70).Ticks, result.GetLong("raceTime"));
 			Assert.Equal(1, server.Store.Load("CompetitionBrackets", "b0").GetArray("bestTimes").Count);
 			Connection annaConnection = Join("Lobby14", "simpleAnna", anna);
-			CompetitionData run = new CompetitionData { startTime = DateTime.UtcNow.AddSeconds(-80), raceTime = TimeSpan.FromSeconds(75) };
+			CompetitionData run = new CompetitionData { startTime = DateTime.UtcNow.AddHours(-8).AddSeconds(-80), raceTime = TimeSpan.FromSeconds(75) };
 			Assert.Equal("UpdatedBestTime", Ask(bobConnection, bob, "SubmitCompetitionRun", run.WriteToBytes()).Type);
 
 			Message competition = Ask(bobConnection, bob, "GetCompetition");

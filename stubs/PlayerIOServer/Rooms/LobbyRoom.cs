@@ -2,7 +2,8 @@
 // and EquipmentManager with one reply, computed with the shared game rules from the player's stored profile
 // (table "SecureProfileData"), PayVault and the PayVault item data (table "PayVaultItems"). A refused request is
 // answered "Error" with the reason. The day's competition brackets, global and friends' leaderboards are read from the
-// competitors' best times (table "CompetitorBestTimes", one per player and day, each placed in a bracket). When a player
+// competitors' best times (table "CompetitorBestTimes", one per player and day, each placed in a bracket; a day is the
+// mountain's, which starts at 8am UTC, as the game dates its runs). When a player
 // joins, each bracket of the past days (up to the game settings' maxDaysToComputeRewards) is closed once: kept in table
 // "CompetitionBrackets", and each competitor gets its rankings, elo change and rewards ("competitionResults" of the
 // player object). Facebook cannot be reached here, so an access token is read as the Facebook
@@ -21,7 +22,7 @@ namespace PlayerIOServer.Rooms
 		public override void UserJoined(RoomPlayer player)
 		{
 			GameSettingsServerData settings = Store.GameSettings();
-			DateTime today = DateTime.UtcNow.Date;
+			DateTime today = DateTime.UtcNow.AddHours(-8).Date;
 			for (DateTime date = today.AddDays(-settings.maxDaysToComputeRewards); date < today; date = date.AddDays(1))
 			{
 				List<CompetitorBestTime> day = BestTimesOf(date, null, null);
@@ -155,7 +156,7 @@ namespace PlayerIOServer.Rooms
 					reply = SubmitRun(userId, profile, settings, message.Type == "SubmitPracticeRun", message.GetByteArray(0));
 					break;
 				case "GetCompetition":
-					reply = BestTimes("Competition", DateTime.UtcNow.Date, BracketOf(userId, DateTime.UtcNow.Date), null);
+					reply = BestTimes("Competition", DateTime.UtcNow.AddHours(-8).Date, BracketOf(userId, DateTime.UtcNow.AddHours(-8).Date), null);
 					break;
 				case "GetGlobalBestTimes":
 					reply = BestTimes("BestTimes", DateTime.FromBinary(message.GetLong(0)).Date, null, null);
