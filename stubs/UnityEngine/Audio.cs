@@ -30,7 +30,7 @@ namespace UnityEngine
 		float playedFrom;	// Time.realtimeSinceStartup at the last Play
 
 		// Playing from Play() until Stop() or Pause(), or until a clip that doesn't loop reaches its length.
-		public bool isPlaying { get { return playing && (loop || PlayTime() < clip.length); } }
+		public bool isPlaying { get { return playing && clip != null && (loop || PlayTime() < clip.length); } }
 
 		float PlayTime() { return played + (playing ? (Time.realtimeSinceStartup - playedFrom) * Math.Abs(pitch) : 0f); }
 
