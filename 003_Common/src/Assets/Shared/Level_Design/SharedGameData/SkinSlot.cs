@@ -50,7 +50,6 @@ namespace SharedGameData
         Hand,
         Feet,
         Trick,
-        equippedTricks,
         Ticket,
         Resource,
         StoreButton,
@@ -60,6 +59,7 @@ namespace SharedGameData
         // Other spellings of slots above: the store's trick items go in the trick slots, its extras (the ticket) are
         // the currency store's buttons, its buffs (Buff, BUFFS) go in the buff slots
         BasicTrick = TricksBoards,
+        equippedTricks = TricksBoards,
         SkierTrick = TricksSkis,
         XTRAS = StoreButton,
         Buff = Buffs,
