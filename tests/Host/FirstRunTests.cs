@@ -8,10 +8,11 @@ namespace HostTests
 {
 	public class FirstRunTests
 	{
-		// A fresh start played to its end: the tutorial ride (the carving lesson passed by tilting, the two jump lessons
-		// passed by a swipe up on each ramp and a swipe down to land, the ollie lesson), the bear, the first
-		// run's complete screen, skier, a character, a country row, registering a name; then the main menu with no
-		// tutorial screen left over. A swipe is the mouse held (Mouse0) and moved by a tap elsewhere, with the
+		// A fresh start played to its end: the tutorial ride (the carving lesson passed by tilting, the two trick
+		// lessons passed by the rider's default tricks: a swipe up on the first ramp for the Backflip, a swipe right on
+		// the second for the Spin, each with its tap in the air and a swipe down to land; the ollie lesson), the bear,
+		// the first run's complete screen, skier, a character, a country row, registering a name; then the main menu
+		// with no tutorial screen left over. A swipe is the mouse held (Mouse0) and moved by a tap elsewhere, with the
 		// direction held on the arrow keys (the game's controller stick).
 		const string Commands = @"wait 600
 tap backButton
@@ -41,21 +42,29 @@ tilt 0.3 0 -1
 wait 1
 tilt 0 0 -1
 key DownArrow down
-wait 60
+wait 10
+key Mouse0 down
+wait 1
+key Mouse0 up
+wait 49
 key DownArrow up
 print
 tap backButton
 wait 110
-key UpArrow down
+key RightArrow down
 key Mouse0 down
 wait 2
 tap speed
-key UpArrow up
+key RightArrow up
 tilt 0.3 0 -1
 wait 1
 tilt 0 0 -1
 key DownArrow down
-wait 60
+wait 7
+key Mouse0 down
+wait 1
+key Mouse0 up
+wait 52
 key DownArrow up
 wait 60
 print
@@ -97,6 +106,10 @@ print
 				Assert.Contains("text   message: Good Job!", screens[0]);	// the carving lesson passed
 				Assert.Contains("button backButton", screens[1]);	// the second jump's lesson: the first jump landed
 				Assert.Contains("button backButton", screens[2]);	// the ollie lesson: the second jump landed
+				Assert.Single(Regex.Matches(screens[1], "text   text: Great Timing"));	// one trick input response, not one a frame
+				Assert.DoesNotContain("Too Late", first);
+				// both tricks scored, each with its tap in the air
+				Assert.Matches(@"Trick Complete Backflip .* extra from inputs [1-9][\d.]* = [1-9]\d*\r?\n(.*\r?\n)*Trick Complete Spin .* extra from inputs [1-9]", first);
 				Assert.Contains("text   firstName: Sage", screens[3]);	// the first run complete, after the bear
 				Assert.Contains("button skierButton", screens[4]);
 				Assert.Contains("button female", screens[5]);

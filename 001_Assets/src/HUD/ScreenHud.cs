@@ -503,6 +503,7 @@ public class ScreenHud : PoolScreen
 			color = Color.red;
 		}
 		
+		resultsElementRef.Despawn(false);
 		resultsElementRef = PoolObject.Spawn("ScreenTrickInputResponse", Vector3.zero, new Quaternion());
 		
 		QUALARAText responseName = resultsElementRef.gameObject.GetComponentInChildren<QUALARAText>();
