@@ -121,6 +121,7 @@ print
 				string userId = Regex.Match(first, @"Registering push notifications for (\S+)").Groups[1].Value;
 				SharedGameData.SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
 				Assert.True(profile.isSkier);
+				Assert.NotEmpty(profile.GetEquippedTricks());	// the skier's own default tricks
 				Assert.Equal(SharedGameData.Country.UnitedStates, profile.countryId);
 
 				string second = HostStartTests.Start("wait 600\nprint\n", null, server, prefs);
