@@ -14,6 +14,17 @@ namespace Tests.Assets
 
 		public RideTests()
 		{
+			Start(main, true);
+		}
+
+		public void Dispose()
+		{
+			Stop(main);
+		}
+
+		// A signed-in new player (skier or boarder, every stat 1) on a level that LevelManager starts, past the tap to start.
+		internal static void Start(GameObject main, bool isSkier)
+		{
 			JsonManager.Load();
 			Host.Scenes.Register();
 			foreach (Game other in UnityEngine.Object.FindObjectsOfType(typeof(Game)))
@@ -29,7 +40,9 @@ namespace Tests.Assets
 			main.AddComponent<Game>().enabled = false;	// signed in already; no new log-in
 			BaseGame.MyUserId = "simple1";
 			BaseGame.MyUserName = "Rider";
-			BaseGame.MySecureProfileData = new SharedGameData.SecureProfileData { countryId = SharedGameData.Country.UnitedStates, isSkier = true };
+			BaseGame.MySecureProfileData = new SharedGameData.SecureProfileData { countryId = SharedGameData.Country.UnitedStates, isSkier = isSkier };
+			foreach (SharedGameData.Stat stat in BaseGame.MySecureProfileData.stats.nativeStats)
+				BaseGame.MySecureProfileData.stats.SetNative(stat, 1f);	// a new player's stats
 			BaseGame.GameSettings = JsonManager.GetEntry<GameSettingsEntry>(901);
 			PoolObject.Spawn("Main Camera");
 			LevelManager.StartLevel();
@@ -46,9 +59,10 @@ namespace Tests.Assets
 			}
 		}
 
-		public void Dispose()
+		internal static void Stop(GameObject main)
 		{
 			Input.SetAcceleration(Vector3.zero);
+			Input.SetKey(KeyCode.B, false);
 			if (RaceManager.playerSkater != null) RaceManager.playerSkater.Despawn(false);
 			RaceManager.playerSkater = null;
 			LevelManager.instance.UnloadCurrentMountain();

@@ -14,49 +14,12 @@ namespace Tests.Assets
 
 		public RiderTests()
 		{
-			JsonManager.Load();
-			Host.Scenes.Register();
-			foreach (Game other in UnityEngine.Object.FindObjectsOfType(typeof(Game)))
-				UnityEngine.Object.DestroyImmediate(other);
-			foreach (RaceManager other in UnityEngine.Object.FindObjectsOfType(typeof(RaceManager)))
-				UnityEngine.Object.DestroyImmediate(other.transform.root.gameObject);
-			foreach (LevelManager other in UnityEngine.Object.FindObjectsOfType(typeof(LevelManager)))
-			{
-				other.UnloadCurrentMountain();
-				UnityEngine.Object.DestroyImmediate(other);
-			}
-			main.AddComponent<LevelManager>().UnloadCurrentMountain();
-			main.AddComponent<Game>().enabled = false;
-			BaseGame.MyUserId = "simple1";
-			BaseGame.MyUserName = "Rider";
-			BaseGame.MySecureProfileData = new SharedGameData.SecureProfileData { countryId = SharedGameData.Country.UnitedStates, isSkier = false };
-			foreach (SharedGameData.Stat stat in BaseGame.MySecureProfileData.stats.nativeStats)
-				BaseGame.MySecureProfileData.stats.SetNative(stat, 1f);	// a new player's stats
-			BaseGame.GameSettings = JsonManager.GetEntry<GameSettingsEntry>(901);
-			PoolObject.Spawn("Main Camera");
-			LevelManager.StartLevel();
-			for (int i = 0; i < 100 && (RaceManager.playerSkater == null || !RaceManager.instance.IsStarting()); i++)
-				Frames(1);
-			Input.SetMouseButton(0, false);
-			Frames(10);
-			for (int i = 0; i < 10 && RaceManager.instance.IsStarting(); i++)
-			{
-				Input.SetMouseButton(0, true);
-				Frames(1);
-				Input.SetMouseButton(0, false);
-				Frames(3);
-			}
+			RideTests.Start(main, false);
 		}
 
 		public void Dispose()
 		{
-			Input.SetAcceleration(Vector3.zero);
-			Input.SetKey(KeyCode.B, false);
-			if (RaceManager.playerSkater != null) RaceManager.playerSkater.Despawn(false);
-			RaceManager.playerSkater = null;
-			LevelManager.instance.UnloadCurrentMountain();
-			UnityEngine.Object.DestroyImmediate(main);
-			Frames(1);
+			RideTests.Stop(main);
 		}
 
 		// A field of the rider's (kept internal by the game).
