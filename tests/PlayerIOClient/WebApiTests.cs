@@ -95,6 +95,23 @@ namespace PlayerIOClientTests
 			DatabaseObject[] objects = Call<DatabaseObject[]>((ok, fail) => client.BigDB.LoadKeys("TuningData", new[] { "missing", "speed" }, ok, fail));
 			Assert.Null(objects[0]);
 			Assert.Equal("speed", objects[1].Key);
+			Assert.Empty(Call<DatabaseObject[]>((ok, fail) => client.BigDB.LoadKeys("Replay", new string[0], ok, fail)));
+		}
+
+		[Fact]
+		public void TwoDevicesJoiningRoomsAndCallingTheWebApiAtOnceAreAllAnswered()
+		{
+			Client other = Call<Client>((ok, fail) => PlayerIO.Connect("game", "public", "device2", null, null, ok, fail));
+			int replies = 0, joins = 0;
+			Connection lobby = Call<Connection>((ok, fail) => other.Multiplayer.CreateJoinRoom(null, "Lobby14", false, null, null, ok, fail));
+			lobby.OnMessage += (sender, m) => Interlocked.Increment(ref replies);
+			for (int i = 0; i < 40; i++)
+			{
+				client.Multiplayer.CreateJoinRoom(null, "Initialization14", false, null, null, c => { joins++; c.Disconnect(); }, e => { });
+				lobby.Send("GetCompetition");
+			}
+			Pump(() => joins == 40 && replies == 40);
+			Assert.NotNull(Call<DatabaseObject>((ok, fail) => other.BigDB.LoadOrCreate("Replay", "r2", ok, fail)));
 		}
 
 		[Fact]

@@ -2,6 +2,7 @@
 // to the room that its join key names (creating the room with the handler registered for its room type) and hands
 // the room its players' messages.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -39,7 +40,8 @@ namespace PlayerIOServer.Rooms
 		public int Port { get; private set; }
 
 		private readonly object sync = new object();
-		private readonly Dictionary<string, JoinRequest> joinKeys = new Dictionary<string, JoinRequest>();
+		// its own lock: the web API issues keys while it holds the Store's lock, which room handlers take inside sync
+		private readonly ConcurrentDictionary<string, JoinRequest> joinKeys = new ConcurrentDictionary<string, JoinRequest>();
 		private readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
 		private readonly List<TcpClient> sockets = new List<TcpClient>();
 		private TcpListener listener;
@@ -73,14 +75,11 @@ namespace PlayerIOServer.Rooms
 				return null;
 			}
 			string key = Guid.NewGuid().ToString("N");
-			lock (sync)
+			joinKeys[key] = new JoinRequest
 			{
-				joinKeys[key] = new JoinRequest
-				{
-					RoomId = roomId ?? Guid.NewGuid().ToString("N"), RoomType = roomType, ConnectUserId = connectUserId,
-					RoomData = roomData ?? new Dictionary<string, string>(), JoinData = joinData ?? new Dictionary<string, string>(),
-				};
-			}
+				RoomId = roomId ?? Guid.NewGuid().ToString("N"), RoomType = roomType, ConnectUserId = connectUserId,
+				RoomData = roomData ?? new Dictionary<string, string>(), JoinData = joinData ?? new Dictionary<string, string>(),
+			};
 			return key;
 		}
 
@@ -121,7 +120,7 @@ namespace PlayerIOServer.Rooms
 				lock (sync)
 				{
 					JoinRequest request;
-					if (join.Type != "Join" || !joinKeys.Remove(join.GetString(0), out request))
+					if (join.Type != "Join" || !joinKeys.TryRemove(join.GetString(0), out request))
 					{
 						player.Send("JoinFailed", "Unknown join key");
 						return;

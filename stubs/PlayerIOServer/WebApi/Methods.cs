@@ -99,7 +99,7 @@ namespace PlayerIOServer.WebApi
 			{
 				List<identifier136.DatabaseObject> loaded = new List<identifier136.DatabaseObject>();
 				foreach (identifier136.ObjectID ids in args.ObjectIds)
-					foreach (string key in ids.Keys)
+					foreach (string key in ids.Keys ?? new List<string>())
 					{
 						Store.StoredObject stored = store.Find(ids.Table, key);
 						if (stored != null)
