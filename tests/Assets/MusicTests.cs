@@ -4,7 +4,7 @@ using static Loop;
 
 namespace Tests.Assets
 {
-	// Music and sound (J23) as the game's MusicManager and PoolSound run them.
+	// Music and sound as the game's MusicManager and PoolSound run them.
 	[Collection("Unity engine")]
 	public class MusicTests
 	{

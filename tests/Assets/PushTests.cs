@@ -7,7 +7,7 @@ using static Loop;
 
 namespace Tests.Assets
 {
-	// Push notifications (J20): the logged-in player's device is registered as an endpoint on the backend.
+	// Push notifications: the logged-in player's device is registered as an endpoint on the backend.
 	[Collection("Unity engine")]
 	public class PushTests
 	{

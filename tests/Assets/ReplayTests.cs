@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Assets
 {
-	// Ghost replays (J9): a signed-in player's run recorded by ActorReplay, written through BZip2 as RaceManager
+	// Ghost replays: a signed-in player's run recorded by ActorReplay, written through BZip2 as RaceManager
 	// uploads it and read back as RaceManager loads the ghosts.
 	[Collection("Unity engine")]
 	public class ReplayTests : IDisposable

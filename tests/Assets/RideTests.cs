@@ -5,7 +5,7 @@ using static Loop;
 
 namespace Tests.Assets
 {
-	// The ride (J10) and the pro's ghost (J9): a signed-in player's practice run on a level as
+	// The ride and the pro's ghost: a signed-in player's practice run on a level as
 	// LevelManager starts it, with the race manager, the "skaterMan" prefab and the level's finish as the game joins them.
 	[Collection("Unity engine")]
 	public class RideTests : IDisposable

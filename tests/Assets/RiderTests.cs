@@ -5,7 +5,7 @@ using static Loop;
 
 namespace Tests.Assets
 {
-	// The rider on the level's run (J10): a bail and its recovery, a revert, out of bounds; a signed-in new player's practice run on a
+	// The rider on the level's run: a bail and its recovery, a revert, out of bounds; a signed-in new player's practice run on a
 	// level as LevelManager starts it.
 	[Collection("Unity engine")]
 	public class RiderTests : IDisposable
@@ -87,7 +87,7 @@ namespace Tests.Assets
 		}
 	}
 
-	// The results of a competition run (J11), UI state 104: ScreenResults counts up the run's cash and experience;
+	// The results of a competition run, UI state 104: ScreenResults counts up the run's cash and experience;
 	// experience that crosses a level (RaceCalculator with the game settings) shows ScreenNewLevel and the new level.
 	[Collection("Unity engine")]
 	public class CompetitionResultsTests

@@ -5,7 +5,8 @@ using static Loop;
 
 namespace Tests.Assets
 {
-	// The menu-side jobs (J17, J21-J25) as the game's screens, dialogs and managers run them.
+	// The menu-side jobs (daily bonus, help, options, music and sound, dialogs and links, debug menu and console) as
+	// the game's screens, dialogs and managers run them.
 	[Collection("Unity engine")]
 	public class UiJobTests
 	{

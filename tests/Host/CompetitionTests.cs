@@ -18,7 +18,7 @@ namespace HostTests
 				"tap button_compete\nwait 60\ntap ScreenCompete/button_compete\nwait 120\ntap TapToStart\nwait 1500\n", Ghost, server, prefs);
 		}
 
-		// The daily competition (J8, J12): two players each spend a ticket on a run that is submitted and stored; after a
+		// The daily competition: two players each spend a ticket on a run that is submitted and stored; after a
 		// restart the compete screen knows the day's run and its tabs list the stored times (friends: the player alone, as
 		// no Facebook friend can be had); with no ticket left, compete leads to the tickets help.
 		[Fact]

@@ -72,8 +72,8 @@ namespace HostTests
 			Assert.Contains("text   text_ranklevel: Bronce", log);
 		}
 
-		// Yesterday's bracket, where the player came second: the first start after the day closed shows "#2" in the
-		// inbox.
+		// Yesterday's bracket (the server's day, which starts at 8am UTC), where the player came second: the first start
+		// after the day closed shows "#2" in the inbox, with the second place's rewards.
 		[Fact]
 		public void TheInboxShowsASecondPlaceAsNumberTwo()
 		{
@@ -82,12 +82,24 @@ namespace HostTests
 				foreach ((string player, int seconds) in new[] { ("simplefast", 60), (userId, 70) })
 				{
 					DatabaseObject best = new DatabaseObject();
-					new CompetitorBestTime { playerId = player, date = DateTime.UtcNow.Date.AddDays(-1), raceTime = TimeSpan.FromSeconds(seconds) }.SaveToDatabaseObject(best);
+					new CompetitorBestTime { playerId = player, date = DateTime.UtcNow.AddHours(-8).Date.AddDays(-1), raceTime = TimeSpan.FromSeconds(seconds) }.SaveToDatabaseObject(best);
 					best.Set("bracketId", "b0");
 					server.Rooms.Store.Save("CompetitorBestTimes", player + "_yesterday", best);
 				}
 			}, "wait 600\ntap button_inbox\nwait 100\nprint\n");
 			Assert.Contains("text   Message: You were #2 in your bracket and #2 overall!", log);
+			// the second place's rewards in the game settings, paid into the top bar's cash and ice
+			Assert.Matches(@"text   CashEarned: 300\r?\ntext   DiamondsEarned: 5\r?\n", log);
+			Assert.Contains("text   text_coins: 300\n", log.Replace("\r", ""));
+			Assert.Contains("text   text_diamonds: 2005\n", log.Replace("\r", ""));
+		}
+
+		// The debug console's rows lie below the top bar: tapping one opens the debug dialog with its log line.
+		[Fact]
+		public void TappingAConsoleRowOpensTheDebugDialogWithItsLine()
+		{
+			string log = Play("rosa", true, null, "wait 600\ntap button\nwait 30\ntap Toggle Console\nwait 10\ntap selectButton\nwait 30\nprint\n");
+			Assert.Contains("text   Text: Copy To Clipboard", log);
 		}
 	}
 }

@@ -136,7 +136,7 @@ namespace HostTests
 			}
 		}
 
-		// The profile (J7): it shows the stats; a stat button spends a point through the lobby's "IncrementStat".
+		// The profile: it shows the stats; a stat button spends a point through the lobby's "IncrementStat".
 		[Fact]
 		public void ProfileStatButtonSpendsAPointOnTheServer()
 		{
@@ -150,7 +150,7 @@ namespace HostTests
 			Assert.Matches(@"text   statSpeed: 2\r?\n(.*\r?\n)*text   statPoints: 1", log);
 		}
 
-		// Practice (J9): the screen shows the player's best time and the pro to beat; its button starts the ride.
+		// Practice against the pros: the screen shows the player's best time and the pro to beat; its button starts the ride.
 		[Fact]
 		public void PracticeShowsTheProAndStartsTheRide()
 		{

@@ -6,7 +6,7 @@ namespace HostTests
 {
 	public class RideRunTests
 	{
-		// A registered player's practice run (J9-J11) through the host: the practice screen's button starts the ride; a
+		// A registered player's practice run through the host: the practice screen's button starts the ride; a
 		// swipe up (finger down, stick up) on the ramp jumps and the landing scores a trick; the rail is ground; the B key
 		// bails and the rider is put back at the last respawn point; the gates' diamonds are collected; the run, longer
 		// than the 30 s that the race manager submits, goes to the lobby (SubmitPracticeRun); the results show the cash

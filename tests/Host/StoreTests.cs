@@ -7,7 +7,7 @@ using Xunit;
 
 namespace HostTests
 {
-	// The store (J5) and equipment (J6) as a registered player plays them through the host, against a stand-in server
+	// The store and the inventory's equipment as a registered player plays them through the host, against a stand-in server
 	// whose PayVault item data comes from the game's item data.
 	public class StoreTests
 	{

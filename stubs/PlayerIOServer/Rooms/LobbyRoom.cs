@@ -281,12 +281,10 @@ namespace PlayerIOServer.Rooms
 			return Message.Create("FoundFriends", string.Join(";", userIds.ToArray()));
 		}
 
+		// Diamonds (ice) are the PayVault's coins, which the game shows and spends
 		private void GiveDiamonds(string userId, int count)
 		{
-			for (int i = 0; i < count; i++)
-			{
-				Store.GiveItem(userId, Store.DiamondItemKey);
-			}
+			Store.SetCoins(userId, Store.Coins(userId) + count);
 		}
 
 		private ItemServerData ItemData(string itemKey)

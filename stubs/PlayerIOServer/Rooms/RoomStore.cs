@@ -18,9 +18,6 @@ namespace PlayerIOServer.Rooms
 			public DatabaseObject Properties;
 		}
 
-		/// <summary>The item key of the diamonds (ice) that a PayVault counts, as the game's GlobalOptions.diamondItemEntry names it</summary>
-		public string DiamondItemKey = "701";
-
 		public readonly Store Store;
 
 		public RoomStore(Store store)
