@@ -95,5 +95,19 @@ namespace HostTests
 					Assert.Contains("text   expBoostText: +10%", log);
 				}));
 		}
+
+		// The store's one buy popup runs only the handlers of the item it shows: after the Red Jacket's popup, one tap
+		// on the Wool Hat's ice button buys one hat for one ice price.
+		[Fact]
+		public void APopupsSecondItemIsBoughtOnce()
+		{
+			Play("chooser", 600, null, ("tap button_store\nwait 60\ntap clothes\nwait 60\ntap button_store\nwait 30\ntap cash\nwait 120\n" +
+				"tap button_store\nwait 30\ntap ice\nwait 120\n", (server, userId, log) =>
+			{
+				Assert.Single(server.Rooms.Store.Items(userId), item => item.ItemKey == "711");
+				Assert.Equal(1995, server.Store.VaultOf(userId).Coins);
+				Assert.Equal(100, server.Rooms.Store.LoadProfile(userId).cash);
+			}));
+		}
 	}
 }

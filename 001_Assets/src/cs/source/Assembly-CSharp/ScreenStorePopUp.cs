@@ -30,8 +30,8 @@ public class ScreenStorePopUp : PoolScreen
     // unsubscribe
     public override void OnDespawn()
     {
-        cash.clickCallback -= buttonClicked;
-        ice.clickCallback -= buttonClicked;
+        cash.clickCallback = null;
+        ice.clickCallback = cancel.clickCallback = null;
     }
 
     void buttonClicked()
