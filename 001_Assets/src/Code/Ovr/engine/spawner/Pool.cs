@@ -15,6 +15,7 @@ public class Pool : MonoBehaviour
 	private Dictionary<int, PoolObject> spawned = new Dictionary<int, PoolObject>();
 	private Dictionary<string, Bounds> prefabBounds = new Dictionary<string, Bounds>();
 	private List<PoolObject> updating = new List<PoolObject>();
+	private PoolObject running;	// the object whose PoolUpdate/PoolLateUpdate runs: despawned from it, it is deactivated when that returns
 	private int lastHandle;
 
 	public static Pool instance
@@ -105,7 +106,8 @@ public class Pool : MonoBehaviour
 	{
 		spawned.Remove(po.handle);
 		po.handle = 0;
-		po.gameObject.SetActive(false);
+		if (po != running)
+			po.gameObject.SetActive(false);
 		po.transform.parent = transform;
 
 		List<PoolObject> free;
@@ -197,7 +199,9 @@ public class Pool : MonoBehaviour
 			if (po != null && po.isSpawned)
 			{
 				po.timer += Time.deltaTime;
-				po.PoolUpdate();
+				running = po;
+				try { po.PoolUpdate(); }
+				finally { Ran(po); }
 			}
 		}
 	}
@@ -210,7 +214,19 @@ public class Pool : MonoBehaviour
 		{
 			PoolObject po = updating[i];
 			if (po != null && po.isSpawned)
-				po.PoolLateUpdate();
+			{
+				running = po;
+				try { po.PoolLateUpdate(); }
+				finally { Ran(po); }
+			}
 		}
+	}
+
+	// Deactivates an object that its own update despawned (and did not spawn again).
+	private void Ran(PoolObject po)
+	{
+		running = null;
+		if (po != null && po.handle == 0)
+			po.gameObject.SetActive(false);
 	}
 }
