@@ -49,5 +49,29 @@ namespace HostTests
 				if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
 			}
 		}
+
+		// Two practice rides in one start: the first paused on its ramp (the HUD despawned from its own update, which
+		// goes on to show the ramp's arrow) and quit; the second reuses the rider from the pool, which waits for the
+		// race's set-up before it rides. No exception, and the second ride moves.
+		[Fact]
+		public void ASecondRideInOneStartRides()
+		{
+			PlayerIOServer.Server server = new PlayerIOServer.Server();
+			server.Start(0, 0);
+			try
+			{
+				server.Store.AddAccount("twice", "pw", null);
+				string ride = "tap button_practice\nwait 60\ntap button_practice\nwait 300\ntap TapToStart\nwait ";
+				string log = HostStartTests.Start("wait 600\n" + ride + "232\ntap pauseButton\nwait 30\ntap quit\nwait 300\n" + ride + "100\nprint\n",
+					"{\"last-account-type\": 1, \"simple-account-name\": \"twice\", \"simple-account-password\": \"pw\"}", server);
+				Assert.DoesNotContain("Exception", log);
+				Assert.Equal(2, Regex.Matches(log, "start race").Count);
+				Assert.Matches(@"text   speed: [1-9]\d* MPH", log.Substring(log.LastIndexOf("> print")));
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
 	}
 }

@@ -4400,6 +4400,7 @@ public class Skater : ActorBase
         if (board != null)
             board.Despawn();
         board = null;
+        isInitialized = racing = false;	// set up again by the next StartRace, as a new rider is
 
         boardPrefab = null;
 
