@@ -94,12 +94,17 @@ namespace HostTests
 			Assert.Contains("text   text_diamonds: 2005\n", log.Replace("\r", ""));
 		}
 
-		// The debug console's rows lie below the top bar: tapping one opens the debug dialog with its log line.
+		// The debug console lies in front of the main menu and the top bar: tapping a row, even one over the inbox
+		// button, opens the debug dialog with its log line, and the dialog's OK closes it.
 		[Fact]
 		public void TappingAConsoleRowOpensTheDebugDialogWithItsLine()
 		{
-			string log = Play("rosa", true, null, "wait 600\ntap button\nwait 30\ntap Toggle Console\nwait 10\ntap selectButton\nwait 30\nprint\n");
+			string log = Play("rosa", true, null, "wait 600\ntap button\nwait 30\ntap Toggle Console\nwait 10\n" +
+				"tap got RemoteSync\nwait 30\nprint\ntap OK\nwait 30\ntap InitializationManager got message: SyncTime\nwait 30\nprint\n");
+			Assert.Single(Regex.Matches(log, "text   Title: got RemoteSync"));
+			Assert.Contains("text   Title: InitializationManager got message: SyncTime", log);
 			Assert.Contains("text   Text: Copy To Clipboard", log);
+			Assert.DoesNotContain("Welcome to the Slopes!", log);
 		}
 	}
 }
