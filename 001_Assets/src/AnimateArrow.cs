@@ -26,9 +26,13 @@ public class AnimateArrow : PoolObject
         }
     }
 
-    public override void OnSpawn()
+    public override void OnPreseed()
     {
         originalColor = staticOutline.renderer.material.color;
+    }
+
+    public override void OnSpawn()
+    {
         Reset();
         failColor = new Color(1, 0, 0, 0.5f);
         passColor = new Color(0, 1, 0, 0.5f);
@@ -45,8 +49,6 @@ public class AnimateArrow : PoolObject
 
         ArrowLocationStart = staticOutline.transform.localPosition + ScreenHud.instance.startArrowLocation;
         ArrowLocationFinish = staticOutline.transform.localPosition + ScreenHud.instance.endArrowLocation;
-
-        originalColor = passColor;
     }
 
     public override void PoolUpdate()
