@@ -118,7 +118,7 @@ public class BaseScreenGameplay : PoolScreen
         if (senderNameText.Length > 32)
         {
             int safeLength = chatMessage.sender.Length + 2;
-            tickerText += chatMessage.message.Substring(0, Mathf.Min(32 - safeLength, chatMessage.message.Length)) + "...";
+            tickerText += chatMessage.message.Substring(0, Mathf.Min(Mathf.Max(0, 32 - safeLength), chatMessage.message.Length)) + "...";
         }
         else
         {
