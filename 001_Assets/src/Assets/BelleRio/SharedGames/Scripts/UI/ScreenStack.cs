@@ -202,7 +202,7 @@ public class ScreenStack
 	// ======================================================================
 	public static void ChangeScreen<T>(bool canGoBackTo = true, bool waitForTransition = true, bool addToBackStack = true, bool dontCache = false)
 	{
-		ChangeScreen(typeof(T), canGoBackTo && addToBackStack, true);
+		ChangeScreen(typeof(T), canGoBackTo && addToBackStack, waitForTransition);
 	}
 
 	// ======================================================================
