@@ -279,8 +279,8 @@ public class InputEx
         for( int i = 0; i < sticks.Count; i++ )
         {
             VirtualStick stick = sticks[i];
-            float xVal = Input.GetAxisRaw( stick.xAxis );
-            float yVal = Input.GetAxisRaw( stick.yAxis );
+            float xVal = stick.xAxis == string.Empty ? 0.0f : Input.GetAxisRaw( stick.xAxis );
+            float yVal = stick.yAxis == string.Empty ? 0.0f : Input.GetAxisRaw( stick.yAxis );
             stick.active = false;
             stick.curPosition = new Vector2( xVal, yVal ).normalized;
         }
@@ -702,7 +702,7 @@ public class InputEx
     {
         if( mouseConsumed && key == KeyCode.Mouse0 ) return false;
 
-        if( overrideKeysPressed.Contains( key ) )
+        if( overrideKeysDown.Contains( key ) )
         {
             return true;
         }
@@ -713,6 +713,11 @@ public class InputEx
     public static bool GetKeyUp( KeyCode key )
     {
         if( mouseConsumed && key == KeyCode.Mouse0 ) return false;
+
+        if( overrideKeysUp.Contains( key ) )
+        {
+            return true;
+        }
 
         return Input.GetKeyUp( key );
     }
