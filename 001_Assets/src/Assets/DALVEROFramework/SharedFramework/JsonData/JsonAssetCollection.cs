@@ -29,8 +29,15 @@ public class JsonFolderCollection : ScriptableObject
 			paths.Add(path);
 			folders.Add(folder);
 		}
+		var pathOf = new Dictionary<JsonFolder, string>();
+		for (int i = 0; i < folders.Count; i++) {
+			pathOf[folders[i]] = paths[i];
+		}
 		folders.Sort((a, b) => b.priority.CompareTo(a.priority));
 		paths.Clear();
+		for (int i = 0; i < folders.Count; i++) {
+			paths.Add(pathOf[folders[i]]);
+		}
 	}
 
 	public void DeleteAsset(string path)
