@@ -24,7 +24,8 @@ public struct ManagedEntryRefStruct
 		}
 
 		ManagedEntry entry = null;
-		if (JsonManager.ManagedEntriesDictionary[typeof(T)].TryGetValue(id, out entry))
+		Dictionary<int, ManagedEntry> entryDictionary = null;
+		if (JsonManager.ManagedEntriesDictionary.TryGetValue(typeof(T), out entryDictionary) && entryDictionary.TryGetValue(id, out entry))
 		{
 			var retVal = entry as T;
 			if (retVal == null) {
