@@ -589,7 +589,6 @@ public class QUALARASystem : MonoBehaviour
         {
             // Set MaxScale3D
             float dpi = Screen.dpi;
-            dpi = 10.0f;
             if (dpi != 0.0f)
             {
                 float widthInInches = Screen.width / dpi;
