@@ -241,7 +241,7 @@ public class Analytics
             return "< " + buckets[0];
         }
 
-        for (int i = 0; i < buckets.Length - 1; i++)
+        for (int i = 0; i < buckets.Length; i++)
         {
 
             int prev = buckets[i];
