@@ -304,6 +304,7 @@ public class AnalyticsManager : MonoBehaviour
         }
 
         levelCounterData.Clear();
+        levelCounterDataNoBuckets.Clear();
         levelData.Clear();
 
     }
