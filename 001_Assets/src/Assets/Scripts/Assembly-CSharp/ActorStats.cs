@@ -248,7 +248,7 @@ public class ActorStats : MonoBehaviour
             return;
         }
 
-        AddModelFromPrefab(prefab as Transform, materials, transforms, bones);
+        AddModelFromPrefab(((GameObject)prefab).transform, materials, transforms, bones);
     }
 
     public void AddModelFromPrefab(Transform prefab, List<Material> materials, Transform[] transforms, List<Transform> bones)
