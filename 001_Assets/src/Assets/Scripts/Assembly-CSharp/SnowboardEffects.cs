@@ -278,7 +278,10 @@ public class SnowboardEffects : MonoBehaviour
 		{
 			speedLinesPoolRef.gameObject.SetActive(false);
 		}
-		QUALARASystem.instance.transform.position = originalQUALARACameraPos;
+		if (skater == RaceManager.playerSkater)
+		{
+			QUALARASystem.instance.transform.position = originalQUALARACameraPos;
+		}
 		qualaraCameraBobbleTimer = 0f;
 		carvePoolRef.Despawn();
 		fallPoolRef.Despawn();
@@ -313,6 +316,10 @@ public class SnowboardEffects : MonoBehaviour
 		else if (skater.board.GetGroundTerrain() == TerrainType.Powder)
 		{
 			transform = PoolObject.Spawn(carvingSprayPowderRef, base.transform.position, base.transform.rotation).transform;
+		}
+		if (transform == null)
+		{
+			return;
 		}
 		transform.parent = skater.boardBone;
 		transform.localPosition = Vector3.zero;
@@ -694,19 +701,20 @@ public class SnowboardEffects : MonoBehaviour
 
 	private IEnumerator TrickInputSuccessCoroutine(int index)
 	{
-		trickInputSuccessEffect = PoolObject.Spawn(successfulTricklInputRef[index], skater.pelvis.position, skater.cam.transform.rotation, skater.pelvis);
-		trickInputSuccessEffect.transform.parent = skater.pelvis;
+		PoolRef effect = PoolObject.Spawn(successfulTricklInputRef[index], skater.pelvis.position, skater.cam.transform.rotation, skater.pelvis);
+		trickInputSuccessEffect = effect;
+		effect.transform.parent = skater.pelvis;
 		trickInputSuccessCoTimer[index] = 3f;
 		while (trickInputSuccessCoTimer[index] > 0f)
 		{
 			trickInputSuccessCoTimer[index] -= Time.deltaTime;
-			if (trickInputSuccessEffect.isValid)
+			if (effect.isValid)
 			{
-				trickInputSuccessEffect.transform.rotation = Camera.main.transform.rotation;
+				effect.transform.rotation = Camera.main.transform.rotation;
 			}
 			yield return 0;
 		}
-		trickInputSuccessEffect.Despawn();
+		effect.Despawn();
 	}
 
 	public void TrickInputFail(bool visualEffet = true)
