@@ -50,6 +50,7 @@ public class ElementGoals : PoolJson
 		}
 		if (num < 3)
 		{
+			panelRewards.SetActive(true);
 			textGoalAmount.SetText(GlobalLocalizedStringData.instance.Goal_Amount_Earned, amountEarned.ToString(), goalAmount[num].ToString());
 			textGoalDescription.UpdateText(goalAmount[num].ToString());
 			textDiamondReward.SetUnlocalizedText(diamondReward[num].ToString());
