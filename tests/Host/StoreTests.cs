@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using PlayerIOServer;
 using SharedGameData;
 using Xunit;
@@ -107,6 +108,19 @@ namespace HostTests
 				Assert.Single(server.Rooms.Store.Items(userId), item => item.ItemKey == "711");
 				Assert.Equal(1995, server.Store.VaultOf(userId).Coins);
 				Assert.Equal(100, server.Rooms.Store.LoadProfile(userId).cash);
+			}));
+		}
+
+		// Leaving the tricks store and coming back spawns its pooled elements again; a trick bought with ice then is
+		// asked for and paid once.
+		[Fact]
+		public void ATrickBoughtInTheReopenedTricksStoreIsPaidOnce()
+		{
+			Play("trickster", 0, null, ("tap button_store\nwait 60\ntap tricks\nwait 60\ntap button_back\nwait 60\ntap tricks\nwait 60\n" +
+				"tap button_store\nwait 30\ntap ice\nwait 120\n", (server, userId, log) =>
+			{
+				Assert.Single(Regex.Matches(log, "Sent message AttemptIcePurchase"));
+				Assert.Equal(1985, server.Store.VaultOf(userId).Coins);
 			}));
 		}
 	}

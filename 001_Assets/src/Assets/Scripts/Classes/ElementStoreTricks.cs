@@ -106,6 +106,8 @@ public class ElementStoreTricks : Item
 
     public override void OnDespawn()
     {
+        button_store.clickCallback -= buttonStoreClicked;
+        button_equip.clickCallback -= EquipButtonClicked;
         ScreenStack.DespawnPersistentScreen<ScreenStorePopUp>();
     }
 
