@@ -34,14 +34,14 @@ public class Animating_Texture_Script : MonoBehaviour
 		//set the start frame
 		index = (index+startFrame) % (uvAnimationTileX * uvAnimationTileY);
         // clamp it so it doesn't crash
-        index = Mathf.Max(0, Mathf.Min(uvAnimationTileX*uvAnimationTileY-1,index));
+        index = Mathf.Floor(Mathf.Max(0, Mathf.Min(uvAnimationTileX*uvAnimationTileY-1,index)));
 	   
         // size of every tile
         Vector2 size = new Vector2 (1.0f / uvAnimationTileX, 1.0f / uvAnimationTileY);
 	   
         // split into horizontal and vertical index
         float uIndex = index % uvAnimationTileX;
-        float vIndex = index / uvAnimationTileX;
+        float vIndex = Mathf.Floor(index / uvAnimationTileX);
 	   
         // build offset
         // v coordinate is the bottom of the image in opengl/directx, so we need to invert it.
