@@ -367,6 +367,7 @@ public class LineEffect : MonoBehaviour
 		
 		// Tracing must be restarted
 		tracing = false;
+		initializedTrailTracer = false;
 		
 		// Reset the direction vector
 		traceDir = Vector3.forward;
@@ -854,6 +855,7 @@ public class LineEffect : MonoBehaviour
                     particles[particleArrayIndex].position = verticesBuffer[i];
                     particles[particleArrayIndex].velocity = -force.normalized * (forkLength * UnityEngine.Random.value);
                     particles[particleArrayIndex].energy = 1;
+                    particleArrayIndex++;
                     ppIndex = 0;
                 }
                 else
