@@ -17,6 +17,10 @@ public class ScreenInventory : PoolScreen
 		buttonBack.clickCallback += BackToMain;
 		
 		BaseScreenProgressIndicator.Show(GlobalLocalizedStringData.instance.Listing_Items);
+		
+		InventoryManager.RefreshSuccess += RefreshSuccess;
+		InventoryManager.RefreshFailed += RefreshFailed;
+		InventoryManager.Refresh();
 	}
 	
 	public override void OnDespawn()
@@ -26,6 +30,8 @@ public class ScreenInventory : PoolScreen
 		RemoveAllListItems();
 		
 		buttonBack.clickCallback -= BackToMain;
+		InventoryManager.RefreshSuccess -= RefreshSuccess;
+		InventoryManager.RefreshFailed -= RefreshFailed;
 	}
 	#endregion
 	
