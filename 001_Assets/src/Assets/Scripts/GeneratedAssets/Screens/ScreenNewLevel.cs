@@ -52,6 +52,9 @@ public class ScreenNewLevel : PoolScreen
 		tempShakeTimer = 0.0f;
 		textParent.SetActive(true);
 		textParent.transform.localScale = parentScale;
+		textParent.transform.localPosition = parentStartLoc;
+		LevelText.SetAlpha(tempAlphaVal);
+		UpText.SetAlpha(tempAlphaVal);
     	DisplayScreen();
     }
 	#endregion
