@@ -56,6 +56,8 @@ public class LightmapDynamically : MonoBehaviour {
 					for ( int i = 0; i < lightmappedMesh.vertexCount; ++i ) {
 						uv2[i] = groundCoord;
 					}
+
+					lightmappedMesh.uv2 = uv2;
 				}
 			}
 		}
