@@ -135,19 +135,11 @@ public class QUALARATextInputField : QUALARAInputBase
 	{
 		get 
 		{
-			if (prefix != null && prefix.Length > 0) 
-			{
-				_cursorIndex = Mathf.Max(_cursorIndex, prefix.Length);
-			}
 			return Application.isPlaying ? _cursorIndex : 0; 
 		}
 		set
 		{
 			_cursorIndex = Mathf.Clamp(value, 0, text.Length);
-			if (prefix != null && prefix.Length > 0) 
-			{
-				_cursorIndex = Mathf.Max(_cursorIndex, prefix.Length);
-			}
 		}
 	}
 
