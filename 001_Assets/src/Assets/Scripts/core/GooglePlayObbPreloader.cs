@@ -383,6 +383,13 @@ public class GooglePlayObbPreloader : Preloader
     
     void ClickDownload()
     {
+        // Drop a failed request so the next check starts a fresh one
+        if (this.obbRequest != null && this.obbRequest.isDone && !String.IsNullOrEmpty(this.obbRequest.error))
+        {
+            this.obbRequest.Dispose();
+            this.obbRequest = null;
+        }
+
         GooglePlayDownloader.FetchOBB();
     }
 
