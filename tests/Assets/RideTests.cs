@@ -104,5 +104,30 @@ namespace Tests.Assets
 			Assert.True(p.x < -2f, "the recorded run carves left, the rider here does not: " + p);
 			Assert.Contains(ghost.replay.replayData.transforms, t => Vector3.Distance(t.position, p) < 1f);
 		}
+
+		// The R key at the start replays the pro's ghost run, which ends on the results when the ghost reaches the finish.
+		[Fact]
+		public void TheRKeyAtTheStartReplaysTheGhostsRunToItsFinish()
+		{
+			RaceManager race = RaceManager.instance;
+			Key(KeyCode.Return);	// back to the start
+			Assert.True(race.IsStarting());
+			Key(KeyCode.R);
+			Assert.True(race.IsReplay());
+			Skater ghost = (Skater)RiderTests.F(race, "replaySkater");	// the ghost that the camera follows
+			Assert.NotSame(RaceManager.playerSkater, ghost);
+			Frames(30);
+			race.RunComplete(ghost);	// the ghost reaches the finish
+			Frames(2);
+			Assert.True(race.IsResultsScreen());
+		}
+
+		static void Key(KeyCode key)
+		{
+			Input.SetKey(key, true);
+			Frames(1);
+			Input.SetKey(key, false);
+			Frames(1);
+		}
 	}
 }

@@ -23,7 +23,7 @@ namespace Tests.Assets
 		}
 
 		// A field of the rider's (kept internal by the game).
-		static object F(object o, string name)
+		internal static object F(object o, string name)
 		{
 			return o.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(o);
 		}

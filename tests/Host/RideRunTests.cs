@@ -52,7 +52,8 @@ namespace HostTests
 
 		// Two practice rides in one start: the first paused on its ramp (the HUD despawned from its own update, which
 		// goes on to show the ramp's arrow) and quit; the second reuses the rider from the pool, which waits for the
-		// race's set-up before it rides. No exception, and the second ride moves.
+		// race's set-up before it rides; the Space key (pause) pressed in the main menu between them does nothing. No
+		// exception, and the second ride moves.
 		[Fact]
 		public void ASecondRideInOneStartRides()
 		{
@@ -62,11 +63,34 @@ namespace HostTests
 			{
 				server.Store.AddAccount("twice", "pw", null);
 				string ride = "tap button_practice\nwait 60\ntap button_practice\nwait 300\ntap TapToStart\nwait ";
-				string log = HostStartTests.Start("wait 600\n" + ride + "232\ntap pauseButton\nwait 30\ntap quit\nwait 300\n" + ride + "100\nprint\n",
+				string log = HostStartTests.Start("wait 600\n" + ride + "232\ntap pauseButton\nwait 30\ntap quit\nwait 300\nkey Space down\nwait 2\nkey Space up\nwait 10\n" + ride + "100\nprint\n",
 					"{\"last-account-type\": 1, \"simple-account-name\": \"twice\", \"simple-account-password\": \"pw\"}", server);
 				Assert.DoesNotContain("Exception", log);
 				Assert.Equal(2, Regex.Matches(log, "start race").Count);
 				Assert.Matches(@"text   speed: [1-9]\d* MPH", log.Substring(log.LastIndexOf("> print")));
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		// The R key on a run's results replays the run once, and then the results show again.
+		[Fact]
+		public void TheRKeyOnTheResultsReplaysTheRunOnce()
+		{
+			PlayerIOServer.Server server = new PlayerIOServer.Server();
+			server.Start(0, 0);
+			try
+			{
+				server.Store.AddAccount("again", "pw", null);
+				string presses = string.Concat(System.Linq.Enumerable.Repeat("key R down\nwait 1\nkey R up\nwait 20\n", 60));	// over the results' 4 s
+				string log = HostStartTests.Start("wait 600\ntap button_practice\nwait 60\ntap button_practice\nwait 300\ntap TapToStart\nwait 1000\n" +
+					presses + "wait 2400\nprint\n", "{\"last-account-type\": 1, \"simple-account-name\": \"again\", \"simple-account-password\": \"pw\"}", server);
+				Assert.DoesNotContain("Exception", log);
+				Assert.Single(Regex.Matches(log, "exit complete, replaylastrun true"));
+				Assert.Equal(2, Regex.Matches(log, "start race").Count);	// the run and its replay
+				Assert.Contains("button nextScreen", log.Substring(log.LastIndexOf("> print")));
 			}
 			finally
 			{

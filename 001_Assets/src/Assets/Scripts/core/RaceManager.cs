@@ -556,9 +556,10 @@ public class RaceManager : MonoBehaviour {
 		
 		if (lastState == State.PAUSED) {	
 			ambientRef = PoolSound.Spawn(ambientTrackRef.Get<PoolSoundEntry>(), SoundGroupType.SFX);
-			return;
+			if (state != State.GET_READY || inputPause)
+				return;
 		}
-		else if (state == State.GET_READY) {
+		if (state == State.GET_READY) {
 			CleanUpRacers();
 			
 			if(playerSkater == null) SpawnPlayer();
@@ -637,6 +638,7 @@ public class RaceManager : MonoBehaviour {
 					replaySkater = allReplaySkaters[0];
 				}
 			}
+			replayLastRun = false;
 		}
 		
 		
@@ -986,8 +988,8 @@ public class RaceManager : MonoBehaviour {
 		num = Math.Min(num, numReplays);
 		num = Mathf.Max(num, 0);
 		
-		if(num > numSkatersToDisplay) {
-			int toAdd = num - numSkatersToDisplay;
+		if(num > onReplaySkaters.Count) {
+			int toAdd = Mathf.Min(num - onReplaySkaters.Count, offReplaySkaters.Count);
 			for(int t = 0; t < toAdd; t++) {
 				Skater r = offReplaySkaters[0];
 				if(r == null)
@@ -999,7 +1001,7 @@ public class RaceManager : MonoBehaviour {
 			}
 		}
 		else {
-			int toRemove = numSkatersToDisplay - num;
+			int toRemove = onReplaySkaters.Count - num;
 			for(int t = 0; t < toRemove; t++) {
 				Skater r = onReplaySkaters[0];
 				if(r == null)
@@ -1010,6 +1012,7 @@ public class RaceManager : MonoBehaviour {
 				r.Hide();
 			}
 		}
+		numSkatersToDisplay = num;
 	}
 	
 	public void GhostsOnFull(bool b) {
@@ -1181,7 +1184,7 @@ public class RaceManager : MonoBehaviour {
 	public void RunComplete(Skater s) {
 		if(playerSkater == s)
 			raceComplete = true;
-		if(state == State.REPLAY && s.transform == cam.transform) {
+		if(state == State.REPLAY && s == replaySkater) {
 			raceComplete = true;
 		}
 	}
@@ -1201,7 +1204,7 @@ public class RaceManager : MonoBehaviour {
 	
 	public void Pause() {
 		//check to make sure this input is not occurring before the game has started or on the end screen
-		if(state!=State.NONE && state!=State.COMPLETE) {
+		if(state!=State.NONE && state!=State.COMPLETE && state!=State.MENU) {
 			inputPause = true;
 			if(state==State.PAUSED) {
 				PoolSound.Spawn(unpauseSoundRef.Get<PoolSoundEntry>(), SoundGroupType.SFX);
