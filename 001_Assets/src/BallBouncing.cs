@@ -27,14 +27,14 @@ public class BallBouncing : MonoBehaviour
 		velocity += gravity * Time.deltaTime;
 		
 		if(velocity.magnitude > 0.1f){
-			if(ball.transform.position.y + velocity.y <= ground){
+			if(ball.transform.position.y + velocity.y * Time.deltaTime <= ground){
 				
 				velocity = new Vector3(velocity.x, velocity.y * -1, velocity.z);
 				velocity = velocity * friction;
 			
-				ball.transform.position = new Vector3(ball.transform.position.x + velocity.x , ground, ball.transform.position.z + velocity.z);
+				ball.transform.position = new Vector3(ball.transform.position.x + velocity.x * Time.deltaTime , ground, ball.transform.position.z + velocity.z * Time.deltaTime);
 			}else{
-				ball.transform.position += velocity;
+				ball.transform.position += velocity * Time.deltaTime;
 			}
 		
 		
