@@ -4363,7 +4363,7 @@ public class Skater : ActorBase
         
         if (Physics.Raycast(myTransform.position + 1 * myTransform.up, -myTransform.up, out hit, 1.75f, collisionMask))
         {
-            if (hit.normal.y < .01)
+            if (hit.normal.y > .01)
             {
                 if (hit.point.y > myTransform.position.y - .1f)          //If the hit point is above the snapObj's transform
                 {
