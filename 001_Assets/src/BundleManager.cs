@@ -168,6 +168,8 @@ public class BundleManager : MonoBehaviour
             if (!string.IsNullOrEmpty(downloader.error))
             {
                 GeneratedPlugin.DebugLogError("error downloading bundle \"" + data.url + "\". Error: " + downloader.error);
+                if (errorCallback != null)
+                    errorCallback();
             }
             else
             {
@@ -183,6 +185,8 @@ public class BundleManager : MonoBehaviour
                 else
                 {
                     GeneratedPlugin.DebugLogError("error failed to get bundle from download? Attempted to download from url: " + data.url);
+                    if (errorCallback != null)
+                        errorCallback();
                 }
                 loader = null;
             }
@@ -190,6 +194,8 @@ public class BundleManager : MonoBehaviour
         else
         {
             GeneratedPlugin.DebugLogError("asset bundle " + name + " doesn't exist");
+            if (errorCallback != null)
+                errorCallback();
         }
     }
 
