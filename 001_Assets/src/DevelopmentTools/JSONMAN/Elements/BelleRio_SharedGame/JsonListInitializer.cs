@@ -46,7 +46,7 @@ public class JsonListInitializer : MonoBehaviour
 				{
 					elementEntry = me,
 				};
-				if (entry == null)
+				if (entry == null || me.Get<JsonToMonoEntry>() == null)
 				{
 					continue;
 				}
