@@ -237,6 +237,8 @@ public class Grinding : MonoBehaviour
             Vector3 vel = velocity;
             vel.y = 0;
             float speed = vel.magnitude;
+            if (speed <= 0f)
+                return false;
             posDelta.y = 0;
             vel = posDelta.normalized * speed;
             float time = posDelta.magnitude/speed;
