@@ -616,7 +616,7 @@ public class SkateBoard : PoolObject {
 									if( collideDebug ) {
 										GeneratedPlugin.DebugLog( logFrame + " : " + counter + " "  + i + " collision displacement " + displace + " norm " + hit1.normal );
 									} else {
-										wheelPenetration[i] = hit.normal * displace;
+										wheelPenetration[i] = hit1.normal * displace;
 									}
 								}
 							} else if( collideDebug ) {
@@ -809,8 +809,7 @@ public class SkateBoard : PoolObject {
 				if( wheelNum == 2 || wheelNum == 3 ) {
 					return;	
 				}
-			} 
-			if( wheelNum == 1 ) {
+			} else if( wheelNum == 1 ) {
 				return;	
 			}
 		}
