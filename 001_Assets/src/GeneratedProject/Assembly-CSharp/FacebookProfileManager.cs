@@ -236,7 +236,10 @@ public class FacebookProfileManager : MonoBehaviour
 		}
 		
 		if(instance != null)
+		{
 			instance.friends = profiles;
+			instance.friendLookup = null;
+		}
 		
 		if (successCallback != null)
 			successCallback(profiles);
@@ -294,6 +297,7 @@ public class FacebookProfileManager : MonoBehaviour
 		{
 			instance.localProfile = null;
 			instance.friends = null;
+			instance.friendLookup = null;
 		}
 	}
 	
