@@ -52,6 +52,12 @@ public class LobbyManager : BaseManager
 			lobbyConnection = null;
 			DoDisconnect();
 			connectedClient = null;
+			List<Request> stale = requests.FindAll(r => r.sent);
+			requests.RemoveAll(r => r.sent);
+			foreach (Request request in stale)
+			{
+				if (request.failureCallback != null) request.failureCallback();
+			}
 		}
 		if (IsConnected())
 		{
