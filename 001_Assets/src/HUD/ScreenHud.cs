@@ -328,7 +328,8 @@ public class ScreenHud : PoolScreen
 			scriptAc.PoolUpdate();
 		}
 		
-		timerPercent = skater.input.trickTimerPercent;
+		if (skater != null)
+			timerPercent = skater.input.trickTimerPercent;
 	}
 
 	public void TrickLogic()
