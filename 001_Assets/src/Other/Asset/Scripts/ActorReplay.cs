@@ -727,17 +727,17 @@ public class ActorReplay : UnityEngine.MonoBehaviour
 			});
 			ActorReplay.TransformBits dropBits = ActorReplay.TransformBits.DropQuaternionW;
 			float droppedValue = w;
-			if (x == largest)
+			if (UnityEngine.Mathf.Abs(x) == largest)
 			{
 				dropBits = ActorReplay.TransformBits.DropQuaternionX;
 				droppedValue = x;
 			}
-			else if (y == largest)
+			else if (UnityEngine.Mathf.Abs(y) == largest)
 			{
 				dropBits = ActorReplay.TransformBits.DropQuaternionY;
 				droppedValue = y;
 			}
-			else if (z == largest)
+			else if (UnityEngine.Mathf.Abs(z) == largest)
 			{
 				dropBits = ActorReplay.TransformBits.DropQuaternionZ;
 				droppedValue = z;
