@@ -81,7 +81,7 @@ public class QUALARATextFiller : MonoBehaviour
 				break;
 			case WrapMode.Once:
 				this.forward = true;
-				if (this.index > 0)
+				if (this.index >= this.textToFillWith.Length)
 				{
 					this.stopped = true;
 					return;
@@ -89,7 +89,7 @@ public class QUALARATextFiller : MonoBehaviour
 				break;
 			case WrapMode.ClampForever:
 				this.forward = true;
-				if (this.index > 0)
+				if (this.index >= this.textToFillWith.Length)
 				{
 					this.stopped = true;
 					return;
