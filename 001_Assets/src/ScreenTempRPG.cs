@@ -245,7 +245,6 @@ public class ScreenTempRPG : PoolScreen
     {
         this.SetupPanels(0);
         this.RefreshBuffs();
-        this.CalculateCashGained();
         this.RefreshStats();
     }
 
@@ -268,8 +267,8 @@ public class ScreenTempRPG : PoolScreen
             this.totalCash -= buffCostVar[i];
             this.BuyBuffsButton();
             this.equippedItems[4 + buffSlot].SetUnlocalizedText(buffNames[i]);
+            if (this.buffSlotDuration[i] <= 0f) { this.buffSlot += 1; }
             this.buffSlotDuration[i] = buffDurationVar[i];
-            this.buffSlot += 1;
         }
         ScreenPersistent.instance.text_coins.SetUnlocalizedText(this.totalCash.ToString());
         this.SetupPanels(0);
@@ -278,6 +277,7 @@ public class ScreenTempRPG : PoolScreen
     private void RefreshBuffs()
     {
         this.buffBoostVarExp = 0;
+        this.buffBoostVarCash = 0;
         for (int i = 4; i < 7; i++)
         { equippedItems[i].SetUnlocalizedText("Buff Empty"); }
         int tempSlot = 0;
@@ -313,7 +313,7 @@ public class ScreenTempRPG : PoolScreen
         tempExp += this.levelBoostVar + this.buffBoostVarExp;
         this.experience = (int)((this.baseExp * tempExp) * UnityEngine.Random.Range(.9f, 1.1f));
         this.totalExperience += this.experience;
-        if (this.totalExperience > this.expNeedPerLevel[playerLevel])
+        if (this.playerLevel < this.expNeedPerLevel.Length - 1 && this.totalExperience > this.expNeedPerLevel[playerLevel])
         {
             this.totalExperience -= this.expNeedPerLevel[playerLevel];
             this.playerLevel++;
@@ -372,5 +372,11 @@ public class ScreenTempRPG : PoolScreen
     /// </summary>
     public override void OnDespawn()
     {
+        this.buttonNextRun.clickCallback -= this.NextRun;
+        this.buttonClothes.clickCallback -= this.BuyClothes;
+        this.buttonCurrency.clickCallback -= this.BuyCurrency;
+        this.buttonBuffs.clickCallback -= this.BuyBuffsButton;
+        this.buttonGear.clickCallback -= this.BuyGear;
+        this.buttonTricks.clickCallback -= this.BuyTricks;
     }
 }
