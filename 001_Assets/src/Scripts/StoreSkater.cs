@@ -123,14 +123,13 @@ public class StoreSkater : MonoBehaviour
 			}
 			
 			if (item_to_remove != null)
-			{
 				store_items.Remove(item_to_remove);
-				ManagedEntryRef new_ref = new ManagedEntryRef(new_entry.id);
-				store_items.Add(new_ref);
-				
-				// Rebuild skater for multiple items
-				RebuildSkaterFromStoreItems();
-			}
+
+			ManagedEntryRef new_ref = new ManagedEntryRef(new_entry.id);
+			store_items.Add(new_ref);
+			
+			// Rebuild skater for multiple items
+			RebuildSkaterFromStoreItems();
 
 			// Play equip animation from store, if there is one.
 			if (ScreenStore.current_store != null && !string.IsNullOrEmpty(ScreenStore.current_store.shopEquipAnimation))
