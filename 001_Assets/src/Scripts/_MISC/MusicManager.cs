@@ -179,7 +179,8 @@ public class MusicManager : MonoBehaviour
             {
                 if ( this.nextPlaylist != null )
                 {
-                    this.PlayPlaylist( this.nextPlaylist );
+                    this.nextState = MusicManagerState.FadingIn;
+                    this.targetVolume = this.nextPlaylistClip.volume * MaxVolume;
                 }
                 break;
             }
@@ -226,7 +227,8 @@ public class MusicManager : MonoBehaviour
             {
                 this.audioSource.volume = 0.0f;
                 this.audioSource.Stop();
-                this.overrideFadeTime = -1.0f;
+                if ( this.nextPlaylist == null )
+                    this.overrideFadeTime = -1.0f;
                 break;
             }
             case MusicManagerState.Playing:
