@@ -31,6 +31,7 @@ public class SoundGroup
     {
         get
         {
+            Init();
             return _volume;
         }
         set
