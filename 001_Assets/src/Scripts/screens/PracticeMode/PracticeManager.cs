@@ -68,7 +68,7 @@ public class PracticeManager : MonoBehaviour
 	}
 	public static bool TryGetCurrentHighScore(out TimeSpan raceTime)
 	{
-		UpdateHighScore(LevelManager.MountainTime.Date);
+		if (instance != null) UpdateHighScore(LevelManager.MountainTime.Date);
 		return TryGetPreviousHighScore(out raceTime);
 	}
 }
