@@ -810,7 +810,7 @@ public class Jumping : MonoBehaviour
 		}
 		direction = Vector3.Cross(this.landNorm, direction);
 		Vector3 newForward = Vector3.Cross(direction, this.landNorm);
-		if (Mathf.Abs(Vector3.Dot(newForward, this.landNorm)) < 0.25f)
+		if (newForward.magnitude < 0.25f)
 		{
 			return false;
 		}
