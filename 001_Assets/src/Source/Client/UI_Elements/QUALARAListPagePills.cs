@@ -137,7 +137,7 @@ public class QUALARAListPagePills : MonoBehaviour
             
             // position of pill is centered
             
-            float posX = 0f;
+            float posX = pillOffset.x;
             if(!usePillOffsetAsAbsolutePos)
             {
                 posX = list.transform.position.x + pillOffset.x;
