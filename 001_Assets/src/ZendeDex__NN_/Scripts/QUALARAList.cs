@@ -208,11 +208,11 @@ public class QUALARAList : QUALARAInputBase
     {
         if (scrollDirection == QUALARAListDirection.Horizontal)
         {
-            listParent.transform.position = new Vector3(initialListPosition.x + GetOffsetToPage(page), listParent.transform.position.y, listParent.transform.position.z);
+            listParent.transform.position = new Vector3(listParent.transform.position.x + GetOffsetToPage(page), listParent.transform.position.y, listParent.transform.position.z);
         }
         else
         {
-            listParent.transform.position = new Vector3(listParent.transform.position.x, initialListPosition.y + GetOffsetToPage(page), listParent.transform.position.z);
+            listParent.transform.position = new Vector3(listParent.transform.position.x, listParent.transform.position.y + GetOffsetToPage(page), listParent.transform.position.z);
         }
     }
 
@@ -309,7 +309,8 @@ public class QUALARAList : QUALARAInputBase
         }
 
         boundsObject.RemoveBoundsObjectAt(index, scrollDirection == QUALARAListDirection.Vertical);
-        visibleObjects.RemoveAt(index);
+        if (index < visibleObjects.Count)
+            visibleObjects.RemoveAt(index);
 
         // reset the list position to it starts at the top if the elements can't fill the list space anymore
         if (scrollDirection == QUALARAListDirection.Vertical)
