@@ -122,6 +122,7 @@ public class QUALARAMultiBounds : MonoBehaviour
 				boundsObjects[i].extents = properObjectBounds.extents;
 				boundsObjects[i].localPosition = boundsObjects[i].obj.transform.localPosition;
 				bounds.Encapsulate( properObjectBounds );
+				trueBounds.Encapsulate( properObjectBounds );
 			}
 		}
 	}
@@ -356,7 +357,7 @@ public class QUALARAMultiBounds : MonoBehaviour
 		
 		// add all objects up until the removed one into the new bounds
 		for( int i = 0; i < index; i++ ){
-			bounds.Encapsulate( boundsObjects[i].extents );
+			bounds.Encapsulate( new Bounds( GetCenterForObject( i ) + boundsObjects[i].obj.centerOffset, boundsObjects[i].extents * 2 ) );
 		}
 		
 		// end of the line trueBounds is now absolutely the same as bounds
