@@ -230,6 +230,7 @@ public class ScreenPractice : ScreenLevelDisplay
 	{
 		UpdateProfessionals();
 		UpdateCollectibleCounts(greenCoins, blueCoins, blackCoins, ignoreCurrent: true, LevelManager.MountainTime.Date);
+		updateHighScore();
 	}
 
 	private void Practice()
