@@ -210,6 +210,7 @@ public class QUALARAImage : QUALARABase
 		width *= scale.x;
 		height *= scale.y;
 		transform.localScale = Vector3.one;
+		needsRebuild = true;
 	}
 	
 	public override void UpdateClipping() {
