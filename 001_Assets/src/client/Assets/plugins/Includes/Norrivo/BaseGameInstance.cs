@@ -842,7 +842,7 @@ public abstract class BaseGameInstance : MonoBehaviour
 				}
 				UpdatePlayer(playerData);
 
-				RefreshOrLoadProfile(playerData.id);
+				RefreshOrLoadProfile(playerData != null ? playerData.id : null);
 			}
 			break;
 		case "UserDisconnected":
