@@ -751,7 +751,7 @@ public class Riding : MonoBehaviour {
 	void TouchTurningByState() { // this is the main movement controller based on the touch screen button state
 		facingSpeed = 0f;
 		
-		if (skater.downHillPath0 != Vector3.zero && (skater.myTransform.position - skater.downHillPath0).magnitude < 1000f || (skater.myTransform.position - skater.downHillPath1).magnitude < 1000f) {
+		if (skater.downHillPath0 != skater.downHillPath1 && ((skater.myTransform.position - skater.downHillPath0).magnitude < 1000f || (skater.myTransform.position - skater.downHillPath1).magnitude < 1000f)) {
 			TouchTurningUsingDownHillSpline();
 		} else {
 			TouchTurningSteeringMethodThatMightNotWorkAnyMore();
