@@ -197,7 +197,7 @@ class SkaterCam : MonoBehaviour {
 			if ( skater != null ) {
 				if ( skater.lState == Skater.Loco.Gate || skater.velocity.magnitude < 3) return;
 			}
-			dT = skater.dT;
+			dT = skater != null ? skater.dT : Time.deltaTime;
 
 			deltaSkater = target.position-lastTargetPosition;
 
@@ -395,7 +395,7 @@ class SkaterCam : MonoBehaviour {
 	}
 
 	void SetPositionAndRotation() {
-		if ( skater.lState == Skater.Loco.Bailing ) return;
+		if ( skater != null && skater.lState == Skater.Loco.Bailing ) return;
 
 		uglyTargetOverride = false;
 
@@ -962,7 +962,7 @@ class SkaterCam : MonoBehaviour {
 			if ( bDebugLines ) Debug.DrawLine( idealLeftT, idealB, Color.magenta );
 			if ( bDebugLines ) Debug.DrawLine( idealTarget, idealLeftB, Color.magenta );
 			if ( bDebugLines ) Debug.DrawLine( idealLeftB, idealRightB, Color.magenta );
-			if ( hitLeft && hitRight && !wallCollisionBetweenTargetAndOffset ) {
+			if ( hitLeft && hitRight && !wallCollisionBetweenTargetAndOffset && skater != null ) {
 				//both sides blocked: pull the target back over the skater and try again
 				Vector3 idealOffset = idealBase-idealTarget;
 				Vector3 targetOffsetOfLowest = Vector3.zero;
@@ -1075,7 +1075,7 @@ class SkaterCam : MonoBehaviour {
 	}
 
 	Quaternion UpdateIdealRot( Vector3 idealTarget, Vector3 idealBase ) {
-		interpedGroundNormal = Vector3.Lerp( interpedGroundNormal, skater.board.GetGroundNormal(), 0.1f );
+		if ( skater != null ) interpedGroundNormal = Vector3.Lerp( interpedGroundNormal, skater.board.GetGroundNormal(), 0.1f );
 		if ( idealTarget != idealBase && skater!= null ) {
 			if ( mode == Mode.VERT_MODE && bVertAirPitchAndRoll ) {
 				return Quaternion.LookRotation( idealTarget-idealBase, skater.myTransform.up );
