@@ -400,6 +400,10 @@ namespace SharedGameData
         {
             get
             {
+                if (gameSettings == null || BaseCash == 0)
+                {
+                    return Math.Max(0, collectiblePoints);
+                }
                 int convertedPoint = (int)(this.CollectibleCash / BaseCash / gameSettings.collectibleMultiplier);
                 return Math.Max(0, collectiblePoints - convertedPoint);
             }
