@@ -414,7 +414,7 @@ namespace SharedGameData
             if (bracket == null)
                 return false;
 
-            return bracket.gameId.Equals(gameId);
+            return !string.IsNullOrEmpty(bracket.winnerId);
         }
 
         public TournamentBracket PutPlayerIntoBracket(string playerId)
@@ -625,7 +625,7 @@ namespace SharedGameData
                     bw.Write(bracket.transmitId);
                     bw.Write(bracket.gameId);
                     if (i == rounds.Count - 1)
-                        bw.Write(bracket.winnerId);
+                        bw.Write(bracket.winnerId == null ? "" : bracket.winnerId);
                 }
             }
 
