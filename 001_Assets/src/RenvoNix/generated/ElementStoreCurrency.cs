@@ -41,6 +41,7 @@ public class ElementStoreCurrency : Item
 	}
 	
 	public override void OnDespawn() {
+		button_buy.clickCallback -= BuyIceClicked;
 	    InventoryManager.PurchaseSuccess -= PurchaseSucceeded;
 		InventoryManager.PurchaseFailed -= PurchaseFailed;
 		InventoryManager.PurchaseCancelled -= PurchaseCancelled;
