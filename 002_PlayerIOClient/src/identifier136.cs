@@ -2,43 +2,43 @@ namespace PlayerIOClient.Internal
 {
     #region Messages
     public abstract partial class identifier136 {
-        public partial class identifier614 : PlayerIOClient.Internal.MPB.identifier937
+        public partial class identifier614 : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier615 != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier615);
                 }
                 if (this.identifier616 != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier616);
                 }
                 if (this.identifier617 != null)
                 {
-                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier617);
                 }
                 if ((this.identifier618 != null) && (this.identifier618.Count > 0)) {
                     foreach (global::System.String element in this.identifier618) {
                         if (element != null)
                         {
-                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteString(element);
                         }
                     }
                 }
                 if (this.identifier619 != null)
                 {
-                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier619);
                 }
                 if ((this.identifier620 != null) && (this.identifier620.Count > 0)) {
                     foreach (global::PlayerIOClient.Internal.identifier136.identifier152 element in this.identifier620) {
                         if (element != null)
                         {
-                            writer.WriteTag(6, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(element, sizeCacheId);
                         }
                     }
@@ -47,61 +47,61 @@ namespace PlayerIOClient.Internal
 
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
-                PlayerIOClient.Internal.MPB.identifier950 type;
+                PlayerIOClient.Internal.MPB.WireType type;
                 while (reader.ReadHeader(out tag, out type)) {
                     switch (tag) {
                         case 1:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier615 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "GameId");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "GameId");
                             }
                             break;
                         case 2:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier616 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "UserId");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "UserId");
                             }
                             break;
                         case 3:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier617 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "GameAuthToken");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "GameAuthToken");
                             }
                             break;
                         case 4:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 if (this.identifier618 == null) {
                                     this.identifier618 = new global::System.Collections.Generic.List<global::System.String>();
                                 }
                                 this.identifier618.Add(reader.ReadString());
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "PlayerInsightSegments");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "PlayerInsightSegments");
                             }
                             break;
                         case 5:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier619 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(5, "ClientAPI");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "ClientAPI");
                             }
                             break;
                         case 6:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 if (this.identifier620 == null) {
                                     this.identifier620 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152>();
                                 }
                                 this.identifier620.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier152>(new global::PlayerIOClient.Internal.identifier136.identifier152()));
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(6, "ClientInfo");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(6, "ClientInfo");
                             }
                             break;
                         default:
@@ -120,31 +120,31 @@ namespace PlayerIOClient.Internal
                 int totalSize = 0;
                 if (this.identifier615 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier615);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier615);
                 }
                 if (this.identifier616 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier616);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier616);
                 }
                 if (this.identifier617 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier617);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier617);
                 }
                 if ((this.identifier618 != null) && (this.identifier618.Count > 0)) {
                     foreach (global::System.String element in this.identifier618) {
                         if (element != null) {
-                            totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(element);
+                            totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(element);
                         }
                     }
                 }
                 if (this.identifier619 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier619);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier619);
                 }
                 if ((this.identifier620 != null) && (this.identifier620.Count > 0)) {
                     foreach (global::PlayerIOClient.Internal.identifier136.identifier152 element in this.identifier620) {
                         if (element != null) {
-                            totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(6) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(element, sizeCacheId);
+                            totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(6) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(element, sizeCacheId);
                         }
                     }
                 }
@@ -153,7 +153,7 @@ namespace PlayerIOClient.Internal
                 return totalSize;
             }
         }
-        public class identifier621 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier621 : PlayerIOClient.Internal.MPB.IMessage
         {
             private global::System.String qq;
             public global::System.String identifier622 { get { return this.qq; } set { this.qq = value; } }
@@ -169,74 +169,74 @@ namespace PlayerIOClient.Internal
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier622 != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier622);
                 }
                 if (this.identifier623 != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier623);
                 }
                 if (this.identifier624 != default(global::System.Boolean))
                 {
-                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.Varint);
+                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
                     writer.WriteBool(this.identifier624);
                 }
                 if (this.identifier625 != null)
                 {
-                    writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier625);
                 }
                 if (this.identifier626 != null)
                 {
-                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteMessage(this.identifier626, sizeCacheId);
                 }
             }
 
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
-                PlayerIOClient.Internal.MPB.identifier950 type;
+                PlayerIOClient.Internal.MPB.WireType type;
                 while (reader.ReadHeader(out tag, out type)) {
                     switch (tag) {
                         case 1:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier622 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Token");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Token");
                             }
                             break;
                         case 2:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier623 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "UserId");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "UserId");
                             }
                             break;
                         case 3:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.Varint) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
                                 this.identifier624 = reader.ReadBool();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "ShowBranding");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "ShowBranding");
                             }
                             break;
                         case 4:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier625 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "GameFSRedirectMap");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "GameFSRedirectMap");
                             }
                             break;
                         case 5:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier626 = reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier162>(new global::PlayerIOClient.Internal.identifier136.identifier162());
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(5, "PlayerInsightState");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "PlayerInsightState");
                             }
                             break;
                         default:
@@ -255,23 +255,23 @@ namespace PlayerIOClient.Internal
                 int totalSize = 0;
                 if (this.identifier622 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier622);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier622);
                 }
                 if (this.identifier623 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier623);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier623);
                 }
                 if (this.identifier624 != default(global::System.Boolean))
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetBoolSize(this.identifier624);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.identifier624);
                 }
                 if (this.identifier625 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier625);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier625);
                 }
                 if (this.identifier626 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(this.identifier626, sizeCacheId);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(this.identifier626, sizeCacheId);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = totalSize;
@@ -320,7 +320,7 @@ namespace PlayerIOClient.Internal
                 if (onSuccess != null) onSuccess(converted);
             }
         }
-        public class identifier628 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier628 : PlayerIOClient.Internal.MPB.IMessage
         {
             private global::System.String qv;
             public global::System.String identifier629 { get { return this.qv; } set { this.qv = value; } }
@@ -332,48 +332,48 @@ namespace PlayerIOClient.Internal
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier629 != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier629);
                 }
                 if (this.identifier630 != default(global::System.Int32))
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.Varint);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
                     writer.WriteInt32(this.identifier630);
                 }
                 if (this.identifier631 != default(global::System.Int32))
                 {
-                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.Varint);
+                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
                     writer.WriteInt32(this.identifier631);
                 }
             }
 
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
-                PlayerIOClient.Internal.MPB.identifier950 type;
+                PlayerIOClient.Internal.MPB.WireType type;
                 while (reader.ReadHeader(out tag, out type)) {
                     switch (tag) {
                         case 1:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier629 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "GameId");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "GameId");
                             }
                             break;
                         case 2:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.Varint) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
                                 this.identifier630 = reader.ReadInt32();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Width");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Width");
                             }
                             break;
                         case 3:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.Varint) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
                                 this.identifier631 = reader.ReadInt32();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "Height");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "Height");
                             }
                             break;
                         default:
@@ -392,22 +392,22 @@ namespace PlayerIOClient.Internal
                 int totalSize = 0;
                 if (this.identifier629 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier629);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier629);
                 }
                 if (this.identifier630 != default(global::System.Int32))
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetInt32Size(this.identifier630);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.identifier630);
                 }
                 if (this.identifier631 != default(global::System.Int32))
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetInt32Size(this.identifier631);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.identifier631);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = totalSize;
                 return totalSize;
             }
         }
-        public class identifier632 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier632 : PlayerIOClient.Internal.MPB.IMessage
         {
             private global::System.String qy;
             public global::System.String identifier633 { get { return this.qy; } set { this.qy = value; } }
@@ -417,35 +417,35 @@ namespace PlayerIOClient.Internal
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier633 != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier633);
                 }
                 if (this.identifier634 != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier634);
                 }
             }
 
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
-                PlayerIOClient.Internal.MPB.identifier950 type;
+                PlayerIOClient.Internal.MPB.WireType type;
                 while (reader.ReadHeader(out tag, out type)) {
                     switch (tag) {
                         case 1:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier633 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "CaptchaKey");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "CaptchaKey");
                             }
                             break;
                         case 2:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier634 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "CaptchaImageUrl");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "CaptchaImageUrl");
                             }
                             break;
                         default:
@@ -464,11 +464,11 @@ namespace PlayerIOClient.Internal
                 int totalSize = 0;
                 if (this.identifier633 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier633);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier633);
                 }
                 if (this.identifier634 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier634);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier634);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = totalSize;
@@ -508,7 +508,7 @@ namespace PlayerIOClient.Internal
                 if (onSuccess != null) onSuccess(converted);
             }
         }
-        public partial class FacebookOAuthConnectRequest : PlayerIOClient.Internal.MPB.identifier937
+        public partial class FacebookOAuthConnectRequest : PlayerIOClient.Internal.MPB.IMessage
         {
             private global::System.String ra;
             public global::System.String identifier637 { get { return this.ra; } set { this.ra = value; } }
@@ -526,38 +526,38 @@ namespace PlayerIOClient.Internal
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier637 != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier637);
                 }
                 if (this.identifier638 != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier638);
                 }
                 if (this.identifier639 != null)
                 {
-                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier639);
                 }
                 if ((this.identifier640 != null) && (this.identifier640.Count > 0)) {
                     foreach (global::System.String element in this.identifier640) {
                         if (element != null)
                         {
-                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteString(element);
                         }
                     }
                 }
                 if (this.identifier641 != null)
                 {
-                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier641);
                 }
                 if ((this.identifier642 != null) && (this.identifier642.Count > 0)) {
                     foreach (global::PlayerIOClient.Internal.identifier136.identifier152 element in this.identifier642) {
                         if (element != null)
                         {
-                            writer.WriteTag(6, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(element, sizeCacheId);
                         }
                     }
@@ -566,61 +566,61 @@ namespace PlayerIOClient.Internal
 
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader) {
                 int tag;
-                PlayerIOClient.Internal.MPB.identifier950 type;
+                PlayerIOClient.Internal.MPB.WireType type;
                 while (reader.ReadHeader(out tag, out type)) {
                     switch (tag) {
                         case 1:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier637 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "GameId");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "GameId");
                             }
                             break;
                         case 2:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier638 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "AccessToken");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "AccessToken");
                             }
                             break;
                         case 3:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier639 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "PartnerId");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "PartnerId");
                             }
                             break;
                         case 4:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 if (this.identifier640 == null) {
                                     this.identifier640 = new global::System.Collections.Generic.List<global::System.String>();
                                 }
                                 this.identifier640.Add(reader.ReadString());
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "PlayerInsightSegments");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "PlayerInsightSegments");
                             }
                             break;
                         case 5:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 this.identifier641 = reader.ReadString();
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(5, "ClientAPI");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "ClientAPI");
                             }
                             break;
                         case 6:
-                            if (type == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited) {
+                            if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 if (this.identifier642 == null) {
                                     this.identifier642 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152>();
                                 }
                                 this.identifier642.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier152>(new global::PlayerIOClient.Internal.identifier136.identifier152()));
                             }
                             else {
-                                throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(6, "ClientInfo");
+                                throw new PlayerIOClient.Internal.MPB.InvalidPacketException(6, "ClientInfo");
                             }
                             break;
                         default:
@@ -639,31 +639,31 @@ namespace PlayerIOClient.Internal
                 int totalSize = 0;
                 if (this.identifier637 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier637);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier637);
                 }
                 if (this.identifier638 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier638);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier638);
                 }
                 if (this.identifier639 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier639);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier639);
                 }
                 if ((this.identifier640 != null) && (this.identifier640.Count > 0)) {
                     foreach (global::System.String element in this.identifier640) {
                         if (element != null) {
-                            totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(element);
+                            totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(element);
                         }
                     }
                 }
                 if (this.identifier641 != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier641);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier641);
                 }
                 if ((this.identifier642 != null) && (this.identifier642.Count > 0)) {
                     foreach (global::PlayerIOClient.Internal.identifier136.identifier152 element in this.identifier642) {
                         if (element != null) {
-                            totalSize += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(6) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(element, sizeCacheId);
+                            totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(6) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(element, sizeCacheId);
                         }
                     }
                 }
@@ -672,7 +672,7 @@ namespace PlayerIOClient.Internal
                 return totalSize;
             }
         }
-         public partial class FacebookOAuthConnectResponse : PlayerIOClient.Internal.MPB.identifier937
+         public partial class FacebookOAuthConnectResponse : PlayerIOClient.Internal.MPB.IMessage
         {
             private global::System.String rg;
             public global::System.String identifier644 { get { return this.rg; } set { this.rg = value; } }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using PlayerIOClient.Internal;
 using PlayerIOClient.Internal.MPB;
-using identifier960 = PlayerIOClient.Internal.MPB.Writer;
-using identifier961 = PlayerIOClient.Internal.MPB.Reader;
 
 namespace PlayerIOClient.Internal
 {
@@ -12,7 +10,7 @@ namespace PlayerIOClient.Internal
     public abstract partial class identifier136
     {
         #region Message identifier497
-        public partial class identifier497 : identifier937
+        public partial class identifier497 : IMessage
         {
             /// <summary>
             ///  Gets or sets the LastUpdated value.
@@ -23,109 +21,109 @@ namespace PlayerIOClient.Internal
               set { this.ns = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier498 != null)
                 {
-                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(this.identifier498);
                 }
 
                 if (this.identifier499 != null)
                 {
-                    writer.WriteTag(2, identifier950.LengthDelimited);
+                    writer.WriteTag(2, WireType.LengthDelimited);
                     writer.WriteString(this.identifier499);
                 }
 
                 if (this.identifier500 != null)
                 {
-                    writer.WriteTag(3, identifier950.LengthDelimited);
+                    writer.WriteTag(3, WireType.LengthDelimited);
                     writer.WriteString(this.identifier500);
                 }
 
                 if (this.identifier501 != null)
                 {
-                    writer.WriteTag(4, identifier950.LengthDelimited);
+                    writer.WriteTag(4, WireType.LengthDelimited);
                     writer.WriteString(this.identifier501);
                 }
 
                 if (this.identifier502 != 0)
                 {
-                    writer.WriteTag(5, identifier950.Varint);
+                    writer.WriteTag(5, WireType.Varint);
                     writer.WriteUInt32(this.identifier502);
                 }
 
                 if (this.identifier503 != 0)
                 {
-                    writer.WriteTag(6, identifier950.Varint);
+                    writer.WriteTag(6, WireType.Varint);
                     writer.WriteUInt32(this.identifier503);
                 }
 
                 if (this.identifier504 != 0)
                 {
-                    writer.WriteTag(7, identifier950.Varint);
+                    writer.WriteTag(7, WireType.Varint);
                     writer.WriteInt64(this.identifier504);
                 }
 
             }
 
-            public void Deserialize(identifier961 reader)
+            public void Deserialize(Reader reader)
             {
                 int tag;
-                identifier950 wt;
+                WireType wt;
 
                 while (reader.ReadHeader(out tag, out wt))
                 {
                     switch (tag)
                     {
                         case 1:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier498 = reader.ReadString();
                             }
-                            else throw new identifier938.identifier939(1, "Identifier");
+                            else throw new InvalidPacketException(1, "Identifier");
                             break;
                         case 2:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier499 = reader.ReadString();
                             }
-                            else throw new identifier938.identifier939(2, "Title");
+                            else throw new InvalidPacketException(2, "Title");
                             break;
                         case 3:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier500 = reader.ReadString();
                             }
-                            else throw new identifier938.identifier939(3, "Description");
+                            else throw new InvalidPacketException(3, "Description");
                             break;
                         case 4:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier501 = reader.ReadString();
                             }
-                            else throw new identifier938.identifier939(4, "ImageUrl");
+                            else throw new InvalidPacketException(4, "ImageUrl");
                             break;
                         case 5:
-                            if (wt == identifier950.Varint)
+                            if (wt == WireType.Varint)
                             {
                                 this.identifier502 = reader.ReadUInt32();
                             }
-                            else throw new identifier938.identifier939(5, "ProgressGoal");
+                            else throw new InvalidPacketException(5, "ProgressGoal");
                             break;
                         case 6:
-                            if (wt == identifier950.Varint)
+                            if (wt == WireType.Varint)
                             {
                                 this.identifier503 = reader.ReadUInt32();
                             }
-                            else throw new identifier938.identifier939(6, "Progress");
+                            else throw new InvalidPacketException(6, "Progress");
                             break;
                         case 7:
-                            if (wt == identifier950.Varint)
+                            if (wt == WireType.Varint)
                             {
                                 this.identifier504 = reader.ReadInt64();
                             }
-                            else throw new identifier938.identifier939(7, "LastUpdated");
+                            else throw new InvalidPacketException(7, "LastUpdated");
                             break;
                         default:
                             reader.Skip(tag, wt);
@@ -147,37 +145,37 @@ namespace PlayerIOClient.Internal
               
                 if (this.identifier498 != null)
                 {
-                    currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(this.identifier498);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.identifier498);
                 }
 
                 if (this.identifier499 != null)
                 {
-                    currentSize += identifier946.GetTagSize(2) + identifier946.GetStringSize(this.identifier499);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(this.identifier499);
                 }
 
                 if (this.identifier500 != null)
                 {
-                    currentSize += identifier946.GetTagSize(3) + identifier946.GetStringSize(this.identifier500);
+                    currentSize += MessageSize.GetTagSize(3) + MessageSize.GetStringSize(this.identifier500);
                 }
 
                 if (this.identifier501 != null)
                 {
-                    currentSize += identifier946.GetTagSize(4) + identifier946.GetStringSize(this.identifier501);
+                    currentSize += MessageSize.GetTagSize(4) + MessageSize.GetStringSize(this.identifier501);
                 }
 
                 if (this.identifier502 != 0)
                 {
-                    currentSize += identifier946.GetTagSize(5) + identifier946.GetUInt32Size(this.identifier502);
+                    currentSize += MessageSize.GetTagSize(5) + MessageSize.GetUInt32Size(this.identifier502);
                 }
 
                 if (this.identifier503 != 0)
                 {
-                    currentSize += identifier946.GetTagSize(6) + identifier946.GetUInt32Size(this.identifier503);
+                    currentSize += MessageSize.GetTagSize(6) + MessageSize.GetUInt32Size(this.identifier503);
                 }
 
                 if (this.identifier504 != 0)
                 {
-                    currentSize += identifier946.GetTagSize(7) + identifier946.GetInt64Size(this.identifier504);
+                    currentSize += MessageSize.GetTagSize(7) + MessageSize.GetInt64Size(this.identifier504);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -232,7 +230,7 @@ namespace PlayerIOClient.Internal
         #endregion
 
         #region Message identifier506
-        public class identifier506 : identifier937
+        public class identifier506 : IMessage
         {
             private List<string> userIds;
 
@@ -245,7 +243,7 @@ namespace PlayerIOClient.Internal
                 set { this.userIds = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier507 != null && this.identifier507.Count > 0)
                 {
@@ -253,7 +251,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(1, identifier950.LengthDelimited);
+                            writer.WriteTag(1, WireType.LengthDelimited);
                             writer.WriteString(element);
                         }
                     }
@@ -261,17 +259,17 @@ namespace PlayerIOClient.Internal
 
             }
 
-            public void Deserialize(identifier961 reader)
+            public void Deserialize(Reader reader)
             {
                 int tag;
-                identifier950 wt;
+                WireType wt;
 
                 while (reader.ReadHeader(out tag, out wt))
                 {
                     switch (tag)
                     {
                         case 1:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 if (this.identifier507 == null)
                                 {
@@ -279,7 +277,7 @@ namespace PlayerIOClient.Internal
                                 }
                                 this.identifier507.Add(reader.ReadString());
                             }
-                            else throw new identifier938.identifier939(1, "UserIds");
+                            else throw new InvalidPacketException(1, "UserIds");
                             break;
                         default:
                             reader.Skip(tag, wt);
@@ -305,7 +303,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (element != null)
                         {
-                            currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(element);
+                            currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(element);
                         }
                     }
                 }
@@ -320,7 +318,7 @@ namespace PlayerIOClient.Internal
         #endregion
 
         #region Message identifier508
-        public class identifier508 : identifier937
+        public class identifier508 : IMessage
         {
             private List<identifier510> userAchievements;
 
@@ -333,7 +331,7 @@ namespace PlayerIOClient.Internal
                 set { this.userAchievements = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier509 != null && this.identifier509.Count > 0)
                 {
@@ -341,7 +339,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(1, identifier950.LengthDelimited);
+                            writer.WriteTag(1, WireType.LengthDelimited);
                             writer.WriteMessage(element, sizeCacheId);
                         }
                     }
@@ -349,17 +347,17 @@ namespace PlayerIOClient.Internal
 
             }
 
-            public void Deserialize(identifier961 reader)
+            public void Deserialize(Reader reader)
             {
                 int tag;
-                identifier950 wt;
+                WireType wt;
 
                 while (reader.ReadHeader(out tag, out wt))
                 {
                     switch (tag)
                     {
                         case 1:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 if (this.identifier509 == null)
                                 {
@@ -367,7 +365,7 @@ namespace PlayerIOClient.Internal
                                 }
                                 this.identifier509.Add(reader.ReadMessage<identifier136.identifier510>(new identifier136.identifier510()));
                             }
-                            else throw new identifier938.identifier939(1, "UserAchievements");
+                            else throw new InvalidPacketException(1, "UserAchievements");
                             break;
                         default:
                             reader.Skip(tag, wt);
@@ -393,7 +391,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (element != null)
                         {
-                            currentSize += identifier946.GetTagSize(1) + identifier946.GetMessageSize(element, sizeCacheId);
+                            currentSize += MessageSize.GetTagSize(1) + MessageSize.GetMessageSize(element, sizeCacheId);
                         }
                     }
                 }
@@ -408,7 +406,7 @@ namespace PlayerIOClient.Internal
         #endregion
 
         #region Message identifier510
-        public class identifier510 : identifier937
+        public class identifier510 : IMessage
         {
             private string userId;
             private List<identifier497> achievements;
@@ -431,11 +429,11 @@ namespace PlayerIOClient.Internal
                 set { this.achievements = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier511 != null)
                 {
-                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(this.identifier511);
                 }
 
@@ -445,7 +443,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (element != null)
                         {
-                            writer.WriteTag(2, identifier950.LengthDelimited);
+                            writer.WriteTag(2, WireType.LengthDelimited);
                             writer.WriteMessage(element, sizeCacheId);
                         }
                     }
@@ -453,24 +451,24 @@ namespace PlayerIOClient.Internal
 
             }
 
-            public void Deserialize(identifier961 reader)
+            public void Deserialize(Reader reader)
             {
                 int tag;
-                identifier950 wt;
+                WireType wt;
 
                 while (reader.ReadHeader(out tag, out wt))
                 {
                     switch (tag)
                     {
                         case 1:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier511 = reader.ReadString();
                             }
-                            else throw new identifier938.identifier939(1, "UserId");
+                            else throw new InvalidPacketException(1, "UserId");
                             break;
                         case 2:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 if (this.identifier512 == null)
                                 {
@@ -478,7 +476,7 @@ namespace PlayerIOClient.Internal
                                 }
                                 this.identifier512.Add(reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497()));
                             }
-                            else throw new identifier938.identifier939(2, "Achievements");
+                            else throw new InvalidPacketException(2, "Achievements");
                             break;
                         default:
                             reader.Skip(tag, wt);
@@ -500,7 +498,7 @@ namespace PlayerIOClient.Internal
               
                 if (this.identifier511 != null)
                 {
-                    currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(this.identifier511);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.identifier511);
                 }
 
                 if (this.identifier512 != null && this.identifier512.Count > 0)
@@ -509,7 +507,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (element != null)
                         {
-                            currentSize += identifier946.GetTagSize(2) + identifier946.GetMessageSize(element, sizeCacheId);
+                            currentSize += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(element, sizeCacheId);
                         }
                     }
                 }
@@ -566,7 +564,7 @@ namespace PlayerIOClient.Internal
         #endregion
 
         #region Message identifier514
-        public class identifier514 : identifier937
+        public class identifier514 : IMessage
         {
             private string achievementId;
             private int progress;
@@ -589,44 +587,44 @@ namespace PlayerIOClient.Internal
                 set { this.progress = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier515 != null)
                 {
-                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(this.identifier515);
                 }
 
                 if (this.identifier516 != 0)
                 {
-                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteInt32(this.identifier516);
                 }
 
             }
 
-            public void Deserialize(identifier961 reader)
+            public void Deserialize(Reader reader)
             {
                 int tag;
-                identifier950 wt;
+                WireType wt;
 
                 while (reader.ReadHeader(out tag, out wt))
                 {
                     switch (tag)
                     {
                         case 1:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier515 = reader.ReadString();
                             }
-                            else throw new identifier938.identifier939(1, "AchievementId");
+                            else throw new InvalidPacketException(1, "AchievementId");
                             break;
                         case 2:
-                            if (wt == identifier950.Varint)
+                            if (wt == WireType.Varint)
                             {
                                 this.identifier516 = reader.ReadInt32();
                             }
-                            else throw new identifier938.identifier939(2, "Progress");
+                            else throw new InvalidPacketException(2, "Progress");
                             break;
                         default:
                             reader.Skip(tag, wt);
@@ -648,12 +646,12 @@ namespace PlayerIOClient.Internal
               
                 if (this.identifier515 != null)
                 {
-                    currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(this.identifier515);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.identifier515);
                 }
 
                 if (this.identifier516 != 0)
                 {
-                    currentSize += identifier946.GetTagSize(2) + identifier946.GetInt32Size(this.identifier516);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(this.identifier516);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -666,7 +664,7 @@ namespace PlayerIOClient.Internal
         #endregion
 
         #region Message identifier517
-        public class identifier517 : identifier937
+        public class identifier517 : IMessage
         {
             private identifier136.identifier497 achievement;
             private bool completedNow;
@@ -689,44 +687,44 @@ namespace PlayerIOClient.Internal
                 set { this.completedNow = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier518 != null)
                 {
-                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteMessage(this.identifier518, sizeCacheId);
                 }
 
                 if (this.identifier519)
                 {
-                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteBool(this.identifier519);
                 }
 
             }
 
-            public void Deserialize(identifier961 reader)
+            public void Deserialize(Reader reader)
             {
                 int tag;
-                identifier950 wt;
+                WireType wt;
 
                 while (reader.ReadHeader(out tag, out wt))
                 {
                     switch (tag)
                     {
                         case 1:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier518 = reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497());
                             }
-                            else throw new identifier938.identifier939(1, "Achievement");
+                            else throw new InvalidPacketException(1, "Achievement");
                             break;
                         case 2:
-                            if (wt == identifier950.Varint)
+                            if (wt == WireType.Varint)
                             {
                                 this.identifier519 = reader.ReadBool();
                             }
-                            else throw new identifier938.identifier939(2, "CompletedNow");
+                            else throw new InvalidPacketException(2, "CompletedNow");
                             break;
                         default:
                             reader.Skip(tag, wt);
@@ -748,12 +746,12 @@ namespace PlayerIOClient.Internal
               
                 if (this.identifier518 != null)
                 {
-                    currentSize += identifier946.GetTagSize(1) + identifier946.GetMessageSize(this.identifier518, sizeCacheId);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetMessageSize(this.identifier518, sizeCacheId);
                 }
 
                 if (this.identifier519)
                 {
-                    currentSize += identifier946.GetTagSize(2) + identifier946.GetBoolSize(this.identifier519);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetBoolSize(this.identifier519);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -810,7 +808,7 @@ namespace PlayerIOClient.Internal
         #endregion
 
         #region Message identifier521
-        public class identifier521 : identifier937
+        public class identifier521 : IMessage
         {
             private string achievementId;
             private int progressDelta;
@@ -833,44 +831,44 @@ namespace PlayerIOClient.Internal
                 set { this.progressDelta = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier522 != null)
                 {
-                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(this.identifier522);
                 }
 
                 if (this.identifier523 != 0)
                 {
-                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteInt32(this.identifier523);
                 }
 
             }
 
-            public void Deserialize(identifier961 reader)
+            public void Deserialize(Reader reader)
             {
                 int tag;
-                identifier950 wt;
+                WireType wt;
 
                 while (reader.ReadHeader(out tag, out wt))
                 {
                     switch (tag)
                     {
                         case 1:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier522 = reader.ReadString();
                             }
-                            else throw new identifier938.identifier939(1, "AchievementId");
+                            else throw new InvalidPacketException(1, "AchievementId");
                             break;
                         case 2:
-                            if (wt == identifier950.Varint)
+                            if (wt == WireType.Varint)
                             {
                                 this.identifier523 = reader.ReadInt32();
                             }
-                            else throw new identifier938.identifier939(2, "ProgressDelta");
+                            else throw new InvalidPacketException(2, "ProgressDelta");
                             break;
                         default:
                             reader.Skip(tag, wt);
@@ -892,12 +890,12 @@ namespace PlayerIOClient.Internal
               
                 if (this.identifier522 != null)
                 {
-                    currentSize += identifier946.GetTagSize(1) + identifier946.GetStringSize(this.identifier522);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.identifier522);
                 }
 
                 if (this.identifier523 != 0)
                 {
-                    currentSize += identifier946.GetTagSize(2) + identifier946.GetInt32Size(this.identifier523);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(this.identifier523);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -910,7 +908,7 @@ namespace PlayerIOClient.Internal
         #endregion
 
         #region Message identifier524
-        public class identifier524 : identifier937
+        public class identifier524 : IMessage
         {
             private identifier136.identifier497 achievement;
             private bool completedNow;
@@ -933,44 +931,44 @@ namespace PlayerIOClient.Internal
                 set { this.completedNow = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier525 != null)
                 {
-                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteMessage(this.identifier525, sizeCacheId);
                 }
 
                 if (this.identifier526)
                 {
-                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteBool(this.identifier526);
                 }
 
             }
 
-            public void Deserialize(identifier961 reader)
+            public void Deserialize(Reader reader)
             {
                 int tag;
-                identifier950 wt;
+                WireType wt;
 
                 while (reader.ReadHeader(out tag, out wt))
                 {
                     switch (tag)
                     {
                         case 1:
-                            if (wt == identifier950.LengthDelimited)
+                            if (wt == WireType.LengthDelimited)
                             {
                                 this.identifier525 = reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497());
                             }
-                            else throw new identifier938.identifier939(1, "Achievement");
+                            else throw new InvalidPacketException(1, "Achievement");
                             break;
                         case 2:
-                            if (wt == identifier950.Varint)
+                            if (wt == WireType.Varint)
                             {
                                 this.identifier526 = reader.ReadBool();
                             }
-                            else throw new identifier938.identifier939(2, "CompletedNow");
+                            else throw new InvalidPacketException(2, "CompletedNow");
                             break;
                         default:
                             reader.Skip(tag, wt);
@@ -992,12 +990,12 @@ namespace PlayerIOClient.Internal
               
                 if (this.identifier525 != null)
                 {
-                    currentSize += identifier946.GetTagSize(1) + identifier946.GetMessageSize(this.identifier525, sizeCacheId);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetMessageSize(this.identifier525, sizeCacheId);
                 }
 
                 if (this.identifier526)
                 {
-                    currentSize += identifier946.GetTagSize(2) + identifier946.GetBoolSize(this.identifier526);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetBoolSize(this.identifier526);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1054,7 +1052,7 @@ namespace PlayerIOClient.Internal
         #endregion
 
         #region Message identifier528
-        public partial class identifier528 : identifier937
+        public partial class identifier528 : IMessage
         {
             private string achievementId;
             private int progress;
@@ -1077,17 +1075,17 @@ namespace PlayerIOClient.Internal
                 set { this.progress = value; }
             }
 
-            public void Serialize(identifier960 writer, object sizeCacheId)
+            public void Serialize(Writer writer, object sizeCacheId)
             {
                 if (this.identifier529 != null)
                 {
-                    writer.WriteTag(1, identifier950.LengthDelimited);
+                    writer.WriteTag(1, WireType.LengthDelimited);
                     writer.WriteString(this.identifier529);
                 }
 
                 if (this.identifier530 != 0)
                 {
-                    writer.WriteTag(2, identifier950.Varint);
+                    writer.WriteTag(2, WireType.Varint);
                     writer.WriteInt32(this.identifier530);
                 }
 

@@ -1,90 +1,88 @@
 using System;
 using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
-using identifier960 = PlayerIOClient.Internal.MPB.Writer;
-using identifier961 = PlayerIOClient.Internal.MPB.Reader;
 
 namespace PlayerIOClient.Internal
 {
 	public abstract partial class identifier136
 	{
-		public partial class identifier188 : identifier937
+		public partial class identifier188 : IMessage
 		{
 			public bool identifier193 { get { return gi; } set { gi = value; } }
 			
-			public void Serialize(identifier960 writer, object sizeCacheId)
+			public void Serialize(Writer writer, object sizeCacheId)
 			{
 				if (identifier189 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier189);
 				}
 				if (identifier190 != null)
 				{
-					writer.WriteTag(2, identifier950.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier190);
 				}
 				if (identifier191 != default(bool))
 				{
-					writer.WriteTag(3, identifier950.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteBool(identifier191);
 				}
 				if (identifier192 != null && identifier192.Count > 0)
 				  foreach (identifier136.identifier152 val in identifier192)
 				  {
 				    if ((object)val != null) {
-				      writer.WriteTag(4, identifier950.LengthDelimited);
+				      writer.WriteTag(4, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
 				if (identifier193 != default(bool))
 				{
-					writer.WriteTag(5, identifier950.Varint);
+					writer.WriteTag(5, WireType.Varint);
 					writer.WriteBool(identifier193);
 				}
 			}
 			
-			public void Deserialize(identifier961 reader)
+			public void Deserialize(Reader reader)
 			{
 				int fieldNumber;
-				identifier950 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 								identifier189 = reader.ReadString();
 							else
-								throw new identifier938.identifier939(1, "RoomId");
+								throw new InvalidPacketException(1, "RoomId");
 							break;
 						case 2:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 								identifier190 = reader.ReadString();
 							else
-								throw new identifier938.identifier939(2, "RoomType");
+								throw new InvalidPacketException(2, "RoomType");
 							break;
 						case 3:
-                            if (wireType == identifier950.Varint)
+                            if (wireType == WireType.Varint)
 								identifier191 = reader.ReadBool();
 							else
-								throw new identifier938.identifier939(3, "Visible");
+								throw new InvalidPacketException(3, "Visible");
 							break;
 						case 4:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier192 == null)
 									identifier192 = new List<identifier136.identifier152>();
 								identifier192.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
 							}
 							else
-								throw new identifier938.identifier939(4, "RoomData");
+								throw new InvalidPacketException(4, "RoomData");
 							break;
 						case 5:
-                            if (wireType == identifier950.Varint)
+                            if (wireType == WireType.Varint)
 								identifier193 = reader.ReadBool();
 							else
-								throw new identifier938.identifier939(5, "IsDevRoom");
+								throw new InvalidPacketException(5, "IsDevRoom");
 							break;
 						default:
 							reader.Skip(fieldNumber, wireType);
@@ -103,19 +101,19 @@ namespace PlayerIOClient.Internal
 				
 				int size = 0;
 				if (identifier189 != null)
-					size += identifier946.GetTagSize(1) + identifier946.GetStringSize(identifier189);
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier189);
 				if (identifier190 != null)
-					size += identifier946.GetTagSize(2) + identifier946.GetStringSize(identifier190);
+					size += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(identifier190);
 				if (identifier191 != default(bool))
-					size += identifier946.GetTagSize(3) + identifier946.GetBoolSize(identifier191);
+					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier191);
 				if (identifier192 != null && identifier192.Count > 0)
 				  foreach (identifier136.identifier152 val in identifier192)
 				  {
 				    if ((object)val != null)
-						size += identifier946.GetTagSize(4) + identifier946.GetMessageSize(val, sizeCacheId);
+						size += MessageSize.GetTagSize(4) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
 				if (identifier193 != default(bool))
-					size += identifier946.GetTagSize(5) + identifier946.GetBoolSize(identifier193);
+					size += MessageSize.GetTagSize(5) + MessageSize.GetBoolSize(identifier193);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -123,33 +121,33 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier194 : identifier937
+		public class identifier194 : IMessage
 		{
 			private string @__roomId;
 			public string identifier195 { get { return @__roomId; } set { @__roomId = value; } }
 			
-			public void Serialize(identifier960 writer, object sizeCacheId)
+			public void Serialize(Writer writer, object sizeCacheId)
 			{
 				if (identifier195 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier195);
 				}
 			}
 			
-			public void Deserialize(identifier961 reader)
+			public void Deserialize(Reader reader)
 			{
 				int fieldNumber;
-				identifier950 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 								identifier195 = reader.ReadString();
 							else
-								throw new identifier938.identifier939(1, "RoomId");
+								throw new InvalidPacketException(1, "RoomId");
 							break;
 						default:
 							reader.Skip(fieldNumber, wireType);
@@ -168,7 +166,7 @@ namespace PlayerIOClient.Internal
 				
 				int size = 0;
 				if (identifier195 != null)
-					size += identifier946.GetTagSize(1) + identifier946.GetStringSize(identifier195);
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier195);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -227,7 +225,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier197 : identifier937
+		public class identifier197 : IMessage
 		{
 			private string @__roomId;
 			public string identifier198 { get { return @__roomId; } set { @__roomId = value; } }
@@ -239,57 +237,57 @@ namespace PlayerIOClient.Internal
 			private bool @__isDevRoom;
 			public bool identifier200 { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
 			
-			public void Serialize(identifier960 writer, object sizeCacheId)
+			public void Serialize(Writer writer, object sizeCacheId)
 			{
 				if (identifier198 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier198);
 				}
 				if (identifier199 != null && identifier199.Count > 0)
 				  foreach (identifier136.identifier152 val in identifier199)
 				  {
 				    if ((object)val != null) {
-				      writer.WriteTag(2, identifier950.LengthDelimited);
+				      writer.WriteTag(2, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
 				if (identifier200 != default(bool))
 				{
-					writer.WriteTag(3, identifier950.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteBool(identifier200);
 				}
 			}
 			
-			public void Deserialize(identifier961 reader)
+			public void Deserialize(Reader reader)
 			{
 				int fieldNumber;
-				identifier950 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 								identifier198 = reader.ReadString();
 							else
-								throw new identifier938.identifier939(1, "RoomId");
+								throw new InvalidPacketException(1, "RoomId");
 							break;
 						case 2:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier199 == null)
 									identifier199 = new List<identifier136.identifier152>();
 								identifier199.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
 							}
 							else
-								throw new identifier938.identifier939(2, "JoinData");
+								throw new InvalidPacketException(2, "JoinData");
 							break;
 						case 3:
-                            if (wireType == identifier950.Varint)
+                            if (wireType == WireType.Varint)
 								identifier200 = reader.ReadBool();
 							else
-								throw new identifier938.identifier939(3, "IsDevRoom");
+								throw new InvalidPacketException(3, "IsDevRoom");
 							break;
 						default:
 							reader.Skip(fieldNumber, wireType);
@@ -308,15 +306,15 @@ namespace PlayerIOClient.Internal
 				
 				int size = 0;
 				if (identifier198 != null)
-					size += identifier946.GetTagSize(1) + identifier946.GetStringSize(identifier198);
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier198);
 				if (identifier199 != null && identifier199.Count > 0)
 				  foreach (identifier136.identifier152 val in identifier199)
 				  {
 				    if ((object)val != null)
-						size += identifier946.GetTagSize(2) + identifier946.GetMessageSize(val, sizeCacheId);
+						size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
 				if (identifier200 != default(bool))
-					size += identifier946.GetTagSize(3) + identifier946.GetBoolSize(identifier200);
+					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier200);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -324,7 +322,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier201 : identifier937
+		public class identifier201 : IMessage
 		{
 			private string @__joinKey;
 			public string identifier202 { get { return @__joinKey; } set { @__joinKey = value; } }
@@ -333,46 +331,46 @@ namespace PlayerIOClient.Internal
 			
 			public List<identifier136.identifier204> identifier203 { get { return @__endpoints; } set { @__endpoints = value; } }
 
-			public void Serialize(identifier960 writer, object sizeCacheId)
+			public void Serialize(Writer writer, object sizeCacheId)
 			{
 				if (identifier202 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier202);
 				}
 				if (identifier203 != null && identifier203.Count > 0)
 				  foreach (identifier136.identifier204 val in identifier203)
 				  {
 				    if ((object)val != null) {
-				      writer.WriteTag(2, identifier950.LengthDelimited);
+				      writer.WriteTag(2, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
 			}
 			
-			public void Deserialize(identifier961 reader)
+			public void Deserialize(Reader reader)
 			{
 				int fieldNumber;
-				identifier950 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 								identifier202 = reader.ReadString();
 							else
-								throw new identifier938.identifier939(1, "JoinKey");
+								throw new InvalidPacketException(1, "JoinKey");
 							break;
 						case 2:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier203 == null)
 									identifier203 = new List<identifier136.identifier204>();
 								identifier203.Add(reader.ReadMessage<identifier136.identifier204>(new identifier136.identifier204()));
 							}
 							else
-								throw new identifier938.identifier939(2, "Endpoints");
+								throw new InvalidPacketException(2, "Endpoints");
 							break;
 						default:
 							reader.Skip(fieldNumber, wireType);
@@ -391,12 +389,12 @@ namespace PlayerIOClient.Internal
 				
 				int size = 0;
 				if (identifier202 != null)
-					size += identifier946.GetTagSize(1) + identifier946.GetStringSize(identifier202);
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier202);
 				if (identifier203 != null && identifier203.Count > 0)
 				  foreach (identifier136.identifier204 val in identifier203)
 				  {
 				    if ((object)val != null)
-						size += identifier946.GetTagSize(2) + identifier946.GetMessageSize(val, sizeCacheId);
+						size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
 
 				@__cachedSizeId = sizeCacheId;
@@ -450,7 +448,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier204 : identifier937
+		public class identifier204 : IMessage
 		{
 			private string @__address;
 			public string identifier205 { get { return @__address; } set { @__address = value; } }
@@ -458,39 +456,39 @@ namespace PlayerIOClient.Internal
 			private int @__port;
 			public int identifier206 { get { return @__port; } set { @__port = value; } }
 			
-			public void Serialize(identifier960 writer, object sizeCacheId)
+			public void Serialize(Writer writer, object sizeCacheId)
 			{
 				if (identifier205 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier205);
 				}
 				if (identifier206 != default(int))
 				{
-					writer.WriteTag(2, identifier950.Varint);
+					writer.WriteTag(2, WireType.Varint);
 					writer.WriteInt32(identifier206);
 				}
 			}
 			
-			public void Deserialize(identifier961 reader)
+			public void Deserialize(Reader reader)
 			{
 				int fieldNumber;
-				identifier950 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 								identifier205 = reader.ReadString();
 							else
-								throw new identifier938.identifier939(1, "Address");
+								throw new InvalidPacketException(1, "Address");
 							break;
 						case 2:
-                            if (wireType == identifier950.Varint)
+                            if (wireType == WireType.Varint)
 								identifier206 = reader.ReadInt32();
 							else
-								throw new identifier938.identifier939(2, "Port");
+								throw new InvalidPacketException(2, "Port");
 							break;
 						default:
 							reader.Skip(fieldNumber, wireType);
@@ -509,9 +507,9 @@ namespace PlayerIOClient.Internal
 				
 				int size = 0;
 				if (identifier205 != null)
-					size += identifier946.GetTagSize(1) + identifier946.GetStringSize(identifier205);
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier205);
 				if (identifier206 != default(int))
-					size += identifier946.GetTagSize(2) + identifier946.GetInt32Size(identifier206);
+					size += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(identifier206);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -519,7 +517,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public partial class JoinRoom : identifier937
+		public partial class JoinRoom : IMessage
 		{
 			private string @__roomId;
 			public string identifier209 { get { return @__roomId; } set { @__roomId = value; } }
@@ -541,28 +539,28 @@ namespace PlayerIOClient.Internal
 			private bool @__isDevRoom;
 			public bool identifier214 { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
 			
-			public void Serialize(identifier960 writer, object sizeCacheId)
+			public void Serialize(Writer writer, object sizeCacheId)
 			{
 				if (identifier209 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier209);
 				}
 				if (identifier210 != null)
 				{
-					writer.WriteTag(2, identifier950.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier210);
 				}
 				if (identifier211 != default(bool))
 				{
-					writer.WriteTag(3, identifier950.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteBool(identifier211);
 				}
 				if (identifier212 != null && identifier212.Count > 0)
 				  foreach (identifier136.identifier152 val in identifier212)
 				  {
 				    if ((object)val != null) {
-				      writer.WriteTag(4, identifier950.LengthDelimited);
+				      writer.WriteTag(4, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
@@ -570,68 +568,68 @@ namespace PlayerIOClient.Internal
 				  foreach (identifier136.identifier152 val in identifier213)
 				  {
 				    if ((object)val != null) {
-				      writer.WriteTag(5, identifier950.LengthDelimited);
+				      writer.WriteTag(5, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
 				if (identifier214 != default(bool))
 				{
-					writer.WriteTag(6, identifier950.Varint);
+					writer.WriteTag(6, WireType.Varint);
 					writer.WriteBool(identifier214);
 				}
 			}
 			
-			public void Deserialize(identifier961 reader)
+			public void Deserialize(Reader reader)
 			{
 				int fieldNumber;
-				identifier950 wireType;
+				WireType wireType;
 				while (reader.ReadHeader(out fieldNumber, out wireType))
 				{
 					switch (fieldNumber)
 					{
 						case 1:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 								identifier209 = reader.ReadString();
 							else
-								throw new identifier938.identifier939(1, "RoomId");
+								throw new InvalidPacketException(1, "RoomId");
 							break;
 						case 2:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 								identifier210 = reader.ReadString();
 							else
-								throw new identifier938.identifier939(2, "RoomType");
+								throw new InvalidPacketException(2, "RoomType");
 							break;
 						case 3:
-                            if (wireType == identifier950.Varint)
+                            if (wireType == WireType.Varint)
 								identifier211 = reader.ReadBool();
 							else
-								throw new identifier938.identifier939(3, "Visible");
+								throw new InvalidPacketException(3, "Visible");
 							break;
 						case 4:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier212 == null)
 									identifier212 = new List<identifier136.identifier152>();
 								identifier212.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
 							}
 							else
-								throw new identifier938.identifier939(4, "RoomData");
+								throw new InvalidPacketException(4, "RoomData");
 							break;
 						case 5:
-                            if (wireType == identifier950.LengthDelimited)
+                            if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier213 == null)
 									identifier213 = new List<identifier136.identifier152>();
 								identifier213.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
 							}
 							else
-								throw new identifier938.identifier939(5, "JoinData");
+								throw new InvalidPacketException(5, "JoinData");
 							break;
 						case 6:
-                            if (wireType == identifier950.Varint)
+                            if (wireType == WireType.Varint)
 								identifier214 = reader.ReadBool();
 							else
-								throw new identifier938.identifier939(6, "IsDevRoom");
+								throw new InvalidPacketException(6, "IsDevRoom");
 							break;
 						default:
 							reader.Skip(fieldNumber, wireType);
@@ -650,25 +648,25 @@ namespace PlayerIOClient.Internal
 				
 				int size = 0;
 				if (identifier209 != null)
-					size += identifier946.GetTagSize(1) + identifier946.GetStringSize(identifier209);
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier209);
 				if (identifier210 != null)
-					size += identifier946.GetTagSize(2) + identifier946.GetStringSize(identifier210);
+					size += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(identifier210);
 				if (identifier211 != default(bool))
-					size += identifier946.GetTagSize(3) + identifier946.GetBoolSize(identifier211);
+					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier211);
 				if (identifier212 != null && identifier212.Count > 0)
 				  foreach (identifier136.identifier152 val in identifier212)
 				  {
 				    if ((object)val != null)
-						size += identifier946.GetTagSize(4) + identifier946.GetMessageSize(val, sizeCacheId);
+						size += MessageSize.GetTagSize(4) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
 				if (identifier213 != null && identifier213.Count > 0)
 				  foreach (identifier136.identifier152 val in identifier213)
 				  {
 				    if ((object)val != null)
-						size += identifier946.GetTagSize(5) + identifier946.GetMessageSize(val, sizeCacheId);
+						size += MessageSize.GetTagSize(5) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
 				if (identifier214 != default(bool))
-					size += identifier946.GetTagSize(6) + identifier946.GetBoolSize(identifier214);
+					size += MessageSize.GetTagSize(6) + MessageSize.GetBoolSize(identifier214);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -676,7 +674,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public partial class JoinResult : identifier937
+		public partial class JoinResult : IMessage
 		{
 			private string @__roomId;
 			public string identifier216 { get { return @__roomId; } set { @__roomId = value; } }
@@ -688,23 +686,23 @@ namespace PlayerIOClient.Internal
 			
 			public List<identifier136.identifier204> identifier218 { get { return @__managerEndpoints; } set { @__managerEndpoints = value; } }
 			
-			public void Serialize(identifier960 writer, object sizeCacheId)
+			public void Serialize(Writer writer, object sizeCacheId)
 			{
 				if (identifier216 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier216);
 				}
 				if (identifier217 != null)
 				{
-					writer.WriteTag(2, identifier950.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier217);
 				}
 				if (identifier218 != null && identifier218.Count > 0)
 				  foreach (identifier136.identifier204 val in identifier218)
 				  {
 				    if ((object)val != null) {
-				      writer.WriteTag(3, identifier950.LengthDelimited);
+				      writer.WriteTag(3, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }

@@ -6,38 +6,38 @@ namespace PlayerIOClient.Internal
 {
     public abstract partial class identifier136
     {
-        public partial class identifier297 : PlayerIOClient.Internal.MPB.identifier937
+        public partial class identifier297 : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
                                     this.identifier298 = (identifier136.LoadLockType)reader.ReadInt32();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "LockType");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "LockType");
                                 break;
                             }
                         case 2:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
                                     if (this.identifier299 == null) this.identifier299 = new System.Collections.Generic.List<identifier136.identifier301>();
                                     this.identifier299.Add(reader.ReadMessage<identifier136.identifier301>(new identifier136.identifier301()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Changesets");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Changesets");
                                 break;
                             }
                         case 3:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
                                     this.identifier300 = reader.ReadBool();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "CreateIfMissing");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "CreateIfMissing");
                                 break;
                             }
                         default:
@@ -50,15 +50,15 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier298 != identifier136.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetInt32Size((int)this.identifier298);
+                if (this.identifier298 != identifier136.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size((int)this.identifier298);
                 if (this.identifier299 != null && this.identifier299.Count > 0)
                 {
                     foreach(identifier136.identifier301 m in this.identifier299)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier300 != false) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetBoolSize(this.identifier300);
+                if (this.identifier300 != false) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.identifier300);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -66,7 +66,7 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier301 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier301 : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
             public string identifier302
@@ -132,17 +132,17 @@ namespace PlayerIOClient.Internal
             {
                 if (this.identifier302 != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier302);
                 }
                 if (this.identifier303 != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier303);
                 }
                 if (this.identifier304 != null)
                 {
-                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier304);
                 }
                 if (this.identifier305 != null && this.identifier305.Count > 0)
@@ -151,61 +151,61 @@ namespace PlayerIOClient.Internal
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
                 }
                 if (this.identifier306 != false)
                 {
-                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier950.Varint);
+                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.Varint);
                     writer.WriteBool(this.identifier306);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                     this.identifier302 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Table");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                     this.identifier303 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Key");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Key");
                                 break;
                             }
                         case 3:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                     this.identifier304 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "OnlyIfVersion");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "OnlyIfVersion");
                                 break;
                             }
                         case 4:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
                                     if (this.identifier305 == null) this.identifier305 = new System.Collections.Generic.List<identifier136.ObjectProperty>();
                                     this.identifier305.Add(reader.ReadMessage<identifier136.ObjectProperty>(new identifier136.ObjectProperty()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "Changes");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "Changes");
                                 break;
                             }
                         case 5:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
                                     this.identifier306 = reader.ReadBool();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(5, "FullOverwrite");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "FullOverwrite");
                                 break;
                             }
                         default:
@@ -218,17 +218,17 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier302 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier302);
-                if (this.identifier303 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier303);
-                if (this.identifier304 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier304);
+                if (this.identifier302 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier302);
+                if (this.identifier303 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier303);
+                if (this.identifier304 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier304);
                 if (this.identifier305 != null && this.identifier305.Count > 0)
                 {
                     foreach(identifier136.ObjectProperty m in this.identifier305)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier306 != false) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier946.GetBoolSize(this.identifier306);
+                if (this.identifier306 != false) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.identifier306);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -236,7 +236,7 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier307 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier307 : PlayerIOClient.Internal.MPB.IMessage
         {
             private System.Collections.Generic.List<string> versions;
             public System.Collections.Generic.List<string> identifier308
@@ -258,7 +258,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteString(m);
                         }
                     }
@@ -267,19 +267,19 @@ namespace PlayerIOClient.Internal
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
                                     if (this.identifier308 == null) this.identifier308 = new System.Collections.Generic.List<string>();
                                     this.identifier308.Add(reader.ReadString());
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Versions");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Versions");
                                 break;
                             }
                         default:
@@ -296,7 +296,7 @@ namespace PlayerIOClient.Internal
                 {
                     foreach(string m in this.identifier308)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(m);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(m);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -338,7 +338,7 @@ namespace PlayerIOClient.Internal
             }
             public abstract T Convert(identifier136.identifier307 output);
         }
-        public class identifier311 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier311 : PlayerIOClient.Internal.MPB.IMessage
         {
             private System.Collections.Generic.List<identifier136.ObjectID> objectIds;
             public System.Collections.Generic.List<identifier136.ObjectID> identifier312
@@ -360,7 +360,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
@@ -369,19 +369,19 @@ namespace PlayerIOClient.Internal
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
                                     if (this.identifier312 == null) this.identifier312 = new System.Collections.Generic.List<identifier136.ObjectID>();
                                     this.identifier312.Add(reader.ReadMessage<identifier136.ObjectID>(new identifier136.ObjectID()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "ObjectIds");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "ObjectIds");
                                 break;
                             }
                         default:
@@ -398,7 +398,7 @@ namespace PlayerIOClient.Internal
                 {
                     foreach(identifier136.ObjectID m in this.identifier312)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -408,7 +408,7 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier313 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier313 : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -416,7 +416,7 @@ namespace PlayerIOClient.Internal
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     reader.Skip(__tag, __fieldtype);
@@ -461,7 +461,7 @@ namespace PlayerIOClient.Internal
                 if (this.onSuccess != null) this.onSuccess();
             }
         }
-        public class identifier315 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier315 : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
             public string identifier316
@@ -515,12 +515,12 @@ namespace PlayerIOClient.Internal
             {
                 if (this.identifier316 != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier316);
                 }
                 if (this.identifier317 != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier317);
                 }
                 if (this.identifier318 != null && this.identifier318.Count > 0)
@@ -529,54 +529,54 @@ namespace PlayerIOClient.Internal
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
                 }
                 if (this.identifier319 != 0)
                 {
-                    writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.Varint);
+                    writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.Varint);
                     writer.WriteInt32(this.identifier319);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                     this.identifier316 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Table");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                     this.identifier317 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Index");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Index");
                                 break;
                             }
                         case 3:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
                                     if (this.identifier318 == null) this.identifier318 = new System.Collections.Generic.List<identifier136.ValueObject>();
                                     this.identifier318.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "IndexValue");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "IndexValue");
                                 break;
                             }
                         case 4:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
                                     this.identifier319 = reader.ReadInt32();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "Limit");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "Limit");
                                 break;
                             }
                         default:
@@ -589,16 +589,16 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier316 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier316);
-                if (this.identifier317 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier317);
+                if (this.identifier316 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier316);
+                if (this.identifier317 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier317);
                 if (this.identifier318 != null && this.identifier318.Count > 0)
                 {
                     foreach(identifier136.ValueObject m in this.identifier318)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier319 != 0) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier946.GetInt32Size(this.identifier319);
+                if (this.identifier319 != 0) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.identifier319);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -606,7 +606,7 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier320 : PlayerIOClient.Internal.MPB.identifier937
+        public class identifier320 : PlayerIOClient.Internal.MPB.IMessage
         {
             private System.Collections.Generic.List<identifier136.DatabaseObject> objects;
             public System.Collections.Generic.List<identifier136.DatabaseObject> identifier321
@@ -628,7 +628,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
@@ -637,19 +637,19 @@ namespace PlayerIOClient.Internal
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
                                     if (this.identifier321 == null) this.identifier321 = new System.Collections.Generic.List<identifier136.DatabaseObject>();
                                     this.identifier321.Add(reader.ReadMessage<identifier136.DatabaseObject>(new identifier136.DatabaseObject()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Objects");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Objects");
                                 break;
                             }
                         default:
@@ -666,7 +666,7 @@ namespace PlayerIOClient.Internal
                 {
                     foreach(identifier136.DatabaseObject m in this.identifier321)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -709,7 +709,7 @@ namespace PlayerIOClient.Internal
             }
             public abstract T Convert(identifier136.identifier320 output);
         }
-        public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.identifier937
+        public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
             public string identifier324
@@ -775,12 +775,12 @@ namespace PlayerIOClient.Internal
             {
                 if (this.identifier324 != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier324);
                 }
                 if (this.identifier325 != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                     writer.WriteString(this.identifier325);
                 }
                 if (this.identifier326 != null && this.identifier326.Count > 0)
@@ -789,7 +789,7 @@ namespace PlayerIOClient.Internal
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
@@ -800,64 +800,64 @@ namespace PlayerIOClient.Internal
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
                 }
                 if (this.identifier328 != 0)
                 {
-                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier950.Varint);
+                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.Varint);
                     writer.WriteInt32(this.identifier328);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                     this.identifier324 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Table");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                     this.identifier325 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Index");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Index");
                                 break;
                             }
                         case 3:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
                                     if (this.identifier326 == null) this.identifier326 = new System.Collections.Generic.List<identifier136.ValueObject>();
                                     this.identifier326.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "StartIndexValue");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "StartIndexValue");
                                 break;
                             }
                         case 4:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
                                     if (this.identifier327 == null) this.identifier327 = new System.Collections.Generic.List<identifier136.ValueObject>();
                                     this.identifier327.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "StopIndexValue");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "StopIndexValue");
                                 break;
                             }
                         case 5:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
                                     this.identifier328 = reader.ReadInt32();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(5, "Limit");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "Limit");
                                 break;
                             }
                         default:

@@ -45,7 +45,7 @@ namespace PlayerIOServer.WebApi
 			{
 				if (signedIn && call.UserId == null)
 					throw new ApiError(ErrorCode.AccessDenied, "Not signed in");
-				return handler(identifier933.Deserialize<A>(body), call);
+				return handler(MessageSerializer.Deserialize<A>(body), call);
 			};
 		}
 
@@ -141,7 +141,7 @@ namespace PlayerIOServer.WebApi
 				answer.Write(token, 0, token.Length);
 			}
 			answer.WriteByte(ok ? (byte)1 : (byte)0);
-			byte[] payload = identifier933.Serialize(output);
+			byte[] payload = MessageSerializer.Serialize(output);
 			answer.Write(payload, 0, payload.Length);
 
 			context.Response.ContentType = "application/octet-stream";

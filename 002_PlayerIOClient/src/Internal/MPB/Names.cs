@@ -4,18 +4,15 @@ namespace PlayerIOClient.Internal.MPB
 	// (names used unqualified get a using alias in their file instead).
 
 	// The message interface.
-	public interface identifier937 : IMessage { }
 	public interface IBuildable : IMessage { }
 	public interface IExtensible : IMessage { }
 	public interface Message : IMessage { }
 
 	// The wire type, for the files whose reads and writes declare it under another name.
-	public enum identifier950 : uint { Varint = 0, Fixed64 = 1, LengthDelimited = 2, StartGroup = 3, EndGroup = 4, Fixed32 = 5 }
 	public enum SerializationWireType : uint { Varint = 0, Fixed64 = 1, LengthDelimited = 2, StartGroup = 3, EndGroup = 4, Fixed32 = 5 }
 	public enum MPWireType : uint { Varint = 0, Fixed64 = 1, LengthDelimited = 2, StartGroup = 3, EndGroup = 4, Fixed32 = 5 }
 
 	// The size helpers.
-	public abstract class identifier946 : MessageSize { }
 	public abstract class MessageWriter : MessageSize { }
 	public abstract class WireSize : MessageSize { }
 	public abstract class SizeCalculator : MessageSize { }
@@ -26,7 +23,6 @@ namespace PlayerIOClient.Internal.MPB
 	// The exception, under each name a message file throws it by.
 	public class ProtocolErrors
 	{
-		public class identifier939 : InvalidPacketException { public identifier939(int fieldNumber, string fieldName) : base(fieldNumber, fieldName) { } }
 		public class InvalidWireTypeException : InvalidPacketException { public InvalidWireTypeException(int fieldNumber, string fieldName) : base(fieldNumber, fieldName) { } }
 		public class InvalidWireType : InvalidPacketException { public InvalidWireType(int fieldNumber, string fieldName) : base(fieldNumber, fieldName) { } }
 		public class BadProtobuf : InvalidPacketException { public BadProtobuf(int fieldNumber, string fieldName) : base(fieldNumber, fieldName) { } }
@@ -39,7 +35,6 @@ namespace PlayerIOClient.Internal.MPB
 		public class ProtocolBufferException : InvalidPacketException { public ProtocolBufferException(int fieldNumber, string fieldName) : base(fieldNumber, fieldName) { } }
 		public class MissingFieldException : InvalidPacketException { public MissingFieldException(int fieldNumber, string fieldName) : base(fieldNumber, fieldName) { } }
 	}
-	public class identifier938 : ProtocolErrors { }
 	public class MessageExceptions : ProtocolErrors { }
 	public class ProtobufErrors : ProtocolErrors { }
 	public class ProtocolSerializer : ProtocolErrors { }

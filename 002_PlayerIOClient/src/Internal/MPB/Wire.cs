@@ -164,7 +164,7 @@ namespace PlayerIOClient.Internal.MPB
 	/// <summary>
 	/// Turns a whole message into bytes and back (the body of a web-API request or response).
 	/// </summary>
-	public static class identifier933
+	public static class MessageSerializer
 	{
 		public static byte[] Serialize(IMessage message)
 		{

@@ -68,7 +68,7 @@ namespace PlayerIOClient.Internal
 			}
 			private WWW getRequest<A>(int method,MPB.IMessage args){
 				try{
-					byte[] payload=MPB.identifier933.Serialize(args);
+					byte[] payload=MPB.MessageSerializer.Serialize(args);
 					return new WWW(endpointUrl+'/'+method,payload.Length>0?payload:new byte[1],headers);
 				}catch(Exception ex){UnityEngine.Debug.LogError(ex.ToString());throw;}
 			}
@@ -87,7 +87,7 @@ namespace PlayerIOClient.Internal
 						using(MemoryStream response=new MemoryStream(www.bytes)){
 							if(readHeader(response)){
 								if(success!=null){
-									success(MPB.identifier933.Deserialize<O>(response));
+									success(MPB.MessageSerializer.Deserialize<O>(response));
 								}
 							}else{
 								if(error!=null){
@@ -117,7 +117,7 @@ namespace PlayerIOClient.Internal
 				return success;
 			}
 		}
-		public partial class identifier143:MPB.identifier937
+		public partial class identifier143:MPB.IMessage
 		{
 			private string _gameId;
 			private string _connectionId;
@@ -139,43 +139,43 @@ namespace PlayerIOClient.Internal
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
 				if(identifier144!=null){
-					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(1,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier144);
 				}
 				if(identifier145!=null){
-					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(2,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier145);
 				}
 				if(identifier146!=null){
-					writer.WriteTag(3,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(3,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier146);
 				}
 				if(identifier147!=null){
-					writer.WriteTag(4,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(4,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier147);
 				}
 				if(identifier148!=null){
-					writer.WriteTag(5,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(5,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier148);
 				}
 				if(identifier149!=null&&identifier149.Count>0){
 					foreach(string item in identifier149)
 					{
 						if(item!=null){
-							writer.WriteTag(6,MPB.identifier950.LengthDelimited);
+							writer.WriteTag(6,MPB.WireType.LengthDelimited);
 							writer.WriteString(item);
 						}
 					}
 				}
 				if(identifier150!=null){
-					writer.WriteTag(7,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(7,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier150);
 				}
 				if(identifier151!=null&&identifier151.Count>0){
 					foreach(identifier136.identifier152 item in identifier151)
 					{
 						if(item!=null){
-							writer.WriteTag(8,MPB.identifier950.LengthDelimited);
+							writer.WriteTag(8,MPB.WireType.LengthDelimited);
 							writer.WriteMessage(item,sizeCacheId);
 						}
 					}
@@ -183,68 +183,68 @@ namespace PlayerIOClient.Internal
 			}
 			public void Deserialize(MPB.Reader reader){
 				int tag;
-				MPB.identifier950 type;
+				MPB.WireType type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier144 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(1,"GameId");
+							throw new MPB.InvalidPacketException(1,"GameId");
 						}
 						break;
 					case 2:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier145 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(2,"ConnectionId");
+							throw new MPB.InvalidPacketException(2,"ConnectionId");
 						}
 						break;
 					case 3:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier146 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(3,"UserId");
+							throw new MPB.InvalidPacketException(3,"UserId");
 						}
 						break;
 					case 4:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier147 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(4,"Auth");
+							throw new MPB.InvalidPacketException(4,"Auth");
 						}
 						break;
 					case 5:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier148 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(5,"PartnerId");
+							throw new MPB.InvalidPacketException(5,"PartnerId");
 						}
 						break;
 					case 6:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							if(identifier149==null){
 								identifier149=new List<string>();
 							}
 							identifier149.Add(reader.ReadString());
 						}else{
-							throw new MPB.identifier938.identifier939(6,"PlayerInsightSegments");
+							throw new MPB.InvalidPacketException(6,"PlayerInsightSegments");
 						}
 						break;
 					case 7:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier150 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(7,"ClientAPI");
+							throw new MPB.InvalidPacketException(7,"ClientAPI");
 						}
 						break;
 					case 8:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							if(identifier151==null){
 								identifier151=new List<identifier136.identifier152>();
 							}
 							identifier151.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
 						}else{
-							throw new MPB.identifier938.identifier939(8,"ClientInfo");
+							throw new MPB.InvalidPacketException(8,"ClientInfo");
 						}
 						break;
 					default:
@@ -256,37 +256,37 @@ namespace PlayerIOClient.Internal
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
 				if(identifier144!=null){
-					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier144);
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(identifier144);
 				}
 				if(identifier145!=null){
-					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier145);
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(identifier145);
 				}
 				if(identifier146!=null){
-					size+=MPB.identifier946.GetTagSize(3)+MPB.identifier946.GetStringSize(identifier146);
+					size+=MPB.MessageSize.GetTagSize(3)+MPB.MessageSize.GetStringSize(identifier146);
 				}
 				if(identifier147!=null){
-					size+=MPB.identifier946.GetTagSize(4)+MPB.identifier946.GetStringSize(identifier147);
+					size+=MPB.MessageSize.GetTagSize(4)+MPB.MessageSize.GetStringSize(identifier147);
 				}
 				if(identifier148!=null){
-					size+=MPB.identifier946.GetTagSize(5)+MPB.identifier946.GetStringSize(identifier148);
+					size+=MPB.MessageSize.GetTagSize(5)+MPB.MessageSize.GetStringSize(identifier148);
 				}
 				if(identifier149!=null&&identifier149.Count>0){
 					foreach(string item in identifier149)
 					{
 						if(item!=null){
 							size+=
-							MPB.identifier946.GetTagSize(6)+MPB.identifier946.GetStringSize(item);
+							MPB.MessageSize.GetTagSize(6)+MPB.MessageSize.GetStringSize(item);
 						}
 					}
 				}
 				if(identifier150!=null){
-					size+=MPB.identifier946.GetTagSize(7)+MPB.identifier946.GetStringSize(identifier150);
+					size+=MPB.MessageSize.GetTagSize(7)+MPB.MessageSize.GetStringSize(identifier150);
 				}
 				if(identifier151!=null&&identifier151.Count>0){
 					foreach(identifier136.identifier152 item in identifier151)
 					{
 						if(item!=null){
-							size+=MPB.identifier946.GetTagSize(8)+MPB.identifier946.GetMessageSize(item,sizeCacheId);
+							size+=MPB.MessageSize.GetTagSize(8)+MPB.MessageSize.GetMessageSize(item,sizeCacheId);
 						}
 					}
 				}
@@ -295,7 +295,7 @@ namespace PlayerIOClient.Internal
 				return size;
 			}
 		}
-		public class identifier152:MPB.identifier937
+		public class identifier152:MPB.IMessage
 		{
 			private string _key;
 			private string _value;
@@ -305,30 +305,30 @@ namespace PlayerIOClient.Internal
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
 				if(identifier153!=null){
-					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(1,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier153);
 				}
 				if(identifier154!=null){
-					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(2,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier154);
 				}
 			}
 			public void Deserialize(MPB.Reader reader){
 				int tag;
-				MPB.identifier950 type;
+				MPB.WireType type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier153 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(1,"Key");
+							throw new MPB.InvalidPacketException(1,"Key");
 						}
 						break;
 					case 2:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier154 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(2,"Value");
+							throw new MPB.InvalidPacketException(2,"Value");
 						}
 						break;
 					default:
@@ -340,17 +340,17 @@ namespace PlayerIOClient.Internal
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
 				if(identifier153!=null){
-					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier153);
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(identifier153);
 				}
 				if(identifier154!=null){
-					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier154);
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(identifier154);
 				}
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
 			}
 		}
-		public class identifier155:MPB.identifier937
+		public class identifier155:MPB.IMessage
 		{
 			private string _token;
 			private string _userId;
@@ -368,74 +368,74 @@ namespace PlayerIOClient.Internal
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
 				if(identifier156!=null){
-					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(1,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier156);
 				}
 				if(identifier157!=null){
-					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(2,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier157);
 				}
 				if(identifier158){
-					writer.WriteTag(3,MPB.identifier950.Varint);
+					writer.WriteTag(3,MPB.WireType.Varint);
 					writer.WriteBool(identifier158);
 				}
 				if(identifier159!=null){
-					writer.WriteTag(4,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(4,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier159);
 				}
 				if(identifier160!=null){
-					writer.WriteTag(5,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(5,MPB.WireType.LengthDelimited);
 					writer.WriteString(identifier160);
 				}
 				if(identifier161!=null){
-					writer.WriteTag(6,MPB.identifier950.LengthDelimited);
+					writer.WriteTag(6,MPB.WireType.LengthDelimited);
 					writer.WriteMessage(identifier161,sizeCacheId);
 				}
 			}
 			public void Deserialize(MPB.Reader reader){
 				int tag;
-				MPB.identifier950 type;
+				MPB.WireType type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier156 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(1,"Token");
+							throw new MPB.InvalidPacketException(1,"Token");
 						}
 						break;
 					case 2:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier157 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(2,"UserId");
+							throw new MPB.InvalidPacketException(2,"UserId");
 						}
 						break;
 					case 3:
-						if(type==MPB.identifier950.Varint){
+						if(type==MPB.WireType.Varint){
 							identifier158 = reader.ReadBool();
 						}else{
-							throw new MPB.identifier938.identifier939(3,"ShowBranding");
+							throw new MPB.InvalidPacketException(3,"ShowBranding");
 						}
 						break;
 					case 4:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier159 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(4,"GameFSRedirectMap");
+							throw new MPB.InvalidPacketException(4,"GameFSRedirectMap");
 						}
 						break;
 					case 5:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier160 = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(5,"PartnerId");
+							throw new MPB.InvalidPacketException(5,"PartnerId");
 						}
 						break;
 					case 6:
-						if(type==MPB.identifier950.LengthDelimited){
+						if(type==MPB.WireType.LengthDelimited){
 							identifier161 = reader.ReadMessage<identifier136.identifier162>(new identifier136.identifier162());
 						}else{
-							throw new MPB.identifier938.identifier939(6,"PlayerInsightState");
+							throw new MPB.InvalidPacketException(6,"PlayerInsightState");
 						}
 						break;
 					default:
@@ -447,30 +447,30 @@ namespace PlayerIOClient.Internal
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
 				if(identifier156!=null){
-					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier156);
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(identifier156);
 				}
 				if(identifier157!=null){
-					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier157);
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(identifier157);
 				}
 				if(identifier158){
-					size+=MPB.identifier946.GetTagSize(3)+MPB.identifier946.GetBoolSize(identifier158);
+					size+=MPB.MessageSize.GetTagSize(3)+MPB.MessageSize.GetBoolSize(identifier158);
 				}
 				if(identifier159!=null){
-					size+=MPB.identifier946.GetTagSize(4)+MPB.identifier946.GetStringSize(identifier159);
+					size+=MPB.MessageSize.GetTagSize(4)+MPB.MessageSize.GetStringSize(identifier159);
 				}
 				if(identifier160!=null){
-					size+=MPB.identifier946.GetTagSize(5)+MPB.identifier946.GetStringSize(identifier160);
+					size+=MPB.MessageSize.GetTagSize(5)+MPB.MessageSize.GetStringSize(identifier160);
 				}
 				if(identifier161!=null){
 					size+=
-					MPB.identifier946.GetTagSize(6)+MPB.identifier946.GetMessageSize(identifier161,sizeCacheId);
+					MPB.MessageSize.GetTagSize(6)+MPB.MessageSize.GetMessageSize(identifier161,sizeCacheId);
 				}
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
 			}
 		}
-		public partial class identifier162:MPB.identifier937
+		public partial class identifier162:MPB.IMessage
 		{
 			private int _schemaVersion;
 			private List<identifier152> _attributes;

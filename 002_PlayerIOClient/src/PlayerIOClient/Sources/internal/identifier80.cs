@@ -1,30 +1,28 @@
 using System.Collections.Generic;
 using System;
 using PlayerIOClient.Internal.MPB;
-using identifier960 = PlayerIOClient.Internal.MPB.Writer;
-using identifier961 = PlayerIOClient.Internal.MPB.Reader;
 
 namespace PlayerIOClient.Internal
 {
 	public abstract partial class identifier136
 	{
-		public partial class identifier667 : identifier937
+		public partial class identifier667 : IMessage
 		{
 			public void Serialize
 			(
-				identifier960 writer
+				Writer writer
 				, object sizeCacheId
 			)
 			{
 				if (identifier668 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier668);
 				}
 
 				if (identifier669 == true)
 				{
-					writer.WriteTag(2, identifier950.Varint);
+					writer.WriteTag(2, WireType.Varint);
 					writer.WriteBool(identifier669);
 				}
 
@@ -32,110 +30,110 @@ namespace PlayerIOClient.Internal
 				{
 					foreach (var item in identifier670)
 					{
-						writer.WriteTag(3, identifier950.Varint);
+						writer.WriteTag(3, WireType.Varint);
 						writer.WriteInt32(item);
 					}
 				}
 				if (identifier671 != null)
 				{
-					writer.WriteTag(4, identifier950.LengthDelimited);
+					writer.WriteTag(4, WireType.LengthDelimited);
 					writer.WriteString(identifier671);
 				}
 
 				if (identifier672 != null)
 				{
-					writer.WriteTag(5, identifier950.LengthDelimited);
+					writer.WriteTag(5, WireType.LengthDelimited);
 					writer.WriteString(identifier672);
 				}
 
 				if (identifier673 != null)
 				{
-					writer.WriteTag(10, identifier950.LengthDelimited);
+					writer.WriteTag(10, WireType.LengthDelimited);
 					writer.WriteString(identifier673);
 				}
 
 				if (identifier674 != null)
 				{
-					writer.WriteTag(11, identifier950.LengthDelimited);
+					writer.WriteTag(11, WireType.LengthDelimited);
 					writer.WriteString(identifier674);
 				}
 
 				if (identifier675 != null)
 				{
-					writer.WriteTag(12, identifier950.LengthDelimited);
+					writer.WriteTag(12, WireType.LengthDelimited);
 					writer.WriteString(identifier675);
 				}
 
 				if (identifier676 != 0)
 				{
-					writer.WriteTag(13, identifier950.Varint);
+					writer.WriteTag(13, WireType.Varint);
 					writer.WriteUInt32(identifier676);
 				}
 
 				if (identifier677 != 0)
 				{
-					writer.WriteTag(14, identifier950.Varint);
+					writer.WriteTag(14, WireType.Varint);
 					writer.WriteUInt32(identifier677);
 				}
 
 				if (identifier678 != 0)
 				{
-					writer.WriteTag(15, identifier950.Varint);
+					writer.WriteTag(15, WireType.Varint);
 					writer.WriteUInt32(identifier678);
 				}
 
 				if (identifier679 != 0)
 				{
-					writer.WriteTag(16, identifier950.Varint);
+					writer.WriteTag(16, WireType.Varint);
 					writer.WriteUInt32(identifier679);
 				}
 
 				if (identifier680 != 0)
 				{
-					writer.WriteTag(17, identifier950.Varint);
+					writer.WriteTag(17, WireType.Varint);
 					writer.WriteUInt32(identifier680);
 				}
 
 				if (identifier681 != 0)
 				{
-					writer.WriteTag(18, identifier950.Varint);
+					writer.WriteTag(18, WireType.Varint);
 					writer.WriteUInt32(identifier681);
 				}
 			}
 
-			public void Deserialize(identifier961 reader)
+			public void Deserialize(Reader reader)
 			{
 				int tag;
-				identifier950 type;
+				WireType type;
 
 				while (reader.ReadHeader(out tag, out type))
 				{
 					switch(tag)
 					{
 					case 1:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier668 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(1, "ClusterAccessKey");
+							throw new InvalidPacketException(1, "ClusterAccessKey");
 						}
 						break;
 
 					case 2:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier669 = reader.ReadBool();
 						}
 						else
 						{
-							throw new identifier938.identifier939(2, "IsDevelopmentServer");
+							throw new InvalidPacketException(2, "IsDevelopmentServer");
 						}
 						break;
 
 					case 3:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							if (identifier670 == null)
 							{
@@ -145,128 +143,128 @@ namespace PlayerIOClient.Internal
 						}
 						else
 						{
-							throw new identifier938.identifier939(3, "Ports");
+							throw new InvalidPacketException(3, "Ports");
 						}
 						break;
 
 					case 4:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier671 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(4, "MachineName");
+							throw new InvalidPacketException(4, "MachineName");
 						}
 						break;
 
 					case 5:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier672 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(5, "Version");
+							throw new InvalidPacketException(5, "Version");
 						}
 						break;
 
 					case 10:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier673 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(10, "MachineId");
+							throw new InvalidPacketException(10, "MachineId");
 						}
 						break;
 
 					case 11:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier674 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(11, "os");
+							throw new InvalidPacketException(11, "os");
 						}
 						break;
 
 					case 12:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier675 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(12, "cpu");
+							throw new InvalidPacketException(12, "cpu");
 						}
 						break;
 
 					case 13:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier676 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(13, "cpuCores");
+							throw new InvalidPacketException(13, "cpuCores");
 						}
 						break;
 
 					case 14:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier677 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(14, "cpuLogicalCores");
+							throw new InvalidPacketException(14, "cpuLogicalCores");
 						}
 						break;
 
 					case 15:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier678 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(15, "cpuAddressWidth");
+							throw new InvalidPacketException(15, "cpuAddressWidth");
 						}
 						break;
 
 					case 16:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier679 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(16, "cpuMaxClockSpeed");
+							throw new InvalidPacketException(16, "cpuMaxClockSpeed");
 						}
 						break;
 
 					case 17:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier680 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(17, "ramMegabytes");
+							throw new InvalidPacketException(17, "ramMegabytes");
 						}
 						break;
 
 					case 18:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier681 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(18, "ramSpeed");
+							throw new InvalidPacketException(18, "ramSpeed");
 						}
 						break;
 
@@ -288,76 +286,76 @@ namespace PlayerIOClient.Internal
 					int size = 0;
 					if (identifier668 != null)
 					{
-						size += identifier946.GetTagSize(1)
-							+ identifier946.GetStringSize(identifier668);
+						size += MessageSize.GetTagSize(1)
+							+ MessageSize.GetStringSize(identifier668);
 					}
 					if (identifier669 == true)
 					{
-						size += identifier946.GetTagSize(2)
-							+ identifier946.GetBoolSize(identifier669);
+						size += MessageSize.GetTagSize(2)
+							+ MessageSize.GetBoolSize(identifier669);
 					}
 					if (identifier670 != null && identifier670.Count > 0)
 					{
 						foreach (var item in identifier670)
 						{
-							size += identifier946.GetTagSize(3)
-								+ identifier946.GetInt32Size(item);
+							size += MessageSize.GetTagSize(3)
+								+ MessageSize.GetInt32Size(item);
 						}
 					}
 					if (identifier671 != null)
 					{
-						size += identifier946.GetTagSize(4)
-							+ identifier946.GetStringSize(identifier671);
+						size += MessageSize.GetTagSize(4)
+							+ MessageSize.GetStringSize(identifier671);
 					}
 					if (identifier672 != null)
 					{
-						size += identifier946.GetTagSize(5)
-							+ identifier946.GetStringSize(identifier672);
+						size += MessageSize.GetTagSize(5)
+							+ MessageSize.GetStringSize(identifier672);
 					}
 					if (identifier673 != null)
 					{
-						size += identifier946.GetTagSize(10)
-							+ identifier946.GetStringSize(identifier673);
+						size += MessageSize.GetTagSize(10)
+							+ MessageSize.GetStringSize(identifier673);
 					}
 					if (identifier674 != null)
 					{
-						size += identifier946.GetTagSize(11)
-							+ identifier946.GetStringSize(identifier674);
+						size += MessageSize.GetTagSize(11)
+							+ MessageSize.GetStringSize(identifier674);
 					}
 					if (identifier675 != null)
 					{
-						size += identifier946.GetTagSize(12)
-							+ identifier946.GetStringSize(identifier675);
+						size += MessageSize.GetTagSize(12)
+							+ MessageSize.GetStringSize(identifier675);
 					}
 					if (identifier676 != 0)
 					{
-						size += identifier946.GetTagSize(13)
-							+ identifier946.GetUInt32Size(identifier676);
+						size += MessageSize.GetTagSize(13)
+							+ MessageSize.GetUInt32Size(identifier676);
 					}
 					if (identifier677 != 0)
 					{
-						size += identifier946.GetTagSize(14)
-							+ identifier946.GetUInt32Size(identifier677);
+						size += MessageSize.GetTagSize(14)
+							+ MessageSize.GetUInt32Size(identifier677);
 					}
 					if (identifier678 != 0)
 					{
-						size += identifier946.GetTagSize(15)
-							+ identifier946.GetUInt32Size(identifier678);
+						size += MessageSize.GetTagSize(15)
+							+ MessageSize.GetUInt32Size(identifier678);
 					}
 					if (identifier679 != 0)
 					{
-						size += identifier946.GetTagSize(16)
-							+ identifier946.GetUInt32Size(identifier679);
+						size += MessageSize.GetTagSize(16)
+							+ MessageSize.GetUInt32Size(identifier679);
 					}
 					if (identifier680 != 0)
 					{
-						size += identifier946.GetTagSize(17)
-							+ identifier946.GetUInt32Size(identifier680);
+						size += MessageSize.GetTagSize(17)
+							+ MessageSize.GetUInt32Size(identifier680);
 					}
 					if (identifier681 != 0)
 					{
-						size += identifier946.GetTagSize(18)
-							+ identifier946.GetUInt32Size(identifier681);
+						size += MessageSize.GetTagSize(18)
+							+ MessageSize.GetUInt32Size(identifier681);
 					}
 					cachedSizeId = sizeCacheId;
 					cachedSize = size;
@@ -369,7 +367,7 @@ namespace PlayerIOClient.Internal
 			private int cachedSize = 0;
 		}
 
-		public class identifier682 : identifier937
+		public class identifier682 : IMessage
 		{
 			public string identifier683
 			{
@@ -555,49 +553,49 @@ namespace PlayerIOClient.Internal
 
 			public void Serialize
 			(
-				identifier960 writer
+				Writer writer
 				, object sizeCacheId
 			)
 			{
 				if (identifier683 != null)
 				{
-					writer.WriteTag(1, identifier950.LengthDelimited);
+					writer.WriteTag(1, WireType.LengthDelimited);
 					writer.WriteString(identifier683);
 				}
 
 				if (identifier684 != null)
 				{
-					writer.WriteTag(2, identifier950.LengthDelimited);
+					writer.WriteTag(2, WireType.LengthDelimited);
 					writer.WriteString(identifier684);
 				}
 
 				if (identifier685 != 0)
 				{
-					writer.WriteTag(3, identifier950.Varint);
+					writer.WriteTag(3, WireType.Varint);
 					writer.WriteUInt32(identifier685);
 				}
 
 				if (identifier686 != 0)
 				{
-					writer.WriteTag(4, identifier950.Varint);
+					writer.WriteTag(4, WireType.Varint);
 					writer.WriteUInt32(identifier686);
 				}
 
 				if (identifier687 != 0)
 				{
-					writer.WriteTag(5, identifier950.Varint);
+					writer.WriteTag(5, WireType.Varint);
 					writer.WriteUInt32(identifier687);
 				}
 
 				if (identifier688 == true)
 				{
-					writer.WriteTag(6, identifier950.Varint);
+					writer.WriteTag(6, WireType.Varint);
 					writer.WriteBool(identifier688);
 				}
 
 				if (identifier689 != null)
 				{
-					writer.WriteTag(7, identifier950.LengthDelimited);
+					writer.WriteTag(7, WireType.LengthDelimited);
 					writer.WriteBytes(identifier689);
 				}
 
@@ -607,32 +605,32 @@ namespace PlayerIOClient.Internal
 					{
 						if (item != null)
 						{
-							writer.WriteTag(8, identifier950.LengthDelimited);
+							writer.WriteTag(8, WireType.LengthDelimited);
 							writer.WriteMessage(item, sizeCacheId);
 						}
 					}
 				}
 				if (identifier691 != null)
 				{
-					writer.WriteTag(9, identifier950.LengthDelimited);
+					writer.WriteTag(9, WireType.LengthDelimited);
 					writer.WriteString(identifier691);
 				}
 
 				if (identifier692 != null)
 				{
-					writer.WriteTag(10, identifier950.LengthDelimited);
+					writer.WriteTag(10, WireType.LengthDelimited);
 					writer.WriteString(identifier692);
 				}
 
 				if (identifier693 != null)
 				{
-					writer.WriteTag(11, identifier950.LengthDelimited);
+					writer.WriteTag(11, WireType.LengthDelimited);
 					writer.WriteString(identifier693);
 				}
 
 				if (identifier694 != null)
 				{
-					writer.WriteTag(12, identifier950.LengthDelimited);
+					writer.WriteTag(12, WireType.LengthDelimited);
 					writer.WriteString(identifier694);
 				}
 
@@ -642,106 +640,106 @@ namespace PlayerIOClient.Internal
 					{
 						if (item != null)
 						{
-							writer.WriteTag(13, identifier950.LengthDelimited);
+							writer.WriteTag(13, WireType.LengthDelimited);
 							writer.WriteString(item);
 						}
 					}
 				}
 				if (identifier696 != 0)
 				{
-					writer.WriteTag(14, identifier950.Varint);
+					writer.WriteTag(14, WireType.Varint);
 					writer.WriteUInt32(identifier696);
 				}
 			}
 
-			public void Deserialize(identifier961 reader)
+			public void Deserialize(Reader reader)
 			{
 				int tag;
-				identifier950 type;
+				WireType type;
 
 				while (reader.ReadHeader(out tag, out type))
 				{
 					switch(tag)
 					{
 					case 1:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier683 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(1, "InstanceId");
+							throw new InvalidPacketException(1, "InstanceId");
 						}
 						break;
 
 					case 2:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier684 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(2, "JoinedClusterName");
+							throw new InvalidPacketException(2, "JoinedClusterName");
 						}
 						break;
 
 					case 3:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier685 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(3, "MaxPlayersPerRoom");
+							throw new InvalidPacketException(3, "MaxPlayersPerRoom");
 						}
 						break;
 
 					case 4:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier686 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(4, "MaxCPUWatchTime");
+							throw new InvalidPacketException(4, "MaxCPUWatchTime");
 						}
 						break;
 
 					case 5:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier687 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(5, "MaxRoomMB");
+							throw new InvalidPacketException(5, "MaxRoomMB");
 						}
 						break;
 
 					case 6:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier688 = reader.ReadBool();
 						}
 						else
 						{
-							throw new identifier938.identifier939(6, "CodescanGameCode");
+							throw new InvalidPacketException(6, "CodescanGameCode");
 						}
 						break;
 
 					case 7:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier689 = reader.ReadBytes();
 						}
 						else
 						{
-							throw new identifier938.identifier939(7, "EncryptionKey");
+							throw new InvalidPacketException(7, "EncryptionKey");
 						}
 						break;
 
 					case 8:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							if (identifier690 == null)
 							{
@@ -754,56 +752,56 @@ namespace PlayerIOClient.Internal
 						}
 						else
 						{
-							throw new identifier938.identifier939(8, "ValidEndpoints");
+							throw new InvalidPacketException(8, "ValidEndpoints");
 						}
 						break;
 
 					case 9:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier691 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(9, "DevelopmentServerRequiredVersion");
+							throw new InvalidPacketException(9, "DevelopmentServerRequiredVersion");
 						}
 						break;
 
 					case 10:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier692 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(10, "DevelopmentServerLatestVersion");
+							throw new InvalidPacketException(10, "DevelopmentServerLatestVersion");
 						}
 						break;
 
 					case 11:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier693 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(11, "DevelopmentServerDownloadUrl");
+							throw new InvalidPacketException(11, "DevelopmentServerDownloadUrl");
 						}
 						break;
 
 					case 12:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							identifier694 = reader.ReadString();
 						}
 						else
 						{
-							throw new identifier938.identifier939(12, "DevelopmentServerReleaseNotes");
+							throw new InvalidPacketException(12, "DevelopmentServerReleaseNotes");
 						}
 						break;
 
 					case 13:
-						if (type == identifier950.LengthDelimited)
+						if (type == WireType.LengthDelimited)
 						{
 							if (identifier695 == null)
 							{
@@ -813,18 +811,18 @@ namespace PlayerIOClient.Internal
 						}
 						else
 						{
-							throw new identifier938.identifier939(13, "APIEndpoints");
+							throw new InvalidPacketException(13, "APIEndpoints");
 						}
 						break;
 
 					case 14:
-						if (type == identifier950.Varint)
+						if (type == WireType.Varint)
 						{
 							identifier696 = reader.ReadUInt32();
 						}
 						else
 						{
-							throw new identifier938.identifier939(14, "MaxRoomCloseAPIRequests");
+							throw new InvalidPacketException(14, "MaxRoomCloseAPIRequests");
 						}
 						break;
 
@@ -846,38 +844,38 @@ namespace PlayerIOClient.Internal
 					int size = 0;
 					if (identifier683 != null)
 					{
-						size += identifier946.GetTagSize(1)
-							+ identifier946.GetStringSize(identifier683);
+						size += MessageSize.GetTagSize(1)
+							+ MessageSize.GetStringSize(identifier683);
 					}
 					if (identifier684 != null)
 					{
-						size += identifier946.GetTagSize(2)
-							+ identifier946.GetStringSize(identifier684);
+						size += MessageSize.GetTagSize(2)
+							+ MessageSize.GetStringSize(identifier684);
 					}
 					if (identifier685 != 0)
 					{
-						size += identifier946.GetTagSize(3)
-							+ identifier946.GetUInt32Size(identifier685);
+						size += MessageSize.GetTagSize(3)
+							+ MessageSize.GetUInt32Size(identifier685);
 					}
 					if (identifier686 != 0)
 					{
-						size += identifier946.GetTagSize(4)
-							+ identifier946.GetUInt32Size(identifier686);
+						size += MessageSize.GetTagSize(4)
+							+ MessageSize.GetUInt32Size(identifier686);
 					}
 					if (identifier687 != 0)
 					{
-						size += identifier946.GetTagSize(5)
-							+ identifier946.GetUInt32Size(identifier687);
+						size += MessageSize.GetTagSize(5)
+							+ MessageSize.GetUInt32Size(identifier687);
 					}
 					if (identifier688 == true)
 					{
-						size += identifier946.GetTagSize(6)
-							+ identifier946.GetBoolSize(identifier688);
+						size += MessageSize.GetTagSize(6)
+							+ MessageSize.GetBoolSize(identifier688);
 					}
 					if (identifier689 != null)
 					{
-						size += identifier946.GetTagSize(7)
-							+ identifier946.GetBytesSize(identifier689);
+						size += MessageSize.GetTagSize(7)
+							+ MessageSize.GetBytesSize(identifier689);
 					}
 					if (identifier690 != null && identifier690.Count > 0)
 					{
@@ -885,30 +883,30 @@ namespace PlayerIOClient.Internal
 						{
 							if (item != null)
 							{
-								size += identifier946.GetTagSize(8)
-									+ identifier946.GetMessageSize(item, sizeCacheId);
+								size += MessageSize.GetTagSize(8)
+									+ MessageSize.GetMessageSize(item, sizeCacheId);
 							}
 						}
 					}
 					if (identifier691 != null)
 					{
-						size += identifier946.GetTagSize(9)
-							+ identifier946.GetStringSize(identifier691);
+						size += MessageSize.GetTagSize(9)
+							+ MessageSize.GetStringSize(identifier691);
 					}
 					if (identifier692 != null)
 					{
-						size += identifier946.GetTagSize(10)
-							+ identifier946.GetStringSize(identifier692);
+						size += MessageSize.GetTagSize(10)
+							+ MessageSize.GetStringSize(identifier692);
 					}
 					if (identifier693 != null)
 					{
-						size += identifier946.GetTagSize(11)
-							+ identifier946.GetStringSize(identifier693);
+						size += MessageSize.GetTagSize(11)
+							+ MessageSize.GetStringSize(identifier693);
 					}
 					if (identifier694 != null)
 					{
-						size += identifier946.GetTagSize(12)
-							+ identifier946.GetStringSize(identifier694);
+						size += MessageSize.GetTagSize(12)
+							+ MessageSize.GetStringSize(identifier694);
 					}
 					if (identifier695 != null && identifier695.Count > 0)
 					{
@@ -916,15 +914,15 @@ namespace PlayerIOClient.Internal
 						{
 							if (item != null)
 							{
-								size += identifier946.GetTagSize(13)
-									+ identifier946.GetStringSize(item);
+								size += MessageSize.GetTagSize(13)
+									+ MessageSize.GetStringSize(item);
 							}
 						}
 					}
 					if (identifier696 != 0)
 					{
-						size += identifier946.GetTagSize(14)
-							+ identifier946.GetUInt32Size(identifier696);
+						size += MessageSize.GetTagSize(14)
+							+ MessageSize.GetUInt32Size(identifier696);
 					}
 					cachedSizeId = sizeCacheId;
 					cachedSize = size;
@@ -1036,7 +1034,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 
-		public partial class identifier698 : identifier937
+		public partial class identifier698 : IMessage
 		{
 			public string identifier699
 			{

@@ -8,7 +8,7 @@ using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal
 {
 	using Message = MPB.IMessage;
-	using ParameterSerializer = MPB.identifier933;
+	using ParameterSerializer = MPB.MessageSerializer;
 	using FieldConvert = identifier864;
 	using PlayerIOErrorMessage = identifier136.ConnectError;
 	using PlayerIORegistrationErrorMessage = identifier136.RegistrationErrorOutput;

@@ -6,13 +6,13 @@ using PlayerIOClient.Internal;
 
 namespace PlayerIOClient.Internal {
 	public abstract partial class @identifier136 {
-		public partial class @identifier385:PlayerIOClient.Internal.MPB.@identifier937 {
+		public partial class @identifier385:PlayerIOClient.Internal.MPB.IMessage {
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"VaultContents");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
 						identifier386=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
@@ -21,7 +21,7 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier386!=null) size+=identifier946.GetTagSize(1)+identifier946.GetMessageSize(identifier386,sizeCacheId);
+				if(identifier386!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(identifier386,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -52,7 +52,7 @@ namespace PlayerIOClient.Internal {
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public class @identifier388:PlayerIOClient.Internal.MPB.@identifier937 {
+		public class @identifier388:PlayerIOClient.Internal.MPB.IMessage {
 			private System.Collections.Generic.List<identifier136.identifier391>@items;
 			private bool @storeItems;
 			public System.Collections.Generic.List<identifier136.identifier391>@identifier389{
@@ -67,26 +67,26 @@ namespace PlayerIOClient.Internal {
 				if(identifier389!=null&&identifier389.Count>0)
 				foreach(identifier136.identifier391 msg in identifier389){
 					if(msg!=null){
-						writer.WriteTag(1,identifier950.LengthDelimited);
+						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 				if(identifier390){
-					writer.WriteTag(2,identifier950.Varint);
+					writer.WriteTag(2,WireType.Varint);
 					writer.WriteBool(identifier390);
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"Items");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Items");
 						if(identifier389==null) identifier389=new System.Collections.Generic.List<identifier136.identifier391>();
 						identifier389.Add(reader.ReadMessage<identifier136.identifier391>(new identifier136.identifier391()));
 						break;
 					case 2:
-						if(wireType!=identifier950.Varint)throw new identifier938.identifier939(2,"StoreItems");
+						if(wireType!=WireType.Varint)throw new InvalidPacketException(2,"StoreItems");
 						identifier390=reader.ReadBool();
 						break;
 					default:reader.Skip(tag,wireType);break;
@@ -97,8 +97,8 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier389!=null&&identifier389.Count>0)
 				foreach(identifier136.identifier391 msg in identifier389)
-					if(msg!=null) size+=identifier946.GetTagSize(1)+identifier946.GetMessageSize(msg,sizeCacheId);
-				if(identifier390) size+=identifier946.GetTagSize(2)+identifier946.GetBoolSize(identifier390);
+					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
+				if(identifier390) size+=MessageSize.GetTagSize(2)+MessageSize.GetBoolSize(identifier390);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -106,7 +106,7 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public class @identifier391:PlayerIOClient.Internal.MPB.@identifier937 {
+		public class @identifier391:PlayerIOClient.Internal.MPB.IMessage {
 			private string @itemKey;
 			private System.Collections.Generic.List<identifier136.ObjectProperty>@payload;
 			public string @identifier392{
@@ -119,27 +119,27 @@ namespace PlayerIOClient.Internal {
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier392!=null){
-					writer.WriteTag(1,identifier950.LengthDelimited);
+					writer.WriteTag(1,WireType.LengthDelimited);
 					writer.WriteString(identifier392);
 				}
 				if(identifier393!=null&&identifier393.Count>0)
 				foreach(identifier136.ObjectProperty msg in identifier393){
 					if(msg!=null){
-						writer.WriteTag(2,identifier950.LengthDelimited);
+						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"ItemKey");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"ItemKey");
 						identifier392=reader.ReadString();
 						break;
 					case 2:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(2,"Payload");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"Payload");
 						if(identifier393==null) identifier393=new System.Collections.Generic.List<identifier136.ObjectProperty>();
 						identifier393.Add(reader.ReadMessage<identifier136.ObjectProperty>(new identifier136.ObjectProperty()));
 						break;
@@ -149,10 +149,10 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier392!=null) size+=identifier946.GetTagSize(1)+identifier946.GetStringSize(identifier392);
+				if(identifier392!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier392);
 				if(identifier393!=null&&identifier393.Count>0)
 				foreach(identifier136.ObjectProperty msg in identifier393)
-					if(msg!=null) size+=identifier946.GetTagSize(2)+identifier946.GetMessageSize(msg,sizeCacheId);
+					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -160,7 +160,7 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public class @identifier394:PlayerIOClient.Internal.MPB.@identifier937 {
+		public class @identifier394:PlayerIOClient.Internal.MPB.IMessage {
 			private identifier136.VaultContents@vaultContents;
 			public identifier136.VaultContents@identifier395{
 				get{return @vaultContents;}
@@ -168,16 +168,16 @@ namespace PlayerIOClient.Internal {
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier395!=null){
-					writer.WriteTag(1,identifier950.LengthDelimited);
+					writer.WriteTag(1,WireType.LengthDelimited);
 					writer.WriteMessage(identifier395,sizeCacheId);
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"VaultContents");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
 						identifier395=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
@@ -186,7 +186,7 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier395!=null) size+=identifier946.GetTagSize(1)+identifier946.GetMessageSize(identifier395,sizeCacheId);
+				if(identifier395!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(identifier395,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -217,7 +217,7 @@ namespace PlayerIOClient.Internal {
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public class @identifier397:PlayerIOClient.Internal.MPB.@identifier937 {
+		public class @identifier397:PlayerIOClient.Internal.MPB.IMessage {
 			private System.Collections.Generic.List<identifier136.identifier391>@items;
 			public System.Collections.Generic.List<identifier136.identifier391>@identifier398{
 				get{return @items;}
@@ -227,17 +227,17 @@ namespace PlayerIOClient.Internal {
 				if(identifier398!=null&&identifier398.Count>0)
 				foreach(identifier136.identifier391 msg in identifier398){
 					if(msg!=null){
-						writer.WriteTag(1,identifier950.LengthDelimited);
+						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"Items");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Items");
 						if(identifier398==null) identifier398=new System.Collections.Generic.List<identifier136.identifier391>();
 						identifier398.Add(reader.ReadMessage<identifier136.identifier391>(new identifier136.identifier391()));
 						break;
@@ -249,7 +249,7 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier398!=null&&identifier398.Count>0)
 				foreach(identifier136.identifier391 msg in identifier398)
-					if(msg!=null) size+=identifier946.GetTagSize(1)+identifier946.GetMessageSize(msg,sizeCacheId);
+					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -257,7 +257,7 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public class @identifier399:PlayerIOClient.Internal.MPB.@identifier937 {
+		public class @identifier399:PlayerIOClient.Internal.MPB.IMessage {
 			private identifier136.VaultContents@vaultContents;
 			public identifier136.VaultContents@identifier400{
 				get{return @vaultContents;}
@@ -265,16 +265,16 @@ namespace PlayerIOClient.Internal {
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier400!=null){
-					writer.WriteTag(1,identifier950.LengthDelimited);
+					writer.WriteTag(1,WireType.LengthDelimited);
 					writer.WriteMessage(identifier400,sizeCacheId);
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"VaultContents");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
 						identifier400=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
@@ -283,7 +283,7 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier400!=null) size+=identifier946.GetTagSize(1)+identifier946.GetMessageSize(identifier400,sizeCacheId);
+				if(identifier400!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(identifier400,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -313,7 +313,7 @@ namespace PlayerIOClient.Internal {
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public class @identifier402:PlayerIOClient.Internal.MPB.@identifier937 {
+		public class @identifier402:PlayerIOClient.Internal.MPB.IMessage {
 			private string@provider;
 			private System.Collections.Generic.List<identifier136.identifier152>@purchaseArguments;
 			private System.Collections.Generic.List<identifier136.identifier391>@items;
@@ -331,39 +331,39 @@ namespace PlayerIOClient.Internal {
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier403!=null){
-					writer.WriteTag(1,identifier950.LengthDelimited);
+					writer.WriteTag(1,WireType.LengthDelimited);
 					writer.WriteString(identifier403);
 				}
 				if(identifier404!=null&&identifier404.Count>0)
 				foreach(identifier136.identifier152 msg in identifier404){
 					if(msg!=null){
-						writer.WriteTag(2,identifier950.LengthDelimited);
+						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 				if(identifier405!=null&&identifier405.Count>0)
 				foreach(identifier136.identifier391 msg in identifier405){
 					if(msg!=null){
-						writer.WriteTag(3,identifier950.LengthDelimited);
+						writer.WriteTag(3,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"Provider");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Provider");
 						identifier403=reader.ReadString();
 						break;
 					case 2:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(2,"PurchaseArguments");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"PurchaseArguments");
 						if(identifier404==null) identifier404=new System.Collections.Generic.List<identifier136.identifier152>();
 						identifier404.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
 						break;
 					case 3:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(3,"Items");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(3,"Items");
 						if(identifier405==null) identifier405=new System.Collections.Generic.List<identifier136.identifier391>();
 						identifier405.Add(reader.ReadMessage<identifier136.identifier391>(new identifier136.identifier391()));
 						break;
@@ -373,13 +373,13 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier403!=null) size+=identifier946.GetTagSize(1)+identifier946.GetStringSize(identifier403);
+				if(identifier403!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier403);
 				if(identifier404!=null&&identifier404.Count>0)
 				foreach(identifier136.identifier152 msg in identifier404)
-					if(msg!=null) size+=identifier946.GetTagSize(2)+identifier946.GetMessageSize(msg,sizeCacheId);
+					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				if(identifier405!=null&&identifier405.Count>0)
 				foreach(identifier136.identifier391 msg in identifier405)
-					if(msg!=null) size+=identifier946.GetTagSize(3)+identifier946.GetMessageSize(msg,sizeCacheId);
+					if(msg!=null) size+=MessageSize.GetTagSize(3)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -387,7 +387,7 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public class @identifier406:PlayerIOClient.Internal.MPB.@identifier937 {
+		public class @identifier406:PlayerIOClient.Internal.MPB.IMessage {
 			private System.Collections.Generic.List<identifier136.identifier152>@providerArguments;
 			public System.Collections.Generic.List<identifier136.identifier152>@identifier407{
 				get{return @providerArguments;}
@@ -397,17 +397,17 @@ namespace PlayerIOClient.Internal {
 				if(identifier407!=null&&identifier407.Count>0)
 				foreach(identifier136.identifier152 msg in identifier407){
 					if(msg!=null){
-						writer.WriteTag(1,identifier950.LengthDelimited);
+						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"ProviderArguments");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"ProviderArguments");
 						if(identifier407==null) identifier407=new System.Collections.Generic.List<identifier136.identifier152>();
 						identifier407.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
 						break;
@@ -419,7 +419,7 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier407!=null&&identifier407.Count>0)
 				foreach(identifier136.identifier152 msg in identifier407)
-					if(msg!=null) size+=identifier946.GetTagSize(1)+identifier946.GetMessageSize(msg,sizeCacheId);
+					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -451,7 +451,7 @@ namespace PlayerIOClient.Internal {
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public partial class @identifier409:PlayerIOClient.Internal.MPB.@identifier937 {
+		public partial class @identifier409:PlayerIOClient.Internal.MPB.IMessage {
 			private string@provider;
 			private System.Collections.Generic.List<identifier136.identifier152>@providerArguments;
 			public string@identifier410{
@@ -464,27 +464,27 @@ namespace PlayerIOClient.Internal {
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier410!=null){
-					writer.WriteTag(1,identifier950.LengthDelimited);
+					writer.WriteTag(1,WireType.LengthDelimited);
 					writer.WriteString(identifier410);
 				}
 				if(identifier411!=null&&identifier411.Count>0)
 				foreach(identifier136.identifier152 msg in identifier411){
 					if(msg!=null){
-						writer.WriteTag(2,identifier950.LengthDelimited);
+						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
-				PlayerIOClient.Internal.MPB.@identifier950 wireType;
+				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(1,"Provider");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Provider");
 						identifier410=reader.ReadString();
 						break;
 					case 2:
-						if(wireType!=identifier950.LengthDelimited)throw new identifier938.identifier939(2,"ProviderArguments");
+						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"ProviderArguments");
 						if(identifier411==null) identifier411=new System.Collections.Generic.List<identifier136.identifier152>();
 						identifier411.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
 						break;
@@ -494,10 +494,10 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier410!=null) size+=identifier946.GetTagSize(1)+identifier946.GetStringSize(identifier410);
+				if(identifier410!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier410);
 				if(identifier411!=null&&identifier411.Count>0)
 				foreach(identifier136.identifier152 msg in identifier411)
-					if(msg!=null) size+=identifier946.GetTagSize(2)+identifier946.GetMessageSize(msg,sizeCacheId);
+					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -505,7 +505,7 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public partial class @CommerceGetProvidersOutput:PlayerIOClient.Internal.MPB.@identifier937 {
+		public partial class @CommerceGetProvidersOutput:PlayerIOClient.Internal.MPB.IMessage {
 			private System.Collections.Generic.List<identifier136.identifier152>@keyValues;
 			private identifier136.VaultContents@vaultContents;
 			public System.Collections.Generic.List<identifier136.identifier152>@identifier413{
