@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace PlayerIOClient.Internal
 {
-	using Messages = identifier136;
-	public abstract partial class identifier136
+	using Messages = PlayerIOChannel;
+	public abstract partial class PlayerIOChannel
 	{
 		#region classes
 
@@ -32,12 +32,12 @@ namespace PlayerIOClient.Internal
 			uint _creator;
 
 			/// <summary>Properties of the object.</summary>
-			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.ObjectProperty> Properties
+			public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty> Properties
 			{
 				get { return _properties; }
 				set { _properties = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.ObjectProperty> _properties;
+			System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty> _properties;
 
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
@@ -97,9 +97,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (Properties == null)
-									Properties = new List<PlayerIOClient.Internal.identifier136.ObjectProperty>();
+									Properties = new List<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty>();
 
-								Properties.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.ObjectProperty>(new PlayerIOClient.Internal.identifier136.ObjectProperty()));
+								Properties.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty>(new PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "Properties");
 							break;
@@ -163,12 +163,12 @@ namespace PlayerIOClient.Internal
 		public class GetObjectsOutput : PlayerIOClient.Internal.MPB.IMessage
 		{
 
-			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.DatabaseObject> Objects
+			public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject> Objects
 			{
 				get { return _objects; }
 				set { _objects = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.DatabaseObject> _objects;
+			System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject> _objects;
 
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
@@ -199,9 +199,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (Objects == null)
-									Objects = new List<PlayerIOClient.Internal.identifier136.DatabaseObject>();
+									Objects = new List<PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject>();
 
-								Objects.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.DatabaseObject>(new PlayerIOClient.Internal.identifier136.DatabaseObject()));
+								Objects.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject>(new PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Objects");
 							break;
@@ -249,12 +249,12 @@ namespace PlayerIOClient.Internal
 			}
 			int _index;
 
-			public PlayerIOClient.Internal.identifier136.ValueObject Value
+			public PlayerIOClient.Internal.PlayerIOChannel.ValueObject Value
 			{
 				get { return _value; }
 				set { _value = value; }
 			}
-			PlayerIOClient.Internal.identifier136.ValueObject _value;
+			PlayerIOClient.Internal.PlayerIOChannel.ValueObject _value;
 
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
@@ -289,7 +289,7 @@ namespace PlayerIOClient.Internal
 						// Value
 						case 2:
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-								Value = reader.ReadMessage<PlayerIOClient.Internal.identifier136.ValueObject>(new PlayerIOClient.Internal.identifier136.ValueObject());
+								Value = reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.ValueObject>(new PlayerIOClient.Internal.PlayerIOChannel.ValueObject());
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Value");
 							break;
 
@@ -340,7 +340,7 @@ namespace PlayerIOClient.Internal
 						// ValueType
 						case 1:
 							if (type == PlayerIOClient.Internal.MPB.WireType.Varint)
-								ValueType = (PlayerIOClient.Internal.identifier136.ValueType)reader.ReadInt32();
+								ValueType = (PlayerIOClient.Internal.PlayerIOChannel.ValueType)reader.ReadInt32();
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "ValueType");
 							break;
 
@@ -412,9 +412,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (ArrayProperties == null)
-									ArrayProperties = new List<PlayerIOClient.Internal.identifier136.PropertyBagItem>();
+									ArrayProperties = new List<PlayerIOClient.Internal.PlayerIOChannel.PropertyBagItem>();
 
-								ArrayProperties.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.PropertyBagItem>(new PlayerIOClient.Internal.identifier136.PropertyBagItem()));
+								ArrayProperties.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.PropertyBagItem>(new PlayerIOClient.Internal.PlayerIOChannel.PropertyBagItem()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(11, "ArrayProperties");
 							break;
@@ -424,9 +424,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (ObjectProperties == null)
-									ObjectProperties = new List<PlayerIOClient.Internal.identifier136.ObjectProperty>();
+									ObjectProperties = new List<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty>();
 
-								ObjectProperties.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.ObjectProperty>(new PlayerIOClient.Internal.identifier136.ObjectProperty()));
+								ObjectProperties.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty>(new PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(12, "ObjectProperties");
 							break;
@@ -445,7 +445,7 @@ namespace PlayerIOClient.Internal
 
 				int size = 0;
 
-				if (ValueType != PlayerIOClient.Internal.identifier136.ValueType.String)
+				if (ValueType != PlayerIOClient.Internal.PlayerIOChannel.ValueType.String)
 				{
 					size += PlayerIOClient.Internal.MPB.MessageWriter.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageWriter.GetInt32Size((int)ValueType);
 				}
@@ -528,12 +528,12 @@ namespace PlayerIOClient.Internal
 
 		public class GetObjectsInput : PlayerIOClient.Internal.MPB.IMessage
 		{
-			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.ObjectID> ObjectIds
+			public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.ObjectID> ObjectIds
 			{
 				get { return _objectIds; }
 				set { _objectIds = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.ObjectID> _objectIds;
+			System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.ObjectID> _objectIds;
 
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
@@ -564,9 +564,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (ObjectIds == null)
-									ObjectIds = new List<PlayerIOClient.Internal.identifier136.ObjectID>();
+									ObjectIds = new List<PlayerIOClient.Internal.PlayerIOChannel.ObjectID>();
 
-								ObjectIds.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.ObjectID>(new PlayerIOClient.Internal.identifier136.ObjectID()));
+								ObjectIds.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.ObjectID>(new PlayerIOClient.Internal.PlayerIOChannel.ObjectID()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "ObjectIds");
 							break;
@@ -753,12 +753,12 @@ namespace PlayerIOClient.Internal
 
 		public class CreateObjectsOutput : PlayerIOClient.Internal.MPB.IMessage
 		{
-			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.DatabaseObject> Objects
+			public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject> Objects
 			{
 				get { return _objects; }
 				set { _objects = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.DatabaseObject> _objects;
+			System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject> _objects;
 
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
@@ -789,9 +789,9 @@ namespace PlayerIOClient.Internal
 							if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
 							{
 								if (Objects == null)
-									Objects = new List<PlayerIOClient.Internal.identifier136.DatabaseObject>();
+									Objects = new List<PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject>();
 
-								Objects.Add(reader.ReadMessage<PlayerIOClient.Internal.identifier136.DatabaseObject>(new PlayerIOClient.Internal.identifier136.DatabaseObject()));
+								Objects.Add(reader.ReadMessage<PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject>(new PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject()));
 							}
 							else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Objects");
 							break;
@@ -876,19 +876,19 @@ namespace PlayerIOClient.Internal
 
 		public partial class identifier297 : PlayerIOClient.Internal.MPB.IMessage
 		{
-			public PlayerIOClient.Internal.identifier136.LoadLockType LockType
+			public PlayerIOClient.Internal.PlayerIOChannel.LoadLockType LockType
 			{
 				get { return _lockType; }
 				set { _lockType = value; }
 			}
-			PlayerIOClient.Internal.identifier136.LoadLockType _lockType;
+			PlayerIOClient.Internal.PlayerIOChannel.LoadLockType _lockType;
 
-			public System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.identifier301> ObjectIds
+			public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.identifier301> ObjectIds
 			{
 				get { return _objectIds; }
 				set { _objectIds = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.identifier136.identifier301> _objectIds;
+			System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.identifier301> _objectIds;
 
 			public bool LoadExisting
 			{
@@ -899,7 +899,7 @@ namespace PlayerIOClient.Internal
 
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
 			{
-				if (LockType != PlayerIOClient.Internal.identifier136.LoadLockType.NoLocks)
+				if (LockType != PlayerIOClient.Internal.PlayerIOChannel.LoadLockType.NoLocks)
 				{
 					writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.Varint);
 					writer.WriteInt32((int)LockType);

@@ -5,12 +5,12 @@ using PlayerIOClient.Internal.MPB;
 using System.Linq;
 
 namespace PlayerIOClient.Internal {
-	using IO = identifier136;
+	using IO = PlayerIOChannel;
 	using WireFormat = MPB.WireType;
 	using Exceptions = MPB.ProtocolErrors;
 	using Dictionary = identifier864;
 	
-	public abstract partial class identifier136 {
+	public abstract partial class PlayerIOChannel {
 		public partial class JoinResult: IMessage {
 			private Int32 cachedSize = 0;
 			private Object cachedSizeId = null;

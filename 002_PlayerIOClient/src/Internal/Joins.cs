@@ -2,10 +2,10 @@ using System.Collections.Generic;
 
 namespace PlayerIOClient.Internal
 {
-	// The web-API channel (identifier136 and its slices) implements the call contract of Client, which also holds the
+	// The web-API channel (PlayerIOChannel and its slices) implements the call contract of Client, which also holds the
 	// typed wrappers of methods 10-203 and the reading of error answers. Where the two halves of one message (or a
 	// message and its caller) name the same field differently, the second name is joined here to the first.
-	public abstract partial class identifier136 : Client
+	public abstract partial class PlayerIOChannel : Client
 	{
 		/// <summary>The kind of value a BigDB property holds (ValueObject field 1).</summary>
 		public enum ValueType { String, Int, UInt, Long, Bool, Float, Double, ByteArray, DateTime, Array, Obj }

@@ -5,7 +5,7 @@ namespace PlayerIOClient.Internal
 {
 	// Messages, and halves of messages, whose code is missing under every name: the web-API methods around them
 	// (228-270, 283-310, 424-503) are absent from the sources, so only the half that lies beside them survives.
-	public abstract partial class identifier136
+	public abstract partial class PlayerIOChannel
 	{
 		/// <summary>AchievementsRefresh arguments (method 271).</summary>
 		public class identifier492 : IMessage

@@ -7,28 +7,28 @@ namespace PlayerIOClient.Internal
 	/// </summary>
 	public static class identifier864
 	{
-		public static List<identifier136.identifier152> Convert(Dictionary<string, string> dictionary)
+		public static List<PlayerIOChannel.identifier152> Convert(Dictionary<string, string> dictionary)
 		{
-			List<identifier136.identifier152> list = new List<identifier136.identifier152>();
+			List<PlayerIOChannel.identifier152> list = new List<PlayerIOChannel.identifier152>();
 			if (dictionary != null)
 				foreach (KeyValuePair<string, string> pair in dictionary)
-					list.Add(new identifier136.identifier152 { identifier153 = pair.Key, identifier154 = pair.Value });
+					list.Add(new PlayerIOChannel.identifier152 { identifier153 = pair.Key, identifier154 = pair.Value });
 			return list;
 		}
-		public static Dictionary<string, string> Convert(List<identifier136.identifier152> pairs)
+		public static Dictionary<string, string> Convert(List<PlayerIOChannel.identifier152> pairs)
 		{
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			if (pairs != null)
-				foreach (identifier136.identifier152 pair in pairs)
+				foreach (PlayerIOChannel.identifier152 pair in pairs)
 					dictionary[pair.identifier153] = pair.identifier154;
 			return dictionary;
 		}
 
-		public static RoomInfo[] Convert(List<identifier136.RoomInfo> rooms)
+		public static RoomInfo[] Convert(List<PlayerIOChannel.RoomInfo> rooms)
 		{
 			List<RoomInfo> list = new List<RoomInfo>();
 			if (rooms != null)
-				foreach (identifier136.RoomInfo room in rooms)
+				foreach (PlayerIOChannel.RoomInfo room in rooms)
 					list.Add(new RoomInfo(room.Id, room.RoomType, room.OnlineUsers, Convert(room.RoomData)));
 			return list.ToArray();
 		}

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using PlayerIOClient.Internal;
-using WireObject = PlayerIOClient.Internal.identifier136.DatabaseObject;
-using WireProperty = PlayerIOClient.Internal.identifier136.ObjectProperty;
-using WireValue = PlayerIOClient.Internal.identifier136.ValueObject;
-using WireType = PlayerIOClient.Internal.identifier136.ValueType;
+using WireObject = PlayerIOClient.Internal.PlayerIOChannel.DatabaseObject;
+using WireProperty = PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty;
+using WireValue = PlayerIOClient.Internal.PlayerIOChannel.ValueObject;
+using WireType = PlayerIOClient.Internal.PlayerIOChannel.ValueType;
 
 namespace PlayerIOClient
 {
@@ -13,9 +13,9 @@ namespace PlayerIOClient
 	{
 		const string PlayerObjectsTable = "PlayerObjects";
 		static readonly DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		readonly identifier136 channel;
+		readonly PlayerIOChannel channel;
 
-		internal BigDB(identifier136 channel)
+		internal BigDB(PlayerIOChannel channel)
 		{
 			this.channel = channel;
 		}
@@ -23,7 +23,7 @@ namespace PlayerIOClient
 		/// <summary>Loads the objects with the given keys; a key with no object gives null at its place.</summary>
 		public void LoadKeys(string table, string[] keys, Callback<DatabaseObject[]> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			List<identifier136.ObjectID> ids = new List<identifier136.ObjectID> { new identifier136.ObjectID { Table = table, Keys = new List<string>(keys) } };
+			List<PlayerIOChannel.ObjectID> ids = new List<PlayerIOChannel.ObjectID> { new PlayerIOChannel.ObjectID { Table = table, Keys = new List<string>(keys) } };
 			channel.LoadObjects(ids, loaded =>
 			{
 				DatabaseObject[] result = new DatabaseObject[keys.Length];
@@ -57,16 +57,16 @@ namespace PlayerIOClient
 
 		void Create(string table, string key, DatabaseObject obj, bool loadExisting, Callback<DatabaseObject> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			identifier136.NewDatabaseObject created = new identifier136.NewDatabaseObject { Table = table, Key = key, Properties = ToWire(obj.properties) };
-			channel.CreateObjects(new List<identifier136.NewDatabaseObject> { created }, loadExisting,
+			PlayerIOChannel.NewDatabaseObject created = new PlayerIOChannel.NewDatabaseObject { Table = table, Key = key, Properties = ToWire(obj.properties) };
+			channel.CreateObjects(new List<PlayerIOChannel.NewDatabaseObject> { created }, loadExisting,
 				loaded => successCallback(FromWire(table, loaded[0])), errorCallback);
 		}
 
 		/// <summary>Writes the whole object over the stored one.</summary>
 		internal void Save(DatabaseObject obj, Callback successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			identifier136.identifier301 changes = new identifier136.identifier301 { identifier302 = obj.Table, identifier303 = obj.Key, identifier305 = ToWire(obj.properties), identifier306 = true };
-			channel.SaveObjectChanges(identifier136.LoadLockType.NoLocks, new List<identifier136.identifier301> { changes }, false, versions =>
+			PlayerIOChannel.identifier301 changes = new PlayerIOChannel.identifier301 { identifier302 = obj.Table, identifier303 = obj.Key, identifier305 = ToWire(obj.properties), identifier306 = true };
+			channel.SaveObjectChanges(PlayerIOChannel.LoadLockType.NoLocks, new List<PlayerIOChannel.identifier301> { changes }, false, versions =>
 			{
 				if (successCallback != null)
 					successCallback();
@@ -106,7 +106,7 @@ namespace PlayerIOClient
 				case WireType.Array:
 					DatabaseArray array = new DatabaseArray();
 					if (v.ArrayProperties != null)
-						foreach (identifier136.PropertyBagItem item in v.ArrayProperties)
+						foreach (PlayerIOChannel.PropertyBagItem item in v.ArrayProperties)
 						{
 							while (array.values.Count <= item.Index)
 								array.values.Add(null);
@@ -139,10 +139,10 @@ namespace PlayerIOClient
 			DatabaseArray array = value as DatabaseArray;
 			if (array != null)
 			{
-				List<identifier136.PropertyBagItem> items = new List<identifier136.PropertyBagItem>();
+				List<PlayerIOChannel.PropertyBagItem> items = new List<PlayerIOChannel.PropertyBagItem>();
 				for (int i = 0; i < array.values.Count; i++)
 					if (array.values[i] != null)
-						items.Add(new identifier136.PropertyBagItem { Index = i, Value = ToWire(array.values[i]) });
+						items.Add(new PlayerIOChannel.PropertyBagItem { Index = i, Value = ToWire(array.values[i]) });
 				return new WireValue { ValueType = WireType.Array, ArrayProperties = items };
 			}
 			return new WireValue { ValueType = WireType.String, String = (string)value };

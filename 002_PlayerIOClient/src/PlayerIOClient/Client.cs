@@ -11,7 +11,7 @@ namespace PlayerIOClient
 		public Multiplayer Multiplayer { get; private set; }
 		public Notifications Notifications { get; private set; }
 
-		internal Client(identifier136 channel, string connectUserId)
+		internal Client(PlayerIOChannel channel, string connectUserId)
 		{
 			ConnectUserId = connectUserId;
 			BigDB = new BigDB(channel);

@@ -19,12 +19,12 @@ namespace PlayerIOClient
 	/// <summary>Creates and joins multiplayer rooms.</summary>
 	public class Multiplayer
 	{
-		readonly identifier136 channel;
+		readonly PlayerIOChannel channel;
 
 		/// <summary>When set, rooms are development rooms and are joined on this server instead of the one the web API names.</summary>
 		public ServerEndpoint DevelopmentServer { get; set; }
 
-		internal Multiplayer(identifier136 channel)
+		internal Multiplayer(PlayerIOChannel channel)
 		{
 			this.channel = channel;
 		}

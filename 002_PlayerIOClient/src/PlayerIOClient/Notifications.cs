@@ -6,10 +6,10 @@ namespace PlayerIOClient
 	/// <summary>The devices (endpoints) where a player's push notifications go.</summary>
 	public class Notifications
 	{
-		readonly identifier136 channel;
+		readonly PlayerIOChannel channel;
 		string version;
 
-		internal Notifications(identifier136 channel)
+		internal Notifications(PlayerIOChannel channel)
 		{
 			this.channel = channel;
 		}
@@ -17,14 +17,14 @@ namespace PlayerIOClient
 		/// <summary>Adds or updates one endpoint of the player (e.g. "android" and the device's id); enabled unless told otherwise.</summary>
 		public void RegisterEndpoint(string endpointType, string identifier, Dictionary<string, string> configuration, bool? enabled, Callback successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			identifier136.TransactionEndpoint endpoint = new identifier136.TransactionEndpoint { Type = endpointType, Identifier = identifier, Enabled = enabled ?? true,
-				Configuration = new List<identifier136.identifier152>() };
+			PlayerIOChannel.TransactionEndpoint endpoint = new PlayerIOChannel.TransactionEndpoint { Type = endpointType, Identifier = identifier, Enabled = enabled ?? true,
+				Configuration = new List<PlayerIOChannel.identifier152>() };
 			foreach (KeyValuePair<string, string> pair in configuration)
 			{
-				endpoint.Configuration.Add(new identifier136.identifier152 { identifier153 = pair.Key, identifier154 = pair.Value });
+				endpoint.Configuration.Add(new PlayerIOChannel.identifier152 { identifier153 = pair.Key, identifier154 = pair.Value });
 			}
-			channel.Call<identifier136.CommerceRefreshTransactionInput, identifier136.CommerceRefreshTransactionOutput, PlayerIOError>(216,
-				new identifier136.CommerceRefreshTransactionInput { LastVersion = version, Endpoints = new List<identifier136.TransactionEndpoint> { endpoint } },
+			channel.Call<PlayerIOChannel.CommerceRefreshTransactionInput, PlayerIOChannel.CommerceRefreshTransactionOutput, PlayerIOError>(216,
+				new PlayerIOChannel.CommerceRefreshTransactionInput { LastVersion = version, Endpoints = new List<PlayerIOChannel.TransactionEndpoint> { endpoint } },
 				output =>
 				{
 					version = output.Version;

@@ -13,10 +13,10 @@ namespace PlayerIOClient
 
 		public int Coins { get; internal set; }
 
-		readonly identifier136 channel;
+		readonly PlayerIOChannel channel;
 		string version;
 
-		internal PayVault(identifier136 channel = null)
+		internal PayVault(PlayerIOChannel channel = null)
 		{
 			this.channel = channel;
 			Items = new VaultItem[0];
@@ -43,13 +43,13 @@ namespace PlayerIOClient
 		/// <summary>Buys the items with coins at their PayVault prices; the vault keeps them when storeItems is set.</summary>
 		public void Buy(bool storeItems, string[] itemKeys, Callback successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			List<identifier136.identifier391> items = new List<identifier136.identifier391>();
+			List<PlayerIOChannel.identifier391> items = new List<PlayerIOChannel.identifier391>();
 			foreach (string itemKey in itemKeys)
-				items.Add(new identifier136.identifier391 { identifier392 = itemKey });
+				items.Add(new PlayerIOChannel.identifier391 { identifier392 = itemKey });
 			channel.PayVaultBuy(items, storeItems, contents => Update(contents, successCallback), errorCallback);
 		}
 
-		void Update(identifier136.VaultContents contents, Callback successCallback)
+		void Update(PlayerIOChannel.VaultContents contents, Callback successCallback)
 		{
 			if (contents != null)
 			{
@@ -57,7 +57,7 @@ namespace PlayerIOClient
 				Coins = contents.Coins;
 				List<VaultItem> items = new List<VaultItem>();
 				if (contents.Items != null)
-					foreach (identifier136.VaultItem item in contents.Items)
+					foreach (PlayerIOChannel.VaultItem item in contents.Items)
 					{
 						VaultItem vaultItem = new VaultItem(item.ItemKey);
 						BigDB.Fill(vaultItem, item.Properties);

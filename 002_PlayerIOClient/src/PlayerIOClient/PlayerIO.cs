@@ -17,7 +17,7 @@ namespace PlayerIOClient
 		/// <summary>Signs in as the given user id (a device or anonymous user when the connection allows it).</summary>
 		public static void Connect(string gameId, string connectionId, string userId, string auth, string partnerId, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			identifier136 channel = new identifier136.identifier138(ApiUrl);
+			PlayerIOChannel channel = new PlayerIOChannel.identifier138(ApiUrl);
 			channel.Connect(gameId, connectionId, userId, auth, partnerId, null, "csharp", null,
 				output => successCallback(new Client(channel, output.identifier157)), errorCallback);
 		}
@@ -25,7 +25,7 @@ namespace PlayerIOClient
 		/// <summary>Signs in through the connection's authentication with the given arguments.</summary>
 		public static void Authenticate(string gameId, string connectionId, Dictionary<string, string> authenticationArguments, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			identifier136 channel = new identifier136.identifier138(ApiUrl);
+			PlayerIOChannel channel = new PlayerIOChannel.identifier138(ApiUrl);
 			channel.Authenticate(gameId, connectionId, authenticationArguments, null, "csharp", null,
 				output => successCallback(new Client(channel, output.UserId)), errorCallback);
 		}
@@ -36,36 +36,36 @@ namespace PlayerIOClient
 	{
 		internal QuickConnect() { }
 
-		class SimpleConnectCall : identifier136.PlayerLoginCaller<Client>
+		class SimpleConnectCall : PlayerIOChannel.PlayerLoginCaller<Client>
 		{
-			public override Client Convert(identifier136.PlayerLoginOutput output) { return new Client(Channel, output.UserId); }
+			public override Client Convert(PlayerIOChannel.PlayerLoginOutput output) { return new Client(Channel, output.UserId); }
 		}
 
-		class SimpleRegisterCall : identifier136.RegisterCall<Client>
+		class SimpleRegisterCall : PlayerIOChannel.RegisterCall<Client>
 		{
-			public override Client Convert(identifier136.RegisterOutput output) { return new Client(Channel, output.UserId); }
+			public override Client Convert(PlayerIOChannel.RegisterOutput output) { return new Client(Channel, output.UserId); }
 		}
 
-		class FacebookConnectCall : identifier136.FacebookOAuthConnectRequestCaller<Client>
+		class FacebookConnectCall : PlayerIOChannel.FacebookOAuthConnectRequestCaller<Client>
 		{
-			public override Client Convert(identifier136.FacebookOAuthConnectResponse output) { return new Client(Channel, output.UserId); }
+			public override Client Convert(PlayerIOChannel.FacebookOAuthConnectResponse output) { return new Client(Channel, output.UserId); }
 		}
 
 		public void SimpleConnect(string gameId, string usernameOrEmail, string password, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			new SimpleConnectCall { Channel = new identifier136.identifier138(PlayerIO.ApiUrl), GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, ClientAPI = "csharp" }
+			new SimpleConnectCall { Channel = new PlayerIOChannel.identifier138(PlayerIO.ApiUrl), GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, ClientAPI = "csharp" }
 				.CallAsync(successCallback, errorCallback);
 		}
 
 		public void SimpleRegister(string gameId, string username, string password, string email, Callback<Client> successCallback, Callback<PlayerIORegistrationError> errorCallback)
 		{
-			new SimpleRegisterCall { Channel = new identifier136.identifier138(PlayerIO.ApiUrl), GameId = gameId, Username = username, Password = password, Email = email, ClientAPI = "csharp" }
+			new SimpleRegisterCall { Channel = new PlayerIOChannel.identifier138(PlayerIO.ApiUrl), GameId = gameId, Username = username, Password = password, Email = email, ClientAPI = "csharp" }
 				.CallAsync(successCallback, errorCallback);
 		}
 
 		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			new FacebookConnectCall { Channel = new identifier136.identifier138(PlayerIO.ApiUrl), GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, ClientAPI = "csharp" }
+			new FacebookConnectCall { Channel = new PlayerIOChannel.identifier138(PlayerIO.ApiUrl), GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, ClientAPI = "csharp" }
 				.CallAsync(successCallback, errorCallback);
 		}
 	}

@@ -6,8 +6,8 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    #region identifier136
-    public abstract partial class identifier136
+    #region PlayerIOChannel
+    public abstract partial class PlayerIOChannel
     {
         #region Message identifier497
         public partial class identifier497 : IMessage
@@ -192,7 +192,7 @@ namespace PlayerIOClient.Internal
         public abstract class identifier505<T>
         {
             private bool inUse = false;
-            public identifier136 Channel;
+            public PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             
             public string LastVersion;
@@ -335,7 +335,7 @@ namespace PlayerIOClient.Internal
             {
                 if (this.identifier509 != null && this.identifier509.Count > 0)
                 {
-                    foreach (identifier136.identifier510 element in this.identifier509)
+                    foreach (PlayerIOChannel.identifier510 element in this.identifier509)
                     {
                         if (element != null)
                         {
@@ -363,7 +363,7 @@ namespace PlayerIOClient.Internal
                                 {
                                     this.identifier509 = new List<identifier510>();
                                 }
-                                this.identifier509.Add(reader.ReadMessage<identifier136.identifier510>(new identifier136.identifier510()));
+                                this.identifier509.Add(reader.ReadMessage<PlayerIOChannel.identifier510>(new PlayerIOChannel.identifier510()));
                             }
                             else throw new InvalidPacketException(1, "UserAchievements");
                             break;
@@ -387,7 +387,7 @@ namespace PlayerIOClient.Internal
 
                 if (this.identifier509 != null && this.identifier509.Count > 0)
                 {
-                    foreach (identifier136.identifier510 element in this.identifier509)
+                    foreach (PlayerIOChannel.identifier510 element in this.identifier509)
                     {
                         if (element != null)
                         {
@@ -439,7 +439,7 @@ namespace PlayerIOClient.Internal
 
                 if (this.identifier512 != null && this.identifier512.Count > 0)
                 {
-                    foreach (identifier136.identifier497 element in this.identifier512)
+                    foreach (PlayerIOChannel.identifier497 element in this.identifier512)
                     {
                         if (element != null)
                         {
@@ -474,7 +474,7 @@ namespace PlayerIOClient.Internal
                                 {
                                     this.identifier512 = new List<identifier497>();
                                 }
-                                this.identifier512.Add(reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497()));
+                                this.identifier512.Add(reader.ReadMessage<PlayerIOChannel.identifier497>(new PlayerIOChannel.identifier497()));
                             }
                             else throw new InvalidPacketException(2, "Achievements");
                             break;
@@ -503,7 +503,7 @@ namespace PlayerIOClient.Internal
 
                 if (this.identifier512 != null && this.identifier512.Count > 0)
                 {
-                    foreach (identifier136.identifier497 element in this.identifier512)
+                    foreach (PlayerIOChannel.identifier497 element in this.identifier512)
                     {
                         if (element != null)
                         {
@@ -526,7 +526,7 @@ namespace PlayerIOClient.Internal
         public abstract class identifier513<T>
         {
             private bool inUse = false;
-            public identifier136 Channel;
+            public PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             
             public List<string> UserIds;
@@ -666,13 +666,13 @@ namespace PlayerIOClient.Internal
         #region Message identifier517
         public class identifier517 : IMessage
         {
-            private identifier136.identifier497 achievement;
+            private PlayerIOChannel.identifier497 achievement;
             private bool completedNow;
 
             /// <summary>
             ///  Gets or sets the Achievement value.
             /// </summary>
-            public identifier136.identifier497 identifier518
+            public PlayerIOChannel.identifier497 identifier518
             {
                 get { return this.achievement; }
                 set { this.achievement = value; }
@@ -715,7 +715,7 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier518 = reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497());
+                                this.identifier518 = reader.ReadMessage<PlayerIOChannel.identifier497>(new PlayerIOChannel.identifier497());
                             }
                             else throw new InvalidPacketException(1, "Achievement");
                             break;
@@ -768,7 +768,7 @@ namespace PlayerIOClient.Internal
         public abstract class identifier520<T>
         {
             private bool inUse = false;
-            public identifier136 Channel;
+            public PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             
             public string AchievementId;
@@ -910,13 +910,13 @@ namespace PlayerIOClient.Internal
         #region Message identifier524
         public class identifier524 : IMessage
         {
-            private identifier136.identifier497 achievement;
+            private PlayerIOChannel.identifier497 achievement;
             private bool completedNow;
 
             /// <summary>
             ///  Gets or sets the Achievement value.
             /// </summary>
-            public identifier136.identifier497 identifier525
+            public PlayerIOChannel.identifier497 identifier525
             {
                 get { return this.achievement; }
                 set { this.achievement = value; }
@@ -959,7 +959,7 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier525 = reader.ReadMessage<identifier136.identifier497>(new identifier136.identifier497());
+                                this.identifier525 = reader.ReadMessage<PlayerIOChannel.identifier497>(new PlayerIOChannel.identifier497());
                             }
                             else throw new InvalidPacketException(1, "Achievement");
                             break;
@@ -1012,7 +1012,7 @@ namespace PlayerIOClient.Internal
         public abstract class identifier527<T>
         {
             private bool inUse = false;
-            public identifier136 Channel;
+            public PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             
             public string AchievementId;

@@ -4,7 +4,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier136
+	public abstract partial class PlayerIOChannel
 	{
 		public partial class identifier188 : IMessage
 		{
@@ -28,7 +28,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteBool(identifier191);
 				}
 				if (identifier192 != null && identifier192.Count > 0)
-				  foreach (identifier136.identifier152 val in identifier192)
+				  foreach (PlayerIOChannel.identifier152 val in identifier192)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(4, WireType.LengthDelimited);
@@ -72,8 +72,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier192 == null)
-									identifier192 = new List<identifier136.identifier152>();
-								identifier192.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+									identifier192 = new List<PlayerIOChannel.identifier152>();
+								identifier192.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
 							}
 							else
 								throw new InvalidPacketException(4, "RoomData");
@@ -107,7 +107,7 @@ namespace PlayerIOClient.Internal
 				if (identifier191 != default(bool))
 					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier191);
 				if (identifier192 != null && identifier192.Count > 0)
-				  foreach (identifier136.identifier152 val in identifier192)
+				  foreach (PlayerIOChannel.identifier152 val in identifier192)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(4) + MessageSize.GetMessageSize(val, sizeCacheId);
@@ -176,7 +176,7 @@ namespace PlayerIOClient.Internal
 		
 		public abstract class identifier196<T>
 		{
-			public identifier136 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 
 			public string RoomId;
@@ -230,9 +230,9 @@ namespace PlayerIOClient.Internal
 			private string @__roomId;
 			public string identifier198 { get { return @__roomId; } set { @__roomId = value; } }
 			
-			private List<identifier136.identifier152> @__joinData;
+			private List<PlayerIOChannel.identifier152> @__joinData;
 			
-			public List<identifier136.identifier152> identifier199 { get { return @__joinData; } set { @__joinData = value; } }
+			public List<PlayerIOChannel.identifier152> identifier199 { get { return @__joinData; } set { @__joinData = value; } }
 			
 			private bool @__isDevRoom;
 			public bool identifier200 { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
@@ -245,7 +245,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(identifier198);
 				}
 				if (identifier199 != null && identifier199.Count > 0)
-				  foreach (identifier136.identifier152 val in identifier199)
+				  foreach (PlayerIOChannel.identifier152 val in identifier199)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(2, WireType.LengthDelimited);
@@ -277,8 +277,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier199 == null)
-									identifier199 = new List<identifier136.identifier152>();
-								identifier199.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+									identifier199 = new List<PlayerIOChannel.identifier152>();
+								identifier199.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
 							}
 							else
 								throw new InvalidPacketException(2, "JoinData");
@@ -308,7 +308,7 @@ namespace PlayerIOClient.Internal
 				if (identifier198 != null)
 					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier198);
 				if (identifier199 != null && identifier199.Count > 0)
-				  foreach (identifier136.identifier152 val in identifier199)
+				  foreach (PlayerIOChannel.identifier152 val in identifier199)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(val, sizeCacheId);
@@ -327,9 +327,9 @@ namespace PlayerIOClient.Internal
 			private string @__joinKey;
 			public string identifier202 { get { return @__joinKey; } set { @__joinKey = value; } }
 			
-			private List<identifier136.identifier204> @__endpoints;
+			private List<PlayerIOChannel.identifier204> @__endpoints;
 			
-			public List<identifier136.identifier204> identifier203 { get { return @__endpoints; } set { @__endpoints = value; } }
+			public List<PlayerIOChannel.identifier204> identifier203 { get { return @__endpoints; } set { @__endpoints = value; } }
 
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
@@ -339,7 +339,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(identifier202);
 				}
 				if (identifier203 != null && identifier203.Count > 0)
-				  foreach (identifier136.identifier204 val in identifier203)
+				  foreach (PlayerIOChannel.identifier204 val in identifier203)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(2, WireType.LengthDelimited);
@@ -366,8 +366,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier203 == null)
-									identifier203 = new List<identifier136.identifier204>();
-								identifier203.Add(reader.ReadMessage<identifier136.identifier204>(new identifier136.identifier204()));
+									identifier203 = new List<PlayerIOChannel.identifier204>();
+								identifier203.Add(reader.ReadMessage<PlayerIOChannel.identifier204>(new PlayerIOChannel.identifier204()));
 							}
 							else
 								throw new InvalidPacketException(2, "Endpoints");
@@ -391,7 +391,7 @@ namespace PlayerIOClient.Internal
 				if (identifier202 != null)
 					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier202);
 				if (identifier203 != null && identifier203.Count > 0)
-				  foreach (identifier136.identifier204 val in identifier203)
+				  foreach (PlayerIOChannel.identifier204 val in identifier203)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(val, sizeCacheId);
@@ -405,7 +405,7 @@ namespace PlayerIOClient.Internal
 		
 		public abstract class identifier207<T>
 		{
-			public identifier136 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 
 			public string RoomId;
@@ -528,13 +528,13 @@ namespace PlayerIOClient.Internal
 			private bool @__visible;
 			public bool identifier211 { get { return @__visible; } set { @__visible = value; } }
 			
-			private List<identifier136.identifier152> @__roomData;
+			private List<PlayerIOChannel.identifier152> @__roomData;
 			
-			public List<identifier136.identifier152> identifier212 { get { return @__roomData; } set { @__roomData = value; } }
+			public List<PlayerIOChannel.identifier152> identifier212 { get { return @__roomData; } set { @__roomData = value; } }
 			
-			private List<identifier136.identifier152> @__joinData;
+			private List<PlayerIOChannel.identifier152> @__joinData;
 			
-			public List<identifier136.identifier152> identifier213 { get { return @__joinData; } set { @__joinData = value; } }
+			public List<PlayerIOChannel.identifier152> identifier213 { get { return @__joinData; } set { @__joinData = value; } }
 			
 			private bool @__isDevRoom;
 			public bool identifier214 { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
@@ -557,7 +557,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteBool(identifier211);
 				}
 				if (identifier212 != null && identifier212.Count > 0)
-				  foreach (identifier136.identifier152 val in identifier212)
+				  foreach (PlayerIOChannel.identifier152 val in identifier212)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(4, WireType.LengthDelimited);
@@ -565,7 +565,7 @@ namespace PlayerIOClient.Internal
 				    }
 				  }
 				if (identifier213 != null && identifier213.Count > 0)
-				  foreach (identifier136.identifier152 val in identifier213)
+				  foreach (PlayerIOChannel.identifier152 val in identifier213)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(5, WireType.LengthDelimited);
@@ -609,8 +609,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier212 == null)
-									identifier212 = new List<identifier136.identifier152>();
-								identifier212.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+									identifier212 = new List<PlayerIOChannel.identifier152>();
+								identifier212.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
 							}
 							else
 								throw new InvalidPacketException(4, "RoomData");
@@ -619,8 +619,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier213 == null)
-									identifier213 = new List<identifier136.identifier152>();
-								identifier213.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+									identifier213 = new List<PlayerIOChannel.identifier152>();
+								identifier213.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
 							}
 							else
 								throw new InvalidPacketException(5, "JoinData");
@@ -654,13 +654,13 @@ namespace PlayerIOClient.Internal
 				if (identifier211 != default(bool))
 					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier211);
 				if (identifier212 != null && identifier212.Count > 0)
-				  foreach (identifier136.identifier152 val in identifier212)
+				  foreach (PlayerIOChannel.identifier152 val in identifier212)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(4) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
 				if (identifier213 != null && identifier213.Count > 0)
-				  foreach (identifier136.identifier152 val in identifier213)
+				  foreach (PlayerIOChannel.identifier152 val in identifier213)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(5) + MessageSize.GetMessageSize(val, sizeCacheId);
@@ -682,9 +682,9 @@ namespace PlayerIOClient.Internal
 			private string @__roomType;
 			public string identifier217 { get { return @__roomType; } set { @__roomType = value; } }
 			
-			private List<identifier136.identifier204> @__managerEndpoints;
+			private List<PlayerIOChannel.identifier204> @__managerEndpoints;
 			
-			public List<identifier136.identifier204> identifier218 { get { return @__managerEndpoints; } set { @__managerEndpoints = value; } }
+			public List<PlayerIOChannel.identifier204> identifier218 { get { return @__managerEndpoints; } set { @__managerEndpoints = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
@@ -699,7 +699,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(identifier217);
 				}
 				if (identifier218 != null && identifier218.Count > 0)
-				  foreach (identifier136.identifier204 val in identifier218)
+				  foreach (PlayerIOChannel.identifier204 val in identifier218)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(3, WireType.LengthDelimited);

@@ -4,7 +4,7 @@ using System.Text;
 
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class identifier136
+    public abstract partial class PlayerIOChannel
     {
         public partial class identifier297 : PlayerIOClient.Internal.MPB.IMessage
         {
@@ -19,7 +19,7 @@ namespace PlayerIOClient.Internal
                         case 1:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
-                                    this.identifier298 = (identifier136.LoadLockType)reader.ReadInt32();
+                                    this.identifier298 = (PlayerIOChannel.LoadLockType)reader.ReadInt32();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "LockType");
                                 break;
                             }
@@ -27,8 +27,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier299 == null) this.identifier299 = new System.Collections.Generic.List<identifier136.identifier301>();
-                                    this.identifier299.Add(reader.ReadMessage<identifier136.identifier301>(new identifier136.identifier301()));
+                                    if (this.identifier299 == null) this.identifier299 = new System.Collections.Generic.List<PlayerIOChannel.identifier301>();
+                                    this.identifier299.Add(reader.ReadMessage<PlayerIOChannel.identifier301>(new PlayerIOChannel.identifier301()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Changesets");
                                 break;
@@ -50,10 +50,10 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier298 != identifier136.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size((int)this.identifier298);
+                if (this.identifier298 != PlayerIOChannel.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size((int)this.identifier298);
                 if (this.identifier299 != null && this.identifier299.Count > 0)
                 {
-                    foreach(identifier136.identifier301 m in this.identifier299)
+                    foreach(PlayerIOChannel.identifier301 m in this.identifier299)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
@@ -104,8 +104,8 @@ namespace PlayerIOClient.Internal
                     this.onlyIfVersion = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.ObjectProperty> changes;
-            public System.Collections.Generic.List<identifier136.ObjectProperty> identifier305
+            private System.Collections.Generic.List<PlayerIOChannel.ObjectProperty> changes;
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectProperty> identifier305
             {
                 get
                 {
@@ -147,7 +147,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (this.identifier305 != null && this.identifier305.Count > 0)
                 {
-                    foreach (identifier136.ObjectProperty m in this.identifier305)
+                    foreach (PlayerIOChannel.ObjectProperty m in this.identifier305)
                     {
                         if (m != null)
                         {
@@ -195,8 +195,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier305 == null) this.identifier305 = new System.Collections.Generic.List<identifier136.ObjectProperty>();
-                                    this.identifier305.Add(reader.ReadMessage<identifier136.ObjectProperty>(new identifier136.ObjectProperty()));
+                                    if (this.identifier305 == null) this.identifier305 = new System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>();
+                                    this.identifier305.Add(reader.ReadMessage<PlayerIOChannel.ObjectProperty>(new PlayerIOChannel.ObjectProperty()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "Changes");
                                 break;
@@ -223,7 +223,7 @@ namespace PlayerIOClient.Internal
                 if (this.identifier304 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier304);
                 if (this.identifier305 != null && this.identifier305.Count > 0)
                 {
-                    foreach(identifier136.ObjectProperty m in this.identifier305)
+                    foreach(PlayerIOChannel.ObjectProperty m in this.identifier305)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
@@ -308,15 +308,15 @@ namespace PlayerIOClient.Internal
         }
         public abstract class identifier310<T>
         {
-            public PlayerIOClient.Internal.identifier136 Channel;
+            public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback<T> onSuccess;
-            public identifier136.LoadLockType LockType;
-            public System.Collections.Generic.List<identifier136.identifier301> Changesets;
+            public PlayerIOChannel.LoadLockType LockType;
+            public System.Collections.Generic.List<PlayerIOChannel.identifier301> Changesets;
             public bool CreateIfMissing;
             private bool inUse = false;
             public T Call()
             {
-                return this.Convert(this.Channel.Call<identifier136.identifier297, identifier136.identifier307, PlayerIOClient.PlayerIOError>(88, new identifier136.identifier297{identifier298 = this.LockType, identifier299 = this.Changesets, identifier300 = this.CreateIfMissing}));
+                return this.Convert(this.Channel.Call<PlayerIOChannel.identifier297, PlayerIOChannel.identifier307, PlayerIOClient.PlayerIOError>(88, new PlayerIOChannel.identifier297{identifier298 = this.LockType, identifier299 = this.Changesets, identifier300 = this.CreateIfMissing}));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -324,24 +324,24 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<identifier136.identifier297, identifier136.identifier307, PlayerIOClient.PlayerIOError>(88, new identifier136.identifier297{identifier298 = this.LockType, identifier299 = this.Changesets, identifier300 = this.CreateIfMissing}, new Callback<identifier136.identifier307>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.identifier297, PlayerIOChannel.identifier307, PlayerIOClient.PlayerIOError>(88, new PlayerIOChannel.identifier297{identifier298 = this.LockType, identifier299 = this.Changesets, identifier300 = this.CreateIfMissing}, new Callback<PlayerIOChannel.identifier307>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(identifier136.identifier307 output)
+            private void success(PlayerIOChannel.identifier307 output)
             {
                 T s = this.Convert(output);
                 if (this.onSuccess != null) this.onSuccess(s);
             }
-            public abstract T Convert(identifier136.identifier307 output);
+            public abstract T Convert(PlayerIOChannel.identifier307 output);
         }
         public class identifier311 : PlayerIOClient.Internal.MPB.IMessage
         {
-            private System.Collections.Generic.List<identifier136.ObjectID> objectIds;
-            public System.Collections.Generic.List<identifier136.ObjectID> identifier312
+            private System.Collections.Generic.List<PlayerIOChannel.ObjectID> objectIds;
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectID> identifier312
             {
                 get
                 {
@@ -356,7 +356,7 @@ namespace PlayerIOClient.Internal
             {
                 if (this.identifier312 != null && this.identifier312.Count > 0)
                 {
-                    foreach (identifier136.ObjectID m in this.identifier312)
+                    foreach (PlayerIOChannel.ObjectID m in this.identifier312)
                     {
                         if (m != null)
                         {
@@ -378,8 +378,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier312 == null) this.identifier312 = new System.Collections.Generic.List<identifier136.ObjectID>();
-                                    this.identifier312.Add(reader.ReadMessage<identifier136.ObjectID>(new identifier136.ObjectID()));
+                                    if (this.identifier312 == null) this.identifier312 = new System.Collections.Generic.List<PlayerIOChannel.ObjectID>();
+                                    this.identifier312.Add(reader.ReadMessage<PlayerIOChannel.ObjectID>(new PlayerIOChannel.ObjectID()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "ObjectIds");
                                 break;
@@ -396,7 +396,7 @@ namespace PlayerIOClient.Internal
                 int size = 0;
                 if (this.identifier312 != null && this.identifier312.Count > 0)
                 {
-                    foreach(identifier136.ObjectID m in this.identifier312)
+                    foreach(PlayerIOChannel.ObjectID m in this.identifier312)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
@@ -435,13 +435,13 @@ namespace PlayerIOClient.Internal
         }
         public class identifier314
         {
-            public PlayerIOClient.Internal.identifier136 Channel;
+            public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback onSuccess;
-            public System.Collections.Generic.List<identifier136.ObjectID> ObjectIds;
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectID> ObjectIds;
             private bool inUse = false;
             public void Call()
             {
-                this.Channel.Call<identifier136.identifier311, identifier136.identifier313, PlayerIOClient.PlayerIOError>(91, new identifier136.identifier311{identifier312 = this.ObjectIds});
+                this.Channel.Call<PlayerIOChannel.identifier311, PlayerIOChannel.identifier313, PlayerIOClient.PlayerIOError>(91, new PlayerIOChannel.identifier311{identifier312 = this.ObjectIds});
             }
             public void CallAsync(Callback onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -449,14 +449,14 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<identifier136.identifier311, identifier136.identifier313, PlayerIOClient.PlayerIOError>(91, new identifier136.identifier311{identifier312 = this.ObjectIds}, new Callback<identifier136.identifier313>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.identifier311, PlayerIOChannel.identifier313, PlayerIOClient.PlayerIOError>(91, new PlayerIOChannel.identifier311{identifier312 = this.ObjectIds}, new Callback<PlayerIOChannel.identifier313>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(identifier136.identifier313 output)
+            private void success(PlayerIOChannel.identifier313 output)
             {
                 if (this.onSuccess != null) this.onSuccess();
             }
@@ -487,8 +487,8 @@ namespace PlayerIOClient.Internal
                     this.index = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.ValueObject> indexValue;
-            public System.Collections.Generic.List<identifier136.ValueObject> identifier318
+            private System.Collections.Generic.List<PlayerIOChannel.ValueObject> indexValue;
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> identifier318
             {
                 get
                 {
@@ -525,7 +525,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (this.identifier318 != null && this.identifier318.Count > 0)
                 {
-                    foreach (identifier136.ValueObject m in this.identifier318)
+                    foreach (PlayerIOChannel.ValueObject m in this.identifier318)
                     {
                         if (m != null)
                         {
@@ -566,8 +566,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier318 == null) this.identifier318 = new System.Collections.Generic.List<identifier136.ValueObject>();
-                                    this.identifier318.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
+                                    if (this.identifier318 == null) this.identifier318 = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.identifier318.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "IndexValue");
                                 break;
@@ -593,7 +593,7 @@ namespace PlayerIOClient.Internal
                 if (this.identifier317 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier317);
                 if (this.identifier318 != null && this.identifier318.Count > 0)
                 {
-                    foreach(identifier136.ValueObject m in this.identifier318)
+                    foreach(PlayerIOChannel.ValueObject m in this.identifier318)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
@@ -608,8 +608,8 @@ namespace PlayerIOClient.Internal
         }
         public class identifier320 : PlayerIOClient.Internal.MPB.IMessage
         {
-            private System.Collections.Generic.List<identifier136.DatabaseObject> objects;
-            public System.Collections.Generic.List<identifier136.DatabaseObject> identifier321
+            private System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> objects;
+            public System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> identifier321
             {
                 get
                 {
@@ -624,7 +624,7 @@ namespace PlayerIOClient.Internal
             {
                 if (this.identifier321 != null && this.identifier321.Count > 0)
                 {
-                    foreach (identifier136.DatabaseObject m in this.identifier321)
+                    foreach (PlayerIOChannel.DatabaseObject m in this.identifier321)
                     {
                         if (m != null)
                         {
@@ -646,8 +646,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier321 == null) this.identifier321 = new System.Collections.Generic.List<identifier136.DatabaseObject>();
-                                    this.identifier321.Add(reader.ReadMessage<identifier136.DatabaseObject>(new identifier136.DatabaseObject()));
+                                    if (this.identifier321 == null) this.identifier321 = new System.Collections.Generic.List<PlayerIOChannel.DatabaseObject>();
+                                    this.identifier321.Add(reader.ReadMessage<PlayerIOChannel.DatabaseObject>(new PlayerIOChannel.DatabaseObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Objects");
                                 break;
@@ -664,7 +664,7 @@ namespace PlayerIOClient.Internal
                 int size = 0;
                 if (this.identifier321 != null && this.identifier321.Count > 0)
                 {
-                    foreach(identifier136.DatabaseObject m in this.identifier321)
+                    foreach(PlayerIOChannel.DatabaseObject m in this.identifier321)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
@@ -678,16 +678,16 @@ namespace PlayerIOClient.Internal
         }
         public abstract class identifier322<T>
         {
-            public PlayerIOClient.Internal.identifier136 Channel;
+            public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             public string Table;
             public string Index;
-            public System.Collections.Generic.List<identifier136.ValueObject> IndexValue;
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> IndexValue;
             public int Limit;
             private bool inUse = false;
             public T Call()
             {
-                return this.Convert(this.Channel.Call<identifier136.identifier315, identifier136.identifier320, PlayerIOClient.PlayerIOError>(94, new identifier136.identifier315{identifier316 = this.Table, identifier317 = this.Index, identifier318 = this.IndexValue, identifier319 = this.Limit}));
+                return this.Convert(this.Channel.Call<PlayerIOChannel.identifier315, PlayerIOChannel.identifier320, PlayerIOClient.PlayerIOError>(94, new PlayerIOChannel.identifier315{identifier316 = this.Table, identifier317 = this.Index, identifier318 = this.IndexValue, identifier319 = this.Limit}));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -695,19 +695,19 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<identifier136.identifier315, identifier136.identifier320, PlayerIOClient.PlayerIOError>(94, new identifier136.identifier315{identifier316 = this.Table, identifier317 = this.Index, identifier318 = this.IndexValue, identifier319 = this.Limit}, new Callback<identifier136.identifier320>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.identifier315, PlayerIOChannel.identifier320, PlayerIOClient.PlayerIOError>(94, new PlayerIOChannel.identifier315{identifier316 = this.Table, identifier317 = this.Index, identifier318 = this.IndexValue, identifier319 = this.Limit}, new Callback<PlayerIOChannel.identifier320>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(identifier136.identifier320 output)
+            private void success(PlayerIOChannel.identifier320 output)
             {
                 T s = this.Convert(output);
                 if (this.onSuccess != null) this.onSuccess(s);
             }
-            public abstract T Convert(identifier136.identifier320 output);
+            public abstract T Convert(PlayerIOChannel.identifier320 output);
         }
         public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.IMessage
         {
@@ -735,8 +735,8 @@ namespace PlayerIOClient.Internal
                     this.index = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.ValueObject> startIndexValue;
-            public System.Collections.Generic.List<identifier136.ValueObject> identifier326
+            private System.Collections.Generic.List<PlayerIOChannel.ValueObject> startIndexValue;
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> identifier326
             {
                 get
                 {
@@ -747,8 +747,8 @@ namespace PlayerIOClient.Internal
                     this.startIndexValue = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.ValueObject> stopIndexValue;
-            public System.Collections.Generic.List<identifier136.ValueObject> identifier327
+            private System.Collections.Generic.List<PlayerIOChannel.ValueObject> stopIndexValue;
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> identifier327
             {
                 get
                 {
@@ -785,7 +785,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (this.identifier326 != null && this.identifier326.Count > 0)
                 {
-                    foreach (identifier136.ValueObject m in this.identifier326)
+                    foreach (PlayerIOChannel.ValueObject m in this.identifier326)
                     {
                         if (m != null)
                         {
@@ -796,7 +796,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (this.identifier327 != null && this.identifier327.Count > 0)
                 {
-                    foreach (identifier136.ValueObject m in this.identifier327)
+                    foreach (PlayerIOChannel.ValueObject m in this.identifier327)
                     {
                         if (m != null)
                         {
@@ -837,8 +837,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier326 == null) this.identifier326 = new System.Collections.Generic.List<identifier136.ValueObject>();
-                                    this.identifier326.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
+                                    if (this.identifier326 == null) this.identifier326 = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.identifier326.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "StartIndexValue");
                                 break;
@@ -847,8 +847,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier327 == null) this.identifier327 = new System.Collections.Generic.List<identifier136.ValueObject>();
-                                    this.identifier327.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
+                                    if (this.identifier327 == null) this.identifier327 = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.identifier327.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "StopIndexValue");
                                 break;

@@ -96,7 +96,7 @@ namespace PlayerIOServer.Rooms
 			List<StoredItem> items = new List<StoredItem>();
 			lock (Store.Sync)
 			{
-				foreach (identifier136.VaultItem item in Store.VaultOf(userId).Items)
+				foreach (PlayerIOChannel.VaultItem item in Store.VaultOf(userId).Items)
 				{
 					items.Add(new StoredItem { ItemKey = item.ItemKey, Properties = ToObject(item.Properties) });
 				}
@@ -111,10 +111,10 @@ namespace PlayerIOServer.Rooms
 			{
 				Store.StoredObject data = Store.Find(Store.PayVaultItemsTable, itemKey);
 				Store.Vault vault = Store.VaultOf(userId);
-				vault.Items.Add(new identifier136.VaultItem
+				vault.Items.Add(new PlayerIOChannel.VaultItem
 				{
 					Id = Guid.NewGuid().ToString("N"), ItemKey = itemKey, PurchaseDate = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-					Properties = data == null ? new List<identifier136.ObjectProperty>() : data.Properties,
+					Properties = data == null ? new List<PlayerIOChannel.ObjectProperty>() : data.Properties,
 				});
 				vault.Version++;
 			}
@@ -183,7 +183,7 @@ namespace PlayerIOServer.Rooms
 			return mode;
 		}
 
-		private static DatabaseObject ToObject(List<identifier136.ObjectProperty> properties)
+		private static DatabaseObject ToObject(List<PlayerIOChannel.ObjectProperty> properties)
 		{
 			DatabaseObject obj = new DatabaseObject();
 			BigDB.Fill(obj, properties);

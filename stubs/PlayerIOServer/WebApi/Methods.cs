@@ -15,17 +15,17 @@ namespace PlayerIOServer.WebApi
 		public static void Register(WebApiServer api, Store store, RoomServer rooms)
 		{
 			// Sign-in
-			api.On<identifier136.identifier143>(10, false, (args, call) =>
+			api.On<PlayerIOChannel.identifier143>(10, false, (args, call) =>
 			{
 				SignIn(store, call, args.identifier146);
-				return new identifier136.identifier155 { identifier156 = call.NewToken, identifier157 = call.UserId };
+				return new PlayerIOChannel.identifier155 { identifier156 = call.NewToken, identifier157 = call.UserId };
 			});
-			api.On<identifier136.AuthenticateArgs>(13, false, (args, call) =>
+			api.On<PlayerIOChannel.AuthenticateArgs>(13, false, (args, call) =>
 			{
 				SignIn(store, call, identifier864.Convert(args.AuthenticationArguments).GetValueOrDefault("userId"));
-				return new identifier136.AuthenticateOutput { Token = call.NewToken, UserId = call.UserId };
+				return new PlayerIOChannel.AuthenticateOutput { Token = call.NewToken, UserId = call.UserId };
 			});
-			api.On<identifier136.PlayerLoginInput>(400, false, (args, call) =>
+			api.On<PlayerIOChannel.PlayerLoginInput>(400, false, (args, call) =>
 			{
 				Store.Account account = store.FindAccount(args.UsernameOrEmail);
 				if (account == null)
@@ -33,59 +33,59 @@ namespace PlayerIOServer.WebApi
 				if (account.Password != args.Password)
 					throw new ApiError(ErrorCode.InvalidPassword, "Wrong password");
 				SignIn(store, call, account.UserId);
-				return new identifier136.PlayerLoginOutput { Token = call.NewToken, UserId = call.UserId };
+				return new PlayerIOChannel.PlayerLoginOutput { Token = call.NewToken, UserId = call.UserId };
 			});
-			api.On<identifier136.RegisterArgs>(403, false, (args, call) =>
+			api.On<PlayerIOChannel.RegisterArgs>(403, false, (args, call) =>
 			{
 				if (string.IsNullOrEmpty(args.Username) || store.FindAccount(args.Username) != null)
 					throw new ApiError(ErrorCode.InvalidRegistrationData, string.IsNullOrEmpty(args.Username) ? "A username is needed" : "The username is taken");
 				if (string.IsNullOrEmpty(args.Password))
 					throw new ApiError(ErrorCode.InvalidRegistrationData, "A password is needed");
 				SignIn(store, call, store.AddAccount(args.Username, args.Password, args.Email).UserId);
-				return new identifier136.RegisterOutput { Token = call.NewToken, UserId = call.UserId };
+				return new PlayerIOChannel.RegisterOutput { Token = call.NewToken, UserId = call.UserId };
 			});
-			api.OnError(403, error => new identifier136.RegistrationErrorOutput
+			api.OnError(403, error => new PlayerIOChannel.RegistrationErrorOutput
 			{
 				ErrorCode = (int)error.Code, Message = error.Message,
 				UsernameError = error.Message.Contains("username") ? error.Message : null,
 				PasswordError = error.Message.Contains("password") ? error.Message : null,
 			});
-			api.On<identifier136.FacebookOAuthConnectRequest>(418, false, (args, call) =>
+			api.On<PlayerIOChannel.FacebookOAuthConnectRequest>(418, false, (args, call) =>
 			{
 				throw new ApiError(ErrorCode.AccessDenied, "Facebook sign-in is not available");
 			});
 
 			// Push notifications: adds or updates the user's endpoints; the version counts the changes
-			api.On<identifier136.CommerceRefreshTransactionInput>(216, true, (args, call) =>
+			api.On<PlayerIOChannel.CommerceRefreshTransactionInput>(216, true, (args, call) =>
 			{
-				if (!store.PushEndpoints.TryGetValue(call.UserId, out List<identifier136.TransactionEndpoint> endpoints))
-					store.PushEndpoints[call.UserId] = endpoints = new List<identifier136.TransactionEndpoint>();
-				foreach (identifier136.TransactionEndpoint endpoint in args.Endpoints)
+				if (!store.PushEndpoints.TryGetValue(call.UserId, out List<PlayerIOChannel.TransactionEndpoint> endpoints))
+					store.PushEndpoints[call.UserId] = endpoints = new List<PlayerIOChannel.TransactionEndpoint>();
+				foreach (PlayerIOChannel.TransactionEndpoint endpoint in args.Endpoints)
 				{
 					endpoints.RemoveAll(old => old.Type == endpoint.Type && old.Identifier == endpoint.Identifier);
 					endpoints.Add(endpoint);
 				}
-				return new identifier136.CommerceRefreshTransactionOutput { Version = (int.TryParse(args.LastVersion, out int v) ? v + 1 : 1).ToString(), Endpoints = endpoints };
+				return new PlayerIOChannel.CommerceRefreshTransactionOutput { Version = (int.TryParse(args.LastVersion, out int v) ? v + 1 : 1).ToString(), Endpoints = endpoints };
 			});
 
 			// Multiplayer
-			api.On<identifier136.JoinRoom>(27, true, (args, call) =>
+			api.On<PlayerIOChannel.JoinRoom>(27, true, (args, call) =>
 			{
 				string joinKey = rooms.CreateJoinKey(args.RoomId, args.RoomType, identifier864.Convert(args.RoomData), identifier864.Convert(args.JoinData), call.UserId);
 				if (joinKey == null)
 					throw new ApiError(ErrorCode.UnknownRoomType, "Unknown room type: " + args.RoomType);
-				return new identifier136.JoinResult
+				return new PlayerIOChannel.JoinResult
 				{
 					RoomId = args.RoomId, JoinKey = joinKey,
-					Endpoints = new List<identifier136.identifier204> { new identifier136.identifier204 { identifier205 = "127.0.0.1", identifier206 = rooms.Port } },
+					Endpoints = new List<PlayerIOChannel.identifier204> { new PlayerIOChannel.identifier204 { identifier205 = "127.0.0.1", identifier206 = rooms.Port } },
 				};
 			});
 
 			// BigDB
-			api.On<identifier136.CreateObjectsInput>(82, true, (args, call) =>
+			api.On<PlayerIOChannel.CreateObjectsInput>(82, true, (args, call) =>
 			{
-				List<identifier136.DatabaseObject> created = new List<identifier136.DatabaseObject>();
-				foreach (identifier136.NewDatabaseObject o in args.Objects)
+				List<PlayerIOChannel.DatabaseObject> created = new List<PlayerIOChannel.DatabaseObject>();
+				foreach (PlayerIOChannel.NewDatabaseObject o in args.Objects)
 				{
 					string key = o.Key ?? Guid.NewGuid().ToString("N");
 					Store.StoredObject stored = store.Find(o.Table, key);
@@ -93,24 +93,24 @@ namespace PlayerIOServer.WebApi
 						throw new ApiError(ErrorCode.BigDBObjectAlreadyExists, "There is already an object in " + o.Table + " with the key " + key);
 					created.Add(Store.ToMessage(key, stored ?? store.Add(o.Table, key, o.Properties)));
 				}
-				return new identifier136.CreateObjectsOutput { Objects = created };
+				return new PlayerIOChannel.CreateObjectsOutput { Objects = created };
 			});
-			api.On<identifier136.GetObjectsInput>(85, true, (args, call) =>
+			api.On<PlayerIOChannel.GetObjectsInput>(85, true, (args, call) =>
 			{
-				List<identifier136.DatabaseObject> loaded = new List<identifier136.DatabaseObject>();
-				foreach (identifier136.ObjectID ids in args.ObjectIds)
+				List<PlayerIOChannel.DatabaseObject> loaded = new List<PlayerIOChannel.DatabaseObject>();
+				foreach (PlayerIOChannel.ObjectID ids in args.ObjectIds)
 					foreach (string key in ids.Keys ?? new List<string>())
 					{
 						Store.StoredObject stored = store.Find(ids.Table, key);
 						if (stored != null)
 							loaded.Add(Store.ToMessage(key, stored));
 					}
-				return new identifier136.GetObjectsOutput { Objects = loaded };
+				return new PlayerIOChannel.GetObjectsOutput { Objects = loaded };
 			});
-			api.On<identifier136.identifier297>(88, true, (args, call) =>
+			api.On<PlayerIOChannel.identifier297>(88, true, (args, call) =>
 			{
 				List<string> versions = new List<string>();
-				foreach (identifier136.identifier301 change in args.identifier299)
+				foreach (PlayerIOChannel.identifier301 change in args.identifier299)
 				{
 					Store.StoredObject stored = store.Find(change.identifier302, change.identifier303);
 					if (stored == null && !args.identifier300)
@@ -119,8 +119,8 @@ namespace PlayerIOServer.WebApi
 					if (change.identifier304 != null && change.identifier304 != stored.Version.ToString())
 						throw new ApiError(ErrorCode.GeneralError, "The object has changed since it was loaded");
 					if (change.identifier306)
-						stored.Properties = new List<identifier136.ObjectProperty>();
-					foreach (identifier136.ObjectProperty p in change.identifier305 ?? new List<identifier136.ObjectProperty>())
+						stored.Properties = new List<PlayerIOChannel.ObjectProperty>();
+					foreach (PlayerIOChannel.ObjectProperty p in change.identifier305 ?? new List<PlayerIOChannel.ObjectProperty>())
 					{
 						stored.Properties.RemoveAll(old => old.Name == p.Name);
 						stored.Properties.Add(p);
@@ -128,34 +128,34 @@ namespace PlayerIOServer.WebApi
 					stored.Version++;
 					versions.Add(stored.Version.ToString());
 				}
-				return new identifier136.identifier307 { identifier308 = versions };
+				return new PlayerIOChannel.identifier307 { identifier308 = versions };
 			});
-			api.On<identifier136.LoadMyPlayerObjectArgs>(103, true, (args, call) =>
+			api.On<PlayerIOChannel.LoadMyPlayerObjectArgs>(103, true, (args, call) =>
 			{
 				Store.StoredObject stored = store.Find(PlayerObjectsTable, call.UserId) ?? store.Add(PlayerObjectsTable, call.UserId, null);
-				return new identifier136.LoadMyPlayerObjectOutput { PlayerObject = Store.ToMessage(call.UserId, stored) };
+				return new PlayerIOChannel.LoadMyPlayerObjectOutput { PlayerObject = Store.ToMessage(call.UserId, stored) };
 			});
 
 			// PayVault
-			api.On<identifier136.getVaultVersionInput>(163, true, (args, call) =>
-				new identifier136.getVaultVersionOutput { VaultContents = Store.ToMessage(store.VaultOf(call.UserId)) });
-			api.On<identifier136.SpendCoinsInput>(169, true, (args, call) =>
-				new identifier136.SpendCoinsOutput { VaultContents = Store.ToMessage(ChangeCoins(store.VaultOf(call.UserId), (int)args.Amount)) });
-			api.On<identifier136.AwardCoinsInput>(172, true, (args, call) =>
-				new identifier136.identifier385 { VaultContents = Store.ToMessage(ChangeCoins(store.VaultOf(call.UserId), -(int)args.Amount)) });
-			api.On<identifier136.identifier388>(175, true, (args, call) =>
+			api.On<PlayerIOChannel.getVaultVersionInput>(163, true, (args, call) =>
+				new PlayerIOChannel.getVaultVersionOutput { VaultContents = Store.ToMessage(store.VaultOf(call.UserId)) });
+			api.On<PlayerIOChannel.SpendCoinsInput>(169, true, (args, call) =>
+				new PlayerIOChannel.SpendCoinsOutput { VaultContents = Store.ToMessage(ChangeCoins(store.VaultOf(call.UserId), (int)args.Amount)) });
+			api.On<PlayerIOChannel.AwardCoinsInput>(172, true, (args, call) =>
+				new PlayerIOChannel.identifier385 { VaultContents = Store.ToMessage(ChangeCoins(store.VaultOf(call.UserId), -(int)args.Amount)) });
+			api.On<PlayerIOChannel.identifier388>(175, true, (args, call) =>
 			{
 				Store.Vault vault = store.VaultOf(call.UserId);
 				int price = 0;
-				List<identifier136.VaultItem> bought = new List<identifier136.VaultItem>();
-				foreach (identifier136.identifier391 item in args.identifier389)
+				List<PlayerIOChannel.VaultItem> bought = new List<PlayerIOChannel.VaultItem>();
+				foreach (PlayerIOChannel.identifier391 item in args.identifier389)
 				{
 					Store.StoredObject data = store.Find(Store.PayVaultItemsTable, item.identifier392);
-					identifier136.ValueObject itemPrice = data == null ? null : Store.Property(data, "PriceCoins");
+					PlayerIOChannel.ValueObject itemPrice = data == null ? null : Store.Property(data, "PriceCoins");
 					if (itemPrice == null)
 						throw new ApiError(ErrorCode.UnknownPayVaultItem, "The item " + item.identifier392 + " has no price in coins");
 					price += itemPrice.Int;
-					bought.Add(new identifier136.VaultItem
+					bought.Add(new PlayerIOChannel.VaultItem
 					{
 						Id = Guid.NewGuid().ToString("N"), ItemKey = item.identifier392,
 						PurchaseDate = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), Properties = data.Properties,
@@ -164,7 +164,7 @@ namespace PlayerIOServer.WebApi
 				ChangeCoins(vault, -price);
 				if (args.identifier390)
 					vault.Items.AddRange(bought);
-				return new identifier136.identifier394 { identifier395 = Store.ToMessage(vault) };
+				return new PlayerIOChannel.identifier394 { identifier395 = Store.ToMessage(vault) };
 			});
 		}
 

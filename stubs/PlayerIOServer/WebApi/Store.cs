@@ -16,7 +16,7 @@ namespace PlayerIOServer.WebApi
 
 		public class StoredObject
 		{
-			public List<identifier136.ObjectProperty> Properties = new List<identifier136.ObjectProperty>();
+			public List<PlayerIOChannel.ObjectProperty> Properties = new List<PlayerIOChannel.ObjectProperty>();
 			public int Version = 1;
 		}
 
@@ -24,7 +24,7 @@ namespace PlayerIOServer.WebApi
 		{
 			public int Coins;
 			public int Version = 1;
-			public readonly List<identifier136.VaultItem> Items = new List<identifier136.VaultItem>();
+			public readonly List<PlayerIOChannel.VaultItem> Items = new List<PlayerIOChannel.VaultItem>();
 		}
 
 		/// <summary>The table whose object for an item key holds the item's price ("PriceCoins") and the properties a bought item gets</summary>
@@ -36,7 +36,7 @@ namespace PlayerIOServer.WebApi
 		readonly Dictionary<string, Dictionary<string, StoredObject>> tables = new Dictionary<string, Dictionary<string, StoredObject>>();
 		readonly Dictionary<string, Vault> vaults = new Dictionary<string, Vault>();
 		/// <summary>Each user's push-notification endpoints, by type and identifier</summary>
-		public readonly Dictionary<string, List<identifier136.TransactionEndpoint>> PushEndpoints = new Dictionary<string, List<identifier136.TransactionEndpoint>>();
+		public readonly Dictionary<string, List<PlayerIOChannel.TransactionEndpoint>> PushEndpoints = new Dictionary<string, List<PlayerIOChannel.TransactionEndpoint>>();
 
 		public Account FindAccount(string usernameOrEmail)
 		{
@@ -74,12 +74,12 @@ namespace PlayerIOServer.WebApi
 			return tables.TryGetValue(table, out objects) && objects.TryGetValue(key, out found) ? found : null;
 		}
 
-		public StoredObject Add(string table, string key, List<identifier136.ObjectProperty> properties)
+		public StoredObject Add(string table, string key, List<PlayerIOChannel.ObjectProperty> properties)
 		{
 			Dictionary<string, StoredObject> objects;
 			if (!tables.TryGetValue(table, out objects))
 				tables[table] = objects = new Dictionary<string, StoredObject>();
-			StoredObject stored = new StoredObject { Properties = properties ?? new List<identifier136.ObjectProperty>() };
+			StoredObject stored = new StoredObject { Properties = properties ?? new List<PlayerIOChannel.ObjectProperty>() };
 			objects[key] = stored;
 			return stored;
 		}
@@ -105,20 +105,20 @@ namespace PlayerIOServer.WebApi
 		}
 
 		/// <summary>The message that carries an object to the client.</summary>
-		public static identifier136.DatabaseObject ToMessage(string key, StoredObject stored)
+		public static PlayerIOChannel.DatabaseObject ToMessage(string key, StoredObject stored)
 		{
-			return new identifier136.DatabaseObject { Key = key, Version = stored.Version.ToString(), Properties = stored.Properties };
+			return new PlayerIOChannel.DatabaseObject { Key = key, Version = stored.Version.ToString(), Properties = stored.Properties };
 		}
 
-		public static identifier136.VaultContents ToMessage(Vault vault)
+		public static PlayerIOChannel.VaultContents ToMessage(Vault vault)
 		{
-			return new identifier136.VaultContents { Version = vault.Version.ToString(), Coins = vault.Coins, Items = vault.Items };
+			return new PlayerIOChannel.VaultContents { Version = vault.Version.ToString(), Coins = vault.Coins, Items = vault.Items };
 		}
 
 		/// <summary>A property's value, or null when the object has no such property</summary>
-		public static identifier136.ValueObject Property(StoredObject stored, string name)
+		public static PlayerIOChannel.ValueObject Property(StoredObject stored, string name)
 		{
-			foreach (identifier136.ObjectProperty p in stored.Properties)
+			foreach (PlayerIOChannel.ObjectProperty p in stored.Properties)
 				if (p.Name == name)
 					return p.Value;
 			return null;

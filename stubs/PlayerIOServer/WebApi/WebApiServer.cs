@@ -125,7 +125,7 @@ namespace PlayerIOServer.WebApi
 				ApiError error = e as ApiError ?? new ApiError(ErrorCode.GeneralError, e.Message);
 				Func<ApiError, IMessage> errorMessage;
 				output = errorMessages.TryGetValue(method, out errorMessage) ? errorMessage(error)
-					: new identifier136.ConnectError { ErrorCode = (int)error.Code, Message = error.Message };
+					: new PlayerIOChannel.ConnectError { ErrorCode = (int)error.Code, Message = error.Message };
 				ok = false;
 			}
 

@@ -2,15 +2,15 @@ using pb = PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    using CommerceGetProvidersInput = identifier136.identifier409;
-    using P2PGameNetwork = identifier136;
+    using CommerceGetProvidersInput = PlayerIOChannel.identifier409;
+    using P2PGameNetwork = PlayerIOChannel;
     using Converter = identifier864;
-    public abstract partial class identifier136 {
+    public abstract partial class PlayerIOChannel {
         public partial class CommerceGetProvidersOutput : pb::IExtensible {
             public void Serialize(pb::Writer writer, object sizeCacheId) {
                 if (ProviderResults != null && ProviderResults.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.identifier152 i in ProviderResults)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 i in ProviderResults)
                     {
                         if (i != null)
                         {
@@ -36,15 +36,15 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (ProviderResults == null) ProviderResults = new System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152>();
-                                ProviderResults.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier152>(new global::PlayerIOClient.Internal.identifier136.identifier152()));
+                                if (ProviderResults == null) ProviderResults = new System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>();
+                                ProviderResults.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>(new global::PlayerIOClient.Internal.PlayerIOChannel.identifier152()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(1, "ProviderResults");
                             break;
                         case 2:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                VaultContents = reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.VaultContents>(new global::PlayerIOClient.Internal.identifier136.VaultContents());
+                                VaultContents = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.VaultContents>(new global::PlayerIOClient.Internal.PlayerIOChannel.VaultContents());
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(2, "VaultContents");
                             break;
@@ -62,7 +62,7 @@ namespace PlayerIOClient.Internal
                 int size = 0;
                 if (ProviderResults != null && ProviderResults.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.identifier152 i in ProviderResults)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 i in ProviderResults)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -381,8 +381,8 @@ namespace PlayerIOClient.Internal
                 set { _Version = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> _Endpoints;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> Endpoints
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint> _Endpoints;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint> Endpoints
             {
                 get { return _Endpoints; }
                 set { _Endpoints = value; }
@@ -396,7 +396,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null)
                         {
@@ -424,8 +424,8 @@ namespace PlayerIOClient.Internal
                         case 2:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>();
-                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>(new global::PlayerIOClient.Internal.identifier136.TransactionEndpoint()));
+                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint>();
+                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint>(new global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(2, "Endpoints");
                             break;
@@ -444,7 +444,7 @@ namespace PlayerIOClient.Internal
                 if (Version != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetStringSize(Version);
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -470,8 +470,8 @@ namespace PlayerIOClient.Internal
                 set { _Identifier = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152> _Configuration;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152> Configuration
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> _Configuration;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> Configuration
             {
                 get { return _Configuration; }
                 set { _Configuration = value; }
@@ -497,7 +497,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Configuration != null && Configuration.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.identifier152 i in Configuration)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 i in Configuration)
                     {
                         if (i != null)
                         {
@@ -537,8 +537,8 @@ namespace PlayerIOClient.Internal
                         case 3:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Configuration == null) Configuration = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.identifier152>();
-                                Configuration.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier152>(new global::PlayerIOClient.Internal.identifier136.identifier152()));
+                                if (Configuration == null) Configuration = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>();
+                                Configuration.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>(new global::PlayerIOClient.Internal.PlayerIOChannel.identifier152()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(3, "Configuration");
                             break;
@@ -565,7 +565,7 @@ namespace PlayerIOClient.Internal
                 if (Identifier != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetStringSize(Identifier);
                 if (Configuration != null && Configuration.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.identifier152 i in Configuration)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 i in Configuration)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(3) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -615,8 +615,8 @@ namespace PlayerIOClient.Internal
                 set { _LastVersion = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> _Endpoints;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> Endpoints
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint> _Endpoints;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint> Endpoints
             {
                 get { return _Endpoints; }
                 set { _Endpoints = value; }
@@ -630,7 +630,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null)
                         {
@@ -658,8 +658,8 @@ namespace PlayerIOClient.Internal
                         case 2:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>();
-                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>(new global::PlayerIOClient.Internal.identifier136.TransactionEndpoint()));
+                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint>();
+                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint>(new global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(2, "Endpoints");
                             break;
@@ -678,7 +678,7 @@ namespace PlayerIOClient.Internal
                 if (LastVersion != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetStringSize(LastVersion);
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -697,8 +697,8 @@ namespace PlayerIOClient.Internal
                 set { _Version = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> _Endpoints;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint> Endpoints
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint> _Endpoints;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint> Endpoints
             {
                 get { return _Endpoints; }
                 set { _Endpoints = value; }
@@ -712,7 +712,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null)
                         {
@@ -740,8 +740,8 @@ namespace PlayerIOClient.Internal
                         case 2:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>();
-                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.TransactionEndpoint>(new global::PlayerIOClient.Internal.identifier136.TransactionEndpoint()));
+                                if (Endpoints == null) Endpoints = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint>();
+                                Endpoints.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint>(new global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(2, "Endpoints");
                             break;
@@ -760,7 +760,7 @@ namespace PlayerIOClient.Internal
                 if (Version != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetStringSize(Version);
                 if (Endpoints != null && Endpoints.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.identifier136.TransactionEndpoint i in Endpoints)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.TransactionEndpoint i in Endpoints)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }

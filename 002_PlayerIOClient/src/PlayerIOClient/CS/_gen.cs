@@ -8,15 +8,14 @@ namespace PlayerIOClient
 {
     namespace Internal
     {
-        using KeyValuePairMessage = identifier136.identifier152;
-        using PlayerInsightStateMessage = identifier136.identifier162;
-        using PlayerIOChannel = identifier136;
+        using KeyValuePairMessage = PlayerIOChannel.identifier152;
+        using PlayerInsightStateMessage = PlayerIOChannel.identifier162;
         using Message = MPB.IMessage;
         using MessageStream = MPB.Writer;
         using MPReader = MPB.Reader;
         using MPExceptions = MPB.ProtocolErrors;
         using DictionaryConverter = identifier864;
-        public abstract partial class identifier136
+        public abstract partial class PlayerIOChannel
         {
             public partial class RegisterArgs : Message
             {

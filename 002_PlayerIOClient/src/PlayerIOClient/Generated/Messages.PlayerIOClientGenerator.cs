@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-    using EmptyOutput = identifier136.CreateUserOutput;
-    using Messages = identifier136;
+    using EmptyOutput = PlayerIOChannel.CreateUserOutput;
+    using Messages = PlayerIOChannel;
     using MessageWriter = MPB.Writer;
     using MessageReader = MPB.Reader;
     using InvalidProtocolBufferException = MPB.ProtocolErrors;
 
-public abstract partial class identifier136 {
+public abstract partial class PlayerIOChannel {
 
     public class EmptyCall : IMessage {
         public void Serialize(MessageWriter writer, object sizeCacheId) {

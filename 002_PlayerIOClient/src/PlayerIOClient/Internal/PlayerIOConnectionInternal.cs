@@ -1,6 +1,6 @@
 namespace PlayerIOClient.Internal
 {
-	using GlobalSettings = identifier136.identifier162;
+	using GlobalSettings = PlayerIOChannel.identifier162;
 
 	internal delegate Client CreateClientDel(string gameId, string gameFSRedirectMap, string token, string connectUserId, bool showBranding, string partnerId, GlobalSettings playerInsightState);
 }

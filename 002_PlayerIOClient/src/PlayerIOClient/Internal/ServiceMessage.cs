@@ -1,10 +1,10 @@
 namespace PlayerIOClient.Internal
 {
-    using KeyValuePair = identifier136.identifier152;
-    using ArrayProperty = identifier136.PropertyBagItem;
-    using ValueObjectType = identifier136.ValueType;
+    using KeyValuePair = PlayerIOChannel.identifier152;
+    using ArrayProperty = PlayerIOChannel.PropertyBagItem;
+    using ValueObjectType = PlayerIOChannel.ValueType;
     using Convert = identifier864;
-    public abstract partial class identifier136
+    public abstract partial class PlayerIOChannel
     {
         public partial class LogItemArgs : MPB.IBuildable
         {
@@ -76,7 +76,7 @@ namespace PlayerIOClient.Internal
         }
         public class LogItemCaller
         {
-            public Internal.identifier136 Channel;
+            public Internal.PlayerIOChannel Channel;
             public string Source;
             public string Error;
             public string Details;
@@ -254,7 +254,7 @@ namespace PlayerIOClient.Internal
         }
         public class CreateRoomCaller
         {
-            public Internal.identifier136 Channel;
+            public Internal.PlayerIOChannel Channel;
             public string ExtendedRoomId;
             public int Visible;
             public System.Collections.Generic.Dictionary<string, string> RoomData;

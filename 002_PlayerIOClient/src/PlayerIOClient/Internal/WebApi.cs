@@ -1,13 +1,13 @@
 namespace PlayerIOClient.Internal
 {
-    using WebApi = identifier136;
+    using WebApi = PlayerIOChannel;
     using IProto = MPB.IMessage;
     using ProtoBuf = MPB.ProtocolErrors;
     using System;
     using System.Collections.Generic;
     using PlayerIOClient.Internal.MPB;
 
-    public abstract partial class identifier136
+    public abstract partial class PlayerIOChannel
     {
         public partial class ServerStatusMessageUsedResources : IProto
         {

@@ -7,57 +7,57 @@ using UnityEngine;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier136
+	public abstract partial class PlayerIOChannel
 	{
-		public void ServerHeartbeat(string clusterAccessKey,string serverId,int appDomains,int serverTypes,int machineCPU,int processCPU,int memoryUsage,int avaliableMemory,int freeMemory,List<identifier136.ServerStatusMessageRunningRoom> runningRooms,List<identifier136.ServerStatusMessageUsedResources> usedResources,uint aPIRequests,uint aPIRequestsError,uint aPIRequestsFailed,uint aPIRequestsExecuting,uint aPIRequestsQueued,uint aPIRequestsTime,long serverUnixTimeUtc,Callback<identifier136.GetLiveMetricsOutput> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.GetLiveMetricsOutput> success = onSuccess==null?null:new Callback<identifier136.GetLiveMetricsOutput>(delegate(identifier136.GetLiveMetricsOutput args){onSuccess(args);});
-			identifier136.identifier698 input = new identifier136.identifier698{identifier699=clusterAccessKey,identifier700=serverId,AppDomains=appDomains,ServerTypes=serverTypes,MachineCPU=machineCPU,ProcessCPU=processCPU,MemoryUsage=memoryUsage,AvaliableMemory=avaliableMemory,FreeMemory=freeMemory,RunningRooms=runningRooms,UsedResources=usedResources,APIRequests=aPIRequests,APIRequestsError=aPIRequestsError,APIRequestsFailed=aPIRequestsFailed,APIRequestsExecuting=aPIRequestsExecuting,APIRequestsQueued=aPIRequestsQueued,APIRequestsTime=aPIRequestsTime,ServerUnixTimeUtc=serverUnixTimeUtc};
+		public void ServerHeartbeat(string clusterAccessKey,string serverId,int appDomains,int serverTypes,int machineCPU,int processCPU,int memoryUsage,int avaliableMemory,int freeMemory,List<PlayerIOChannel.ServerStatusMessageRunningRoom> runningRooms,List<PlayerIOChannel.ServerStatusMessageUsedResources> usedResources,uint aPIRequests,uint aPIRequestsError,uint aPIRequestsFailed,uint aPIRequestsExecuting,uint aPIRequestsQueued,uint aPIRequestsTime,long serverUnixTimeUtc,Callback<PlayerIOChannel.GetLiveMetricsOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<PlayerIOChannel.GetLiveMetricsOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.GetLiveMetricsOutput>(delegate(PlayerIOChannel.GetLiveMetricsOutput args){onSuccess(args);});
+			PlayerIOChannel.identifier698 input = new PlayerIOChannel.identifier698{identifier699=clusterAccessKey,identifier700=serverId,AppDomains=appDomains,ServerTypes=serverTypes,MachineCPU=machineCPU,ProcessCPU=processCPU,MemoryUsage=memoryUsage,AvaliableMemory=avaliableMemory,FreeMemory=freeMemory,RunningRooms=runningRooms,UsedResources=usedResources,APIRequests=aPIRequests,APIRequestsError=aPIRequestsError,APIRequestsFailed=aPIRequestsFailed,APIRequestsExecuting=aPIRequestsExecuting,APIRequestsQueued=aPIRequestsQueued,APIRequestsTime=aPIRequestsTime,ServerUnixTimeUtc=serverUnixTimeUtc};
 			this.Call(510,input,success,onError);
 		}
 		public List<string> GetGameAssemblyUrl(string clusterAccessKey,string gameCodeId){
-			identifier136.GetFileUrlsOutput output=this.Call<identifier136.GetFileUrlsInput,identifier136.GetFileUrlsOutput,PlayerIOError>(513,new identifier136.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId});
+			PlayerIOChannel.GetFileUrlsOutput output=this.Call<PlayerIOChannel.GetFileUrlsInput,PlayerIOChannel.GetFileUrlsOutput,PlayerIOError>(513,new PlayerIOChannel.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId});
 			return output.FileUrls;
 		}
 		public void GetGameAssemblyUrl(string clusterAccessKey,string gameCodeId,Callback<List<string>> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.GetFileUrlsOutput> success = onSuccess==null?null:new Callback<identifier136.GetFileUrlsOutput>(delegate(identifier136.GetFileUrlsOutput args){onSuccess(args.FileUrls);});
-			identifier136.GetFileUrlsInput input = new identifier136.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId};
+			Callback<PlayerIOChannel.GetFileUrlsOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.GetFileUrlsOutput>(delegate(PlayerIOChannel.GetFileUrlsOutput args){onSuccess(args.FileUrls);});
+			PlayerIOChannel.GetFileUrlsInput input = new PlayerIOChannel.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId};
 			this.Call(513,input,success,onError);
 		}
-		public identifier136.CreateUserOutput DevServerLogin(string username,string password){
-			identifier136.CreateUserOutput output=this.Call<identifier136.CreateUserInput,identifier136.CreateUserOutput,PlayerIOError>(524,new identifier136.CreateUserInput{Username=username,Password=password});
+		public PlayerIOChannel.CreateUserOutput DevServerLogin(string username,string password){
+			PlayerIOChannel.CreateUserOutput output=this.Call<PlayerIOChannel.CreateUserInput,PlayerIOChannel.CreateUserOutput,PlayerIOError>(524,new PlayerIOChannel.CreateUserInput{Username=username,Password=password});
 			return output;
 		}
-		public void DevServerLogin(string username,string password,Callback<identifier136.CreateUserOutput> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.CreateUserOutput> success = onSuccess==null?null:new Callback<identifier136.CreateUserOutput>(delegate(identifier136.CreateUserOutput args){onSuccess(args);});
-			identifier136.CreateUserInput input = new identifier136.CreateUserInput{Username=username,Password=password};
+		public void DevServerLogin(string username,string password,Callback<PlayerIOChannel.CreateUserOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<PlayerIOChannel.CreateUserOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.CreateUserOutput>(delegate(PlayerIOChannel.CreateUserOutput args){onSuccess(args);});
+			PlayerIOChannel.CreateUserInput input = new PlayerIOChannel.CreateUserInput{Username=username,Password=password};
 			this.Call(524,input,success,onError);
 		}
 		public string WebserviceOnlineTest(){
-			identifier136.StringParameter output=this.Call<identifier136.EmptyCall,identifier136.StringParameter,PlayerIOError>(533,new identifier136.EmptyCall());
+			PlayerIOChannel.StringParameter output=this.Call<PlayerIOChannel.EmptyCall,PlayerIOChannel.StringParameter,PlayerIOError>(533,new PlayerIOChannel.EmptyCall());
 			return output.Value;
 		}
 		public void WebserviceOnlineTest(Callback<string> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.StringParameter> success = onSuccess==null?null:new Callback<identifier136.StringParameter>(delegate(identifier136.StringParameter args){onSuccess(args.Value);});
-			this.Call(533,new identifier136.EmptyCall(),success,onError);
+			Callback<PlayerIOChannel.StringParameter> success = onSuccess==null?null:new Callback<PlayerIOChannel.StringParameter>(delegate(PlayerIOChannel.StringParameter args){onSuccess(args.Value);});
+			this.Call(533,new PlayerIOChannel.EmptyCall(),success,onError);
 		}
-		public identifier136.MyProfileOutput SocialRefresh(){
-			identifier136.MyProfileOutput output=this.Call<identifier136.MyProfileInput,identifier136.MyProfileOutput,PlayerIOError>(601,new identifier136.MyProfileInput());
+		public PlayerIOChannel.MyProfileOutput SocialRefresh(){
+			PlayerIOChannel.MyProfileOutput output=this.Call<PlayerIOChannel.MyProfileInput,PlayerIOChannel.MyProfileOutput,PlayerIOError>(601,new PlayerIOChannel.MyProfileInput());
 			return output;
 		}
-		public void SocialRefresh(Callback<identifier136.MyProfileOutput> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.MyProfileOutput> success = onSuccess==null?null:new Callback<identifier136.MyProfileOutput>(delegate(identifier136.MyProfileOutput args){onSuccess(args);});
-			this.Call(601,new identifier136.MyProfileInput(),success,onError);
+		public void SocialRefresh(Callback<PlayerIOChannel.MyProfileOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<PlayerIOChannel.MyProfileOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.MyProfileOutput>(delegate(PlayerIOChannel.MyProfileOutput args){onSuccess(args);});
+			this.Call(601,new PlayerIOChannel.MyProfileInput(),success,onError);
 		}
-		public List<identifier136.FriendsOnlineUpdateProfile> SocialLoadProfiles(List<string> userIds){
-			identifier136.GetProfilesOutput output=this.Call<identifier136.GetProfilesInput,identifier136.GetProfilesOutput,PlayerIOError>(604,new identifier136.GetProfilesInput{UserIds=userIds});
+		public List<PlayerIOChannel.FriendsOnlineUpdateProfile> SocialLoadProfiles(List<string> userIds){
+			PlayerIOChannel.GetProfilesOutput output=this.Call<PlayerIOChannel.GetProfilesInput,PlayerIOChannel.GetProfilesOutput,PlayerIOError>(604,new PlayerIOChannel.GetProfilesInput{UserIds=userIds});
 			return output.Profiles;
 		}
-		public void SocialLoadProfiles(List<string> userIds,Callback<List<identifier136.FriendsOnlineUpdateProfile>> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.GetProfilesOutput> success = onSuccess==null?null:new Callback<identifier136.GetProfilesOutput>(delegate(identifier136.GetProfilesOutput args){onSuccess(args.Profiles);});
-			identifier136.GetProfilesInput input = new identifier136.GetProfilesInput{UserIds=userIds};
+		public void SocialLoadProfiles(List<string> userIds,Callback<List<PlayerIOChannel.FriendsOnlineUpdateProfile>> onSuccess,Callback<PlayerIOError> onError){
+			Callback<PlayerIOChannel.GetProfilesOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.GetProfilesOutput>(delegate(PlayerIOChannel.GetProfilesOutput args){onSuccess(args.Profiles);});
+			PlayerIOChannel.GetProfilesInput input = new PlayerIOChannel.GetProfilesInput{UserIds=userIds};
 			this.Call(604,input,success,onError);
 		}
-		public class identifier138:identifier136
+		public class identifier138:PlayerIOChannel
 		{
 			private string endpointUrl;
 			public identifier138(string endpointUrl){this.endpointUrl=endpointUrl;}
@@ -134,7 +134,7 @@ namespace PlayerIOClient.Internal
 			public string identifier148{get{return _partnerId;}set{_partnerId=value;}}
 			public List<string> identifier149{get{return _playerInsightSegments;}set{_playerInsightSegments=value;}}
 			public string identifier150{get{return _clientAPI;}set{_clientAPI=value;}}
-			public List<identifier136.identifier152> identifier151{get{return _clientInfo;}set{_clientInfo=value;}}
+			public List<PlayerIOChannel.identifier152> identifier151{get{return _clientInfo;}set{_clientInfo=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
@@ -172,7 +172,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(identifier150);
 				}
 				if(identifier151!=null&&identifier151.Count>0){
-					foreach(identifier136.identifier152 item in identifier151)
+					foreach(PlayerIOChannel.identifier152 item in identifier151)
 					{
 						if(item!=null){
 							writer.WriteTag(8,MPB.WireType.LengthDelimited);
@@ -240,9 +240,9 @@ namespace PlayerIOClient.Internal
 					case 8:
 						if(type==MPB.WireType.LengthDelimited){
 							if(identifier151==null){
-								identifier151=new List<identifier136.identifier152>();
+								identifier151=new List<PlayerIOChannel.identifier152>();
 							}
-							identifier151.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+							identifier151.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
 						}else{
 							throw new MPB.InvalidPacketException(8,"ClientInfo");
 						}
@@ -283,7 +283,7 @@ namespace PlayerIOClient.Internal
 					size+=MPB.MessageSize.GetTagSize(7)+MPB.MessageSize.GetStringSize(identifier150);
 				}
 				if(identifier151!=null&&identifier151.Count>0){
-					foreach(identifier136.identifier152 item in identifier151)
+					foreach(PlayerIOChannel.identifier152 item in identifier151)
 					{
 						if(item!=null){
 							size+=MPB.MessageSize.GetTagSize(8)+MPB.MessageSize.GetMessageSize(item,sizeCacheId);
@@ -363,7 +363,7 @@ namespace PlayerIOClient.Internal
 			public bool identifier158{get{return _showBranding;}set{_showBranding=value;}}
 			public string identifier159{get{return _gameFSRedirectMap;}set{_gameFSRedirectMap=value;}}
 			public string identifier160{get{return _partnerId;}set{_partnerId=value;}}
-			public identifier136.identifier162 identifier161{get{return _playerInsightState;}set{_playerInsightState=value;}}
+			public PlayerIOChannel.identifier162 identifier161{get{return _playerInsightState;}set{_playerInsightState=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
@@ -433,7 +433,7 @@ namespace PlayerIOClient.Internal
 						break;
 					case 6:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier161 = reader.ReadMessage<identifier136.identifier162>(new identifier136.identifier162());
+							identifier161 = reader.ReadMessage<PlayerIOChannel.identifier162>(new PlayerIOChannel.identifier162());
 						}else{
 							throw new MPB.InvalidPacketException(6,"PlayerInsightState");
 						}
@@ -475,7 +475,7 @@ namespace PlayerIOClient.Internal
 			private int _schemaVersion;
 			private List<identifier152> _attributes;
 			public int identifier163{get{return _schemaVersion;}set{_schemaVersion=value;}}
-			public List<identifier136.identifier152> identifier164{get{return _attributes;}set{_attributes=value;}}
+			public List<PlayerIOChannel.identifier152> identifier164{get{return _attributes;}set{_attributes=value;}}
 		}
 	}
 }

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 
 namespace PlayerIOClient.Internal {
-    using CallProtocol = identifier136;
-    public abstract partial class identifier136 {
+    using CallProtocol = PlayerIOChannel;
+    public abstract partial class PlayerIOChannel {
         public partial class FacebookOAuthConnectResponse : PlayerIOClient.Internal.MPB.IMessage {
             /// <summary>
             /// State for Player Insight
             /// </summary>
-            public global::PlayerIOClient.Internal.identifier136.identifier162 PlayerInsightState { get => rm; set => rm = value; }
+            public global::PlayerIOClient.Internal.PlayerIOChannel.identifier162 PlayerInsightState { get => rm; set => rm = value; }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -91,7 +91,7 @@ namespace PlayerIOClient.Internal {
                         }
                         case 7: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
-                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier162>( new global::PlayerIOClient.Internal.identifier136.identifier162() );
+                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier162>( new global::PlayerIOClient.Internal.PlayerIOChannel.identifier162() );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 7, "PlayerInsightState" ); }
                             break;
@@ -206,7 +206,7 @@ namespace PlayerIOClient.Internal {
             private string steamSessionTicket;
             private List<string> playerInsightSegments;
             private string clientAPI;
-            private List<global::PlayerIOClient.Internal.identifier136.identifier152> clientInfo;
+            private List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> clientInfo;
             public string GameId { get => gameId; set => gameId = value; }
             public string SteamAppId { get => steamAppId; set => steamAppId = value; }
             public string SteamSessionTicket { get => steamSessionTicket; set => steamSessionTicket = value; }
@@ -214,7 +214,7 @@ namespace PlayerIOClient.Internal {
 
             public string ClientAPI { get => clientAPI; set => clientAPI = value; }
 
-            public List<global::PlayerIOClient.Internal.identifier136.identifier152> ClientInfo { get => clientInfo; set => clientInfo = value; }
+            public List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> ClientInfo { get => clientInfo; set => clientInfo = value; }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -298,9 +298,9 @@ namespace PlayerIOClient.Internal {
                         case 6: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
                                 if (ClientInfo == null) {
-                                    ClientInfo = new List<global::PlayerIOClient.Internal.identifier136.identifier152>();
+                                    ClientInfo = new List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>();
                                 }
-                                ClientInfo.Add( reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier152>( new global::PlayerIOClient.Internal.identifier136.identifier152() ) );
+                                ClientInfo.Add( reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>( new global::PlayerIOClient.Internal.PlayerIOChannel.identifier152() ) );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 6, "ClientInfo" ); }
                             break;
@@ -427,7 +427,7 @@ namespace PlayerIOClient.Internal {
             private bool showBranding;
             private string gameFSRedirectMap;
             private string partnerId;
-            private global::PlayerIOClient.Internal.identifier136.identifier162 playerInsightState;
+            private global::PlayerIOClient.Internal.PlayerIOChannel.identifier162 playerInsightState;
             public string AuthToken { get => authToken; set => authToken = value; }
             public string UserId { get => userId; set => userId = value; }
             public bool ShowBranding { get => showBranding; set => showBranding = value; }
@@ -436,7 +436,7 @@ namespace PlayerIOClient.Internal {
             /// <summary>
             /// State for Player Insight
             /// </summary>
-            public global::PlayerIOClient.Internal.identifier136.identifier162 PlayerInsightState { get => playerInsightState; set => playerInsightState = value; }
+            public global::PlayerIOClient.Internal.PlayerIOChannel.identifier162 PlayerInsightState { get => playerInsightState; set => playerInsightState = value; }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -508,7 +508,7 @@ namespace PlayerIOClient.Internal {
                         }
                         case 6: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
-                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.identifier136.identifier162>( new global::PlayerIOClient.Internal.identifier136.identifier162() );
+                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier162>( new global::PlayerIOClient.Internal.PlayerIOChannel.identifier162() );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 6, "PlayerInsightState" ); }
                             break;

@@ -7,11 +7,11 @@ using PlayerIOClient.Internal.MPB;
 //---------------------------------
 
 namespace PlayerIOClient.Internal {
-	using Runtime = identifier136;
+	using Runtime = PlayerIOChannel;
 	using WireFormat = MPB.MessageSize;
 	using Serializer = MPB.ProtocolErrors;
 	
-	public abstract partial class identifier136 {
+	public abstract partial class PlayerIOChannel {
 		
 		public abstract class GetCoins<T> {
 			public Runtime Channel;
@@ -91,8 +91,8 @@ namespace PlayerIOClient.Internal {
 		}
 		
 		public class getVaultVersionOutput : PlayerIOClient.Internal.MPB.Message {
-			private PlayerIOClient.Internal.identifier136.VaultContents _VaultContents;
-			public PlayerIOClient.Internal.identifier136.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
+			private PlayerIOClient.Internal.PlayerIOChannel.VaultContents _VaultContents;
+			public PlayerIOClient.Internal.PlayerIOChannel.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (VaultContents != null) {
@@ -108,7 +108,7 @@ namespace PlayerIOClient.Internal {
 					switch (field) {
 					case 1: 
 						if(type == WireType.LengthDelimited)
-							VaultContents = (PlayerIOClient.Internal.identifier136.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.VaultContents());
+							VaultContents = (PlayerIOClient.Internal.PlayerIOChannel.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.PlayerIOChannel.VaultContents());
 						else
 							throw new Serializer.MissingFieldException(1, "VaultContents");
 						continue;
@@ -138,8 +138,8 @@ namespace PlayerIOClient.Internal {
 			private int _Coins;
 			public int Coins { get { return _Coins; } set { _Coins = value; } }
 			
-			private List<PlayerIOClient.Internal.identifier136.VaultItem> _Items;
-			public List<PlayerIOClient.Internal.identifier136.VaultItem> Items { get { return _Items; } set { _Items = value; } }
+			private List<PlayerIOClient.Internal.PlayerIOChannel.VaultItem> _Items;
+			public List<PlayerIOClient.Internal.PlayerIOChannel.VaultItem> Items { get { return _Items; } set { _Items = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (Version != null) {
@@ -151,7 +151,7 @@ namespace PlayerIOClient.Internal {
 						writer.WriteInt32(Coins);
 				}
 				if (Items != null && Items.Count > 0) {
-					foreach(PlayerIOClient.Internal.identifier136.VaultItem p in Items){
+					foreach(PlayerIOClient.Internal.PlayerIOChannel.VaultItem p in Items){
 						if(p != null) {
 						  writer.WriteTag(3, WireType.LengthDelimited);
 						  writer.WriteMessage(p, sizeCacheId);
@@ -179,8 +179,8 @@ namespace PlayerIOClient.Internal {
 						continue;
 					case 3: 
 						if(type == WireType.LengthDelimited) {
-							if (Items == null) Items = new List<PlayerIOClient.Internal.identifier136.VaultItem>();
-							Items.Add((PlayerIOClient.Internal.identifier136.VaultItem)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.VaultItem()));
+							if (Items == null) Items = new List<PlayerIOClient.Internal.PlayerIOChannel.VaultItem>();
+							Items.Add((PlayerIOClient.Internal.PlayerIOChannel.VaultItem)reader.ReadMessage(new PlayerIOClient.Internal.PlayerIOChannel.VaultItem()));
 						} else
 							throw new Serializer.MissingFieldException(3, "Items");
 						continue;
@@ -201,7 +201,7 @@ namespace PlayerIOClient.Internal {
 					totalSize += WireFormat.GetTagSize(2) + WireFormat.GetInt32Size(Coins);
 				}
 				if (Items != null && Items.Count > 0) {
-					foreach (PlayerIOClient.Internal.identifier136.VaultItem p in Items) {
+					foreach (PlayerIOClient.Internal.PlayerIOChannel.VaultItem p in Items) {
 					  if(p != null) totalSize += WireFormat.GetTagSize(3) + WireFormat.GetMessageSize(p, sizeCacheId);
 					}
 				}
@@ -221,8 +221,8 @@ namespace PlayerIOClient.Internal {
 			private long _PurchaseDate;
 			public long PurchaseDate { get { return _PurchaseDate; } set { _PurchaseDate = value; } }
 			
-			private List<PlayerIOClient.Internal.identifier136.ObjectProperty> _Properties;
-			public List<PlayerIOClient.Internal.identifier136.ObjectProperty> Properties { get { return _Properties; } set { _Properties = value; } }
+			private List<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty> _Properties;
+			public List<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty> Properties { get { return _Properties; } set { _Properties = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (Id != null) {
@@ -238,7 +238,7 @@ namespace PlayerIOClient.Internal {
 						writer.WriteInt64(PurchaseDate);
 				}
 				if (Properties != null && Properties.Count > 0) {
-					foreach(PlayerIOClient.Internal.identifier136.ObjectProperty p in Properties){
+					foreach(PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty p in Properties){
 						if(p != null) {
 						  writer.WriteTag(4, WireType.LengthDelimited);
 						  writer.WriteMessage(p, sizeCacheId);
@@ -272,8 +272,8 @@ namespace PlayerIOClient.Internal {
 						continue;
 					case 4: 
 						if(type == WireType.LengthDelimited) {
-							if (Properties == null) Properties = new List<PlayerIOClient.Internal.identifier136.ObjectProperty>();
-							Properties.Add((PlayerIOClient.Internal.identifier136.ObjectProperty)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.ObjectProperty()));
+							if (Properties == null) Properties = new List<PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty>();
+							Properties.Add((PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty)reader.ReadMessage(new PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty()));
 						} else
 							throw new Serializer.MissingFieldException(4, "Properties");
 						continue;
@@ -297,7 +297,7 @@ namespace PlayerIOClient.Internal {
 					totalSize += WireFormat.GetTagSize(3) + WireFormat.GetInt64Size(PurchaseDate);
 				}
 				if (Properties != null && Properties.Count > 0) {
-					foreach (PlayerIOClient.Internal.identifier136.ObjectProperty p in Properties) {
+					foreach (PlayerIOClient.Internal.PlayerIOChannel.ObjectProperty p in Properties) {
 					  if(p != null) totalSize += WireFormat.GetTagSize(4) + WireFormat.GetMessageSize(p, sizeCacheId);
 					}
 				}
@@ -392,8 +392,8 @@ namespace PlayerIOClient.Internal {
 		}
 		
 		public class GetManyItemsOutput : PlayerIOClient.Internal.MPB.Message {
-			private PlayerIOClient.Internal.identifier136.VaultContents _VaultContents;
-			public PlayerIOClient.Internal.identifier136.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
+			private PlayerIOClient.Internal.PlayerIOChannel.VaultContents _VaultContents;
+			public PlayerIOClient.Internal.PlayerIOChannel.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (VaultContents != null) {
@@ -409,7 +409,7 @@ namespace PlayerIOClient.Internal {
 					switch (field) {
 					case 1: 
 						if(type == WireType.LengthDelimited)
-							VaultContents = (PlayerIOClient.Internal.identifier136.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.VaultContents());
+							VaultContents = (PlayerIOClient.Internal.PlayerIOChannel.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.PlayerIOChannel.VaultContents());
 						else
 							throw new Serializer.MissingFieldException(1, "VaultContents");
 						continue;
@@ -525,8 +525,8 @@ namespace PlayerIOClient.Internal {
 		}
 		
 		public class SpendCoinsOutput : PlayerIOClient.Internal.MPB.Message {
-			private PlayerIOClient.Internal.identifier136.VaultContents _VaultContents;
-			public PlayerIOClient.Internal.identifier136.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
+			private PlayerIOClient.Internal.PlayerIOChannel.VaultContents _VaultContents;
+			public PlayerIOClient.Internal.PlayerIOChannel.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (VaultContents != null) {
@@ -542,7 +542,7 @@ namespace PlayerIOClient.Internal {
 					switch (field) {
 					case 1: 
 						if(type == WireType.LengthDelimited)
-							VaultContents = (PlayerIOClient.Internal.identifier136.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.identifier136.VaultContents());
+							VaultContents = (PlayerIOClient.Internal.PlayerIOChannel.VaultContents)reader.ReadMessage(new PlayerIOClient.Internal.PlayerIOChannel.VaultContents());
 						else
 							throw new Serializer.MissingFieldException(1, "VaultContents");
 						continue;
@@ -660,8 +660,8 @@ namespace PlayerIOClient.Internal {
 		}
 		
 		public partial class identifier385 : PlayerIOClient.Internal.MPB.Message {
-			private PlayerIOClient.Internal.identifier136.VaultContents _VaultContents;
-			public PlayerIOClient.Internal.identifier136.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
+			private PlayerIOClient.Internal.PlayerIOChannel.VaultContents _VaultContents;
+			public PlayerIOClient.Internal.PlayerIOChannel.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
 				if (VaultContents != null) {

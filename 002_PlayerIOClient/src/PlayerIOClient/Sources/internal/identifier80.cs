@@ -4,7 +4,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier136
+	public abstract partial class PlayerIOChannel
 	{
 		public partial class identifier667 : IMessage
 		{
@@ -460,7 +460,7 @@ namespace PlayerIOClient.Internal
 			}
 			private byte[] encryptionKey;
 
-			public List<identifier136.identifier204> identifier690
+			public List<PlayerIOChannel.identifier204> identifier690
 			{
 				get
 				{
@@ -471,7 +471,7 @@ namespace PlayerIOClient.Internal
 					validEndpoints = value;
 				}
 			}
-			private List<identifier136.identifier204> validEndpoints = null;
+			private List<PlayerIOChannel.identifier204> validEndpoints = null;
 
 			public string identifier691
 			{
@@ -744,11 +744,11 @@ namespace PlayerIOClient.Internal
 							if (identifier690 == null)
 							{
 								identifier690 =
-									new List<identifier136.identifier204>();
+									new List<PlayerIOChannel.identifier204>();
 							}
 							identifier690.Add(
-								reader.ReadMessage<identifier136.identifier204>
-									(new identifier136.identifier204()));
+								reader.ReadMessage<PlayerIOChannel.identifier204>
+									(new PlayerIOChannel.identifier204()));
 						}
 						else
 						{
@@ -936,7 +936,7 @@ namespace PlayerIOClient.Internal
 
 		public abstract class identifier697<T>
 		{
-			public identifier136 Channel;
+			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
 
 			public string ClusterAccessKey;
@@ -1069,8 +1069,8 @@ namespace PlayerIOClient.Internal
 			private int maxPlayersToMove;
 			private int waitTimeOnMigratingRooms;
 			private int waitTimeWhileRoomHasConnectingPlayers;
-			private List<identifier136.ServerStatusMessageRunningRoom> reshardResponses;
-			private List<identifier136.ServerStatusMessageUsedResources> reshardStartedRooms;
+			private List<PlayerIOChannel.ServerStatusMessageRunningRoom> reshardResponses;
+			private List<PlayerIOChannel.ServerStatusMessageUsedResources> reshardStartedRooms;
 			private uint uintSetting1;
 			private uint uintSetting2;
 			private uint uintSetting3;

@@ -4,18 +4,18 @@ using PlayerIOClient;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-	using KeyValue = identifier136.identifier152;
-	using PlayerInsightState = identifier136.identifier162;
-	using ConnectArgs = identifier136.identifier143;
-	using ConnectOutput = identifier136.identifier155;
-	using PlayerIO = identifier136;
+	using KeyValue = PlayerIOChannel.identifier152;
+	using PlayerInsightState = PlayerIOChannel.identifier162;
+	using ConnectArgs = PlayerIOChannel.identifier143;
+	using ConnectOutput = PlayerIOChannel.identifier155;
+	using PlayerIO = PlayerIOChannel;
 	using MessageWrapper = MPB.IMessage;
 	using MessageStream = MPB.Writer;
 	using MessageHandler = MPB.Reader;
 	using MessageErrors = MPB.ProtocolErrors;
 	using Serializer = identifier864;
 
-	public abstract partial class identifier136 {
+	public abstract partial class PlayerIOChannel {
 
 		public partial class identifier162 : MessageWrapper {
 

@@ -1,6 +1,5 @@
 namespace PlayerIOClient.Internal {
-    using PlayerIOChannel = identifier136;
-    public abstract partial class identifier136 {
+    public abstract partial class PlayerIOChannel {
         public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.IMessage {
             public int CalculateSize(object sizeCacheId) {
                 if (cachedSizeId == sizeCacheId) {

@@ -5,14 +5,14 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal;
 using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal {
-	using ClientInfo = identifier136.identifier152;
-	using PlayerInsightState = identifier136.identifier162;
-	using MessageBase = identifier136;
+	using ClientInfo = PlayerIOChannel.identifier152;
+	using PlayerInsightState = PlayerIOChannel.identifier162;
+	using MessageBase = PlayerIOChannel;
 	using Message = MPB.IMessage;
 	using Serializer = MPB.MessageSize;
 	using ProtocolBuffer = MPB.ProtocolErrors;
 	using Utils = identifier864;
-public abstract partial class identifier136 {
+public abstract partial class PlayerIOChannel {
 public partial class PlayerInsightTrackEventsOutput : Message {
 public int CalculateSize(object sizeCacheId) {
 	if(cachedSizeId == sizeCacheId) {

@@ -4,13 +4,13 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    using RoomData = identifier136.identifier152;
+    using RoomData = PlayerIOChannel.identifier152;
     using INETSerializable = MPB.IMessage;
     using PBWriter = MPB.Writer;
     using BlockParser = MPB.Reader;
     using SizeUtility = MPB.MessageSize;
     using IPB = MPB.ProtocolErrors;
-    public abstract partial class identifier136 {
+    public abstract partial class PlayerIOChannel {
     #region ServerStatusMessage
     public partial class identifier698 : INETSerializable
     {

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 namespace PlayerIOClient.Internal
 {
-	using IDEndpointResponse = identifier136.CommerceRefreshTransactionOutput;
-	using NotificationsEndpoint = identifier136.TransactionEndpoint;
-	using KeyValuePair = identifier136.identifier152;
-	using GeneratedChannel = identifier136;
-    public abstract partial class identifier136
+	using IDEndpointResponse = PlayerIOChannel.CommerceRefreshTransactionOutput;
+	using NotificationsEndpoint = PlayerIOChannel.TransactionEndpoint;
+	using KeyValuePair = PlayerIOChannel.identifier152;
+	using GeneratedChannel = PlayerIOChannel;
+    public abstract partial class PlayerIOChannel
     {
 		/// <summary>
 		/// Subscribe to push notifications with the specified endpoints.

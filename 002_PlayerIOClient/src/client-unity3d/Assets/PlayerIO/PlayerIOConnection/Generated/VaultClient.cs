@@ -5,7 +5,7 @@ using PlayerIOClient.Internal.MPB;
 using PlayerIOClient.Internal;
 
 namespace PlayerIOClient.Internal {
-	public abstract partial class @identifier136 {
+	public abstract partial class PlayerIOChannel {
 		public partial class @identifier385:PlayerIOClient.Internal.MPB.IMessage {
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
@@ -13,7 +13,7 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
-						identifier386=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
+						identifier386=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -30,32 +30,32 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public abstract class @identifier387<T> {
-			public identifier136 Channel;
+			public PlayerIOChannel Channel;
 			private bool inUse=false;
 			private Callback<T> onSuccess;
 			public uint Amount;
 			public string Reason;
-			public abstract T Convert(identifier136.identifier385 output);
+			public abstract T Convert(PlayerIOChannel.identifier385 output);
 			public T Call(){
-				return Convert(Channel.Call<identifier136.AwardCoinsInput,identifier136.identifier385,PlayerIOError>(172,new identifier136.AwardCoinsInput{Amount=Amount,Reason=Reason}));
+				return Convert(Channel.Call<PlayerIOChannel.AwardCoinsInput,PlayerIOChannel.identifier385,PlayerIOError>(172,new PlayerIOChannel.AwardCoinsInput{Amount=Amount,Reason=Reason}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier136.AwardCoinsInput,identifier136.identifier385,PlayerIOError>(172,new identifier136.AwardCoinsInput{Amount=Amount,Reason=Reason},success,onError);
+					Channel.Call<PlayerIOChannel.AwardCoinsInput,PlayerIOChannel.identifier385,PlayerIOError>(172,new PlayerIOChannel.AwardCoinsInput{Amount=Amount,Reason=Reason},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
-			private void success(identifier136.identifier385 output){
+			private void success(PlayerIOChannel.identifier385 output){
 				var returnValue=Convert(output);
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
 		public class @identifier388:PlayerIOClient.Internal.MPB.IMessage {
-			private System.Collections.Generic.List<identifier136.identifier391>@items;
+			private System.Collections.Generic.List<PlayerIOChannel.identifier391>@items;
 			private bool @storeItems;
-			public System.Collections.Generic.List<identifier136.identifier391>@identifier389{
+			public System.Collections.Generic.List<PlayerIOChannel.identifier391>@identifier389{
 				get{return @items;}
 				set{@items=(value);}
 			}
@@ -65,7 +65,7 @@ namespace PlayerIOClient.Internal {
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier389!=null&&identifier389.Count>0)
-				foreach(identifier136.identifier391 msg in identifier389){
+				foreach(PlayerIOChannel.identifier391 msg in identifier389){
 					if(msg!=null){
 						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -82,8 +82,8 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Items");
-						if(identifier389==null) identifier389=new System.Collections.Generic.List<identifier136.identifier391>();
-						identifier389.Add(reader.ReadMessage<identifier136.identifier391>(new identifier136.identifier391()));
+						if(identifier389==null) identifier389=new System.Collections.Generic.List<PlayerIOChannel.identifier391>();
+						identifier389.Add(reader.ReadMessage<PlayerIOChannel.identifier391>(new PlayerIOChannel.identifier391()));
 						break;
 					case 2:
 						if(wireType!=WireType.Varint)throw new InvalidPacketException(2,"StoreItems");
@@ -96,7 +96,7 @@ namespace PlayerIOClient.Internal {
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
 				if(identifier389!=null&&identifier389.Count>0)
-				foreach(identifier136.identifier391 msg in identifier389)
+				foreach(PlayerIOChannel.identifier391 msg in identifier389)
 					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				if(identifier390) size+=MessageSize.GetTagSize(2)+MessageSize.GetBoolSize(identifier390);
 				cachedSizeId=sizeCacheId;
@@ -108,12 +108,12 @@ namespace PlayerIOClient.Internal {
 		}
 		public class @identifier391:PlayerIOClient.Internal.MPB.IMessage {
 			private string @itemKey;
-			private System.Collections.Generic.List<identifier136.ObjectProperty>@payload;
+			private System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>@payload;
 			public string @identifier392{
 				get{return @itemKey;}
 				set{@itemKey=(value);}
 			}
-			public System.Collections.Generic.List<identifier136.ObjectProperty>@identifier393{
+			public System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>@identifier393{
 				get{return @payload;}
 				set{@payload=(value);}
 			}
@@ -123,7 +123,7 @@ namespace PlayerIOClient.Internal {
 					writer.WriteString(identifier392);
 				}
 				if(identifier393!=null&&identifier393.Count>0)
-				foreach(identifier136.ObjectProperty msg in identifier393){
+				foreach(PlayerIOChannel.ObjectProperty msg in identifier393){
 					if(msg!=null){
 						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -140,8 +140,8 @@ namespace PlayerIOClient.Internal {
 						break;
 					case 2:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"Payload");
-						if(identifier393==null) identifier393=new System.Collections.Generic.List<identifier136.ObjectProperty>();
-						identifier393.Add(reader.ReadMessage<identifier136.ObjectProperty>(new identifier136.ObjectProperty()));
+						if(identifier393==null) identifier393=new System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>();
+						identifier393.Add(reader.ReadMessage<PlayerIOChannel.ObjectProperty>(new PlayerIOChannel.ObjectProperty()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -151,7 +151,7 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier392!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier392);
 				if(identifier393!=null&&identifier393.Count>0)
-				foreach(identifier136.ObjectProperty msg in identifier393)
+				foreach(PlayerIOChannel.ObjectProperty msg in identifier393)
 					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -161,8 +161,8 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public class @identifier394:PlayerIOClient.Internal.MPB.IMessage {
-			private identifier136.VaultContents@vaultContents;
-			public identifier136.VaultContents@identifier395{
+			private PlayerIOChannel.VaultContents@vaultContents;
+			public PlayerIOChannel.VaultContents@identifier395{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
@@ -178,7 +178,7 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
-						identifier395=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
+						identifier395=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -195,37 +195,37 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public abstract class @identifier396<T> {
-			public identifier136 Channel;
+			public PlayerIOChannel Channel;
 			private bool inUse=false;
 			private Callback<T> onSuccess;
-			public System.Collections.Generic.List<identifier136.identifier391> Items;
+			public System.Collections.Generic.List<PlayerIOChannel.identifier391> Items;
 			public bool StoreItems;
-			public abstract T Convert(identifier136.identifier394 output);
+			public abstract T Convert(PlayerIOChannel.identifier394 output);
 			public T Call(){
-				return Convert(Channel.Call<identifier136.identifier388,identifier136.identifier394,PlayerIOError>(175,new identifier136.identifier388{identifier389=Items,identifier390=StoreItems}));
+				return Convert(Channel.Call<PlayerIOChannel.identifier388,PlayerIOChannel.identifier394,PlayerIOError>(175,new PlayerIOChannel.identifier388{identifier389=Items,identifier390=StoreItems}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier136.identifier388,identifier136.identifier394,PlayerIOError>(175,new identifier136.identifier388{identifier389=Items,identifier390=StoreItems},success,onError);
+					Channel.Call<PlayerIOChannel.identifier388,PlayerIOChannel.identifier394,PlayerIOError>(175,new PlayerIOChannel.identifier388{identifier389=Items,identifier390=StoreItems},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
-			private void success(identifier136.identifier394 output){
+			private void success(PlayerIOChannel.identifier394 output){
 				var returnValue=Convert(output);
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
 		public class @identifier397:PlayerIOClient.Internal.MPB.IMessage {
-			private System.Collections.Generic.List<identifier136.identifier391>@items;
-			public System.Collections.Generic.List<identifier136.identifier391>@identifier398{
+			private System.Collections.Generic.List<PlayerIOChannel.identifier391>@items;
+			public System.Collections.Generic.List<PlayerIOChannel.identifier391>@identifier398{
 				get{return @items;}
 				set{@items=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier398!=null&&identifier398.Count>0)
-				foreach(identifier136.identifier391 msg in identifier398){
+				foreach(PlayerIOChannel.identifier391 msg in identifier398){
 					if(msg!=null){
 						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -238,8 +238,8 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Items");
-						if(identifier398==null) identifier398=new System.Collections.Generic.List<identifier136.identifier391>();
-						identifier398.Add(reader.ReadMessage<identifier136.identifier391>(new identifier136.identifier391()));
+						if(identifier398==null) identifier398=new System.Collections.Generic.List<PlayerIOChannel.identifier391>();
+						identifier398.Add(reader.ReadMessage<PlayerIOChannel.identifier391>(new PlayerIOChannel.identifier391()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -248,7 +248,7 @@ namespace PlayerIOClient.Internal {
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
 				if(identifier398!=null&&identifier398.Count>0)
-				foreach(identifier136.identifier391 msg in identifier398)
+				foreach(PlayerIOChannel.identifier391 msg in identifier398)
 					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -258,8 +258,8 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public class @identifier399:PlayerIOClient.Internal.MPB.IMessage {
-			private identifier136.VaultContents@vaultContents;
-			public identifier136.VaultContents@identifier400{
+			private PlayerIOChannel.VaultContents@vaultContents;
+			public PlayerIOChannel.VaultContents@identifier400{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
@@ -275,7 +275,7 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
-						identifier400=reader.ReadMessage<identifier136.VaultContents>(new identifier136.VaultContents());
+						identifier400=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -292,40 +292,40 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public abstract class @identifier401<T> {
-			public identifier136 Channel;
+			public PlayerIOChannel Channel;
 			private bool inUse=false;
 			private Callback<T> onSuccess;
-			public System.Collections.Generic.List<identifier136.identifier391> Items;
-			public abstract T Convert(identifier136.identifier399 output);
+			public System.Collections.Generic.List<PlayerIOChannel.identifier391> Items;
+			public abstract T Convert(PlayerIOChannel.identifier399 output);
 			public T Call(){
-				return Convert(Channel.Call<identifier136.identifier397,identifier136.identifier399,PlayerIOError>(178,new identifier136.identifier397{identifier398=Items}));
+				return Convert(Channel.Call<PlayerIOChannel.identifier397,PlayerIOChannel.identifier399,PlayerIOError>(178,new PlayerIOChannel.identifier397{identifier398=Items}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier136.identifier397,identifier136.identifier399,PlayerIOError>(178,new identifier136.identifier397{identifier398=Items},success,onError);
+					Channel.Call<PlayerIOChannel.identifier397,PlayerIOChannel.identifier399,PlayerIOError>(178,new PlayerIOChannel.identifier397{identifier398=Items},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
-			private void success(identifier136.identifier399 output){
+			private void success(PlayerIOChannel.identifier399 output){
 				var returnValue=Convert(output);
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
 		public class @identifier402:PlayerIOClient.Internal.MPB.IMessage {
 			private string@provider;
-			private System.Collections.Generic.List<identifier136.identifier152>@purchaseArguments;
-			private System.Collections.Generic.List<identifier136.identifier391>@items;
+			private System.Collections.Generic.List<PlayerIOChannel.identifier152>@purchaseArguments;
+			private System.Collections.Generic.List<PlayerIOChannel.identifier391>@items;
 			public string@identifier403{
 				get{return @provider;}
 				set{@provider=(value);}
 			}
-			public System.Collections.Generic.List<identifier136.identifier152>@identifier404{
+			public System.Collections.Generic.List<PlayerIOChannel.identifier152>@identifier404{
 				get{return @purchaseArguments;}
 				set{@purchaseArguments=(value);}
 			}
-			public System.Collections.Generic.List<identifier136.identifier391>@identifier405{
+			public System.Collections.Generic.List<PlayerIOChannel.identifier391>@identifier405{
 				get{return @items;}
 				set{@items=(value);}
 			}
@@ -335,14 +335,14 @@ namespace PlayerIOClient.Internal {
 					writer.WriteString(identifier403);
 				}
 				if(identifier404!=null&&identifier404.Count>0)
-				foreach(identifier136.identifier152 msg in identifier404){
+				foreach(PlayerIOChannel.identifier152 msg in identifier404){
 					if(msg!=null){
 						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
 				if(identifier405!=null&&identifier405.Count>0)
-				foreach(identifier136.identifier391 msg in identifier405){
+				foreach(PlayerIOChannel.identifier391 msg in identifier405){
 					if(msg!=null){
 						writer.WriteTag(3,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -359,13 +359,13 @@ namespace PlayerIOClient.Internal {
 						break;
 					case 2:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"PurchaseArguments");
-						if(identifier404==null) identifier404=new System.Collections.Generic.List<identifier136.identifier152>();
-						identifier404.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+						if(identifier404==null) identifier404=new System.Collections.Generic.List<PlayerIOChannel.identifier152>();
+						identifier404.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
 						break;
 					case 3:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(3,"Items");
-						if(identifier405==null) identifier405=new System.Collections.Generic.List<identifier136.identifier391>();
-						identifier405.Add(reader.ReadMessage<identifier136.identifier391>(new identifier136.identifier391()));
+						if(identifier405==null) identifier405=new System.Collections.Generic.List<PlayerIOChannel.identifier391>();
+						identifier405.Add(reader.ReadMessage<PlayerIOChannel.identifier391>(new PlayerIOChannel.identifier391()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -375,10 +375,10 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier403!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier403);
 				if(identifier404!=null&&identifier404.Count>0)
-				foreach(identifier136.identifier152 msg in identifier404)
+				foreach(PlayerIOChannel.identifier152 msg in identifier404)
 					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				if(identifier405!=null&&identifier405.Count>0)
-				foreach(identifier136.identifier391 msg in identifier405)
+				foreach(PlayerIOChannel.identifier391 msg in identifier405)
 					if(msg!=null) size+=MessageSize.GetTagSize(3)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -388,14 +388,14 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public class @identifier406:PlayerIOClient.Internal.MPB.IMessage {
-			private System.Collections.Generic.List<identifier136.identifier152>@providerArguments;
-			public System.Collections.Generic.List<identifier136.identifier152>@identifier407{
+			private System.Collections.Generic.List<PlayerIOChannel.identifier152>@providerArguments;
+			public System.Collections.Generic.List<PlayerIOChannel.identifier152>@identifier407{
 				get{return @providerArguments;}
 				set{@providerArguments=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier407!=null&&identifier407.Count>0)
-				foreach(identifier136.identifier152 msg in identifier407){
+				foreach(PlayerIOChannel.identifier152 msg in identifier407){
 					if(msg!=null){
 						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -408,8 +408,8 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"ProviderArguments");
-						if(identifier407==null) identifier407=new System.Collections.Generic.List<identifier136.identifier152>();
-						identifier407.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+						if(identifier407==null) identifier407=new System.Collections.Generic.List<PlayerIOChannel.identifier152>();
+						identifier407.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -418,7 +418,7 @@ namespace PlayerIOClient.Internal {
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
 				if(identifier407!=null&&identifier407.Count>0)
-				foreach(identifier136.identifier152 msg in identifier407)
+				foreach(PlayerIOChannel.identifier152 msg in identifier407)
 					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -428,37 +428,37 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public abstract class @identifier408<T> {
-			public identifier136 Channel;
+			public PlayerIOChannel Channel;
 			private bool inUse=false;
 			private Callback<T> onSuccess;
 			public string Provider;
 			public System.Collections.Generic.Dictionary<string,string>PurchaseArguments;
-			public System.Collections.Generic.List<identifier136.identifier391> Items;
-			public abstract T Convert(identifier136.identifier406 output);
+			public System.Collections.Generic.List<PlayerIOChannel.identifier391> Items;
+			public abstract T Convert(PlayerIOChannel.identifier406 output);
 			public T Call(){
-				return Convert(Channel.Call<identifier136.identifier402,identifier136.identifier406,PlayerIOError>(181,new identifier136.identifier402{identifier403=Provider,identifier404=identifier864.Convert(PurchaseArguments),identifier405=Items}));
+				return Convert(Channel.Call<PlayerIOChannel.identifier402,PlayerIOChannel.identifier406,PlayerIOError>(181,new PlayerIOChannel.identifier402{identifier403=Provider,identifier404=identifier864.Convert(PurchaseArguments),identifier405=Items}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<identifier136.identifier402,identifier136.identifier406,PlayerIOError>(181,new identifier136.identifier402{identifier403=Provider,identifier404=identifier864.Convert(PurchaseArguments),identifier405=Items},success,onError);
+					Channel.Call<PlayerIOChannel.identifier402,PlayerIOChannel.identifier406,PlayerIOError>(181,new PlayerIOChannel.identifier402{identifier403=Provider,identifier404=identifier864.Convert(PurchaseArguments),identifier405=Items},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
-			private void success(identifier136.identifier406 output){
+			private void success(PlayerIOChannel.identifier406 output){
 				var returnValue=Convert(output);
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
 		public partial class @identifier409:PlayerIOClient.Internal.MPB.IMessage {
 			private string@provider;
-			private System.Collections.Generic.List<identifier136.identifier152>@providerArguments;
+			private System.Collections.Generic.List<PlayerIOChannel.identifier152>@providerArguments;
 			public string@identifier410{
 				get{return @provider;}
 				set{@provider=(value);}
 			}
-			public System.Collections.Generic.List<identifier136.identifier152>@identifier411{
+			public System.Collections.Generic.List<PlayerIOChannel.identifier152>@identifier411{
 				get{return @providerArguments;}
 				set{@providerArguments=(value);}
 			}
@@ -468,7 +468,7 @@ namespace PlayerIOClient.Internal {
 					writer.WriteString(identifier410);
 				}
 				if(identifier411!=null&&identifier411.Count>0)
-				foreach(identifier136.identifier152 msg in identifier411){
+				foreach(PlayerIOChannel.identifier152 msg in identifier411){
 					if(msg!=null){
 						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -485,8 +485,8 @@ namespace PlayerIOClient.Internal {
 						break;
 					case 2:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"ProviderArguments");
-						if(identifier411==null) identifier411=new System.Collections.Generic.List<identifier136.identifier152>();
-						identifier411.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+						if(identifier411==null) identifier411=new System.Collections.Generic.List<PlayerIOChannel.identifier152>();
+						identifier411.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -496,7 +496,7 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier410!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier410);
 				if(identifier411!=null&&identifier411.Count>0)
-				foreach(identifier136.identifier152 msg in identifier411)
+				foreach(PlayerIOChannel.identifier152 msg in identifier411)
 					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -506,13 +506,13 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public partial class @CommerceGetProvidersOutput:PlayerIOClient.Internal.MPB.IMessage {
-			private System.Collections.Generic.List<identifier136.identifier152>@keyValues;
-			private identifier136.VaultContents@vaultContents;
-			public System.Collections.Generic.List<identifier136.identifier152>@identifier413{
+			private System.Collections.Generic.List<PlayerIOChannel.identifier152>@keyValues;
+			private PlayerIOChannel.VaultContents@vaultContents;
+			public System.Collections.Generic.List<PlayerIOChannel.identifier152>@identifier413{
 				get{return @keyValues;}
 				set{@keyValues=(value);}
 			}
-			public identifier136.VaultContents@identifier414{
+			public PlayerIOChannel.VaultContents@identifier414{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
