@@ -35,7 +35,7 @@ namespace PlayerIOClient.Internal
                     writer.WriteString(this.identifier619);
                 }
                 if ((this.identifier620 != null) && (this.identifier620.Count > 0)) {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 element in this.identifier620) {
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.identifier620) {
                         if (element != null)
                         {
                             writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -96,9 +96,9 @@ namespace PlayerIOClient.Internal
                         case 6:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 if (this.identifier620 == null) {
-                                    this.identifier620 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>();
+                                    this.identifier620 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
                                 }
-                                this.identifier620.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>(new global::PlayerIOClient.Internal.PlayerIOChannel.identifier152()));
+                                this.identifier620.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair()));
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(6, "ClientInfo");
@@ -142,7 +142,7 @@ namespace PlayerIOClient.Internal
                     totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier619);
                 }
                 if ((this.identifier620 != null) && (this.identifier620.Count > 0)) {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 element in this.identifier620) {
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.identifier620) {
                         if (element != null) {
                             totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(6) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(element, sizeCacheId);
                         }
@@ -163,8 +163,8 @@ namespace PlayerIOClient.Internal
             public global::System.Boolean identifier624 { get { return this.qs; } set { this.qs = value; } }
             private global::System.String qt;
             public global::System.String identifier625 { get { return this.qt; } set { this.qt = value; } }
-            private PlayerIOChannel.identifier162 qu;
-            public PlayerIOChannel.identifier162 identifier626 { get { return this.qu; } set { this.qu = value; } }
+            private PlayerIOChannel.PlayerInsightState qu;
+            public PlayerIOChannel.PlayerInsightState identifier626 { get { return this.qu; } set { this.qu = value; } }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier622 != null)
@@ -233,7 +233,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 5:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier626 = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier162>(new global::PlayerIOClient.Internal.PlayerIOChannel.identifier162());
+                                this.identifier626 = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState>(new global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState());
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "PlayerInsightState");
@@ -297,7 +297,7 @@ namespace PlayerIOClient.Internal
                 request.identifier617 = GameAuthToken;
                 request.identifier618 = PlayerInsightSegments;
                 request.identifier619 = ClientAPI;
-                request.identifier620 = identifier864.Convert(ClientInfo);
+                request.identifier620 = DictionaryConverter.Convert(ClientInfo);
                 return Convert(Channel.Call<identifier614, identifier621, PlayerIOError>(412, request));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
@@ -310,7 +310,7 @@ namespace PlayerIOClient.Internal
                     request.identifier617 = GameAuthToken;
                     request.identifier618 = PlayerInsightSegments;
                     request.identifier619 = ClientAPI;
-                    request.identifier620 = identifier864.Convert(ClientInfo);
+                    request.identifier620 = DictionaryConverter.Convert(ClientInfo);
                     Channel.Call<identifier614, identifier621, PlayerIOError>(412, request, success, onError);
                 }
                 else throw new global::System.Exception("Caller already in use");
@@ -520,8 +520,8 @@ namespace PlayerIOClient.Internal
             public global::System.Collections.Generic.List<global::System.String> identifier640 { get { return this.rd; } set { this.rd = value; } }
             private global::System.String re;
             public global::System.String identifier641 { get { return this.re; } set { this.re = value; } }
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> rf;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> identifier642 { get { return this.rf; } set { this.rf = value; } }
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> rf;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> identifier642 { get { return this.rf; } set { this.rf = value; } }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.identifier637 != null)
@@ -554,7 +554,7 @@ namespace PlayerIOClient.Internal
                     writer.WriteString(this.identifier641);
                 }
                 if ((this.identifier642 != null) && (this.identifier642.Count > 0)) {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 element in this.identifier642) {
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.identifier642) {
                         if (element != null)
                         {
                             writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -615,9 +615,9 @@ namespace PlayerIOClient.Internal
                         case 6:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
                                 if (this.identifier642 == null) {
-                                    this.identifier642 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>();
+                                    this.identifier642 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
                                 }
-                                this.identifier642.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>(new global::PlayerIOClient.Internal.PlayerIOChannel.identifier152()));
+                                this.identifier642.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair()));
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(6, "ClientInfo");
@@ -661,7 +661,7 @@ namespace PlayerIOClient.Internal
                     totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier641);
                 }
                 if ((this.identifier642 != null) && (this.identifier642.Count > 0)) {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 element in this.identifier642) {
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.identifier642) {
                         if (element != null) {
                             totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(6) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(element, sizeCacheId);
                         }
@@ -686,7 +686,7 @@ namespace PlayerIOClient.Internal
             public global::System.String identifier648 { get { return this.rk; } set { this.rk = value; } }
             private global::System.String rl;
             public global::System.String identifier649 { get { return this.rl; } set { this.rl = value; } }
-            private PlayerIOChannel.identifier162 rm;
+            private PlayerIOChannel.PlayerInsightState rm;
         }
     }
     #endregion

@@ -6,26 +6,26 @@ namespace PlayerIOClient.Internal
 	// of that method, with the wrappers' field names.
 	public abstract partial class Client
 	{
-		public class ConnectInputMessage : PlayerIOChannel.identifier143
+		public class ConnectInputMessage : PlayerIOChannel.ConnectArgs
 		{
-			public string gameId { set { identifier144 = value; } }
-			public string connectionId { set { identifier145 = value; } }
-			public string userId { set { identifier146 = value; } }
-			public string auth { set { identifier147 = value; } }
-			public string partnerId { set { identifier148 = value; } }
-			public List<string> playerInsightSegments { set { identifier149 = value; } }
-			public string clientAPI { set { identifier150 = value; } }
-			public List<PlayerIOChannel.identifier152> clientInfo { set { identifier151 = value; } }
+			public string gameId { set { GameId = value; } }
+			public string connectionId { set { ConnectionId = value; } }
+			public string userId { set { UserId = value; } }
+			public string auth { set { Auth = value; } }
+			public string partnerId { set { PartnerId = value; } }
+			public List<string> playerInsightSegments { set { PlayerInsightSegments = value; } }
+			public string clientAPI { set { ClientAPI = value; } }
+			public List<PlayerIOChannel.KeyValuePair> clientInfo { set { ClientInfo = value; } }
 		}
 
 		public class AuthenticateInputMessage : PlayerIOChannel.AuthenticateArgs
 		{
 			public string gameId { set { GameId = value; } }
 			public string connectionId { set { ConnectionId = value; } }
-			public List<PlayerIOChannel.identifier152> authenticationArguments { set { AuthenticationArguments = value; } }
+			public List<PlayerIOChannel.KeyValuePair> authenticationArguments { set { AuthenticationArguments = value; } }
 			public List<string> playerInsightSegments { set { PlayerInsightSegments = value; } }
 			public string clientAPI { set { ClientAPI = value; } }
-			public List<PlayerIOChannel.identifier152> clientInfo { set { ClientInfo = value; } }
+			public List<PlayerIOChannel.KeyValuePair> clientInfo { set { ClientInfo = value; } }
 		}
 
 		public class CreateRoomInputMessage : PlayerIOChannel.identifier188
@@ -33,7 +33,7 @@ namespace PlayerIOClient.Internal
 			public string roomId { set { RoomId = value; } }
 			public string roomType { set { RoomType = value; } }
 			public bool visible { set { Visible = value; } }
-			public List<PlayerIOChannel.identifier152> roomData { set { RoomData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> roomData { set { RoomData = value; } }
 			public bool isDevRoom { set { identifier193 = value; } }
 		}
 
@@ -45,7 +45,7 @@ namespace PlayerIOClient.Internal
 		public class JoinRoomInputMessage : PlayerIOChannel.identifier197
 		{
 			public string roomId { set { identifier198 = value; } }
-			public List<PlayerIOChannel.identifier152> joinData { set { identifier199 = value; } }
+			public List<PlayerIOChannel.KeyValuePair> joinData { set { identifier199 = value; } }
 			public bool isDevRoom { set { identifier200 = value; } }
 		}
 
@@ -54,15 +54,15 @@ namespace PlayerIOClient.Internal
 			public string roomId { set { RoomId = value; } }
 			public string roomType { set { RoomType = value; } }
 			public bool visible { set { Visible = value; } }
-			public List<PlayerIOChannel.identifier152> roomData { set { RoomData = value; } }
-			public List<PlayerIOChannel.identifier152> joinData { set { JoinData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> roomData { set { RoomData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> joinData { set { JoinData = value; } }
 			public bool isDevRoom { set { IsDevRoom = value; } }
 		}
 
 		public class ListRoomsInputMessage : PlayerIOChannel.ListRooms
 		{
 			public string roomType { set { RoomType = value; } }
-			public List<PlayerIOChannel.identifier152> searchCriteria { set { SearchCriteria = value; } }
+			public List<PlayerIOChannel.KeyValuePair> searchCriteria { set { SearchCriteria = value; } }
 			public int resultLimit { set { ResultLimit = value; } }
 			public int resultOffset { set { ResultOffset = value; } }
 			public bool onlyDevRooms { set { OnlyDevRooms = value; } }
@@ -86,14 +86,14 @@ namespace PlayerIOClient.Internal
 			public string error { set { Error = value; } }
 			public string details { set { Details = value; } }
 			public string stacktrace { set { Stacktrace = value; } }
-			public List<PlayerIOChannel.identifier152> extraData { set { ExtraData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> extraData { set { ExtraData = value; } }
 		}
 
 		public class UpdateRoomInputMessage : PlayerIOChannel.CreateRoomArgs
 		{
 			public string extendedRoomId { set { ExtendedRoomId = value; } }
 			public int visible { set { Visible = value; } }
-			public List<PlayerIOChannel.identifier152> roomData { set { RoomData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> roomData { set { RoomData = value; } }
 		}
 
 		public class CreateObjectsInputMessage : PlayerIOChannel.CreateObjectsInput
@@ -251,19 +251,19 @@ namespace PlayerIOClient.Internal
 		public class PayVaultPaymentInfoInputMessage : PlayerIOChannel.identifier402
 		{
 			public string provider { set { identifier403 = value; } }
-			public List<PlayerIOChannel.identifier152> purchaseArguments { set { identifier404 = value; } }
+			public List<PlayerIOChannel.KeyValuePair> purchaseArguments { set { identifier404 = value; } }
 			public List<PlayerIOChannel.identifier391> items { set { identifier405 = value; } }
 		}
 
 		public class PayVaultPaymentInfoOutputMessage : PlayerIOChannel.identifier406
 		{
-			public List<PlayerIOChannel.identifier152> values { get { return identifier407; } }
+			public List<PlayerIOChannel.KeyValuePair> values { get { return identifier407; } }
 		}
 
 		public class PayVaultUsePaymentInfoInputMessage : PlayerIOChannel.identifier409
 		{
 			public string provider { set { identifier410 = value; } }
-			public List<PlayerIOChannel.identifier152> providerArguments { set { identifier411 = value; } }
+			public List<PlayerIOChannel.KeyValuePair> providerArguments { set { identifier411 = value; } }
 		}
 
 		public class PartnerPayTriggerInputMessage : PlayerIOChannel.CommerceVaultConsumeInput

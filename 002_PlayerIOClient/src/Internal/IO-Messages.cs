@@ -8,7 +8,7 @@ namespace PlayerIOClient.Internal {
 	using IO = PlayerIOChannel;
 	using WireFormat = MPB.WireType;
 	using Exceptions = MPB.ProtocolErrors;
-	using Dictionary = identifier864;
+	using Dictionary = DictionaryConverter;
 	
 	public abstract partial class PlayerIOChannel {
 		public partial class JoinResult: IMessage {
@@ -148,7 +148,7 @@ namespace PlayerIOClient.Internal {
 			private Object cachedSizeId = null;
 
 			private System.String roomType;
-			private System.Collections.Generic.List<IO.identifier152> searchCriteria;
+			private System.Collections.Generic.List<IO.KeyValuePair> searchCriteria;
 			private System.Int32 resultLimit;
 			private System.Int32 resultOffset;
 			private System.Boolean onlyDevRooms;
@@ -158,7 +158,7 @@ namespace PlayerIOClient.Internal {
 				set { roomType = value; }
 			}
 
-			public System.Collections.Generic.List<IO.identifier152> SearchCriteria {
+			public System.Collections.Generic.List<IO.KeyValuePair> SearchCriteria {
 				get { return searchCriteria; }
 				set { searchCriteria = value; }
 			}
@@ -223,8 +223,8 @@ namespace PlayerIOClient.Internal {
 						}
 						case 2: {
 							if (wireFormat == WireFormat.LengthDelimited) {
-								if (SearchCriteria == null) { SearchCriteria = new List<IO.identifier152>(); }
-								SearchCriteria.Add(reader.ReadMessage(new IO.identifier152()));
+								if (SearchCriteria == null) { SearchCriteria = new List<IO.KeyValuePair>(); }
+								SearchCriteria.Add(reader.ReadMessage(new IO.KeyValuePair()));
 							} else {
 								throw new Exceptions.InvalidProtocolBufferException(2, "SearchCriteria");
 							}
@@ -359,7 +359,7 @@ namespace PlayerIOClient.Internal {
 			private System.Int32 onlineUsers;
 			private System.String roomType;
 			private System.String id;
-			private System.Collections.Generic.List<IO.identifier152> roomData;
+			private System.Collections.Generic.List<IO.KeyValuePair> roomData;
 
 			public String Id {
 				get { return id; }
@@ -376,7 +376,7 @@ namespace PlayerIOClient.Internal {
 				set { onlineUsers = value; }
 			}
 
-			public System.Collections.Generic.List<IO.identifier152> RoomData {
+			public System.Collections.Generic.List<IO.KeyValuePair> RoomData {
 				get { return roomData; }
 				set { roomData = value; }
 			}
@@ -438,8 +438,8 @@ namespace PlayerIOClient.Internal {
 						}
 						case 4: {
 							if (wireFormat == WireFormat.LengthDelimited) {
-								if (RoomData == null) { RoomData = new List<IO.identifier152>(); }
-								RoomData.Add(reader.ReadMessage(new IO.identifier152()));
+								if (RoomData == null) { RoomData = new List<IO.KeyValuePair>(); }
+								RoomData.Add(reader.ReadMessage(new IO.KeyValuePair()));
 							} else {
 								throw new Exceptions.InvalidProtocolBufferException(4, "RoomData");
 							}
@@ -717,7 +717,7 @@ namespace PlayerIOClient.Internal {
 			private System.String error;
 			private System.String details;
 			private System.String stacktrace;
-			private System.Collections.Generic.List<IO.identifier152> extraData;
+			private System.Collections.Generic.List<IO.KeyValuePair> extraData;
 
 			public String Source {
 				get { return source; }
@@ -739,7 +739,7 @@ namespace PlayerIOClient.Internal {
 				set { stacktrace = value; }
 			}
 
-			public System.Collections.Generic.List<IO.identifier152> ExtraData {
+			public System.Collections.Generic.List<IO.KeyValuePair> ExtraData {
 				get { return extraData; }
 				set { extraData = value; }
 			}
@@ -813,8 +813,8 @@ namespace PlayerIOClient.Internal {
 						}
 						case 5: {
 							if (wireFormat == WireFormat.LengthDelimited) {
-								if (ExtraData == null) { ExtraData = new List<IO.identifier152>(); }
-								ExtraData.Add(reader.ReadMessage(new IO.identifier152()));
+								if (ExtraData == null) { ExtraData = new List<IO.KeyValuePair>(); }
+								ExtraData.Add(reader.ReadMessage(new IO.KeyValuePair()));
 							} else {
 								throw new Exceptions.InvalidProtocolBufferException(5, "ExtraData");
 							}

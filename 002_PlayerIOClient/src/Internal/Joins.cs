@@ -13,24 +13,12 @@ namespace PlayerIOClient.Internal
 		/// <summary>How BigDB objects are locked while they are loaded or saved.</summary>
 		public enum LoadLockType { NoLocks, LockIndividual, LockAll }
 
-		public partial class identifier143
-		{
-			public string GameId { get { return identifier144; } set { identifier144 = value; } }
-			public string ConnectionId { get { return identifier145; } set { identifier145 = value; } }
-			public string UserId { get { return identifier146; } set { identifier146 = value; } }
-			public string Auth { get { return identifier147; } set { identifier147 = value; } }
-			public string PartnerId { get { return identifier148; } set { identifier148 = value; } }
-			public List<string> PlayerInsightSegments { get { return identifier149; } set { identifier149 = value; } }
-			public string ClientAPI { get { return identifier150; } set { identifier150 = value; } }
-			public List<identifier152> ClientInfo { get { return identifier151; } set { identifier151 = value; } }
-		}
-
 		public partial class identifier188
 		{
 			public string identifier189 { get { return RoomId; } set { RoomId = value; } }
 			public string identifier190 { get { return RoomType; } set { RoomType = value; } }
 			public bool identifier191 { get { return Visible; } set { Visible = value; } }
-			public List<identifier152> identifier192 { get { return RoomData; } set { RoomData = value; } }
+			public List<KeyValuePair> identifier192 { get { return RoomData; } set { RoomData = value; } }
 			bool gi { get { return isDevRoom; } set { isDevRoom = value; } }
 		}
 
@@ -39,8 +27,8 @@ namespace PlayerIOClient.Internal
 			public string RoomId { get { return identifier209; } set { identifier209 = value; } }
 			public string RoomType { get { return identifier210; } set { identifier210 = value; } }
 			public bool Visible { get { return identifier211; } set { identifier211 = value; } }
-			public List<identifier152> RoomData { get { return identifier212; } set { identifier212 = value; } }
-			public List<identifier152> JoinData { get { return identifier213; } set { identifier213 = value; } }
+			public List<KeyValuePair> RoomData { get { return identifier212; } set { identifier212 = value; } }
+			public List<KeyValuePair> JoinData { get { return identifier213; } set { identifier213 = value; } }
 			public bool IsDevRoom { get { return identifier214; } set { identifier214 = value; } }
 		}
 
@@ -95,7 +83,7 @@ namespace PlayerIOClient.Internal
 
 		public partial class CommerceGetProvidersOutput
 		{
-			public List<identifier152> ProviderResults { get { return identifier413; } set { identifier413 = value; } }
+			public List<KeyValuePair> ProviderResults { get { return identifier413; } set { identifier413 = value; } }
 			public VaultContents VaultContents { get { return identifier414; } set { identifier414 = value; } }
 		}
 		public partial class identifier614
@@ -105,7 +93,7 @@ namespace PlayerIOClient.Internal
 			public string identifier617 { get { return PartnerId; } set { PartnerId = value; } }
 			public List<string> identifier618 { get { return PlayerInsightSegments; } set { PlayerInsightSegments = value; } }
 			public string identifier619 { get { return ClientAPI; } set { ClientAPI = value; } }
-			public List<identifier152> identifier620 { get { return ClientInfo; } set { ClientInfo = value; } }
+			public List<KeyValuePair> identifier620 { get { return ClientInfo; } set { ClientInfo = value; } }
 		}
 
 		public partial class FacebookOAuthConnectRequest
@@ -115,7 +103,7 @@ namespace PlayerIOClient.Internal
 			public string PartnerId { get { return identifier639; } set { identifier639 = value; } }
 			public List<string> PlayerInsightSegments { get { return identifier640; } set { identifier640 = value; } }
 			public string ClientAPI { get { return identifier641; } set { identifier641 = value; } }
-			public List<identifier152> ClientInfo { get { return identifier642; } set { identifier642 = value; } }
+			public List<KeyValuePair> ClientInfo { get { return identifier642; } set { identifier642 = value; } }
 		}
 
 		public partial class FacebookOAuthConnectResponse
@@ -130,7 +118,7 @@ namespace PlayerIOClient.Internal
 		public partial class identifier409
 		{
 			public string Provider { get { return identifier410; } set { identifier410 = value; } }
-			public List<identifier152> ProviderArguments { get { return identifier411; } set { identifier411 = value; } }
+			public List<KeyValuePair> ProviderArguments { get { return identifier411; } set { identifier411 = value; } }
 		}
 		public partial class ServerStatusMessageUsedResources
 		{

@@ -123,7 +123,7 @@ namespace PlayerIOClient.Internal
 			{
 				if (LastVersion != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(LastVersion); }
 				if (Endpoints != null)
-					foreach (identifier152 e in Endpoints) { writer.WriteTag(2, WireType.LengthDelimited); writer.WriteMessage(e, sizeCacheId); }
+					foreach (KeyValuePair e in Endpoints) { writer.WriteTag(2, WireType.LengthDelimited); writer.WriteMessage(e, sizeCacheId); }
 				if (IdentifierType != null)
 					foreach (string s in IdentifierType) { writer.WriteTag(3, WireType.LengthDelimited); writer.WriteString(s); }
 			}
@@ -134,7 +134,7 @@ namespace PlayerIOClient.Internal
 				WireType type;
 				while (reader.ReadHeader(out field, out type))
 					if (field == 1 && type == WireType.LengthDelimited) LastVersion = reader.ReadString();
-					else if (field == 2 && type == WireType.LengthDelimited) (Endpoints = Endpoints ?? new List<identifier152>()).Add(reader.ReadMessage(new identifier152()));
+					else if (field == 2 && type == WireType.LengthDelimited) (Endpoints = Endpoints ?? new List<KeyValuePair>()).Add(reader.ReadMessage(new KeyValuePair()));
 					else if (field == 3 && type == WireType.LengthDelimited) (IdentifierType = IdentifierType ?? new List<string>()).Add(reader.ReadString());
 					else reader.Skip(field, type);
 			}
@@ -144,7 +144,7 @@ namespace PlayerIOClient.Internal
 				int size = 0;
 				if (LastVersion != null) size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(LastVersion);
 				if (Endpoints != null)
-					foreach (identifier152 e in Endpoints) size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(e, sizeCacheId);
+					foreach (KeyValuePair e in Endpoints) size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(e, sizeCacheId);
 				if (IdentifierType != null)
 					foreach (string s in IdentifierType) size += MessageSize.GetTagSize(3) + MessageSize.GetStringSize(s);
 				return size;

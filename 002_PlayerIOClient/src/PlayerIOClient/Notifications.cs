@@ -18,10 +18,10 @@ namespace PlayerIOClient
 		public void RegisterEndpoint(string endpointType, string identifier, Dictionary<string, string> configuration, bool? enabled, Callback successCallback, Callback<PlayerIOError> errorCallback)
 		{
 			PlayerIOChannel.TransactionEndpoint endpoint = new PlayerIOChannel.TransactionEndpoint { Type = endpointType, Identifier = identifier, Enabled = enabled ?? true,
-				Configuration = new List<PlayerIOChannel.identifier152>() };
+				Configuration = new List<PlayerIOChannel.KeyValuePair>() };
 			foreach (KeyValuePair<string, string> pair in configuration)
 			{
-				endpoint.Configuration.Add(new PlayerIOChannel.identifier152 { identifier153 = pair.Key, identifier154 = pair.Value });
+				endpoint.Configuration.Add(new PlayerIOChannel.KeyValuePair { Key = pair.Key, Value = pair.Value });
 			}
 			channel.Call<PlayerIOChannel.CommerceRefreshTransactionInput, PlayerIOChannel.CommerceRefreshTransactionOutput, PlayerIOError>(216,
 				new PlayerIOChannel.CommerceRefreshTransactionInput { LastVersion = version, Endpoints = new List<PlayerIOChannel.TransactionEndpoint> { endpoint } },

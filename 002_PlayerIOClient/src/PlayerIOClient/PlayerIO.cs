@@ -17,15 +17,15 @@ namespace PlayerIOClient
 		/// <summary>Signs in as the given user id (a device or anonymous user when the connection allows it).</summary>
 		public static void Connect(string gameId, string connectionId, string userId, string auth, string partnerId, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			PlayerIOChannel channel = new PlayerIOChannel.identifier138(ApiUrl);
+			PlayerIOChannel channel = new PlayerIOChannel.HttpChannel(ApiUrl);
 			channel.Connect(gameId, connectionId, userId, auth, partnerId, null, "csharp", null,
-				output => successCallback(new Client(channel, output.identifier157)), errorCallback);
+				output => successCallback(new Client(channel, output.UserId)), errorCallback);
 		}
 
 		/// <summary>Signs in through the connection's authentication with the given arguments.</summary>
 		public static void Authenticate(string gameId, string connectionId, Dictionary<string, string> authenticationArguments, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			PlayerIOChannel channel = new PlayerIOChannel.identifier138(ApiUrl);
+			PlayerIOChannel channel = new PlayerIOChannel.HttpChannel(ApiUrl);
 			channel.Authenticate(gameId, connectionId, authenticationArguments, null, "csharp", null,
 				output => successCallback(new Client(channel, output.UserId)), errorCallback);
 		}
@@ -53,19 +53,19 @@ namespace PlayerIOClient
 
 		public void SimpleConnect(string gameId, string usernameOrEmail, string password, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			new SimpleConnectCall { Channel = new PlayerIOChannel.identifier138(PlayerIO.ApiUrl), GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, ClientAPI = "csharp" }
+			new SimpleConnectCall { Channel = new PlayerIOChannel.HttpChannel(PlayerIO.ApiUrl), GameId = gameId, UsernameOrEmail = usernameOrEmail, Password = password, ClientAPI = "csharp" }
 				.CallAsync(successCallback, errorCallback);
 		}
 
 		public void SimpleRegister(string gameId, string username, string password, string email, Callback<Client> successCallback, Callback<PlayerIORegistrationError> errorCallback)
 		{
-			new SimpleRegisterCall { Channel = new PlayerIOChannel.identifier138(PlayerIO.ApiUrl), GameId = gameId, Username = username, Password = password, Email = email, ClientAPI = "csharp" }
+			new SimpleRegisterCall { Channel = new PlayerIOChannel.HttpChannel(PlayerIO.ApiUrl), GameId = gameId, Username = username, Password = password, Email = email, ClientAPI = "csharp" }
 				.CallAsync(successCallback, errorCallback);
 		}
 
 		public void FacebookOAuthConnect(string gameId, string accessToken, string partnerId, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			new FacebookConnectCall { Channel = new PlayerIOChannel.identifier138(PlayerIO.ApiUrl), GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, ClientAPI = "csharp" }
+			new FacebookConnectCall { Channel = new PlayerIOChannel.HttpChannel(PlayerIO.ApiUrl), GameId = gameId, AccessToken = accessToken, PartnerId = partnerId, ClientAPI = "csharp" }
 				.CallAsync(successCallback, errorCallback);
 		}
 	}

@@ -28,7 +28,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteBool(identifier191);
 				}
 				if (identifier192 != null && identifier192.Count > 0)
-				  foreach (PlayerIOChannel.identifier152 val in identifier192)
+				  foreach (PlayerIOChannel.KeyValuePair val in identifier192)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(4, WireType.LengthDelimited);
@@ -72,8 +72,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier192 == null)
-									identifier192 = new List<PlayerIOChannel.identifier152>();
-								identifier192.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
+									identifier192 = new List<PlayerIOChannel.KeyValuePair>();
+								identifier192.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 							}
 							else
 								throw new InvalidPacketException(4, "RoomData");
@@ -107,7 +107,7 @@ namespace PlayerIOClient.Internal
 				if (identifier191 != default(bool))
 					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier191);
 				if (identifier192 != null && identifier192.Count > 0)
-				  foreach (PlayerIOChannel.identifier152 val in identifier192)
+				  foreach (PlayerIOChannel.KeyValuePair val in identifier192)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(4) + MessageSize.GetMessageSize(val, sizeCacheId);
@@ -192,7 +192,7 @@ namespace PlayerIOClient.Internal
 						identifier189 = RoomId,
 						identifier190 = RoomType,
 						identifier191 = Visible,
-						identifier192 = identifier864.Convert(RoomData),
+						identifier192 = DictionaryConverter.Convert(RoomData),
 						identifier193 = IsDevRoom,
 					}));
 			}
@@ -211,7 +211,7 @@ namespace PlayerIOClient.Internal
 						identifier189 = RoomId,
 						identifier190 = RoomType,
 						identifier191 = Visible,
-						identifier192 = identifier864.Convert(RoomData),
+						identifier192 = DictionaryConverter.Convert(RoomData),
 						identifier193 = IsDevRoom,
 					}, 
 					new Callback<identifier194>(success), onError);
@@ -230,9 +230,9 @@ namespace PlayerIOClient.Internal
 			private string @__roomId;
 			public string identifier198 { get { return @__roomId; } set { @__roomId = value; } }
 			
-			private List<PlayerIOChannel.identifier152> @__joinData;
+			private List<PlayerIOChannel.KeyValuePair> @__joinData;
 			
-			public List<PlayerIOChannel.identifier152> identifier199 { get { return @__joinData; } set { @__joinData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> identifier199 { get { return @__joinData; } set { @__joinData = value; } }
 			
 			private bool @__isDevRoom;
 			public bool identifier200 { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
@@ -245,7 +245,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteString(identifier198);
 				}
 				if (identifier199 != null && identifier199.Count > 0)
-				  foreach (PlayerIOChannel.identifier152 val in identifier199)
+				  foreach (PlayerIOChannel.KeyValuePair val in identifier199)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(2, WireType.LengthDelimited);
@@ -277,8 +277,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier199 == null)
-									identifier199 = new List<PlayerIOChannel.identifier152>();
-								identifier199.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
+									identifier199 = new List<PlayerIOChannel.KeyValuePair>();
+								identifier199.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 							}
 							else
 								throw new InvalidPacketException(2, "JoinData");
@@ -308,7 +308,7 @@ namespace PlayerIOClient.Internal
 				if (identifier198 != null)
 					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier198);
 				if (identifier199 != null && identifier199.Count > 0)
-				  foreach (PlayerIOChannel.identifier152 val in identifier199)
+				  foreach (PlayerIOChannel.KeyValuePair val in identifier199)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(val, sizeCacheId);
@@ -417,7 +417,7 @@ namespace PlayerIOClient.Internal
 				return Convert(Channel.Call<identifier197, identifier201, PlayerIOError> (
 					24, new identifier197 {
 						identifier198 = RoomId,
-						identifier199 = identifier864.Convert(JoinData),
+						identifier199 = DictionaryConverter.Convert(JoinData),
 						identifier200 = IsDevRoom,
 					}));
 			}
@@ -434,7 +434,7 @@ namespace PlayerIOClient.Internal
 				Channel.Call<identifier197, identifier201, PlayerIOError>(
 					24, new identifier197 {
 						identifier198 = RoomId,
-						identifier199 = identifier864.Convert(JoinData),
+						identifier199 = DictionaryConverter.Convert(JoinData),
 						identifier200 = IsDevRoom,
 					}, 
 					new Callback<identifier201>(success), onError);
@@ -528,13 +528,13 @@ namespace PlayerIOClient.Internal
 			private bool @__visible;
 			public bool identifier211 { get { return @__visible; } set { @__visible = value; } }
 			
-			private List<PlayerIOChannel.identifier152> @__roomData;
+			private List<PlayerIOChannel.KeyValuePair> @__roomData;
 			
-			public List<PlayerIOChannel.identifier152> identifier212 { get { return @__roomData; } set { @__roomData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> identifier212 { get { return @__roomData; } set { @__roomData = value; } }
 			
-			private List<PlayerIOChannel.identifier152> @__joinData;
+			private List<PlayerIOChannel.KeyValuePair> @__joinData;
 			
-			public List<PlayerIOChannel.identifier152> identifier213 { get { return @__joinData; } set { @__joinData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> identifier213 { get { return @__joinData; } set { @__joinData = value; } }
 			
 			private bool @__isDevRoom;
 			public bool identifier214 { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
@@ -557,7 +557,7 @@ namespace PlayerIOClient.Internal
 					writer.WriteBool(identifier211);
 				}
 				if (identifier212 != null && identifier212.Count > 0)
-				  foreach (PlayerIOChannel.identifier152 val in identifier212)
+				  foreach (PlayerIOChannel.KeyValuePair val in identifier212)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(4, WireType.LengthDelimited);
@@ -565,7 +565,7 @@ namespace PlayerIOClient.Internal
 				    }
 				  }
 				if (identifier213 != null && identifier213.Count > 0)
-				  foreach (PlayerIOChannel.identifier152 val in identifier213)
+				  foreach (PlayerIOChannel.KeyValuePair val in identifier213)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(5, WireType.LengthDelimited);
@@ -609,8 +609,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier212 == null)
-									identifier212 = new List<PlayerIOChannel.identifier152>();
-								identifier212.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
+									identifier212 = new List<PlayerIOChannel.KeyValuePair>();
+								identifier212.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 							}
 							else
 								throw new InvalidPacketException(4, "RoomData");
@@ -619,8 +619,8 @@ namespace PlayerIOClient.Internal
                             if (wireType == WireType.LengthDelimited)
 							{
 								if (identifier213 == null)
-									identifier213 = new List<PlayerIOChannel.identifier152>();
-								identifier213.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
+									identifier213 = new List<PlayerIOChannel.KeyValuePair>();
+								identifier213.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 							}
 							else
 								throw new InvalidPacketException(5, "JoinData");
@@ -654,13 +654,13 @@ namespace PlayerIOClient.Internal
 				if (identifier211 != default(bool))
 					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier211);
 				if (identifier212 != null && identifier212.Count > 0)
-				  foreach (PlayerIOChannel.identifier152 val in identifier212)
+				  foreach (PlayerIOChannel.KeyValuePair val in identifier212)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(4) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
 				if (identifier213 != null && identifier213.Count > 0)
-				  foreach (PlayerIOChannel.identifier152 val in identifier213)
+				  foreach (PlayerIOChannel.KeyValuePair val in identifier213)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(5) + MessageSize.GetMessageSize(val, sizeCacheId);

@@ -15,14 +15,14 @@ namespace PlayerIOServer.WebApi
 		public static void Register(WebApiServer api, Store store, RoomServer rooms)
 		{
 			// Sign-in
-			api.On<PlayerIOChannel.identifier143>(10, false, (args, call) =>
+			api.On<PlayerIOChannel.ConnectArgs>(10, false, (args, call) =>
 			{
-				SignIn(store, call, args.identifier146);
-				return new PlayerIOChannel.identifier155 { identifier156 = call.NewToken, identifier157 = call.UserId };
+				SignIn(store, call, args.UserId);
+				return new PlayerIOChannel.ConnectOutput { Token = call.NewToken, UserId = call.UserId };
 			});
 			api.On<PlayerIOChannel.AuthenticateArgs>(13, false, (args, call) =>
 			{
-				SignIn(store, call, identifier864.Convert(args.AuthenticationArguments).GetValueOrDefault("userId"));
+				SignIn(store, call, DictionaryConverter.Convert(args.AuthenticationArguments).GetValueOrDefault("userId"));
 				return new PlayerIOChannel.AuthenticateOutput { Token = call.NewToken, UserId = call.UserId };
 			});
 			api.On<PlayerIOChannel.PlayerLoginInput>(400, false, (args, call) =>
@@ -71,7 +71,7 @@ namespace PlayerIOServer.WebApi
 			// Multiplayer
 			api.On<PlayerIOChannel.JoinRoom>(27, true, (args, call) =>
 			{
-				string joinKey = rooms.CreateJoinKey(args.RoomId, args.RoomType, identifier864.Convert(args.RoomData), identifier864.Convert(args.JoinData), call.UserId);
+				string joinKey = rooms.CreateJoinKey(args.RoomId, args.RoomType, DictionaryConverter.Convert(args.RoomData), DictionaryConverter.Convert(args.JoinData), call.UserId);
 				if (joinKey == null)
 					throw new ApiError(ErrorCode.UnknownRoomType, "Unknown room type: " + args.RoomType);
 				return new PlayerIOChannel.JoinResult

@@ -4,13 +4,13 @@ namespace PlayerIOClient.Internal
 {
     using CommerceGetProvidersInput = PlayerIOChannel.identifier409;
     using P2PGameNetwork = PlayerIOChannel;
-    using Converter = identifier864;
+    using Converter = DictionaryConverter;
     public abstract partial class PlayerIOChannel {
         public partial class CommerceGetProvidersOutput : pb::IExtensible {
             public void Serialize(pb::Writer writer, object sizeCacheId) {
                 if (ProviderResults != null && ProviderResults.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 i in ProviderResults)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair i in ProviderResults)
                     {
                         if (i != null)
                         {
@@ -36,8 +36,8 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (ProviderResults == null) ProviderResults = new System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>();
-                                ProviderResults.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>(new global::PlayerIOClient.Internal.PlayerIOChannel.identifier152()));
+                                if (ProviderResults == null) ProviderResults = new System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
+                                ProviderResults.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(1, "ProviderResults");
                             break;
@@ -62,7 +62,7 @@ namespace PlayerIOClient.Internal
                 int size = 0;
                 if (ProviderResults != null && ProviderResults.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 i in ProviderResults)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair i in ProviderResults)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(1) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }
@@ -470,8 +470,8 @@ namespace PlayerIOClient.Internal
                 set { _Identifier = value; }
             }
 
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> _Configuration;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> Configuration
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> _Configuration;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> Configuration
             {
                 get { return _Configuration; }
                 set { _Configuration = value; }
@@ -497,7 +497,7 @@ namespace PlayerIOClient.Internal
                 }
                 if (Configuration != null && Configuration.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 i in Configuration)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair i in Configuration)
                     {
                         if (i != null)
                         {
@@ -537,8 +537,8 @@ namespace PlayerIOClient.Internal
                         case 3:
                             if (wire == pb::WireType.LengthDelimited)
                             {
-                                if (Configuration == null) Configuration = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>();
-                                Configuration.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>(new global::PlayerIOClient.Internal.PlayerIOChannel.identifier152()));
+                                if (Configuration == null) Configuration = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
+                                Configuration.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair()));
                             }
                             else throw new pb::ProtobufErrors.BadProtobuf(3, "Configuration");
                             break;
@@ -565,7 +565,7 @@ namespace PlayerIOClient.Internal
                 if (Identifier != null) size += pb::WriterBase.GetTagSize(2) + pb::WriterBase.GetStringSize(Identifier);
                 if (Configuration != null && Configuration.Count > 0)
                 {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.identifier152 i in Configuration)
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair i in Configuration)
                     {
                         if (i != null) size += pb::WriterBase.GetTagSize(3) + pb::WriterBase.GetMessageSize(i, sizeCacheId);
                     }

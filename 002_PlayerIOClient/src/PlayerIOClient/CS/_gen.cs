@@ -8,13 +8,12 @@ namespace PlayerIOClient
 {
     namespace Internal
     {
-        using KeyValuePairMessage = PlayerIOChannel.identifier152;
-        using PlayerInsightStateMessage = PlayerIOChannel.identifier162;
+        using KeyValuePairMessage = PlayerIOChannel.KeyValuePair;
+        using PlayerInsightStateMessage = PlayerIOChannel.PlayerInsightState;
         using Message = MPB.IMessage;
         using MessageStream = MPB.Writer;
         using MPReader = MPB.Reader;
         using MPExceptions = MPB.ProtocolErrors;
-        using DictionaryConverter = identifier864;
         public abstract partial class PlayerIOChannel
         {
             public partial class RegisterArgs : Message

@@ -1,9 +1,8 @@
 namespace PlayerIOClient.Internal
 {
-    using KeyValuePair = PlayerIOChannel.identifier152;
     using ArrayProperty = PlayerIOChannel.PropertyBagItem;
     using ValueObjectType = PlayerIOChannel.ValueType;
-    using Convert = identifier864;
+    using Convert = DictionaryConverter;
     public abstract partial class PlayerIOChannel
     {
         public partial class LogItemArgs : MPB.IBuildable

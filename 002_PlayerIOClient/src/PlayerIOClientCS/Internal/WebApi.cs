@@ -57,12 +57,12 @@ namespace PlayerIOClient.Internal
 			PlayerIOChannel.GetProfilesInput input = new PlayerIOChannel.GetProfilesInput{UserIds=userIds};
 			this.Call(604,input,success,onError);
 		}
-		public class identifier138:PlayerIOChannel
+		public class HttpChannel:PlayerIOChannel
 		{
 			private string endpointUrl;
-			public identifier138(string endpointUrl){this.endpointUrl=endpointUrl;}
+			public HttpChannel(string endpointUrl){this.endpointUrl=endpointUrl;}
 			private System.Collections.Hashtable headers=new System.Collections.Hashtable();
-			public override string identifier137{
+			public override string PlayerToken{
 				get{return headers["playertoken"]as string;}
 				set{headers=new System.Collections.Hashtable{{"playertoken",value}};}
 			}
@@ -76,7 +76,7 @@ namespace PlayerIOClient.Internal
 				throw new PlayerIOError(ErrorCode.GeneralError,"Synchronous calls are not support with Unity3D, because they would stall the entire unity runtime");
 			}
 			public override void Call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error){
-				identifier20.Enqueue(call<A,O,E>(method,args,success,error));
+				RequestRunner.Enqueue(call<A,O,E>(method,args,success,error));
 			}
 			private IEnumerator call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error) where A:MPB.IMessage,new() where O:MPB.IMessage,new() where E:Exception
 			{
@@ -111,13 +111,13 @@ namespace PlayerIOClient.Internal
 					ushort len=(ushort)((responseStream.ReadByte()<<8)|responseStream.ReadByte());
 					byte[] data=new byte[len];
 					responseStream.Read(data,0,data.Length);
-					this.identifier137=UTF8Encoding.UTF8.GetString(data,0,data.Length);
+					this.PlayerToken=UTF8Encoding.UTF8.GetString(data,0,data.Length);
 				}
 				bool success=responseStream.ReadByte()==1;
 				return success;
 			}
 		}
-		public partial class identifier143:MPB.IMessage
+		public partial class ConnectArgs:MPB.IMessage
 		{
 			private string _gameId;
 			private string _connectionId;
@@ -126,40 +126,40 @@ namespace PlayerIOClient.Internal
 			private string _partnerId;
 			private List<string> _playerInsightSegments;
 			private string _clientAPI;
-			private List<identifier152> _clientInfo;
-			public string identifier144{get{return _gameId;}set{_gameId=value;}}
-			public string identifier145{get{return _connectionId;}set{_connectionId=value;}}
-			public string identifier146{get{return _userId;}set{_userId=value;}}
-			public string identifier147{get{return _auth;}set{_auth=value;}}
-			public string identifier148{get{return _partnerId;}set{_partnerId=value;}}
-			public List<string> identifier149{get{return _playerInsightSegments;}set{_playerInsightSegments=value;}}
-			public string identifier150{get{return _clientAPI;}set{_clientAPI=value;}}
-			public List<PlayerIOChannel.identifier152> identifier151{get{return _clientInfo;}set{_clientInfo=value;}}
+			private List<KeyValuePair> _clientInfo;
+			public string GameId{get{return _gameId;}set{_gameId=value;}}
+			public string ConnectionId{get{return _connectionId;}set{_connectionId=value;}}
+			public string UserId{get{return _userId;}set{_userId=value;}}
+			public string Auth{get{return _auth;}set{_auth=value;}}
+			public string PartnerId{get{return _partnerId;}set{_partnerId=value;}}
+			public List<string> PlayerInsightSegments{get{return _playerInsightSegments;}set{_playerInsightSegments=value;}}
+			public string ClientAPI{get{return _clientAPI;}set{_clientAPI=value;}}
+			public List<PlayerIOChannel.KeyValuePair> ClientInfo{get{return _clientInfo;}set{_clientInfo=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
-				if(identifier144!=null){
+				if(GameId!=null){
 					writer.WriteTag(1,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier144);
+					writer.WriteString(GameId);
 				}
-				if(identifier145!=null){
+				if(ConnectionId!=null){
 					writer.WriteTag(2,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier145);
+					writer.WriteString(ConnectionId);
 				}
-				if(identifier146!=null){
+				if(UserId!=null){
 					writer.WriteTag(3,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier146);
+					writer.WriteString(UserId);
 				}
-				if(identifier147!=null){
+				if(Auth!=null){
 					writer.WriteTag(4,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier147);
+					writer.WriteString(Auth);
 				}
-				if(identifier148!=null){
+				if(PartnerId!=null){
 					writer.WriteTag(5,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier148);
+					writer.WriteString(PartnerId);
 				}
-				if(identifier149!=null&&identifier149.Count>0){
-					foreach(string item in identifier149)
+				if(PlayerInsightSegments!=null&&PlayerInsightSegments.Count>0){
+					foreach(string item in PlayerInsightSegments)
 					{
 						if(item!=null){
 							writer.WriteTag(6,MPB.WireType.LengthDelimited);
@@ -167,12 +167,12 @@ namespace PlayerIOClient.Internal
 						}
 					}
 				}
-				if(identifier150!=null){
+				if(ClientAPI!=null){
 					writer.WriteTag(7,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier150);
+					writer.WriteString(ClientAPI);
 				}
-				if(identifier151!=null&&identifier151.Count>0){
-					foreach(PlayerIOChannel.identifier152 item in identifier151)
+				if(ClientInfo!=null&&ClientInfo.Count>0){
+					foreach(PlayerIOChannel.KeyValuePair item in ClientInfo)
 					{
 						if(item!=null){
 							writer.WriteTag(8,MPB.WireType.LengthDelimited);
@@ -187,62 +187,62 @@ namespace PlayerIOClient.Internal
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier144 = reader.ReadString();
+							GameId = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(1,"GameId");
 						}
 						break;
 					case 2:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier145 = reader.ReadString();
+							ConnectionId = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(2,"ConnectionId");
 						}
 						break;
 					case 3:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier146 = reader.ReadString();
+							UserId = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(3,"UserId");
 						}
 						break;
 					case 4:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier147 = reader.ReadString();
+							Auth = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(4,"Auth");
 						}
 						break;
 					case 5:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier148 = reader.ReadString();
+							PartnerId = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(5,"PartnerId");
 						}
 						break;
 					case 6:
 						if(type==MPB.WireType.LengthDelimited){
-							if(identifier149==null){
-								identifier149=new List<string>();
+							if(PlayerInsightSegments==null){
+								PlayerInsightSegments=new List<string>();
 							}
-							identifier149.Add(reader.ReadString());
+							PlayerInsightSegments.Add(reader.ReadString());
 						}else{
 							throw new MPB.InvalidPacketException(6,"PlayerInsightSegments");
 						}
 						break;
 					case 7:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier150 = reader.ReadString();
+							ClientAPI = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(7,"ClientAPI");
 						}
 						break;
 					case 8:
 						if(type==MPB.WireType.LengthDelimited){
-							if(identifier151==null){
-								identifier151=new List<PlayerIOChannel.identifier152>();
+							if(ClientInfo==null){
+								ClientInfo=new List<PlayerIOChannel.KeyValuePair>();
 							}
-							identifier151.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
+							ClientInfo.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 						}else{
 							throw new MPB.InvalidPacketException(8,"ClientInfo");
 						}
@@ -255,23 +255,23 @@ namespace PlayerIOClient.Internal
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier144!=null){
-					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(identifier144);
+				if(GameId!=null){
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(GameId);
 				}
-				if(identifier145!=null){
-					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(identifier145);
+				if(ConnectionId!=null){
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(ConnectionId);
 				}
-				if(identifier146!=null){
-					size+=MPB.MessageSize.GetTagSize(3)+MPB.MessageSize.GetStringSize(identifier146);
+				if(UserId!=null){
+					size+=MPB.MessageSize.GetTagSize(3)+MPB.MessageSize.GetStringSize(UserId);
 				}
-				if(identifier147!=null){
-					size+=MPB.MessageSize.GetTagSize(4)+MPB.MessageSize.GetStringSize(identifier147);
+				if(Auth!=null){
+					size+=MPB.MessageSize.GetTagSize(4)+MPB.MessageSize.GetStringSize(Auth);
 				}
-				if(identifier148!=null){
-					size+=MPB.MessageSize.GetTagSize(5)+MPB.MessageSize.GetStringSize(identifier148);
+				if(PartnerId!=null){
+					size+=MPB.MessageSize.GetTagSize(5)+MPB.MessageSize.GetStringSize(PartnerId);
 				}
-				if(identifier149!=null&&identifier149.Count>0){
-					foreach(string item in identifier149)
+				if(PlayerInsightSegments!=null&&PlayerInsightSegments.Count>0){
+					foreach(string item in PlayerInsightSegments)
 					{
 						if(item!=null){
 							size+=
@@ -279,11 +279,11 @@ namespace PlayerIOClient.Internal
 						}
 					}
 				}
-				if(identifier150!=null){
-					size+=MPB.MessageSize.GetTagSize(7)+MPB.MessageSize.GetStringSize(identifier150);
+				if(ClientAPI!=null){
+					size+=MPB.MessageSize.GetTagSize(7)+MPB.MessageSize.GetStringSize(ClientAPI);
 				}
-				if(identifier151!=null&&identifier151.Count>0){
-					foreach(PlayerIOChannel.identifier152 item in identifier151)
+				if(ClientInfo!=null&&ClientInfo.Count>0){
+					foreach(PlayerIOChannel.KeyValuePair item in ClientInfo)
 					{
 						if(item!=null){
 							size+=MPB.MessageSize.GetTagSize(8)+MPB.MessageSize.GetMessageSize(item,sizeCacheId);
@@ -295,22 +295,22 @@ namespace PlayerIOClient.Internal
 				return size;
 			}
 		}
-		public class identifier152:MPB.IMessage
+		public class KeyValuePair:MPB.IMessage
 		{
 			private string _key;
 			private string _value;
-			public string identifier153{get{return _key;}set{_key=value;}}
-			public string identifier154{get{return _value;}set{_value=value;}}
+			public string Key{get{return _key;}set{_key=value;}}
+			public string Value{get{return _value;}set{_value=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
-				if(identifier153!=null){
+				if(Key!=null){
 					writer.WriteTag(1,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier153);
+					writer.WriteString(Key);
 				}
-				if(identifier154!=null){
+				if(Value!=null){
 					writer.WriteTag(2,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier154);
+					writer.WriteString(Value);
 				}
 			}
 			public void Deserialize(MPB.Reader reader){
@@ -319,14 +319,14 @@ namespace PlayerIOClient.Internal
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier153 = reader.ReadString();
+							Key = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(1,"Key");
 						}
 						break;
 					case 2:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier154 = reader.ReadString();
+							Value = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(2,"Value");
 						}
@@ -339,57 +339,57 @@ namespace PlayerIOClient.Internal
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier153!=null){
-					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(identifier153);
+				if(Key!=null){
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(Key);
 				}
-				if(identifier154!=null){
-					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(identifier154);
+				if(Value!=null){
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(Value);
 				}
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
 			}
 		}
-		public class identifier155:MPB.IMessage
+		public class ConnectOutput:MPB.IMessage
 		{
 			private string _token;
 			private string _userId;
 			private bool _showBranding;
 			private string _gameFSRedirectMap;
 			private string _partnerId;
-			private identifier162 _playerInsightState;
-			public string identifier156{get{return _token;}set{_token=value;}}
-			public string identifier157{get{return _userId;}set{_userId=value;}}
-			public bool identifier158{get{return _showBranding;}set{_showBranding=value;}}
-			public string identifier159{get{return _gameFSRedirectMap;}set{_gameFSRedirectMap=value;}}
-			public string identifier160{get{return _partnerId;}set{_partnerId=value;}}
-			public PlayerIOChannel.identifier162 identifier161{get{return _playerInsightState;}set{_playerInsightState=value;}}
+			private PlayerInsightState _playerInsightState;
+			public string Token{get{return _token;}set{_token=value;}}
+			public string UserId{get{return _userId;}set{_userId=value;}}
+			public bool ShowBranding{get{return _showBranding;}set{_showBranding=value;}}
+			public string GameFSRedirectMap{get{return _gameFSRedirectMap;}set{_gameFSRedirectMap=value;}}
+			public string PartnerId{get{return _partnerId;}set{_partnerId=value;}}
+			public PlayerIOChannel.PlayerInsightState PlayerInsightState{get{return _playerInsightState;}set{_playerInsightState=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
-				if(identifier156!=null){
+				if(Token!=null){
 					writer.WriteTag(1,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier156);
+					writer.WriteString(Token);
 				}
-				if(identifier157!=null){
+				if(UserId!=null){
 					writer.WriteTag(2,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier157);
+					writer.WriteString(UserId);
 				}
-				if(identifier158){
+				if(ShowBranding){
 					writer.WriteTag(3,MPB.WireType.Varint);
-					writer.WriteBool(identifier158);
+					writer.WriteBool(ShowBranding);
 				}
-				if(identifier159!=null){
+				if(GameFSRedirectMap!=null){
 					writer.WriteTag(4,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier159);
+					writer.WriteString(GameFSRedirectMap);
 				}
-				if(identifier160!=null){
+				if(PartnerId!=null){
 					writer.WriteTag(5,MPB.WireType.LengthDelimited);
-					writer.WriteString(identifier160);
+					writer.WriteString(PartnerId);
 				}
-				if(identifier161!=null){
+				if(PlayerInsightState!=null){
 					writer.WriteTag(6,MPB.WireType.LengthDelimited);
-					writer.WriteMessage(identifier161,sizeCacheId);
+					writer.WriteMessage(PlayerInsightState,sizeCacheId);
 				}
 			}
 			public void Deserialize(MPB.Reader reader){
@@ -398,42 +398,42 @@ namespace PlayerIOClient.Internal
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier156 = reader.ReadString();
+							Token = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(1,"Token");
 						}
 						break;
 					case 2:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier157 = reader.ReadString();
+							UserId = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(2,"UserId");
 						}
 						break;
 					case 3:
 						if(type==MPB.WireType.Varint){
-							identifier158 = reader.ReadBool();
+							ShowBranding = reader.ReadBool();
 						}else{
 							throw new MPB.InvalidPacketException(3,"ShowBranding");
 						}
 						break;
 					case 4:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier159 = reader.ReadString();
+							GameFSRedirectMap = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(4,"GameFSRedirectMap");
 						}
 						break;
 					case 5:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier160 = reader.ReadString();
+							PartnerId = reader.ReadString();
 						}else{
 							throw new MPB.InvalidPacketException(5,"PartnerId");
 						}
 						break;
 					case 6:
 						if(type==MPB.WireType.LengthDelimited){
-							identifier161 = reader.ReadMessage<PlayerIOChannel.identifier162>(new PlayerIOChannel.identifier162());
+							PlayerInsightState = reader.ReadMessage<PlayerIOChannel.PlayerInsightState>(new PlayerIOChannel.PlayerInsightState());
 						}else{
 							throw new MPB.InvalidPacketException(6,"PlayerInsightState");
 						}
@@ -446,36 +446,36 @@ namespace PlayerIOClient.Internal
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier156!=null){
-					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(identifier156);
+				if(Token!=null){
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(Token);
 				}
-				if(identifier157!=null){
-					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(identifier157);
+				if(UserId!=null){
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(UserId);
 				}
-				if(identifier158){
-					size+=MPB.MessageSize.GetTagSize(3)+MPB.MessageSize.GetBoolSize(identifier158);
+				if(ShowBranding){
+					size+=MPB.MessageSize.GetTagSize(3)+MPB.MessageSize.GetBoolSize(ShowBranding);
 				}
-				if(identifier159!=null){
-					size+=MPB.MessageSize.GetTagSize(4)+MPB.MessageSize.GetStringSize(identifier159);
+				if(GameFSRedirectMap!=null){
+					size+=MPB.MessageSize.GetTagSize(4)+MPB.MessageSize.GetStringSize(GameFSRedirectMap);
 				}
-				if(identifier160!=null){
-					size+=MPB.MessageSize.GetTagSize(5)+MPB.MessageSize.GetStringSize(identifier160);
+				if(PartnerId!=null){
+					size+=MPB.MessageSize.GetTagSize(5)+MPB.MessageSize.GetStringSize(PartnerId);
 				}
-				if(identifier161!=null){
+				if(PlayerInsightState!=null){
 					size+=
-					MPB.MessageSize.GetTagSize(6)+MPB.MessageSize.GetMessageSize(identifier161,sizeCacheId);
+					MPB.MessageSize.GetTagSize(6)+MPB.MessageSize.GetMessageSize(PlayerInsightState,sizeCacheId);
 				}
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
 			}
 		}
-		public partial class identifier162:MPB.IMessage
+		public partial class PlayerInsightState:MPB.IMessage
 		{
 			private int _schemaVersion;
-			private List<identifier152> _attributes;
-			public int identifier163{get{return _schemaVersion;}set{_schemaVersion=value;}}
-			public List<PlayerIOChannel.identifier152> identifier164{get{return _attributes;}set{_attributes=value;}}
+			private List<KeyValuePair> _attributes;
+			public int SchemaVersion{get{return _schemaVersion;}set{_schemaVersion=value;}}
+			public List<PlayerIOChannel.KeyValuePair> Attributes{get{return _attributes;}set{_attributes=value;}}
 		}
 	}
 }

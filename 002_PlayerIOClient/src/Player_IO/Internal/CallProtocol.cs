@@ -8,7 +8,7 @@ namespace PlayerIOClient.Internal {
             /// <summary>
             /// State for Player Insight
             /// </summary>
-            public global::PlayerIOClient.Internal.PlayerIOChannel.identifier162 PlayerInsightState { get => rm; set => rm = value; }
+            public global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState PlayerInsightState { get => rm; set => rm = value; }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -91,7 +91,7 @@ namespace PlayerIOClient.Internal {
                         }
                         case 7: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
-                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier162>( new global::PlayerIOClient.Internal.PlayerIOChannel.identifier162() );
+                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState>( new global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState() );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 7, "PlayerInsightState" ); }
                             break;
@@ -162,7 +162,7 @@ namespace PlayerIOClient.Internal {
                     PartnerId = PartnerId,
                     PlayerInsightSegments = PlayerInsightSegments,
                     ClientAPI = ClientAPI,
-                    ClientInfo = PlayerIOClient.Internal.identifier864.Convert( ClientInfo )
+                    ClientInfo = PlayerIOClient.Internal.DictionaryConverter.Convert( ClientInfo )
                 } ));
             }
 
@@ -182,7 +182,7 @@ namespace PlayerIOClient.Internal {
                         PartnerId = PartnerId,
                         PlayerInsightSegments = PlayerInsightSegments,
                         ClientAPI = ClientAPI,
-                        ClientInfo = PlayerIOClient.Internal.identifier864.Convert( ClientInfo )
+                        ClientInfo = PlayerIOClient.Internal.DictionaryConverter.Convert( ClientInfo )
                     }, new Callback<FacebookOAuthConnectResponse>( success ), onError );
                 } else {
                     throw new Exception( "Caller already in use" );
@@ -206,7 +206,7 @@ namespace PlayerIOClient.Internal {
             private string steamSessionTicket;
             private List<string> playerInsightSegments;
             private string clientAPI;
-            private List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> clientInfo;
+            private List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> clientInfo;
             public string GameId { get => gameId; set => gameId = value; }
             public string SteamAppId { get => steamAppId; set => steamAppId = value; }
             public string SteamSessionTicket { get => steamSessionTicket; set => steamSessionTicket = value; }
@@ -214,7 +214,7 @@ namespace PlayerIOClient.Internal {
 
             public string ClientAPI { get => clientAPI; set => clientAPI = value; }
 
-            public List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152> ClientInfo { get => clientInfo; set => clientInfo = value; }
+            public List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> ClientInfo { get => clientInfo; set => clientInfo = value; }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -298,9 +298,9 @@ namespace PlayerIOClient.Internal {
                         case 6: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
                                 if (ClientInfo == null) {
-                                    ClientInfo = new List<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>();
+                                    ClientInfo = new List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
                                 }
-                                ClientInfo.Add( reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier152>( new global::PlayerIOClient.Internal.PlayerIOChannel.identifier152() ) );
+                                ClientInfo.Add( reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>( new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair() ) );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 6, "ClientInfo" ); }
                             break;
@@ -380,7 +380,7 @@ namespace PlayerIOClient.Internal {
                     SteamSessionTicket = SteamSessionTicket,
                     PlayerInsightSegments = PlayerInsightSegments,
                     ClientAPI = ClientAPI,
-                    ClientInfo = PlayerIOClient.Internal.identifier864.Convert( ClientInfo )
+                    ClientInfo = PlayerIOClient.Internal.DictionaryConverter.Convert( ClientInfo )
                 } ));
             }
 
@@ -400,7 +400,7 @@ namespace PlayerIOClient.Internal {
                         SteamSessionTicket = SteamSessionTicket,
                         PlayerInsightSegments = PlayerInsightSegments,
                         ClientAPI = ClientAPI,
-                        ClientInfo = PlayerIOClient.Internal.identifier864.Convert( ClientInfo )
+                        ClientInfo = PlayerIOClient.Internal.DictionaryConverter.Convert( ClientInfo )
                     }, new Callback<SingleSignOnResponse>( success ), onError );
                 } else {
                     throw new Exception( "Caller already in use" );
@@ -427,7 +427,7 @@ namespace PlayerIOClient.Internal {
             private bool showBranding;
             private string gameFSRedirectMap;
             private string partnerId;
-            private global::PlayerIOClient.Internal.PlayerIOChannel.identifier162 playerInsightState;
+            private global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState playerInsightState;
             public string AuthToken { get => authToken; set => authToken = value; }
             public string UserId { get => userId; set => userId = value; }
             public bool ShowBranding { get => showBranding; set => showBranding = value; }
@@ -436,7 +436,7 @@ namespace PlayerIOClient.Internal {
             /// <summary>
             /// State for Player Insight
             /// </summary>
-            public global::PlayerIOClient.Internal.PlayerIOChannel.identifier162 PlayerInsightState { get => playerInsightState; set => playerInsightState = value; }
+            public global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState PlayerInsightState { get => playerInsightState; set => playerInsightState = value; }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -508,7 +508,7 @@ namespace PlayerIOClient.Internal {
                         }
                         case 6: {
                             if (type == PlayerIOClient.Internal.MPB.SerializationWireType.LengthDelimited) {
-                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.identifier162>( new global::PlayerIOClient.Internal.PlayerIOChannel.identifier162() );
+                                PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState>( new global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState() );
                             } else {
                                 throw new PlayerIOClient.Internal.MPB.ProtocolSerializer.IncompatibleMessagesException( 6, "PlayerInsightState" ); }
                             break;

@@ -4,31 +4,28 @@ using PlayerIOClient;
 using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal {
-	using KeyValue = PlayerIOChannel.identifier152;
-	using PlayerInsightState = PlayerIOChannel.identifier162;
-	using ConnectArgs = PlayerIOChannel.identifier143;
-	using ConnectOutput = PlayerIOChannel.identifier155;
+	using KeyValue = PlayerIOChannel.KeyValuePair;
 	using PlayerIO = PlayerIOChannel;
 	using MessageWrapper = MPB.IMessage;
 	using MessageStream = MPB.Writer;
 	using MessageHandler = MPB.Reader;
 	using MessageErrors = MPB.ProtocolErrors;
-	using Serializer = identifier864;
+	using Serializer = DictionaryConverter;
 
 	public abstract partial class PlayerIOChannel {
 
-		public partial class identifier162 : MessageWrapper {
+		public partial class PlayerInsightState : MessageWrapper {
 
 			private object cachedSizeId = null;
 			private int cachedSize = 0;
 
 			public void Serialize(MessageStream writer, object sizeCacheId) {
-				if (identifier163 != 0) {
+				if (SchemaVersion != 0) {
 					writer.WriteTag(1, WireType.Varint);
-					writer.WriteInt32(identifier163);
+					writer.WriteInt32(SchemaVersion);
 				}
-				if (identifier164 != null && identifier164.Count > 0) {
-					foreach (KeyValue value in identifier164) {
+				if (Attributes != null && Attributes.Count > 0) {
+					foreach (KeyValue value in Attributes) {
 						if (value != null) {
 							writer.WriteTag(2, WireType.LengthDelimited);
 							writer.WriteMessage(value, sizeCacheId);
@@ -44,13 +41,13 @@ namespace PlayerIOClient.Internal {
 					switch (fieldNumber) {
 						case 1:
 							if (wireType == WireType.Varint) {
-								identifier163 = reader.ReadInt32();
+								SchemaVersion = reader.ReadInt32();
 							} else throw new MessageErrors.InvalidWireTypeException(1, "PlayersOnline");
 							break;
 						case 2:
 							if (wireType == WireType.LengthDelimited) {
-								if (identifier164 == null) identifier164 = new List<KeyValue>();
-								identifier164.Add(reader.ReadMessage(new KeyValue()));
+								if (Attributes == null) Attributes = new List<KeyValue>();
+								Attributes.Add(reader.ReadMessage(new KeyValue()));
 							} else throw new MessageErrors.InvalidWireTypeException(2, "Segments");
 							break;
 						default:
@@ -64,11 +61,11 @@ namespace PlayerIOClient.Internal {
 			{
 				if (cachedSizeId == sizeCacheId) return cachedSize;
 				int size = 0;
-				if (identifier163 != 0) {
-					size += MessageSize.GetTagSize(1) + MessageSize.GetInt32Size(identifier163);
+				if (SchemaVersion != 0) {
+					size += MessageSize.GetTagSize(1) + MessageSize.GetInt32Size(SchemaVersion);
 				}
-				if (identifier164 != null && identifier164.Count > 0) {
-					foreach (KeyValue value in identifier164) {
+				if (Attributes != null && Attributes.Count > 0) {
+					foreach (KeyValue value in Attributes) {
 						if (value != null) {
 							size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(value, sizeCacheId);
 						}

@@ -9,10 +9,10 @@ namespace PlayerIOClient.Internal
 {
 	using Message = MPB.IMessage;
 	using ParameterSerializer = MPB.MessageSerializer;
-	using FieldConvert = identifier864;
+	using FieldConvert = DictionaryConverter;
 	using PlayerIOErrorMessage = PlayerIOChannel.ConnectError;
 	using PlayerIORegistrationErrorMessage = PlayerIOChannel.RegistrationErrorOutput;
-	using ConnectOutputMessage = PlayerIOChannel.identifier155;
+	using ConnectOutputMessage = PlayerIOChannel.ConnectOutput;
 	using AuthenticateOutputMessage = PlayerIOChannel.AuthenticateOutput;
 	using JoinRoomOutputMessage = PlayerIOChannel.identifier201;
 	using CreateJoinRoomOutputMessage = PlayerIOChannel.JoinResult;
@@ -39,7 +39,7 @@ namespace PlayerIOClient.Internal
     /// </summary>
     public abstract partial class Client
     {
-        public abstract string identifier137 { get; set; }
+        public abstract string PlayerToken { get; set; }
         
         public abstract O Call<A, O, E>(int methodId, A args)
             where A : Message, new()

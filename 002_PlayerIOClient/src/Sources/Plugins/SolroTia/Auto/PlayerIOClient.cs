@@ -5,13 +5,12 @@ using System.Collections.Generic;
 using PlayerIOClient.Internal;
 using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal {
-	using ClientInfo = PlayerIOChannel.identifier152;
-	using PlayerInsightState = PlayerIOChannel.identifier162;
+	using ClientInfo = PlayerIOChannel.KeyValuePair;
 	using MessageBase = PlayerIOChannel;
 	using Message = MPB.IMessage;
 	using Serializer = MPB.MessageSize;
 	using ProtocolBuffer = MPB.ProtocolErrors;
-	using Utils = identifier864;
+	using Utils = DictionaryConverter;
 public abstract partial class PlayerIOChannel {
 public partial class PlayerInsightTrackEventsOutput : Message {
 public int CalculateSize(object sizeCacheId) {

@@ -4,7 +4,7 @@ using PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    using RoomData = PlayerIOChannel.identifier152;
+    using RoomData = PlayerIOChannel.KeyValuePair;
     using INETSerializable = MPB.IMessage;
     using PBWriter = MPB.Writer;
     using BlockParser = MPB.Reader;

@@ -4,7 +4,6 @@ namespace PlayerIOClient.Internal
 {
 	using IDEndpointResponse = PlayerIOChannel.CommerceRefreshTransactionOutput;
 	using NotificationsEndpoint = PlayerIOChannel.TransactionEndpoint;
-	using KeyValuePair = PlayerIOChannel.identifier152;
 	using GeneratedChannel = PlayerIOChannel;
     public abstract partial class PlayerIOChannel
     {

@@ -315,13 +315,13 @@ namespace PlayerIOClient.Internal {
 		}
 		public class @identifier402:PlayerIOClient.Internal.MPB.IMessage {
 			private string@provider;
-			private System.Collections.Generic.List<PlayerIOChannel.identifier152>@purchaseArguments;
+			private System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@purchaseArguments;
 			private System.Collections.Generic.List<PlayerIOChannel.identifier391>@items;
 			public string@identifier403{
 				get{return @provider;}
 				set{@provider=(value);}
 			}
-			public System.Collections.Generic.List<PlayerIOChannel.identifier152>@identifier404{
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@identifier404{
 				get{return @purchaseArguments;}
 				set{@purchaseArguments=(value);}
 			}
@@ -335,7 +335,7 @@ namespace PlayerIOClient.Internal {
 					writer.WriteString(identifier403);
 				}
 				if(identifier404!=null&&identifier404.Count>0)
-				foreach(PlayerIOChannel.identifier152 msg in identifier404){
+				foreach(PlayerIOChannel.KeyValuePair msg in identifier404){
 					if(msg!=null){
 						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -359,8 +359,8 @@ namespace PlayerIOClient.Internal {
 						break;
 					case 2:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"PurchaseArguments");
-						if(identifier404==null) identifier404=new System.Collections.Generic.List<PlayerIOChannel.identifier152>();
-						identifier404.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
+						if(identifier404==null) identifier404=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
+						identifier404.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 						break;
 					case 3:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(3,"Items");
@@ -375,7 +375,7 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier403!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier403);
 				if(identifier404!=null&&identifier404.Count>0)
-				foreach(PlayerIOChannel.identifier152 msg in identifier404)
+				foreach(PlayerIOChannel.KeyValuePair msg in identifier404)
 					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				if(identifier405!=null&&identifier405.Count>0)
 				foreach(PlayerIOChannel.identifier391 msg in identifier405)
@@ -388,14 +388,14 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public class @identifier406:PlayerIOClient.Internal.MPB.IMessage {
-			private System.Collections.Generic.List<PlayerIOChannel.identifier152>@providerArguments;
-			public System.Collections.Generic.List<PlayerIOChannel.identifier152>@identifier407{
+			private System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@providerArguments;
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@identifier407{
 				get{return @providerArguments;}
 				set{@providerArguments=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
 				if(identifier407!=null&&identifier407.Count>0)
-				foreach(PlayerIOChannel.identifier152 msg in identifier407){
+				foreach(PlayerIOChannel.KeyValuePair msg in identifier407){
 					if(msg!=null){
 						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -408,8 +408,8 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"ProviderArguments");
-						if(identifier407==null) identifier407=new System.Collections.Generic.List<PlayerIOChannel.identifier152>();
-						identifier407.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
+						if(identifier407==null) identifier407=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
+						identifier407.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -418,7 +418,7 @@ namespace PlayerIOClient.Internal {
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
 				if(identifier407!=null&&identifier407.Count>0)
-				foreach(PlayerIOChannel.identifier152 msg in identifier407)
+				foreach(PlayerIOChannel.KeyValuePair msg in identifier407)
 					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -436,13 +436,13 @@ namespace PlayerIOClient.Internal {
 			public System.Collections.Generic.List<PlayerIOChannel.identifier391> Items;
 			public abstract T Convert(PlayerIOChannel.identifier406 output);
 			public T Call(){
-				return Convert(Channel.Call<PlayerIOChannel.identifier402,PlayerIOChannel.identifier406,PlayerIOError>(181,new PlayerIOChannel.identifier402{identifier403=Provider,identifier404=identifier864.Convert(PurchaseArguments),identifier405=Items}));
+				return Convert(Channel.Call<PlayerIOChannel.identifier402,PlayerIOChannel.identifier406,PlayerIOError>(181,new PlayerIOChannel.identifier402{identifier403=Provider,identifier404=DictionaryConverter.Convert(PurchaseArguments),identifier405=Items}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<PlayerIOChannel.identifier402,PlayerIOChannel.identifier406,PlayerIOError>(181,new PlayerIOChannel.identifier402{identifier403=Provider,identifier404=identifier864.Convert(PurchaseArguments),identifier405=Items},success,onError);
+					Channel.Call<PlayerIOChannel.identifier402,PlayerIOChannel.identifier406,PlayerIOError>(181,new PlayerIOChannel.identifier402{identifier403=Provider,identifier404=DictionaryConverter.Convert(PurchaseArguments),identifier405=Items},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
@@ -453,12 +453,12 @@ namespace PlayerIOClient.Internal {
 		}
 		public partial class @identifier409:PlayerIOClient.Internal.MPB.IMessage {
 			private string@provider;
-			private System.Collections.Generic.List<PlayerIOChannel.identifier152>@providerArguments;
+			private System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@providerArguments;
 			public string@identifier410{
 				get{return @provider;}
 				set{@provider=(value);}
 			}
-			public System.Collections.Generic.List<PlayerIOChannel.identifier152>@identifier411{
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@identifier411{
 				get{return @providerArguments;}
 				set{@providerArguments=(value);}
 			}
@@ -468,7 +468,7 @@ namespace PlayerIOClient.Internal {
 					writer.WriteString(identifier410);
 				}
 				if(identifier411!=null&&identifier411.Count>0)
-				foreach(PlayerIOChannel.identifier152 msg in identifier411){
+				foreach(PlayerIOChannel.KeyValuePair msg in identifier411){
 					if(msg!=null){
 						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -485,8 +485,8 @@ namespace PlayerIOClient.Internal {
 						break;
 					case 2:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"ProviderArguments");
-						if(identifier411==null) identifier411=new System.Collections.Generic.List<PlayerIOChannel.identifier152>();
-						identifier411.Add(reader.ReadMessage<PlayerIOChannel.identifier152>(new PlayerIOChannel.identifier152()));
+						if(identifier411==null) identifier411=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
+						identifier411.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -496,7 +496,7 @@ namespace PlayerIOClient.Internal {
 				int size=0;
 				if(identifier410!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier410);
 				if(identifier411!=null&&identifier411.Count>0)
-				foreach(PlayerIOChannel.identifier152 msg in identifier411)
+				foreach(PlayerIOChannel.KeyValuePair msg in identifier411)
 					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -506,9 +506,9 @@ namespace PlayerIOClient.Internal {
 			private int cachedSize=0;
 		}
 		public partial class @CommerceGetProvidersOutput:PlayerIOClient.Internal.MPB.IMessage {
-			private System.Collections.Generic.List<PlayerIOChannel.identifier152>@keyValues;
+			private System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@keyValues;
 			private PlayerIOChannel.VaultContents@vaultContents;
-			public System.Collections.Generic.List<PlayerIOChannel.identifier152>@identifier413{
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@identifier413{
 				get{return @keyValues;}
 				set{@keyValues=(value);}
 			}

@@ -5,22 +5,22 @@ namespace PlayerIOClient.Internal
 	/// <summary>
 	/// Turns a string dictionary (room data, join data, client info, purchase arguments) into the key-value messages that carry it, and back.
 	/// </summary>
-	public static class identifier864
+	public static class DictionaryConverter
 	{
-		public static List<PlayerIOChannel.identifier152> Convert(Dictionary<string, string> dictionary)
+		public static List<PlayerIOChannel.KeyValuePair> Convert(Dictionary<string, string> dictionary)
 		{
-			List<PlayerIOChannel.identifier152> list = new List<PlayerIOChannel.identifier152>();
+			List<PlayerIOChannel.KeyValuePair> list = new List<PlayerIOChannel.KeyValuePair>();
 			if (dictionary != null)
 				foreach (KeyValuePair<string, string> pair in dictionary)
-					list.Add(new PlayerIOChannel.identifier152 { identifier153 = pair.Key, identifier154 = pair.Value });
+					list.Add(new PlayerIOChannel.KeyValuePair { Key = pair.Key, Value = pair.Value });
 			return list;
 		}
-		public static Dictionary<string, string> Convert(List<PlayerIOChannel.identifier152> pairs)
+		public static Dictionary<string, string> Convert(List<PlayerIOChannel.KeyValuePair> pairs)
 		{
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			if (pairs != null)
-				foreach (PlayerIOChannel.identifier152 pair in pairs)
-					dictionary[pair.identifier153] = pair.identifier154;
+				foreach (PlayerIOChannel.KeyValuePair pair in pairs)
+					dictionary[pair.Key] = pair.Value;
 			return dictionary;
 		}
 

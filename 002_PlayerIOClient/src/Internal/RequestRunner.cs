@@ -6,7 +6,7 @@ namespace PlayerIOClient.Internal
 	/// <summary>
 	/// Runs the HTTP channel's requests as coroutines on the frame loop, on one <see cref="__PlayerIO_UnityInterop"/> object.
 	/// </summary>
-	public static class identifier20
+	public static class RequestRunner
 	{
 		static __PlayerIO_UnityInterop runner;
 
