@@ -28,25 +28,25 @@ namespace PlayerIOClient.Internal
 			public List<PlayerIOChannel.KeyValuePair> clientInfo { set { ClientInfo = value; } }
 		}
 
-		public class CreateRoomInputMessage : PlayerIOChannel.identifier188
+		public class CreateRoomInputMessage : PlayerIOChannel.CreateRoomInput
 		{
 			public string roomId { set { RoomId = value; } }
 			public string roomType { set { RoomType = value; } }
 			public bool visible { set { Visible = value; } }
 			public List<PlayerIOChannel.KeyValuePair> roomData { set { RoomData = value; } }
-			public bool isDevRoom { set { identifier193 = value; } }
+			public bool isDevRoom { set { IsDevRoom = value; } }
 		}
 
-		public class CreateRoomOutputMessage : PlayerIOChannel.identifier194
+		public class CreateRoomOutputMessage : PlayerIOChannel.CreateRoomOutput
 		{
-			public string extendedRoomId { get { return identifier195; } }
+			public string extendedRoomId { get { return RoomId; } }
 		}
 
-		public class JoinRoomInputMessage : PlayerIOChannel.identifier197
+		public class JoinRoomInputMessage : PlayerIOChannel.JoinRoomInput
 		{
-			public string roomId { set { identifier198 = value; } }
-			public List<PlayerIOChannel.KeyValuePair> joinData { set { identifier199 = value; } }
-			public bool isDevRoom { set { identifier200 = value; } }
+			public string roomId { set { RoomId = value; } }
+			public List<PlayerIOChannel.KeyValuePair> joinData { set { JoinData = value; } }
+			public bool isDevRoom { set { IsDevRoom = value; } }
 		}
 
 		public class CreateJoinRoomInputMessage : PlayerIOChannel.JoinRoom

@@ -39,8 +39,8 @@ namespace PlayerIOClient.Internal {
 						}
 						case 3: {
 							if (wireFormat == WireFormat.LengthDelimited) {
-								if (Endpoints == null) { Endpoints = new List<IO.identifier204>(); }
-								Endpoints.Add(reader.ReadMessage(new IO.identifier204()));
+								if (Endpoints == null) { Endpoints = new List<IO.ServerEndpoint>(); }
+								Endpoints.Add(reader.ReadMessage(new IO.ServerEndpoint()));
 							} else {
 								throw new Exceptions.InvalidProtocolBufferException(3, "Endpoints");
 							}

@@ -13,32 +13,6 @@ namespace PlayerIOClient.Internal
 		/// <summary>How BigDB objects are locked while they are loaded or saved.</summary>
 		public enum LoadLockType { NoLocks, LockIndividual, LockAll }
 
-		public partial class identifier188
-		{
-			public string identifier189 { get { return RoomId; } set { RoomId = value; } }
-			public string identifier190 { get { return RoomType; } set { RoomType = value; } }
-			public bool identifier191 { get { return Visible; } set { Visible = value; } }
-			public List<KeyValuePair> identifier192 { get { return RoomData; } set { RoomData = value; } }
-			bool gi { get { return isDevRoom; } set { isDevRoom = value; } }
-		}
-
-		public partial class JoinRoom
-		{
-			public string RoomId { get { return identifier209; } set { identifier209 = value; } }
-			public string RoomType { get { return identifier210; } set { identifier210 = value; } }
-			public bool Visible { get { return identifier211; } set { identifier211 = value; } }
-			public List<KeyValuePair> RoomData { get { return identifier212; } set { identifier212 = value; } }
-			public List<KeyValuePair> JoinData { get { return identifier213; } set { identifier213 = value; } }
-			public bool IsDevRoom { get { return identifier214; } set { identifier214 = value; } }
-		}
-
-		public partial class JoinResult
-		{
-			public string RoomId { get { return identifier216; } set { identifier216 = value; } }
-			public string JoinKey { get { return identifier217; } set { identifier217 = value; } }
-			public List<identifier204> Endpoints { get { return identifier218; } set { identifier218 = value; } }
-		}
-
 		public partial class identifier297
 		{
 			public LoadLockType identifier298 { get { return LockType; } set { LockType = value; } }

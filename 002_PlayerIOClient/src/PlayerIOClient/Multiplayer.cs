@@ -33,7 +33,7 @@ namespace PlayerIOClient
 		{
 			channel.CreateJoinRoom(roomId, roomType, visible, roomData, joinData, DevelopmentServer != null, output =>
 			{
-				ServerEndpoint endpoint = DevelopmentServer ?? new ServerEndpoint(output.Endpoints[0].identifier205, output.Endpoints[0].identifier206);
+				ServerEndpoint endpoint = DevelopmentServer ?? new ServerEndpoint(output.Endpoints[0].Address, output.Endpoints[0].Port);
 				new Connection(endpoint.Address, endpoint.Port, output.JoinKey, successCallback, errorCallback);
 			}, errorCallback);
 		}

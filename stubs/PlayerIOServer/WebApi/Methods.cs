@@ -77,7 +77,7 @@ namespace PlayerIOServer.WebApi
 				return new PlayerIOChannel.JoinResult
 				{
 					RoomId = args.RoomId, JoinKey = joinKey,
-					Endpoints = new List<PlayerIOChannel.identifier204> { new PlayerIOChannel.identifier204 { identifier205 = "127.0.0.1", identifier206 = rooms.Port } },
+					Endpoints = new List<PlayerIOChannel.ServerEndpoint> { new PlayerIOChannel.ServerEndpoint { Address = "127.0.0.1", Port = rooms.Port } },
 				};
 			});
 

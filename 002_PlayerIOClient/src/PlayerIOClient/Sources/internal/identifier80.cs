@@ -460,7 +460,7 @@ namespace PlayerIOClient.Internal
 			}
 			private byte[] encryptionKey;
 
-			public List<PlayerIOChannel.identifier204> identifier690
+			public List<PlayerIOChannel.ServerEndpoint> identifier690
 			{
 				get
 				{
@@ -471,7 +471,7 @@ namespace PlayerIOClient.Internal
 					validEndpoints = value;
 				}
 			}
-			private List<PlayerIOChannel.identifier204> validEndpoints = null;
+			private List<PlayerIOChannel.ServerEndpoint> validEndpoints = null;
 
 			public string identifier691
 			{
@@ -744,11 +744,11 @@ namespace PlayerIOClient.Internal
 							if (identifier690 == null)
 							{
 								identifier690 =
-									new List<PlayerIOChannel.identifier204>();
+									new List<PlayerIOChannel.ServerEndpoint>();
 							}
 							identifier690.Add(
-								reader.ReadMessage<PlayerIOChannel.identifier204>
-									(new PlayerIOChannel.identifier204()));
+								reader.ReadMessage<PlayerIOChannel.ServerEndpoint>
+									(new PlayerIOChannel.ServerEndpoint()));
 						}
 						else
 						{

@@ -650,7 +650,7 @@ namespace PlayerIOClient.Internal {
 		}
 
 
-		public partial class identifier188 : MessageWrapper {
+		public partial class CreateRoomInput : MessageWrapper {
 
 			private string roomId;
 			public string RoomId {

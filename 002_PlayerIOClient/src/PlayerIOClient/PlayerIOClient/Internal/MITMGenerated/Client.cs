@@ -14,7 +14,7 @@ namespace PlayerIOClient.Internal
 	using PlayerIORegistrationErrorMessage = PlayerIOChannel.RegistrationErrorOutput;
 	using ConnectOutputMessage = PlayerIOChannel.ConnectOutput;
 	using AuthenticateOutputMessage = PlayerIOChannel.AuthenticateOutput;
-	using JoinRoomOutputMessage = PlayerIOChannel.identifier201;
+	using JoinRoomOutputMessage = PlayerIOChannel.JoinRoomOutput;
 	using CreateJoinRoomOutputMessage = PlayerIOChannel.JoinResult;
 	using UserLeftRoomOutputMessage = PlayerIOChannel.NoResult;
 	using WriteErrorOutputMessage = PlayerIOChannel.LogItemResult;

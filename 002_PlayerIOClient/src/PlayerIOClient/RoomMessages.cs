@@ -6,39 +6,39 @@ namespace PlayerIOClient.Internal
 {
 	public abstract partial class PlayerIOChannel
 	{
-		public partial class identifier188 : IMessage
+		public partial class CreateRoomInput : IMessage
 		{
-			public bool identifier193 { get { return gi; } set { gi = value; } }
+			public bool IsDevRoom { get { return isDevRoom; } set { isDevRoom = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
-				if (identifier189 != null)
+				if (RoomId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier189);
+					writer.WriteString(RoomId);
 				}
-				if (identifier190 != null)
+				if (RoomType != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier190);
+					writer.WriteString(RoomType);
 				}
-				if (identifier191 != default(bool))
+				if (Visible != default(bool))
 				{
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteBool(identifier191);
+					writer.WriteBool(Visible);
 				}
-				if (identifier192 != null && identifier192.Count > 0)
-				  foreach (PlayerIOChannel.KeyValuePair val in identifier192)
+				if (RoomData != null && RoomData.Count > 0)
+				  foreach (PlayerIOChannel.KeyValuePair val in RoomData)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(4, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
-				if (identifier193 != default(bool))
+				if (IsDevRoom != default(bool))
 				{
 					writer.WriteTag(5, WireType.Varint);
-					writer.WriteBool(identifier193);
+					writer.WriteBool(IsDevRoom);
 				}
 			}
 			
@@ -52,35 +52,35 @@ namespace PlayerIOClient.Internal
 					{
 						case 1:
                             if (wireType == WireType.LengthDelimited)
-								identifier189 = reader.ReadString();
+								RoomId = reader.ReadString();
 							else
 								throw new InvalidPacketException(1, "RoomId");
 							break;
 						case 2:
                             if (wireType == WireType.LengthDelimited)
-								identifier190 = reader.ReadString();
+								RoomType = reader.ReadString();
 							else
 								throw new InvalidPacketException(2, "RoomType");
 							break;
 						case 3:
                             if (wireType == WireType.Varint)
-								identifier191 = reader.ReadBool();
+								Visible = reader.ReadBool();
 							else
 								throw new InvalidPacketException(3, "Visible");
 							break;
 						case 4:
                             if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier192 == null)
-									identifier192 = new List<PlayerIOChannel.KeyValuePair>();
-								identifier192.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
+								if (RoomData == null)
+									RoomData = new List<PlayerIOChannel.KeyValuePair>();
+								RoomData.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 							}
 							else
 								throw new InvalidPacketException(4, "RoomData");
 							break;
 						case 5:
                             if (wireType == WireType.Varint)
-								identifier193 = reader.ReadBool();
+								IsDevRoom = reader.ReadBool();
 							else
 								throw new InvalidPacketException(5, "IsDevRoom");
 							break;
@@ -100,20 +100,20 @@ namespace PlayerIOClient.Internal
 					return @__cachedSize;
 				
 				int size = 0;
-				if (identifier189 != null)
-					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier189);
-				if (identifier190 != null)
-					size += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(identifier190);
-				if (identifier191 != default(bool))
-					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier191);
-				if (identifier192 != null && identifier192.Count > 0)
-				  foreach (PlayerIOChannel.KeyValuePair val in identifier192)
+				if (RoomId != null)
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(RoomId);
+				if (RoomType != null)
+					size += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(RoomType);
+				if (Visible != default(bool))
+					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(Visible);
+				if (RoomData != null && RoomData.Count > 0)
+				  foreach (PlayerIOChannel.KeyValuePair val in RoomData)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(4) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
-				if (identifier193 != default(bool))
-					size += MessageSize.GetTagSize(5) + MessageSize.GetBoolSize(identifier193);
+				if (IsDevRoom != default(bool))
+					size += MessageSize.GetTagSize(5) + MessageSize.GetBoolSize(IsDevRoom);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -121,17 +121,17 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier194 : IMessage
+		public class CreateRoomOutput : IMessage
 		{
 			private string @__roomId;
-			public string identifier195 { get { return @__roomId; } set { @__roomId = value; } }
+			public string RoomId { get { return @__roomId; } set { @__roomId = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
-				if (identifier195 != null)
+				if (RoomId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier195);
+					writer.WriteString(RoomId);
 				}
 			}
 			
@@ -145,7 +145,7 @@ namespace PlayerIOClient.Internal
 					{
 						case 1:
                             if (wireType == WireType.LengthDelimited)
-								identifier195 = reader.ReadString();
+								RoomId = reader.ReadString();
 							else
 								throw new InvalidPacketException(1, "RoomId");
 							break;
@@ -165,8 +165,8 @@ namespace PlayerIOClient.Internal
 					return @__cachedSize;
 				
 				int size = 0;
-				if (identifier195 != null)
-					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier195);
+				if (RoomId != null)
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(RoomId);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -174,7 +174,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public abstract class identifier196<T>
+		public abstract class CreateRoomCall<T>
 		{
 			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
@@ -184,16 +184,16 @@ namespace PlayerIOClient.Internal
 			public bool Visible;
 			public Dictionary<string, string> RoomData;
 			public bool IsDevRoom;
-			public abstract T Convert(identifier194 output);
+			public abstract T Convert(CreateRoomOutput output);
 
 			public T Call() {
-				return Convert(Channel.Call<identifier188, identifier194, PlayerIOError> (
-					21, new identifier188 {
-						identifier189 = RoomId,
-						identifier190 = RoomType,
-						identifier191 = Visible,
-						identifier192 = DictionaryConverter.Convert(RoomData),
-						identifier193 = IsDevRoom,
+				return Convert(Channel.Call<CreateRoomInput, CreateRoomOutput, PlayerIOError> (
+					21, new CreateRoomInput {
+						RoomId = RoomId,
+						RoomType = RoomType,
+						Visible = Visible,
+						RoomData = DictionaryConverter.Convert(RoomData),
+						IsDevRoom = IsDevRoom,
 					}));
 			}
 
@@ -206,18 +206,18 @@ namespace PlayerIOClient.Internal
 				inUse = true;
 				this.onSuccess = onSuccess;
 
-				Channel.Call<identifier188, identifier194, PlayerIOError>(
-					21, new identifier188 {
-						identifier189 = RoomId,
-						identifier190 = RoomType,
-						identifier191 = Visible,
-						identifier192 = DictionaryConverter.Convert(RoomData),
-						identifier193 = IsDevRoom,
+				Channel.Call<CreateRoomInput, CreateRoomOutput, PlayerIOError>(
+					21, new CreateRoomInput {
+						RoomId = RoomId,
+						RoomType = RoomType,
+						Visible = Visible,
+						RoomData = DictionaryConverter.Convert(RoomData),
+						IsDevRoom = IsDevRoom,
 					}, 
-					new Callback<identifier194>(success), onError);
+					new Callback<CreateRoomOutput>(success), onError);
 			}
 
-			private void success(identifier194 output)
+			private void success(CreateRoomOutput output)
 			{
 				T r = Convert(output);
 				if(onSuccess != null)
@@ -225,37 +225,37 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier197 : IMessage
+		public class JoinRoomInput : IMessage
 		{
 			private string @__roomId;
-			public string identifier198 { get { return @__roomId; } set { @__roomId = value; } }
+			public string RoomId { get { return @__roomId; } set { @__roomId = value; } }
 			
 			private List<PlayerIOChannel.KeyValuePair> @__joinData;
 			
-			public List<PlayerIOChannel.KeyValuePair> identifier199 { get { return @__joinData; } set { @__joinData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> JoinData { get { return @__joinData; } set { @__joinData = value; } }
 			
 			private bool @__isDevRoom;
-			public bool identifier200 { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
+			public bool IsDevRoom { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
-				if (identifier198 != null)
+				if (RoomId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier198);
+					writer.WriteString(RoomId);
 				}
-				if (identifier199 != null && identifier199.Count > 0)
-				  foreach (PlayerIOChannel.KeyValuePair val in identifier199)
+				if (JoinData != null && JoinData.Count > 0)
+				  foreach (PlayerIOChannel.KeyValuePair val in JoinData)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(2, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
-				if (identifier200 != default(bool))
+				if (IsDevRoom != default(bool))
 				{
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteBool(identifier200);
+					writer.WriteBool(IsDevRoom);
 				}
 			}
 			
@@ -269,23 +269,23 @@ namespace PlayerIOClient.Internal
 					{
 						case 1:
                             if (wireType == WireType.LengthDelimited)
-								identifier198 = reader.ReadString();
+								RoomId = reader.ReadString();
 							else
 								throw new InvalidPacketException(1, "RoomId");
 							break;
 						case 2:
                             if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier199 == null)
-									identifier199 = new List<PlayerIOChannel.KeyValuePair>();
-								identifier199.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
+								if (JoinData == null)
+									JoinData = new List<PlayerIOChannel.KeyValuePair>();
+								JoinData.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 							}
 							else
 								throw new InvalidPacketException(2, "JoinData");
 							break;
 						case 3:
                             if (wireType == WireType.Varint)
-								identifier200 = reader.ReadBool();
+								IsDevRoom = reader.ReadBool();
 							else
 								throw new InvalidPacketException(3, "IsDevRoom");
 							break;
@@ -305,16 +305,16 @@ namespace PlayerIOClient.Internal
 					return @__cachedSize;
 				
 				int size = 0;
-				if (identifier198 != null)
-					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier198);
-				if (identifier199 != null && identifier199.Count > 0)
-				  foreach (PlayerIOChannel.KeyValuePair val in identifier199)
+				if (RoomId != null)
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(RoomId);
+				if (JoinData != null && JoinData.Count > 0)
+				  foreach (PlayerIOChannel.KeyValuePair val in JoinData)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
-				if (identifier200 != default(bool))
-					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier200);
+				if (IsDevRoom != default(bool))
+					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(IsDevRoom);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -322,24 +322,24 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier201 : IMessage
+		public class JoinRoomOutput : IMessage
 		{
 			private string @__joinKey;
-			public string identifier202 { get { return @__joinKey; } set { @__joinKey = value; } }
+			public string JoinKey { get { return @__joinKey; } set { @__joinKey = value; } }
 			
-			private List<PlayerIOChannel.identifier204> @__endpoints;
+			private List<PlayerIOChannel.ServerEndpoint> @__endpoints;
 			
-			public List<PlayerIOChannel.identifier204> identifier203 { get { return @__endpoints; } set { @__endpoints = value; } }
+			public List<PlayerIOChannel.ServerEndpoint> Endpoints { get { return @__endpoints; } set { @__endpoints = value; } }
 
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
-				if (identifier202 != null)
+				if (JoinKey != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier202);
+					writer.WriteString(JoinKey);
 				}
-				if (identifier203 != null && identifier203.Count > 0)
-				  foreach (PlayerIOChannel.identifier204 val in identifier203)
+				if (Endpoints != null && Endpoints.Count > 0)
+				  foreach (PlayerIOChannel.ServerEndpoint val in Endpoints)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(2, WireType.LengthDelimited);
@@ -358,16 +358,16 @@ namespace PlayerIOClient.Internal
 					{
 						case 1:
                             if (wireType == WireType.LengthDelimited)
-								identifier202 = reader.ReadString();
+								JoinKey = reader.ReadString();
 							else
 								throw new InvalidPacketException(1, "JoinKey");
 							break;
 						case 2:
                             if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier203 == null)
-									identifier203 = new List<PlayerIOChannel.identifier204>();
-								identifier203.Add(reader.ReadMessage<PlayerIOChannel.identifier204>(new PlayerIOChannel.identifier204()));
+								if (Endpoints == null)
+									Endpoints = new List<PlayerIOChannel.ServerEndpoint>();
+								Endpoints.Add(reader.ReadMessage<PlayerIOChannel.ServerEndpoint>(new PlayerIOChannel.ServerEndpoint()));
 							}
 							else
 								throw new InvalidPacketException(2, "Endpoints");
@@ -388,10 +388,10 @@ namespace PlayerIOClient.Internal
 					return @__cachedSize;
 				
 				int size = 0;
-				if (identifier202 != null)
-					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier202);
-				if (identifier203 != null && identifier203.Count > 0)
-				  foreach (PlayerIOChannel.identifier204 val in identifier203)
+				if (JoinKey != null)
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(JoinKey);
+				if (Endpoints != null && Endpoints.Count > 0)
+				  foreach (PlayerIOChannel.ServerEndpoint val in Endpoints)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(2) + MessageSize.GetMessageSize(val, sizeCacheId);
@@ -403,7 +403,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public abstract class identifier207<T>
+		public abstract class JoinRoomCall<T>
 		{
 			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
@@ -411,14 +411,14 @@ namespace PlayerIOClient.Internal
 			public string RoomId;
 			public Dictionary<string, string> JoinData;
 			public bool IsDevRoom;
-			public abstract T Convert(identifier201 output);
+			public abstract T Convert(JoinRoomOutput output);
 
 			public T Call() {
-				return Convert(Channel.Call<identifier197, identifier201, PlayerIOError> (
-					24, new identifier197 {
-						identifier198 = RoomId,
-						identifier199 = DictionaryConverter.Convert(JoinData),
-						identifier200 = IsDevRoom,
+				return Convert(Channel.Call<JoinRoomInput, JoinRoomOutput, PlayerIOError> (
+					24, new JoinRoomInput {
+						RoomId = RoomId,
+						JoinData = DictionaryConverter.Convert(JoinData),
+						IsDevRoom = IsDevRoom,
 					}));
 			}
 
@@ -431,16 +431,16 @@ namespace PlayerIOClient.Internal
 				inUse = true;
 				this.onSuccess = onSuccess;
 
-				Channel.Call<identifier197, identifier201, PlayerIOError>(
-					24, new identifier197 {
-						identifier198 = RoomId,
-						identifier199 = DictionaryConverter.Convert(JoinData),
-						identifier200 = IsDevRoom,
+				Channel.Call<JoinRoomInput, JoinRoomOutput, PlayerIOError>(
+					24, new JoinRoomInput {
+						RoomId = RoomId,
+						JoinData = DictionaryConverter.Convert(JoinData),
+						IsDevRoom = IsDevRoom,
 					}, 
-					new Callback<identifier201>(success), onError);
+					new Callback<JoinRoomOutput>(success), onError);
 			}
 
-			private void success(identifier201 output)
+			private void success(JoinRoomOutput output)
 			{
 				T r = Convert(output);
 				if(onSuccess != null)
@@ -448,25 +448,25 @@ namespace PlayerIOClient.Internal
 			}
 		}
 		
-		public class identifier204 : IMessage
+		public class ServerEndpoint : IMessage
 		{
 			private string @__address;
-			public string identifier205 { get { return @__address; } set { @__address = value; } }
+			public string Address { get { return @__address; } set { @__address = value; } }
 			
 			private int @__port;
-			public int identifier206 { get { return @__port; } set { @__port = value; } }
+			public int Port { get { return @__port; } set { @__port = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
-				if (identifier205 != null)
+				if (Address != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier205);
+					writer.WriteString(Address);
 				}
-				if (identifier206 != default(int))
+				if (Port != default(int))
 				{
 					writer.WriteTag(2, WireType.Varint);
-					writer.WriteInt32(identifier206);
+					writer.WriteInt32(Port);
 				}
 			}
 			
@@ -480,13 +480,13 @@ namespace PlayerIOClient.Internal
 					{
 						case 1:
                             if (wireType == WireType.LengthDelimited)
-								identifier205 = reader.ReadString();
+								Address = reader.ReadString();
 							else
 								throw new InvalidPacketException(1, "Address");
 							break;
 						case 2:
                             if (wireType == WireType.Varint)
-								identifier206 = reader.ReadInt32();
+								Port = reader.ReadInt32();
 							else
 								throw new InvalidPacketException(2, "Port");
 							break;
@@ -506,10 +506,10 @@ namespace PlayerIOClient.Internal
 					return @__cachedSize;
 				
 				int size = 0;
-				if (identifier205 != null)
-					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier205);
-				if (identifier206 != default(int))
-					size += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(identifier206);
+				if (Address != null)
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(Address);
+				if (Port != default(int))
+					size += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(Port);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -520,62 +520,62 @@ namespace PlayerIOClient.Internal
 		public partial class JoinRoom : IMessage
 		{
 			private string @__roomId;
-			public string identifier209 { get { return @__roomId; } set { @__roomId = value; } }
+			public string RoomId { get { return @__roomId; } set { @__roomId = value; } }
 			
 			private string @__roomType;
-			public string identifier210 { get { return @__roomType; } set { @__roomType = value; } }
+			public string RoomType { get { return @__roomType; } set { @__roomType = value; } }
 			
 			private bool @__visible;
-			public bool identifier211 { get { return @__visible; } set { @__visible = value; } }
+			public bool Visible { get { return @__visible; } set { @__visible = value; } }
 			
 			private List<PlayerIOChannel.KeyValuePair> @__roomData;
 			
-			public List<PlayerIOChannel.KeyValuePair> identifier212 { get { return @__roomData; } set { @__roomData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> RoomData { get { return @__roomData; } set { @__roomData = value; } }
 			
 			private List<PlayerIOChannel.KeyValuePair> @__joinData;
 			
-			public List<PlayerIOChannel.KeyValuePair> identifier213 { get { return @__joinData; } set { @__joinData = value; } }
+			public List<PlayerIOChannel.KeyValuePair> JoinData { get { return @__joinData; } set { @__joinData = value; } }
 			
 			private bool @__isDevRoom;
-			public bool identifier214 { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
+			public bool IsDevRoom { get { return @__isDevRoom; } set { @__isDevRoom = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
-				if (identifier209 != null)
+				if (RoomId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier209);
+					writer.WriteString(RoomId);
 				}
-				if (identifier210 != null)
+				if (RoomType != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier210);
+					writer.WriteString(RoomType);
 				}
-				if (identifier211 != default(bool))
+				if (Visible != default(bool))
 				{
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteBool(identifier211);
+					writer.WriteBool(Visible);
 				}
-				if (identifier212 != null && identifier212.Count > 0)
-				  foreach (PlayerIOChannel.KeyValuePair val in identifier212)
+				if (RoomData != null && RoomData.Count > 0)
+				  foreach (PlayerIOChannel.KeyValuePair val in RoomData)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(4, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
-				if (identifier213 != null && identifier213.Count > 0)
-				  foreach (PlayerIOChannel.KeyValuePair val in identifier213)
+				if (JoinData != null && JoinData.Count > 0)
+				  foreach (PlayerIOChannel.KeyValuePair val in JoinData)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(5, WireType.LengthDelimited);
 				      writer.WriteMessage(val, sizeCacheId);
 				    }
 				  }
-				if (identifier214 != default(bool))
+				if (IsDevRoom != default(bool))
 				{
 					writer.WriteTag(6, WireType.Varint);
-					writer.WriteBool(identifier214);
+					writer.WriteBool(IsDevRoom);
 				}
 			}
 			
@@ -589,28 +589,28 @@ namespace PlayerIOClient.Internal
 					{
 						case 1:
                             if (wireType == WireType.LengthDelimited)
-								identifier209 = reader.ReadString();
+								RoomId = reader.ReadString();
 							else
 								throw new InvalidPacketException(1, "RoomId");
 							break;
 						case 2:
                             if (wireType == WireType.LengthDelimited)
-								identifier210 = reader.ReadString();
+								RoomType = reader.ReadString();
 							else
 								throw new InvalidPacketException(2, "RoomType");
 							break;
 						case 3:
                             if (wireType == WireType.Varint)
-								identifier211 = reader.ReadBool();
+								Visible = reader.ReadBool();
 							else
 								throw new InvalidPacketException(3, "Visible");
 							break;
 						case 4:
                             if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier212 == null)
-									identifier212 = new List<PlayerIOChannel.KeyValuePair>();
-								identifier212.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
+								if (RoomData == null)
+									RoomData = new List<PlayerIOChannel.KeyValuePair>();
+								RoomData.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 							}
 							else
 								throw new InvalidPacketException(4, "RoomData");
@@ -618,16 +618,16 @@ namespace PlayerIOClient.Internal
 						case 5:
                             if (wireType == WireType.LengthDelimited)
 							{
-								if (identifier213 == null)
-									identifier213 = new List<PlayerIOChannel.KeyValuePair>();
-								identifier213.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
+								if (JoinData == null)
+									JoinData = new List<PlayerIOChannel.KeyValuePair>();
+								JoinData.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 							}
 							else
 								throw new InvalidPacketException(5, "JoinData");
 							break;
 						case 6:
                             if (wireType == WireType.Varint)
-								identifier214 = reader.ReadBool();
+								IsDevRoom = reader.ReadBool();
 							else
 								throw new InvalidPacketException(6, "IsDevRoom");
 							break;
@@ -647,26 +647,26 @@ namespace PlayerIOClient.Internal
 					return @__cachedSize;
 				
 				int size = 0;
-				if (identifier209 != null)
-					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier209);
-				if (identifier210 != null)
-					size += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(identifier210);
-				if (identifier211 != default(bool))
-					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(identifier211);
-				if (identifier212 != null && identifier212.Count > 0)
-				  foreach (PlayerIOChannel.KeyValuePair val in identifier212)
+				if (RoomId != null)
+					size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(RoomId);
+				if (RoomType != null)
+					size += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(RoomType);
+				if (Visible != default(bool))
+					size += MessageSize.GetTagSize(3) + MessageSize.GetBoolSize(Visible);
+				if (RoomData != null && RoomData.Count > 0)
+				  foreach (PlayerIOChannel.KeyValuePair val in RoomData)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(4) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
-				if (identifier213 != null && identifier213.Count > 0)
-				  foreach (PlayerIOChannel.KeyValuePair val in identifier213)
+				if (JoinData != null && JoinData.Count > 0)
+				  foreach (PlayerIOChannel.KeyValuePair val in JoinData)
 				  {
 				    if ((object)val != null)
 						size += MessageSize.GetTagSize(5) + MessageSize.GetMessageSize(val, sizeCacheId);
 				  }
-				if (identifier214 != default(bool))
-					size += MessageSize.GetTagSize(6) + MessageSize.GetBoolSize(identifier214);
+				if (IsDevRoom != default(bool))
+					size += MessageSize.GetTagSize(6) + MessageSize.GetBoolSize(IsDevRoom);
 
 				@__cachedSizeId = sizeCacheId;
 				@__cachedSize = size;
@@ -677,29 +677,29 @@ namespace PlayerIOClient.Internal
 		public partial class JoinResult : IMessage
 		{
 			private string @__roomId;
-			public string identifier216 { get { return @__roomId; } set { @__roomId = value; } }
+			public string RoomId { get { return @__roomId; } set { @__roomId = value; } }
 			
 			private string @__roomType;
-			public string identifier217 { get { return @__roomType; } set { @__roomType = value; } }
+			public string JoinKey { get { return @__roomType; } set { @__roomType = value; } }
 			
-			private List<PlayerIOChannel.identifier204> @__managerEndpoints;
+			private List<PlayerIOChannel.ServerEndpoint> @__managerEndpoints;
 			
-			public List<PlayerIOChannel.identifier204> identifier218 { get { return @__managerEndpoints; } set { @__managerEndpoints = value; } }
+			public List<PlayerIOChannel.ServerEndpoint> Endpoints { get { return @__managerEndpoints; } set { @__managerEndpoints = value; } }
 			
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
-				if (identifier216 != null)
+				if (RoomId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier216);
+					writer.WriteString(RoomId);
 				}
-				if (identifier217 != null)
+				if (JoinKey != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier217);
+					writer.WriteString(JoinKey);
 				}
-				if (identifier218 != null && identifier218.Count > 0)
-				  foreach (PlayerIOChannel.identifier204 val in identifier218)
+				if (Endpoints != null && Endpoints.Count > 0)
+				  foreach (PlayerIOChannel.ServerEndpoint val in Endpoints)
 				  {
 				    if ((object)val != null) {
 				      writer.WriteTag(3, WireType.LengthDelimited);
