@@ -59,28 +59,6 @@ namespace PlayerIOClient.Internal
 		{
 			public VaultContents identifier386 { get { return VaultContents; } set { VaultContents = value; } }
 		}
-		public partial class identifier698
-		{
-			public string ClusterAccessKey { get { return identifier699; } set { identifier699 = value; } }
-			public string ServerId { get { return identifier700; } set { identifier700 = value; } }
-			int tf { get { return sourceGamePort; } set { sourceGamePort = value; } }
-			int tg { get { return sourceThinkingPort; } set { sourceThinkingPort = value; } }
-			int th { get { return destinationGamePort; } set { destinationGamePort = value; } }
-			int ti { get { return destinationThinkingPort; } set { destinationThinkingPort = value; } }
-			int tj { get { return maxPlayersToMove; } set { maxPlayersToMove = value; } }
-			int tk { get { return waitTimeOnMigratingRooms; } set { waitTimeOnMigratingRooms = value; } }
-			int tl { get { return waitTimeWhileRoomHasConnectingPlayers; } set { waitTimeWhileRoomHasConnectingPlayers = value; } }
-			List<ServerStatusMessageRunningRoom> tm { get { return reshardResponses; } set { reshardResponses = value; } }
-			List<ServerStatusMessageUsedResources> tn { get { return reshardStartedRooms; } set { reshardStartedRooms = value; } }
-			uint to { get { return uintSetting1; } set { uintSetting1 = value; } }
-			uint tp { get { return uintSetting2; } set { uintSetting2 = value; } }
-			uint tq { get { return uintSetting3; } set { uintSetting3 = value; } }
-			uint tr { get { return uintSetting4; } set { uintSetting4 = value; } }
-			uint ts { get { return uintSetting5; } set { uintSetting5 = value; } }
-			uint tt { get { return uintSetting6; } set { uintSetting6 = value; } }
-			long tu { get { return longSetting; } set { longSetting = value; } }
-		}
-
 		public partial class CommerceGetProvidersOutput
 		{
 			public List<KeyValuePair> ProviderResults { get { return identifier413; } set { identifier413 = value; } }

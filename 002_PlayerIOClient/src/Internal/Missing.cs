@@ -8,13 +8,13 @@ namespace PlayerIOClient.Internal
 	public abstract partial class PlayerIOChannel
 	{
 		/// <summary>AchievementsRefresh arguments (method 271).</summary>
-		public class identifier492 : IMessage
+		public class AchievementsRefreshArgs : IMessage
 		{
-			public string identifier493 { get; set; }
+			public string LastVersion { get; set; }
 
 			public void Serialize(Writer writer, object sizeCacheId)
 			{
-				if (identifier493 != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(identifier493); }
+				if (LastVersion != null) { writer.WriteTag(1, WireType.LengthDelimited); writer.WriteString(LastVersion); }
 			}
 
 			public void Deserialize(Reader reader)
@@ -22,18 +22,18 @@ namespace PlayerIOClient.Internal
 				int field;
 				WireType type;
 				while (reader.ReadHeader(out field, out type))
-					if (field == 1 && type == WireType.LengthDelimited) identifier493 = reader.ReadString();
+					if (field == 1 && type == WireType.LengthDelimited) LastVersion = reader.ReadString();
 					else reader.Skip(field, type);
 			}
 
 			public int CalculateSize(object sizeCacheId)
 			{
-				return identifier493 == null ? 0 : MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier493);
+				return LastVersion == null ? 0 : MessageSize.GetTagSize(1) + MessageSize.GetStringSize(LastVersion);
 			}
 		}
 
 		/// <summary>AchievementsRefresh output (method 271); its caller reads no field of it.</summary>
-		public class identifier494 : EmptyMessage { }
+		public class AchievementsRefreshOutput : EmptyMessage { }
 
 		/// <summary>PlayerInsightTrackEvents arguments (method 311).</summary>
 		public class PlayerInsightTrackEventsInput : IMessage
@@ -96,23 +96,23 @@ namespace PlayerIOClient.Internal
 			}
 		}
 
-		public partial class identifier528
+		public partial class AchievementsProgressMaxArgs
 		{
 			public void Deserialize(Reader reader)
 			{
 				int field;
 				WireType type;
 				while (reader.ReadHeader(out field, out type))
-					if (field == 1 && type == WireType.LengthDelimited) identifier529 = reader.ReadString();
-					else if (field == 2 && type == WireType.Varint) identifier530 = reader.ReadInt32();
+					if (field == 1 && type == WireType.LengthDelimited) AchievementId = reader.ReadString();
+					else if (field == 2 && type == WireType.Varint) Progress = reader.ReadInt32();
 					else reader.Skip(field, type);
 			}
 
 			public int CalculateSize(object sizeCacheId)
 			{
 				int size = 0;
-				if (identifier529 != null) size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(identifier529);
-				if (identifier530 != 0) size += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(identifier530);
+				if (AchievementId != null) size += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(AchievementId);
+				if (Progress != 0) size += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(Progress);
 				return size;
 			}
 		}
@@ -214,34 +214,34 @@ namespace PlayerIOClient.Internal
 			uint[] Times { get { return new uint[] { TimePlayed, PlayDuration, SpentDuration, LastMinuteUpdated, FirstMinutePlayed, LastMinutePlayed }; } }
 		}
 		/// <summary>An achievement (methods 271-280): the fields its serializer reads and writes.</summary>
-		public partial class identifier497
+		public partial class Achievement
 		{
-			public string identifier498 { get; set; }
-			public string identifier499 { get; set; }
-			public string identifier500 { get; set; }
-			public string identifier501 { get; set; }
-			public uint identifier502 { get; set; }
-			public uint identifier503 { get; set; }
-			long ns;
+			public string Identifier { get; set; }
+			public string Title { get; set; }
+			public string Description { get; set; }
+			public string ImageUrl { get; set; }
+			public uint ProgressGoal { get; set; }
+			public uint Progress { get; set; }
+			long lastUpdated;
 		}
 
 		/// <summary>ServerRegister arguments (method 504): the fields its serializer and caller use.</summary>
-		public partial class identifier667
+		public partial class ServerRegisterArgs
 		{
-			public string identifier668 { get; set; }
-			public bool identifier669 { get; set; }
-			public List<int> identifier670 { get; set; }
-			public string identifier671 { get; set; }
-			public string identifier672 { get; set; }
-			public string identifier673 { get; set; }
-			public string identifier674 { get; set; }
-			public string identifier675 { get; set; }
-			public uint identifier676 { get; set; }
-			public uint identifier677 { get; set; }
-			public uint identifier678 { get; set; }
-			public uint identifier679 { get; set; }
-			public uint identifier680 { get; set; }
-			public uint identifier681 { get; set; }
+			public string ClusterAccessKey { get; set; }
+			public bool IsDevelopmentServer { get; set; }
+			public List<int> Ports { get; set; }
+			public string MachineName { get; set; }
+			public string Version { get; set; }
+			public string MachineId { get; set; }
+			public string os { get; set; }
+			public string cpu { get; set; }
+			public uint cpuCores { get; set; }
+			public uint cpuLogicalCores { get; set; }
+			public uint cpuAddressWidth { get; set; }
+			public uint cpuMaxClockSpeed { get; set; }
+			public uint ramMegabytes { get; set; }
+			public uint ramSpeed { get; set; }
 		}
 	}
 }

@@ -9,60 +9,60 @@ namespace PlayerIOClient.Internal
     #region PlayerIOChannel
     public abstract partial class PlayerIOChannel
     {
-        #region Message identifier497
-        public partial class identifier497 : IMessage
+        #region Message Achievement
+        public partial class Achievement : IMessage
         {
             /// <summary>
             ///  Gets or sets the LastUpdated value.
             /// </summary>
-            public long identifier504
+            public long LastUpdated
             {
-              get { return this.ns; }
-              set { this.ns = value; }
+              get { return this.lastUpdated; }
+              set { this.lastUpdated = value; }
             }
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier498 != null)
+                if (this.Identifier != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier498);
+                    writer.WriteString(this.Identifier);
                 }
 
-                if (this.identifier499 != null)
+                if (this.Title != null)
                 {
                     writer.WriteTag(2, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier499);
+                    writer.WriteString(this.Title);
                 }
 
-                if (this.identifier500 != null)
+                if (this.Description != null)
                 {
                     writer.WriteTag(3, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier500);
+                    writer.WriteString(this.Description);
                 }
 
-                if (this.identifier501 != null)
+                if (this.ImageUrl != null)
                 {
                     writer.WriteTag(4, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier501);
+                    writer.WriteString(this.ImageUrl);
                 }
 
-                if (this.identifier502 != 0)
+                if (this.ProgressGoal != 0)
                 {
                     writer.WriteTag(5, WireType.Varint);
-                    writer.WriteUInt32(this.identifier502);
+                    writer.WriteUInt32(this.ProgressGoal);
                 }
 
-                if (this.identifier503 != 0)
+                if (this.Progress != 0)
                 {
                     writer.WriteTag(6, WireType.Varint);
-                    writer.WriteUInt32(this.identifier503);
+                    writer.WriteUInt32(this.Progress);
                 }
 
-                if (this.identifier504 != 0)
+                if (this.LastUpdated != 0)
                 {
                     writer.WriteTag(7, WireType.Varint);
-                    writer.WriteInt64(this.identifier504);
+                    writer.WriteInt64(this.LastUpdated);
                 }
 
             }
@@ -79,49 +79,49 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier498 = reader.ReadString();
+                                this.Identifier = reader.ReadString();
                             }
                             else throw new InvalidPacketException(1, "Identifier");
                             break;
                         case 2:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier499 = reader.ReadString();
+                                this.Title = reader.ReadString();
                             }
                             else throw new InvalidPacketException(2, "Title");
                             break;
                         case 3:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier500 = reader.ReadString();
+                                this.Description = reader.ReadString();
                             }
                             else throw new InvalidPacketException(3, "Description");
                             break;
                         case 4:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier501 = reader.ReadString();
+                                this.ImageUrl = reader.ReadString();
                             }
                             else throw new InvalidPacketException(4, "ImageUrl");
                             break;
                         case 5:
                             if (wt == WireType.Varint)
                             {
-                                this.identifier502 = reader.ReadUInt32();
+                                this.ProgressGoal = reader.ReadUInt32();
                             }
                             else throw new InvalidPacketException(5, "ProgressGoal");
                             break;
                         case 6:
                             if (wt == WireType.Varint)
                             {
-                                this.identifier503 = reader.ReadUInt32();
+                                this.Progress = reader.ReadUInt32();
                             }
                             else throw new InvalidPacketException(6, "Progress");
                             break;
                         case 7:
                             if (wt == WireType.Varint)
                             {
-                                this.identifier504 = reader.ReadInt64();
+                                this.LastUpdated = reader.ReadInt64();
                             }
                             else throw new InvalidPacketException(7, "LastUpdated");
                             break;
@@ -143,39 +143,39 @@ namespace PlayerIOClient.Internal
 
                 int currentSize = 0;
               
-                if (this.identifier498 != null)
+                if (this.Identifier != null)
                 {
-                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.identifier498);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.Identifier);
                 }
 
-                if (this.identifier499 != null)
+                if (this.Title != null)
                 {
-                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(this.identifier499);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetStringSize(this.Title);
                 }
 
-                if (this.identifier500 != null)
+                if (this.Description != null)
                 {
-                    currentSize += MessageSize.GetTagSize(3) + MessageSize.GetStringSize(this.identifier500);
+                    currentSize += MessageSize.GetTagSize(3) + MessageSize.GetStringSize(this.Description);
                 }
 
-                if (this.identifier501 != null)
+                if (this.ImageUrl != null)
                 {
-                    currentSize += MessageSize.GetTagSize(4) + MessageSize.GetStringSize(this.identifier501);
+                    currentSize += MessageSize.GetTagSize(4) + MessageSize.GetStringSize(this.ImageUrl);
                 }
 
-                if (this.identifier502 != 0)
+                if (this.ProgressGoal != 0)
                 {
-                    currentSize += MessageSize.GetTagSize(5) + MessageSize.GetUInt32Size(this.identifier502);
+                    currentSize += MessageSize.GetTagSize(5) + MessageSize.GetUInt32Size(this.ProgressGoal);
                 }
 
-                if (this.identifier503 != 0)
+                if (this.Progress != 0)
                 {
-                    currentSize += MessageSize.GetTagSize(6) + MessageSize.GetUInt32Size(this.identifier503);
+                    currentSize += MessageSize.GetTagSize(6) + MessageSize.GetUInt32Size(this.Progress);
                 }
 
-                if (this.identifier504 != 0)
+                if (this.LastUpdated != 0)
                 {
-                    currentSize += MessageSize.GetTagSize(7) + MessageSize.GetInt64Size(this.identifier504);
+                    currentSize += MessageSize.GetTagSize(7) + MessageSize.GetInt64Size(this.LastUpdated);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -187,9 +187,9 @@ namespace PlayerIOClient.Internal
 
         #endregion
 
-        #region Base Caller identifier505
+        #region Base Caller AchievementsRefreshCaller
 
-        public abstract class identifier505<T>
+        public abstract class AchievementsRefreshCaller<T>
         {
             private bool inUse = false;
             public PlayerIOChannel Channel;
@@ -197,11 +197,11 @@ namespace PlayerIOClient.Internal
             
             public string LastVersion;
             
-            public abstract T Convert(identifier494 output);
+            public abstract T Convert(AchievementsRefreshOutput output);
             
             public T Call()
             {
-                return Convert(Channel.Call<identifier492, identifier494, PlayerIOError>(271, new identifier492(){identifier493=LastVersion}));
+                return Convert(Channel.Call<AchievementsRefreshArgs, AchievementsRefreshOutput, PlayerIOError>(271, new AchievementsRefreshArgs(){LastVersion=LastVersion}));
             }
             
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -210,7 +210,7 @@ namespace PlayerIOClient.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier492, identifier494, PlayerIOError>(271, new identifier492(){identifier493=LastVersion}, success, onError);
+                    Channel.Call<AchievementsRefreshArgs, AchievementsRefreshOutput, PlayerIOError>(271, new AchievementsRefreshArgs(){LastVersion=LastVersion}, success, onError);
                 }
                 else
                 {
@@ -218,7 +218,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             
-            private void success(identifier494 output)
+            private void success(AchievementsRefreshOutput output)
             {
                 T result = Convert(output);
                 if(this.onSuccess != null)
@@ -229,15 +229,15 @@ namespace PlayerIOClient.Internal
         }
         #endregion
 
-        #region Message identifier506
-        public class identifier506 : IMessage
+        #region Message AchievementsLoadArgs
+        public class AchievementsLoadArgs : IMessage
         {
             private List<string> userIds;
 
             /// <summary>
             ///  Gets or sets the UserIds value.
             /// </summary>
-            public List<string> identifier507
+            public List<string> UserIds
             {
                 get { return this.userIds; }
                 set { this.userIds = value; }
@@ -245,9 +245,9 @@ namespace PlayerIOClient.Internal
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier507 != null && this.identifier507.Count > 0)
+                if (this.UserIds != null && this.UserIds.Count > 0)
                 {
-                    foreach (string element in this.identifier507)
+                    foreach (string element in this.UserIds)
                     {
                         if (element != null)
                         {
@@ -271,11 +271,11 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                if (this.identifier507 == null)
+                                if (this.UserIds == null)
                                 {
-                                    this.identifier507 = new List<string>();
+                                    this.UserIds = new List<string>();
                                 }
-                                this.identifier507.Add(reader.ReadString());
+                                this.UserIds.Add(reader.ReadString());
                             }
                             else throw new InvalidPacketException(1, "UserIds");
                             break;
@@ -297,9 +297,9 @@ namespace PlayerIOClient.Internal
 
                 int currentSize = 0;
 
-                if (this.identifier507 != null && this.identifier507.Count > 0)
+                if (this.UserIds != null && this.UserIds.Count > 0)
                 {
-                    foreach (string element in this.identifier507)
+                    foreach (string element in this.UserIds)
                     {
                         if (element != null)
                         {
@@ -317,15 +317,15 @@ namespace PlayerIOClient.Internal
 
         #endregion
 
-        #region Message identifier508
-        public class identifier508 : IMessage
+        #region Message AchievementsLoadOutput
+        public class AchievementsLoadOutput : IMessage
         {
-            private List<identifier510> userAchievements;
+            private List<UserAchievements> userAchievements;
 
             /// <summary>
             ///  Gets or sets the UserAchievements value.
             /// </summary>
-            public List<identifier510> identifier509
+            public List<UserAchievements> UserAchievements
             {
                 get { return this.userAchievements; }
                 set { this.userAchievements = value; }
@@ -333,9 +333,9 @@ namespace PlayerIOClient.Internal
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier509 != null && this.identifier509.Count > 0)
+                if (this.UserAchievements != null && this.UserAchievements.Count > 0)
                 {
-                    foreach (PlayerIOChannel.identifier510 element in this.identifier509)
+                    foreach (PlayerIOChannel.UserAchievements element in this.UserAchievements)
                     {
                         if (element != null)
                         {
@@ -359,11 +359,11 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                if (this.identifier509 == null)
+                                if (this.UserAchievements == null)
                                 {
-                                    this.identifier509 = new List<identifier510>();
+                                    this.UserAchievements = new List<UserAchievements>();
                                 }
-                                this.identifier509.Add(reader.ReadMessage<PlayerIOChannel.identifier510>(new PlayerIOChannel.identifier510()));
+                                this.UserAchievements.Add(reader.ReadMessage<PlayerIOChannel.UserAchievements>(new PlayerIOChannel.UserAchievements()));
                             }
                             else throw new InvalidPacketException(1, "UserAchievements");
                             break;
@@ -385,9 +385,9 @@ namespace PlayerIOClient.Internal
 
                 int currentSize = 0;
 
-                if (this.identifier509 != null && this.identifier509.Count > 0)
+                if (this.UserAchievements != null && this.UserAchievements.Count > 0)
                 {
-                    foreach (PlayerIOChannel.identifier510 element in this.identifier509)
+                    foreach (PlayerIOChannel.UserAchievements element in this.UserAchievements)
                     {
                         if (element != null)
                         {
@@ -405,16 +405,16 @@ namespace PlayerIOClient.Internal
 
         #endregion
 
-        #region Message identifier510
-        public class identifier510 : IMessage
+        #region Message UserAchievements
+        public class UserAchievements : IMessage
         {
             private string userId;
-            private List<identifier497> achievements;
+            private List<Achievement> achievements;
 
             /// <summary>
             ///  Gets or sets the UserId value.
             /// </summary>
-            public string identifier511
+            public string UserId
             {
                 get { return this.userId; }
                 set { this.userId = value; }
@@ -423,7 +423,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the Achievements value.
             /// </summary>
-            public List<identifier497> identifier512
+            public List<Achievement> Achievements
             {
                 get { return this.achievements; }
                 set { this.achievements = value; }
@@ -431,15 +431,15 @@ namespace PlayerIOClient.Internal
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier511 != null)
+                if (this.UserId != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier511);
+                    writer.WriteString(this.UserId);
                 }
 
-                if (this.identifier512 != null && this.identifier512.Count > 0)
+                if (this.Achievements != null && this.Achievements.Count > 0)
                 {
-                    foreach (PlayerIOChannel.identifier497 element in this.identifier512)
+                    foreach (PlayerIOChannel.Achievement element in this.Achievements)
                     {
                         if (element != null)
                         {
@@ -463,18 +463,18 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier511 = reader.ReadString();
+                                this.UserId = reader.ReadString();
                             }
                             else throw new InvalidPacketException(1, "UserId");
                             break;
                         case 2:
                             if (wt == WireType.LengthDelimited)
                             {
-                                if (this.identifier512 == null)
+                                if (this.Achievements == null)
                                 {
-                                    this.identifier512 = new List<identifier497>();
+                                    this.Achievements = new List<Achievement>();
                                 }
-                                this.identifier512.Add(reader.ReadMessage<PlayerIOChannel.identifier497>(new PlayerIOChannel.identifier497()));
+                                this.Achievements.Add(reader.ReadMessage<PlayerIOChannel.Achievement>(new PlayerIOChannel.Achievement()));
                             }
                             else throw new InvalidPacketException(2, "Achievements");
                             break;
@@ -496,14 +496,14 @@ namespace PlayerIOClient.Internal
 
                 int currentSize = 0;
               
-                if (this.identifier511 != null)
+                if (this.UserId != null)
                 {
-                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.identifier511);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.UserId);
                 }
 
-                if (this.identifier512 != null && this.identifier512.Count > 0)
+                if (this.Achievements != null && this.Achievements.Count > 0)
                 {
-                    foreach (PlayerIOChannel.identifier497 element in this.identifier512)
+                    foreach (PlayerIOChannel.Achievement element in this.Achievements)
                     {
                         if (element != null)
                         {
@@ -521,9 +521,9 @@ namespace PlayerIOClient.Internal
 
         #endregion
 
-        #region Base Caller identifier513
+        #region Base Caller AchievementsLoadCaller
 
-        public abstract class identifier513<T>
+        public abstract class AchievementsLoadCaller<T>
         {
             private bool inUse = false;
             public PlayerIOChannel Channel;
@@ -531,11 +531,11 @@ namespace PlayerIOClient.Internal
             
             public List<string> UserIds;
             
-            public abstract T Convert(identifier508 output);
+            public abstract T Convert(AchievementsLoadOutput output);
             
             public T Call()
             {
-                return Convert(Channel.Call<identifier506, identifier508, PlayerIOError>(274, new identifier506(){identifier507=UserIds}));
+                return Convert(Channel.Call<AchievementsLoadArgs, AchievementsLoadOutput, PlayerIOError>(274, new AchievementsLoadArgs(){UserIds=UserIds}));
             }
             
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -544,7 +544,7 @@ namespace PlayerIOClient.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier506, identifier508, PlayerIOError>(274, new identifier506(){identifier507=UserIds}, success, onError);
+                    Channel.Call<AchievementsLoadArgs, AchievementsLoadOutput, PlayerIOError>(274, new AchievementsLoadArgs(){UserIds=UserIds}, success, onError);
                 }
                 else
                 {
@@ -552,7 +552,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             
-            private void success(identifier508 output)
+            private void success(AchievementsLoadOutput output)
             {
                 T result = Convert(output);
                 if(this.onSuccess != null)
@@ -563,8 +563,8 @@ namespace PlayerIOClient.Internal
         }
         #endregion
 
-        #region Message identifier514
-        public class identifier514 : IMessage
+        #region Message AchievementsProgressSetArgs
+        public class AchievementsProgressSetArgs : IMessage
         {
             private string achievementId;
             private int progress;
@@ -572,7 +572,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the AchievementId value.
             /// </summary>
-            public string identifier515
+            public string AchievementId
             {
                 get { return this.achievementId; }
                 set { this.achievementId = value; }
@@ -581,7 +581,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the Progress value.
             /// </summary>
-            public int identifier516
+            public int Progress
             {
                 get { return this.progress; }
                 set { this.progress = value; }
@@ -589,16 +589,16 @@ namespace PlayerIOClient.Internal
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier515 != null)
+                if (this.AchievementId != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier515);
+                    writer.WriteString(this.AchievementId);
                 }
 
-                if (this.identifier516 != 0)
+                if (this.Progress != 0)
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteInt32(this.identifier516);
+                    writer.WriteInt32(this.Progress);
                 }
 
             }
@@ -615,14 +615,14 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier515 = reader.ReadString();
+                                this.AchievementId = reader.ReadString();
                             }
                             else throw new InvalidPacketException(1, "AchievementId");
                             break;
                         case 2:
                             if (wt == WireType.Varint)
                             {
-                                this.identifier516 = reader.ReadInt32();
+                                this.Progress = reader.ReadInt32();
                             }
                             else throw new InvalidPacketException(2, "Progress");
                             break;
@@ -644,14 +644,14 @@ namespace PlayerIOClient.Internal
 
                 int currentSize = 0;
               
-                if (this.identifier515 != null)
+                if (this.AchievementId != null)
                 {
-                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.identifier515);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.AchievementId);
                 }
 
-                if (this.identifier516 != 0)
+                if (this.Progress != 0)
                 {
-                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(this.identifier516);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(this.Progress);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -663,16 +663,16 @@ namespace PlayerIOClient.Internal
 
         #endregion
 
-        #region Message identifier517
-        public class identifier517 : IMessage
+        #region Message AchievementsProgressSetOutput
+        public class AchievementsProgressSetOutput : IMessage
         {
-            private PlayerIOChannel.identifier497 achievement;
+            private PlayerIOChannel.Achievement achievement;
             private bool completedNow;
 
             /// <summary>
             ///  Gets or sets the Achievement value.
             /// </summary>
-            public PlayerIOChannel.identifier497 identifier518
+            public PlayerIOChannel.Achievement Achievement
             {
                 get { return this.achievement; }
                 set { this.achievement = value; }
@@ -681,7 +681,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the CompletedNow value.
             /// </summary>
-            public bool identifier519
+            public bool CompletedNow
             {
                 get { return this.completedNow; }
                 set { this.completedNow = value; }
@@ -689,16 +689,16 @@ namespace PlayerIOClient.Internal
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier518 != null)
+                if (this.Achievement != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteMessage(this.identifier518, sizeCacheId);
+                    writer.WriteMessage(this.Achievement, sizeCacheId);
                 }
 
-                if (this.identifier519)
+                if (this.CompletedNow)
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteBool(this.identifier519);
+                    writer.WriteBool(this.CompletedNow);
                 }
 
             }
@@ -715,14 +715,14 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier518 = reader.ReadMessage<PlayerIOChannel.identifier497>(new PlayerIOChannel.identifier497());
+                                this.Achievement = reader.ReadMessage<PlayerIOChannel.Achievement>(new PlayerIOChannel.Achievement());
                             }
                             else throw new InvalidPacketException(1, "Achievement");
                             break;
                         case 2:
                             if (wt == WireType.Varint)
                             {
-                                this.identifier519 = reader.ReadBool();
+                                this.CompletedNow = reader.ReadBool();
                             }
                             else throw new InvalidPacketException(2, "CompletedNow");
                             break;
@@ -744,14 +744,14 @@ namespace PlayerIOClient.Internal
 
                 int currentSize = 0;
               
-                if (this.identifier518 != null)
+                if (this.Achievement != null)
                 {
-                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetMessageSize(this.identifier518, sizeCacheId);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetMessageSize(this.Achievement, sizeCacheId);
                 }
 
-                if (this.identifier519)
+                if (this.CompletedNow)
                 {
-                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetBoolSize(this.identifier519);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetBoolSize(this.CompletedNow);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -763,9 +763,9 @@ namespace PlayerIOClient.Internal
 
         #endregion
 
-        #region Base Caller identifier520
+        #region Base Caller AchievementsProgressSetCaller
 
-        public abstract class identifier520<T>
+        public abstract class AchievementsProgressSetCaller<T>
         {
             private bool inUse = false;
             public PlayerIOChannel Channel;
@@ -775,11 +775,11 @@ namespace PlayerIOClient.Internal
             
             public int Progress;
             
-            public abstract T Convert(identifier517 output);
+            public abstract T Convert(AchievementsProgressSetOutput output);
             
             public T Call()
             {
-                return Convert(Channel.Call<identifier514, identifier517, PlayerIOError>(277, new identifier514(){identifier515=AchievementId, identifier516=Progress}));
+                return Convert(Channel.Call<AchievementsProgressSetArgs, AchievementsProgressSetOutput, PlayerIOError>(277, new AchievementsProgressSetArgs(){AchievementId=AchievementId, Progress=Progress}));
             }
             
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -788,7 +788,7 @@ namespace PlayerIOClient.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier514, identifier517, PlayerIOError>(277, new identifier514(){identifier515=AchievementId, identifier516=Progress}, success, onError);
+                    Channel.Call<AchievementsProgressSetArgs, AchievementsProgressSetOutput, PlayerIOError>(277, new AchievementsProgressSetArgs(){AchievementId=AchievementId, Progress=Progress}, success, onError);
                 }
                 else
                 {
@@ -796,7 +796,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             
-            private void success(identifier517 output)
+            private void success(AchievementsProgressSetOutput output)
             {
                 T result = Convert(output);
                 if(this.onSuccess != null)
@@ -807,8 +807,8 @@ namespace PlayerIOClient.Internal
         }
         #endregion
 
-        #region Message identifier521
-        public class identifier521 : IMessage
+        #region Message AchievementsProgressAddArgs
+        public class AchievementsProgressAddArgs : IMessage
         {
             private string achievementId;
             private int progressDelta;
@@ -816,7 +816,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the AchievementId value.
             /// </summary>
-            public string identifier522
+            public string AchievementId
             {
                 get { return this.achievementId; }
                 set { this.achievementId = value; }
@@ -825,7 +825,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the ProgressDelta value.
             /// </summary>
-            public int identifier523
+            public int ProgressDelta
             {
                 get { return this.progressDelta; }
                 set { this.progressDelta = value; }
@@ -833,16 +833,16 @@ namespace PlayerIOClient.Internal
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier522 != null)
+                if (this.AchievementId != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier522);
+                    writer.WriteString(this.AchievementId);
                 }
 
-                if (this.identifier523 != 0)
+                if (this.ProgressDelta != 0)
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteInt32(this.identifier523);
+                    writer.WriteInt32(this.ProgressDelta);
                 }
 
             }
@@ -859,14 +859,14 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier522 = reader.ReadString();
+                                this.AchievementId = reader.ReadString();
                             }
                             else throw new InvalidPacketException(1, "AchievementId");
                             break;
                         case 2:
                             if (wt == WireType.Varint)
                             {
-                                this.identifier523 = reader.ReadInt32();
+                                this.ProgressDelta = reader.ReadInt32();
                             }
                             else throw new InvalidPacketException(2, "ProgressDelta");
                             break;
@@ -888,14 +888,14 @@ namespace PlayerIOClient.Internal
 
                 int currentSize = 0;
               
-                if (this.identifier522 != null)
+                if (this.AchievementId != null)
                 {
-                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.identifier522);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetStringSize(this.AchievementId);
                 }
 
-                if (this.identifier523 != 0)
+                if (this.ProgressDelta != 0)
                 {
-                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(this.identifier523);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetInt32Size(this.ProgressDelta);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -907,16 +907,16 @@ namespace PlayerIOClient.Internal
 
         #endregion
 
-        #region Message identifier524
-        public class identifier524 : IMessage
+        #region Message AchievementsProgressAddOutput
+        public class AchievementsProgressAddOutput : IMessage
         {
-            private PlayerIOChannel.identifier497 achievement;
+            private PlayerIOChannel.Achievement achievement;
             private bool completedNow;
 
             /// <summary>
             ///  Gets or sets the Achievement value.
             /// </summary>
-            public PlayerIOChannel.identifier497 identifier525
+            public PlayerIOChannel.Achievement Achievement
             {
                 get { return this.achievement; }
                 set { this.achievement = value; }
@@ -925,7 +925,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the CompletedNow value.
             /// </summary>
-            public bool identifier526
+            public bool CompletedNow
             {
                 get { return this.completedNow; }
                 set { this.completedNow = value; }
@@ -933,16 +933,16 @@ namespace PlayerIOClient.Internal
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier525 != null)
+                if (this.Achievement != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteMessage(this.identifier525, sizeCacheId);
+                    writer.WriteMessage(this.Achievement, sizeCacheId);
                 }
 
-                if (this.identifier526)
+                if (this.CompletedNow)
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteBool(this.identifier526);
+                    writer.WriteBool(this.CompletedNow);
                 }
 
             }
@@ -959,14 +959,14 @@ namespace PlayerIOClient.Internal
                         case 1:
                             if (wt == WireType.LengthDelimited)
                             {
-                                this.identifier525 = reader.ReadMessage<PlayerIOChannel.identifier497>(new PlayerIOChannel.identifier497());
+                                this.Achievement = reader.ReadMessage<PlayerIOChannel.Achievement>(new PlayerIOChannel.Achievement());
                             }
                             else throw new InvalidPacketException(1, "Achievement");
                             break;
                         case 2:
                             if (wt == WireType.Varint)
                             {
-                                this.identifier526 = reader.ReadBool();
+                                this.CompletedNow = reader.ReadBool();
                             }
                             else throw new InvalidPacketException(2, "CompletedNow");
                             break;
@@ -988,14 +988,14 @@ namespace PlayerIOClient.Internal
 
                 int currentSize = 0;
               
-                if (this.identifier525 != null)
+                if (this.Achievement != null)
                 {
-                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetMessageSize(this.identifier525, sizeCacheId);
+                    currentSize += MessageSize.GetTagSize(1) + MessageSize.GetMessageSize(this.Achievement, sizeCacheId);
                 }
 
-                if (this.identifier526)
+                if (this.CompletedNow)
                 {
-                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetBoolSize(this.identifier526);
+                    currentSize += MessageSize.GetTagSize(2) + MessageSize.GetBoolSize(this.CompletedNow);
                 }
 
                 cachedSizeId = sizeCacheId;
@@ -1007,9 +1007,9 @@ namespace PlayerIOClient.Internal
 
         #endregion
 
-        #region Base Caller identifier527
+        #region Base Caller AchievementsProgressAddCaller
 
-        public abstract class identifier527<T>
+        public abstract class AchievementsProgressAddCaller<T>
         {
             private bool inUse = false;
             public PlayerIOChannel Channel;
@@ -1019,11 +1019,11 @@ namespace PlayerIOClient.Internal
             
             public int ProgressDelta;
             
-            public abstract T Convert(identifier524 output);
+            public abstract T Convert(AchievementsProgressAddOutput output);
             
             public T Call()
             {
-                return Convert(Channel.Call<identifier521, identifier524, PlayerIOError>(280, new identifier521(){identifier522=AchievementId, identifier523=ProgressDelta}));
+                return Convert(Channel.Call<AchievementsProgressAddArgs, AchievementsProgressAddOutput, PlayerIOError>(280, new AchievementsProgressAddArgs(){AchievementId=AchievementId, ProgressDelta=ProgressDelta}));
             }
             
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError)
@@ -1032,7 +1032,7 @@ namespace PlayerIOClient.Internal
                 {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<identifier521, identifier524, PlayerIOError>(280, new identifier521(){identifier522=AchievementId, identifier523=ProgressDelta}, success, onError);
+                    Channel.Call<AchievementsProgressAddArgs, AchievementsProgressAddOutput, PlayerIOError>(280, new AchievementsProgressAddArgs(){AchievementId=AchievementId, ProgressDelta=ProgressDelta}, success, onError);
                 }
                 else
                 {
@@ -1040,7 +1040,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             
-            private void success(identifier524 output)
+            private void success(AchievementsProgressAddOutput output)
             {
                 T result = Convert(output);
                 if(this.onSuccess != null)
@@ -1051,8 +1051,8 @@ namespace PlayerIOClient.Internal
         }
         #endregion
 
-        #region Message identifier528
-        public partial class identifier528 : IMessage
+        #region Message AchievementsProgressMaxArgs
+        public partial class AchievementsProgressMaxArgs : IMessage
         {
             private string achievementId;
             private int progress;
@@ -1060,7 +1060,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the AchievementId value.
             /// </summary>
-            public string identifier529
+            public string AchievementId
             {
                 get { return this.achievementId; }
                 set { this.achievementId = value; }
@@ -1069,7 +1069,7 @@ namespace PlayerIOClient.Internal
             /// <summary>
             ///  Gets or sets the Progress value.
             /// </summary>
-            public int identifier530
+            public int Progress
             {
                 get { return this.progress; }
                 set { this.progress = value; }
@@ -1077,16 +1077,16 @@ namespace PlayerIOClient.Internal
 
             public void Serialize(Writer writer, object sizeCacheId)
             {
-                if (this.identifier529 != null)
+                if (this.AchievementId != null)
                 {
                     writer.WriteTag(1, WireType.LengthDelimited);
-                    writer.WriteString(this.identifier529);
+                    writer.WriteString(this.AchievementId);
                 }
 
-                if (this.identifier530 != 0)
+                if (this.Progress != 0)
                 {
                     writer.WriteTag(2, WireType.Varint);
-                    writer.WriteInt32(this.identifier530);
+                    writer.WriteInt32(this.Progress);
                 }
 
             }

@@ -528,7 +528,7 @@ namespace PlayerIOClient.Internal
             
             public T Call()
             {
-                return Convert(Channel.Call<WebApi.identifier698, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.identifier698()
+                return Convert(Channel.Call<WebApi.ServerStatusMessage, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.ServerStatusMessage()
                 {
                     ClusterAccessKey = ClusterAccessKey,
                     ServerId = ServerId,
@@ -557,7 +557,7 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<WebApi.identifier698, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.identifier698()
+                    Channel.Call<WebApi.ServerStatusMessage, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.ServerStatusMessage()
                     {
                         ClusterAccessKey = ClusterAccessKey,
                         ServerId = ServerId,

@@ -12,88 +12,88 @@ namespace PlayerIOClient.Internal
     using IPB = MPB.ProtocolErrors;
     public abstract partial class PlayerIOChannel {
     #region ServerStatusMessage
-    public partial class identifier698 : INETSerializable
+    public partial class ServerStatusMessage : INETSerializable
     {
         #region Properties
 public int AppDomains
         {
-            get { return tf; }
-            set { tf = value; }
+            get { return sourceGamePort; }
+            set { sourceGamePort = value; }
         }
 public int ServerTypes
         {
-            get { return tg; }
-            set { tg = value; }
+            get { return sourceThinkingPort; }
+            set { sourceThinkingPort = value; }
         }
 public int MachineCPU
         {
-            get { return th; }
-            set { th = value; }
+            get { return destinationGamePort; }
+            set { destinationGamePort = value; }
         }
 public int ProcessCPU
         {
-            get { return ti; }
-            set { ti = value; }
+            get { return destinationThinkingPort; }
+            set { destinationThinkingPort = value; }
         }
 public int MemoryUsage
         {
-            get { return tj; }
-            set { tj = value; }
+            get { return maxPlayersToMove; }
+            set { maxPlayersToMove = value; }
         }
 public int AvaliableMemory
         {
-            get { return tk; }
-            set { tk = value; }
+            get { return waitTimeOnMigratingRooms; }
+            set { waitTimeOnMigratingRooms = value; }
         }
 public int FreeMemory
         {
-            get { return tl; }
-            set { tl = value; }
+            get { return waitTimeWhileRoomHasConnectingPlayers; }
+            set { waitTimeWhileRoomHasConnectingPlayers = value; }
         }
 public List<ServerStatusMessageRunningRoom> RunningRooms
         {
-            get { return tm; }
-            set { tm = value; }
+            get { return reshardResponses; }
+            set { reshardResponses = value; }
         }
 public List<ServerStatusMessageUsedResources> UsedResources
         {
-            get { return tn; }
-            set { tn = value; }
+            get { return reshardStartedRooms; }
+            set { reshardStartedRooms = value; }
         }
 public uint APIRequests
         {
-            get { return to; }
-            set { to = value; }
+            get { return uintSetting1; }
+            set { uintSetting1 = value; }
         }
 public uint APIRequestsError
         {
-            get { return tp; }
-            set { tp = value; }
+            get { return uintSetting2; }
+            set { uintSetting2 = value; }
         }
 public uint APIRequestsFailed
         {
-            get { return tq; }
-            set { tq = value; }
+            get { return uintSetting3; }
+            set { uintSetting3 = value; }
         }
 public uint APIRequestsExecuting
         {
-            get { return tr; }
-            set { tr = value; }
+            get { return uintSetting4; }
+            set { uintSetting4 = value; }
         }
 public uint APIRequestsQueued
         {
-            get { return ts; }
-            set { ts = value; }
+            get { return uintSetting5; }
+            set { uintSetting5 = value; }
         }
 public uint APIRequestsTime
         {
-            get { return tt; }
-            set { tt = value; }
+            get { return uintSetting6; }
+            set { uintSetting6 = value; }
         }
 public long ServerUnixTimeUtc
           {
-              get { return tu; }
-              set { tu = value; }
+              get { return longSetting; }
+              set { longSetting = value; }
           }
         #endregion
         #region Serialize, Deserialize, CalculateSize

@@ -6,7 +6,7 @@ namespace PlayerIOClient.Internal
 {
 	public abstract partial class PlayerIOChannel
 	{
-		public partial class identifier667 : IMessage
+		public partial class ServerRegisterArgs : IMessage
 		{
 			public void Serialize
 			(
@@ -14,90 +14,90 @@ namespace PlayerIOClient.Internal
 				, object sizeCacheId
 			)
 			{
-				if (identifier668 != null)
+				if (ClusterAccessKey != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier668);
+					writer.WriteString(ClusterAccessKey);
 				}
 
-				if (identifier669 == true)
+				if (IsDevelopmentServer == true)
 				{
 					writer.WriteTag(2, WireType.Varint);
-					writer.WriteBool(identifier669);
+					writer.WriteBool(IsDevelopmentServer);
 				}
 
-				if (identifier670 != null && identifier670.Count > 0)
+				if (Ports != null && Ports.Count > 0)
 				{
-					foreach (var item in identifier670)
+					foreach (var item in Ports)
 					{
 						writer.WriteTag(3, WireType.Varint);
 						writer.WriteInt32(item);
 					}
 				}
-				if (identifier671 != null)
+				if (MachineName != null)
 				{
 					writer.WriteTag(4, WireType.LengthDelimited);
-					writer.WriteString(identifier671);
+					writer.WriteString(MachineName);
 				}
 
-				if (identifier672 != null)
+				if (Version != null)
 				{
 					writer.WriteTag(5, WireType.LengthDelimited);
-					writer.WriteString(identifier672);
+					writer.WriteString(Version);
 				}
 
-				if (identifier673 != null)
+				if (MachineId != null)
 				{
 					writer.WriteTag(10, WireType.LengthDelimited);
-					writer.WriteString(identifier673);
+					writer.WriteString(MachineId);
 				}
 
-				if (identifier674 != null)
+				if (os != null)
 				{
 					writer.WriteTag(11, WireType.LengthDelimited);
-					writer.WriteString(identifier674);
+					writer.WriteString(os);
 				}
 
-				if (identifier675 != null)
+				if (cpu != null)
 				{
 					writer.WriteTag(12, WireType.LengthDelimited);
-					writer.WriteString(identifier675);
+					writer.WriteString(cpu);
 				}
 
-				if (identifier676 != 0)
+				if (cpuCores != 0)
 				{
 					writer.WriteTag(13, WireType.Varint);
-					writer.WriteUInt32(identifier676);
+					writer.WriteUInt32(cpuCores);
 				}
 
-				if (identifier677 != 0)
+				if (cpuLogicalCores != 0)
 				{
 					writer.WriteTag(14, WireType.Varint);
-					writer.WriteUInt32(identifier677);
+					writer.WriteUInt32(cpuLogicalCores);
 				}
 
-				if (identifier678 != 0)
+				if (cpuAddressWidth != 0)
 				{
 					writer.WriteTag(15, WireType.Varint);
-					writer.WriteUInt32(identifier678);
+					writer.WriteUInt32(cpuAddressWidth);
 				}
 
-				if (identifier679 != 0)
+				if (cpuMaxClockSpeed != 0)
 				{
 					writer.WriteTag(16, WireType.Varint);
-					writer.WriteUInt32(identifier679);
+					writer.WriteUInt32(cpuMaxClockSpeed);
 				}
 
-				if (identifier680 != 0)
+				if (ramMegabytes != 0)
 				{
 					writer.WriteTag(17, WireType.Varint);
-					writer.WriteUInt32(identifier680);
+					writer.WriteUInt32(ramMegabytes);
 				}
 
-				if (identifier681 != 0)
+				if (ramSpeed != 0)
 				{
 					writer.WriteTag(18, WireType.Varint);
-					writer.WriteUInt32(identifier681);
+					writer.WriteUInt32(ramSpeed);
 				}
 			}
 
@@ -113,7 +113,7 @@ namespace PlayerIOClient.Internal
 					case 1:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier668 = reader.ReadString();
+							ClusterAccessKey = reader.ReadString();
 						}
 						else
 						{
@@ -124,7 +124,7 @@ namespace PlayerIOClient.Internal
 					case 2:
 						if (type == WireType.Varint)
 						{
-							identifier669 = reader.ReadBool();
+							IsDevelopmentServer = reader.ReadBool();
 						}
 						else
 						{
@@ -135,11 +135,11 @@ namespace PlayerIOClient.Internal
 					case 3:
 						if (type == WireType.Varint)
 						{
-							if (identifier670 == null)
+							if (Ports == null)
 							{
-								identifier670 = new List<int>();
+								Ports = new List<int>();
 							}
-							identifier670.Add(reader.ReadInt32());
+							Ports.Add(reader.ReadInt32());
 						}
 						else
 						{
@@ -150,7 +150,7 @@ namespace PlayerIOClient.Internal
 					case 4:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier671 = reader.ReadString();
+							MachineName = reader.ReadString();
 						}
 						else
 						{
@@ -161,7 +161,7 @@ namespace PlayerIOClient.Internal
 					case 5:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier672 = reader.ReadString();
+							Version = reader.ReadString();
 						}
 						else
 						{
@@ -172,7 +172,7 @@ namespace PlayerIOClient.Internal
 					case 10:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier673 = reader.ReadString();
+							MachineId = reader.ReadString();
 						}
 						else
 						{
@@ -183,7 +183,7 @@ namespace PlayerIOClient.Internal
 					case 11:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier674 = reader.ReadString();
+							os = reader.ReadString();
 						}
 						else
 						{
@@ -194,7 +194,7 @@ namespace PlayerIOClient.Internal
 					case 12:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier675 = reader.ReadString();
+							cpu = reader.ReadString();
 						}
 						else
 						{
@@ -205,7 +205,7 @@ namespace PlayerIOClient.Internal
 					case 13:
 						if (type == WireType.Varint)
 						{
-							identifier676 = reader.ReadUInt32();
+							cpuCores = reader.ReadUInt32();
 						}
 						else
 						{
@@ -216,7 +216,7 @@ namespace PlayerIOClient.Internal
 					case 14:
 						if (type == WireType.Varint)
 						{
-							identifier677 = reader.ReadUInt32();
+							cpuLogicalCores = reader.ReadUInt32();
 						}
 						else
 						{
@@ -227,7 +227,7 @@ namespace PlayerIOClient.Internal
 					case 15:
 						if (type == WireType.Varint)
 						{
-							identifier678 = reader.ReadUInt32();
+							cpuAddressWidth = reader.ReadUInt32();
 						}
 						else
 						{
@@ -238,7 +238,7 @@ namespace PlayerIOClient.Internal
 					case 16:
 						if (type == WireType.Varint)
 						{
-							identifier679 = reader.ReadUInt32();
+							cpuMaxClockSpeed = reader.ReadUInt32();
 						}
 						else
 						{
@@ -249,7 +249,7 @@ namespace PlayerIOClient.Internal
 					case 17:
 						if (type == WireType.Varint)
 						{
-							identifier680 = reader.ReadUInt32();
+							ramMegabytes = reader.ReadUInt32();
 						}
 						else
 						{
@@ -260,7 +260,7 @@ namespace PlayerIOClient.Internal
 					case 18:
 						if (type == WireType.Varint)
 						{
-							identifier681 = reader.ReadUInt32();
+							ramSpeed = reader.ReadUInt32();
 						}
 						else
 						{
@@ -284,78 +284,78 @@ namespace PlayerIOClient.Internal
 				else
 				{
 					int size = 0;
-					if (identifier668 != null)
+					if (ClusterAccessKey != null)
 					{
 						size += MessageSize.GetTagSize(1)
-							+ MessageSize.GetStringSize(identifier668);
+							+ MessageSize.GetStringSize(ClusterAccessKey);
 					}
-					if (identifier669 == true)
+					if (IsDevelopmentServer == true)
 					{
 						size += MessageSize.GetTagSize(2)
-							+ MessageSize.GetBoolSize(identifier669);
+							+ MessageSize.GetBoolSize(IsDevelopmentServer);
 					}
-					if (identifier670 != null && identifier670.Count > 0)
+					if (Ports != null && Ports.Count > 0)
 					{
-						foreach (var item in identifier670)
+						foreach (var item in Ports)
 						{
 							size += MessageSize.GetTagSize(3)
 								+ MessageSize.GetInt32Size(item);
 						}
 					}
-					if (identifier671 != null)
+					if (MachineName != null)
 					{
 						size += MessageSize.GetTagSize(4)
-							+ MessageSize.GetStringSize(identifier671);
+							+ MessageSize.GetStringSize(MachineName);
 					}
-					if (identifier672 != null)
+					if (Version != null)
 					{
 						size += MessageSize.GetTagSize(5)
-							+ MessageSize.GetStringSize(identifier672);
+							+ MessageSize.GetStringSize(Version);
 					}
-					if (identifier673 != null)
+					if (MachineId != null)
 					{
 						size += MessageSize.GetTagSize(10)
-							+ MessageSize.GetStringSize(identifier673);
+							+ MessageSize.GetStringSize(MachineId);
 					}
-					if (identifier674 != null)
+					if (os != null)
 					{
 						size += MessageSize.GetTagSize(11)
-							+ MessageSize.GetStringSize(identifier674);
+							+ MessageSize.GetStringSize(os);
 					}
-					if (identifier675 != null)
+					if (cpu != null)
 					{
 						size += MessageSize.GetTagSize(12)
-							+ MessageSize.GetStringSize(identifier675);
+							+ MessageSize.GetStringSize(cpu);
 					}
-					if (identifier676 != 0)
+					if (cpuCores != 0)
 					{
 						size += MessageSize.GetTagSize(13)
-							+ MessageSize.GetUInt32Size(identifier676);
+							+ MessageSize.GetUInt32Size(cpuCores);
 					}
-					if (identifier677 != 0)
+					if (cpuLogicalCores != 0)
 					{
 						size += MessageSize.GetTagSize(14)
-							+ MessageSize.GetUInt32Size(identifier677);
+							+ MessageSize.GetUInt32Size(cpuLogicalCores);
 					}
-					if (identifier678 != 0)
+					if (cpuAddressWidth != 0)
 					{
 						size += MessageSize.GetTagSize(15)
-							+ MessageSize.GetUInt32Size(identifier678);
+							+ MessageSize.GetUInt32Size(cpuAddressWidth);
 					}
-					if (identifier679 != 0)
+					if (cpuMaxClockSpeed != 0)
 					{
 						size += MessageSize.GetTagSize(16)
-							+ MessageSize.GetUInt32Size(identifier679);
+							+ MessageSize.GetUInt32Size(cpuMaxClockSpeed);
 					}
-					if (identifier680 != 0)
+					if (ramMegabytes != 0)
 					{
 						size += MessageSize.GetTagSize(17)
-							+ MessageSize.GetUInt32Size(identifier680);
+							+ MessageSize.GetUInt32Size(ramMegabytes);
 					}
-					if (identifier681 != 0)
+					if (ramSpeed != 0)
 					{
 						size += MessageSize.GetTagSize(18)
-							+ MessageSize.GetUInt32Size(identifier681);
+							+ MessageSize.GetUInt32Size(ramSpeed);
 					}
 					cachedSizeId = sizeCacheId;
 					cachedSize = size;
@@ -367,9 +367,9 @@ namespace PlayerIOClient.Internal
 			private int cachedSize = 0;
 		}
 
-		public class identifier682 : IMessage
+		public class ServerRegisterOutput : IMessage
 		{
-			public string identifier683
+			public string InstanceId
 			{
 				get
 				{
@@ -382,7 +382,7 @@ namespace PlayerIOClient.Internal
 			}
 			private string instanceId;
 
-			public string identifier684
+			public string JoinedClusterName
 			{
 				get
 				{
@@ -395,7 +395,7 @@ namespace PlayerIOClient.Internal
 			}
 			private string joinedClusterName;
 
-			public uint identifier685
+			public uint MaxPlayersPerRoom
 			{
 				get
 				{
@@ -408,7 +408,7 @@ namespace PlayerIOClient.Internal
 			}
 			private uint maxPlayersPerRoom;
 
-			public uint identifier686
+			public uint MaxCPUWatchTime
 			{
 				get
 				{
@@ -421,7 +421,7 @@ namespace PlayerIOClient.Internal
 			}
 			private uint maxCPUWatchTime;
 
-			public uint identifier687
+			public uint MaxRoomMB
 			{
 				get
 				{
@@ -434,7 +434,7 @@ namespace PlayerIOClient.Internal
 			}
 			private uint maxRoomMB;
 
-			public bool identifier688
+			public bool CodescanGameCode
 			{
 				get
 				{
@@ -447,7 +447,7 @@ namespace PlayerIOClient.Internal
 			}
 			private bool codescanGameCode;
 
-			public byte[] identifier689
+			public byte[] EncryptionKey
 			{
 				get
 				{
@@ -460,7 +460,7 @@ namespace PlayerIOClient.Internal
 			}
 			private byte[] encryptionKey;
 
-			public List<PlayerIOChannel.identifier204> identifier690
+			public List<PlayerIOChannel.identifier204> ValidEndpoints
 			{
 				get
 				{
@@ -473,7 +473,7 @@ namespace PlayerIOClient.Internal
 			}
 			private List<PlayerIOChannel.identifier204> validEndpoints = null;
 
-			public string identifier691
+			public string DevelopmentServerRequiredVersion
 			{
 				get
 				{
@@ -486,7 +486,7 @@ namespace PlayerIOClient.Internal
 			}
 			private string developmentServerRequiredVersion;
 
-			public string identifier692
+			public string DevelopmentServerLatestVersion
 			{
 				get
 				{
@@ -499,7 +499,7 @@ namespace PlayerIOClient.Internal
 			}
 			private string developmentServerLatestVersion;
 
-			public string identifier693
+			public string DevelopmentServerDownloadUrl
 			{
 				get
 				{
@@ -512,7 +512,7 @@ namespace PlayerIOClient.Internal
 			}
 			private string developmentServerDownloadUrl;
 
-			public string identifier694
+			public string DevelopmentServerReleaseNotes
 			{
 				get
 				{
@@ -525,7 +525,7 @@ namespace PlayerIOClient.Internal
 			}
 			private string developmentServerReleaseNotes;
 
-			public List<string> identifier695
+			public List<string> APIEndpoints
 			{
 				get
 				{
@@ -538,7 +538,7 @@ namespace PlayerIOClient.Internal
 			}
 			private List<string> apiEndpoints = null;
 
-			public uint identifier696
+			public uint MaxRoomCloseAPIRequests
 			{
 				get
 				{
@@ -557,51 +557,51 @@ namespace PlayerIOClient.Internal
 				, object sizeCacheId
 			)
 			{
-				if (identifier683 != null)
+				if (InstanceId != null)
 				{
 					writer.WriteTag(1, WireType.LengthDelimited);
-					writer.WriteString(identifier683);
+					writer.WriteString(InstanceId);
 				}
 
-				if (identifier684 != null)
+				if (JoinedClusterName != null)
 				{
 					writer.WriteTag(2, WireType.LengthDelimited);
-					writer.WriteString(identifier684);
+					writer.WriteString(JoinedClusterName);
 				}
 
-				if (identifier685 != 0)
+				if (MaxPlayersPerRoom != 0)
 				{
 					writer.WriteTag(3, WireType.Varint);
-					writer.WriteUInt32(identifier685);
+					writer.WriteUInt32(MaxPlayersPerRoom);
 				}
 
-				if (identifier686 != 0)
+				if (MaxCPUWatchTime != 0)
 				{
 					writer.WriteTag(4, WireType.Varint);
-					writer.WriteUInt32(identifier686);
+					writer.WriteUInt32(MaxCPUWatchTime);
 				}
 
-				if (identifier687 != 0)
+				if (MaxRoomMB != 0)
 				{
 					writer.WriteTag(5, WireType.Varint);
-					writer.WriteUInt32(identifier687);
+					writer.WriteUInt32(MaxRoomMB);
 				}
 
-				if (identifier688 == true)
+				if (CodescanGameCode == true)
 				{
 					writer.WriteTag(6, WireType.Varint);
-					writer.WriteBool(identifier688);
+					writer.WriteBool(CodescanGameCode);
 				}
 
-				if (identifier689 != null)
+				if (EncryptionKey != null)
 				{
 					writer.WriteTag(7, WireType.LengthDelimited);
-					writer.WriteBytes(identifier689);
+					writer.WriteBytes(EncryptionKey);
 				}
 
-				if (identifier690 != null && identifier690.Count > 0)
+				if (ValidEndpoints != null && ValidEndpoints.Count > 0)
 				{
-					foreach (var item in identifier690)
+					foreach (var item in ValidEndpoints)
 					{
 						if (item != null)
 						{
@@ -610,33 +610,33 @@ namespace PlayerIOClient.Internal
 						}
 					}
 				}
-				if (identifier691 != null)
+				if (DevelopmentServerRequiredVersion != null)
 				{
 					writer.WriteTag(9, WireType.LengthDelimited);
-					writer.WriteString(identifier691);
+					writer.WriteString(DevelopmentServerRequiredVersion);
 				}
 
-				if (identifier692 != null)
+				if (DevelopmentServerLatestVersion != null)
 				{
 					writer.WriteTag(10, WireType.LengthDelimited);
-					writer.WriteString(identifier692);
+					writer.WriteString(DevelopmentServerLatestVersion);
 				}
 
-				if (identifier693 != null)
+				if (DevelopmentServerDownloadUrl != null)
 				{
 					writer.WriteTag(11, WireType.LengthDelimited);
-					writer.WriteString(identifier693);
+					writer.WriteString(DevelopmentServerDownloadUrl);
 				}
 
-				if (identifier694 != null)
+				if (DevelopmentServerReleaseNotes != null)
 				{
 					writer.WriteTag(12, WireType.LengthDelimited);
-					writer.WriteString(identifier694);
+					writer.WriteString(DevelopmentServerReleaseNotes);
 				}
 
-				if (identifier695 != null && identifier695.Count > 0)
+				if (APIEndpoints != null && APIEndpoints.Count > 0)
 				{
-					foreach (var item in identifier695)
+					foreach (var item in APIEndpoints)
 					{
 						if (item != null)
 						{
@@ -645,10 +645,10 @@ namespace PlayerIOClient.Internal
 						}
 					}
 				}
-				if (identifier696 != 0)
+				if (MaxRoomCloseAPIRequests != 0)
 				{
 					writer.WriteTag(14, WireType.Varint);
-					writer.WriteUInt32(identifier696);
+					writer.WriteUInt32(MaxRoomCloseAPIRequests);
 				}
 			}
 
@@ -664,7 +664,7 @@ namespace PlayerIOClient.Internal
 					case 1:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier683 = reader.ReadString();
+							InstanceId = reader.ReadString();
 						}
 						else
 						{
@@ -675,7 +675,7 @@ namespace PlayerIOClient.Internal
 					case 2:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier684 = reader.ReadString();
+							JoinedClusterName = reader.ReadString();
 						}
 						else
 						{
@@ -686,7 +686,7 @@ namespace PlayerIOClient.Internal
 					case 3:
 						if (type == WireType.Varint)
 						{
-							identifier685 = reader.ReadUInt32();
+							MaxPlayersPerRoom = reader.ReadUInt32();
 						}
 						else
 						{
@@ -697,7 +697,7 @@ namespace PlayerIOClient.Internal
 					case 4:
 						if (type == WireType.Varint)
 						{
-							identifier686 = reader.ReadUInt32();
+							MaxCPUWatchTime = reader.ReadUInt32();
 						}
 						else
 						{
@@ -708,7 +708,7 @@ namespace PlayerIOClient.Internal
 					case 5:
 						if (type == WireType.Varint)
 						{
-							identifier687 = reader.ReadUInt32();
+							MaxRoomMB = reader.ReadUInt32();
 						}
 						else
 						{
@@ -719,7 +719,7 @@ namespace PlayerIOClient.Internal
 					case 6:
 						if (type == WireType.Varint)
 						{
-							identifier688 = reader.ReadBool();
+							CodescanGameCode = reader.ReadBool();
 						}
 						else
 						{
@@ -730,7 +730,7 @@ namespace PlayerIOClient.Internal
 					case 7:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier689 = reader.ReadBytes();
+							EncryptionKey = reader.ReadBytes();
 						}
 						else
 						{
@@ -741,12 +741,12 @@ namespace PlayerIOClient.Internal
 					case 8:
 						if (type == WireType.LengthDelimited)
 						{
-							if (identifier690 == null)
+							if (ValidEndpoints == null)
 							{
-								identifier690 =
+								ValidEndpoints =
 									new List<PlayerIOChannel.identifier204>();
 							}
-							identifier690.Add(
+							ValidEndpoints.Add(
 								reader.ReadMessage<PlayerIOChannel.identifier204>
 									(new PlayerIOChannel.identifier204()));
 						}
@@ -759,7 +759,7 @@ namespace PlayerIOClient.Internal
 					case 9:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier691 = reader.ReadString();
+							DevelopmentServerRequiredVersion = reader.ReadString();
 						}
 						else
 						{
@@ -770,7 +770,7 @@ namespace PlayerIOClient.Internal
 					case 10:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier692 = reader.ReadString();
+							DevelopmentServerLatestVersion = reader.ReadString();
 						}
 						else
 						{
@@ -781,7 +781,7 @@ namespace PlayerIOClient.Internal
 					case 11:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier693 = reader.ReadString();
+							DevelopmentServerDownloadUrl = reader.ReadString();
 						}
 						else
 						{
@@ -792,7 +792,7 @@ namespace PlayerIOClient.Internal
 					case 12:
 						if (type == WireType.LengthDelimited)
 						{
-							identifier694 = reader.ReadString();
+							DevelopmentServerReleaseNotes = reader.ReadString();
 						}
 						else
 						{
@@ -803,11 +803,11 @@ namespace PlayerIOClient.Internal
 					case 13:
 						if (type == WireType.LengthDelimited)
 						{
-							if (identifier695 == null)
+							if (APIEndpoints == null)
 							{
-								identifier695 = new List<string>();
+								APIEndpoints = new List<string>();
 							}
-							identifier695.Add(reader.ReadString());
+							APIEndpoints.Add(reader.ReadString());
 						}
 						else
 						{
@@ -818,7 +818,7 @@ namespace PlayerIOClient.Internal
 					case 14:
 						if (type == WireType.Varint)
 						{
-							identifier696 = reader.ReadUInt32();
+							MaxRoomCloseAPIRequests = reader.ReadUInt32();
 						}
 						else
 						{
@@ -842,44 +842,44 @@ namespace PlayerIOClient.Internal
 				else
 				{
 					int size = 0;
-					if (identifier683 != null)
+					if (InstanceId != null)
 					{
 						size += MessageSize.GetTagSize(1)
-							+ MessageSize.GetStringSize(identifier683);
+							+ MessageSize.GetStringSize(InstanceId);
 					}
-					if (identifier684 != null)
+					if (JoinedClusterName != null)
 					{
 						size += MessageSize.GetTagSize(2)
-							+ MessageSize.GetStringSize(identifier684);
+							+ MessageSize.GetStringSize(JoinedClusterName);
 					}
-					if (identifier685 != 0)
+					if (MaxPlayersPerRoom != 0)
 					{
 						size += MessageSize.GetTagSize(3)
-							+ MessageSize.GetUInt32Size(identifier685);
+							+ MessageSize.GetUInt32Size(MaxPlayersPerRoom);
 					}
-					if (identifier686 != 0)
+					if (MaxCPUWatchTime != 0)
 					{
 						size += MessageSize.GetTagSize(4)
-							+ MessageSize.GetUInt32Size(identifier686);
+							+ MessageSize.GetUInt32Size(MaxCPUWatchTime);
 					}
-					if (identifier687 != 0)
+					if (MaxRoomMB != 0)
 					{
 						size += MessageSize.GetTagSize(5)
-							+ MessageSize.GetUInt32Size(identifier687);
+							+ MessageSize.GetUInt32Size(MaxRoomMB);
 					}
-					if (identifier688 == true)
+					if (CodescanGameCode == true)
 					{
 						size += MessageSize.GetTagSize(6)
-							+ MessageSize.GetBoolSize(identifier688);
+							+ MessageSize.GetBoolSize(CodescanGameCode);
 					}
-					if (identifier689 != null)
+					if (EncryptionKey != null)
 					{
 						size += MessageSize.GetTagSize(7)
-							+ MessageSize.GetBytesSize(identifier689);
+							+ MessageSize.GetBytesSize(EncryptionKey);
 					}
-					if (identifier690 != null && identifier690.Count > 0)
+					if (ValidEndpoints != null && ValidEndpoints.Count > 0)
 					{
-						foreach (var item in identifier690)
+						foreach (var item in ValidEndpoints)
 						{
 							if (item != null)
 							{
@@ -888,29 +888,29 @@ namespace PlayerIOClient.Internal
 							}
 						}
 					}
-					if (identifier691 != null)
+					if (DevelopmentServerRequiredVersion != null)
 					{
 						size += MessageSize.GetTagSize(9)
-							+ MessageSize.GetStringSize(identifier691);
+							+ MessageSize.GetStringSize(DevelopmentServerRequiredVersion);
 					}
-					if (identifier692 != null)
+					if (DevelopmentServerLatestVersion != null)
 					{
 						size += MessageSize.GetTagSize(10)
-							+ MessageSize.GetStringSize(identifier692);
+							+ MessageSize.GetStringSize(DevelopmentServerLatestVersion);
 					}
-					if (identifier693 != null)
+					if (DevelopmentServerDownloadUrl != null)
 					{
 						size += MessageSize.GetTagSize(11)
-							+ MessageSize.GetStringSize(identifier693);
+							+ MessageSize.GetStringSize(DevelopmentServerDownloadUrl);
 					}
-					if (identifier694 != null)
+					if (DevelopmentServerReleaseNotes != null)
 					{
 						size += MessageSize.GetTagSize(12)
-							+ MessageSize.GetStringSize(identifier694);
+							+ MessageSize.GetStringSize(DevelopmentServerReleaseNotes);
 					}
-					if (identifier695 != null && identifier695.Count > 0)
+					if (APIEndpoints != null && APIEndpoints.Count > 0)
 					{
-						foreach (var item in identifier695)
+						foreach (var item in APIEndpoints)
 						{
 							if (item != null)
 							{
@@ -919,10 +919,10 @@ namespace PlayerIOClient.Internal
 							}
 						}
 					}
-					if (identifier696 != 0)
+					if (MaxRoomCloseAPIRequests != 0)
 					{
 						size += MessageSize.GetTagSize(14)
-							+ MessageSize.GetUInt32Size(identifier696);
+							+ MessageSize.GetUInt32Size(MaxRoomCloseAPIRequests);
 					}
 					cachedSizeId = sizeCacheId;
 					cachedSize = size;
@@ -934,7 +934,7 @@ namespace PlayerIOClient.Internal
 			private int cachedSize = 0;
 		}
 
-		public abstract class identifier697<T>
+		public abstract class ServerRegisterCaller<T>
 		{
 			public PlayerIOChannel Channel;
 			private Callback<T> onSuccess;
@@ -954,32 +954,32 @@ namespace PlayerIOClient.Internal
 			public uint ramMegabytes;
 			public uint ramSpeed;
 
-			public abstract T Convert(identifier682 output);
+			public abstract T Convert(ServerRegisterOutput output);
 			public T Call()
 			{
 				var output =
 					Channel.Call<
-						identifier667,
-						identifier682,
+						ServerRegisterArgs,
+						ServerRegisterOutput,
 						PlayerIOError>
 					(
 						504,
-						new identifier667()
+						new ServerRegisterArgs()
 						{
-							identifier668 = ClusterAccessKey,
-							identifier669 = IsDevelopmentServer,
-							identifier670 = Ports,
-							identifier671 = MachineName,
-							identifier672 = Version,
-							identifier673 = MachineId,
-							identifier674 = os,
-							identifier675 = cpu,
-							identifier676 = cpuCores,
-							identifier677 = cpuLogicalCores,
-							identifier678 = cpuAddressWidth,
-							identifier679 = cpuMaxClockSpeed,
-							identifier680 = ramMegabytes,
-							identifier681 = ramSpeed,
+							ClusterAccessKey = ClusterAccessKey,
+							IsDevelopmentServer = IsDevelopmentServer,
+							Ports = Ports,
+							MachineName = MachineName,
+							Version = Version,
+							MachineId = MachineId,
+							os = os,
+							cpu = cpu,
+							cpuCores = cpuCores,
+							cpuLogicalCores = cpuLogicalCores,
+							cpuAddressWidth = cpuAddressWidth,
+							cpuMaxClockSpeed = cpuMaxClockSpeed,
+							ramMegabytes = ramMegabytes,
+							ramSpeed = ramSpeed,
 						 }
 					);
 				return Convert(output);
@@ -992,27 +992,27 @@ namespace PlayerIOClient.Internal
 					inUse = true;
 					this.onSuccess = onSuccess;
 					Channel.Call<
-						identifier667,
-						identifier682,
+						ServerRegisterArgs,
+						ServerRegisterOutput,
 						PlayerIOError>
 					(
 						504,
-						new identifier667()
+						new ServerRegisterArgs()
 						{
-							identifier668 = ClusterAccessKey,
-							identifier669 = IsDevelopmentServer,
-							identifier670 = Ports,
-							identifier671 = MachineName,
-							identifier672 = Version,
-							identifier673 = MachineId,
-							identifier674 = os,
-							identifier675 = cpu,
-							identifier676 = cpuCores,
-							identifier677 = cpuLogicalCores,
-							identifier678 = cpuAddressWidth,
-							identifier679 = cpuMaxClockSpeed,
-							identifier680 = ramMegabytes,
-							identifier681 = ramSpeed,
+							ClusterAccessKey = ClusterAccessKey,
+							IsDevelopmentServer = IsDevelopmentServer,
+							Ports = Ports,
+							MachineName = MachineName,
+							Version = Version,
+							MachineId = MachineId,
+							os = os,
+							cpu = cpu,
+							cpuCores = cpuCores,
+							cpuLogicalCores = cpuLogicalCores,
+							cpuAddressWidth = cpuAddressWidth,
+							cpuMaxClockSpeed = cpuMaxClockSpeed,
+							ramMegabytes = ramMegabytes,
+							ramSpeed = ramSpeed,
 						 },
 						success,
 						onError
@@ -1024,7 +1024,7 @@ namespace PlayerIOClient.Internal
 				}
 			}
 
-			private void success(identifier682 output)
+			private void success(ServerRegisterOutput output)
 			{
 				T result = Convert(output);
 				if (onSuccess != null)
@@ -1034,9 +1034,9 @@ namespace PlayerIOClient.Internal
 			}
 		}
 
-		public partial class identifier698 : IMessage
+		public partial class ServerStatusMessage : IMessage
 		{
-			public string identifier699
+			public string ClusterAccessKey
 			{
 				get
 				{
@@ -1049,7 +1049,7 @@ namespace PlayerIOClient.Internal
 			}
 			private string apiKey;
 
-			public string identifier700
+			public string ServerId
 			{
 				get
 				{
