@@ -874,7 +874,7 @@ namespace PlayerIOClient.Internal
 			bool inUse = false;
 		}
 
-		public partial class identifier297 : PlayerIOClient.Internal.MPB.IMessage
+		public partial class SaveObjectChangesArgs : PlayerIOClient.Internal.MPB.IMessage
 		{
 			public PlayerIOClient.Internal.PlayerIOChannel.LoadLockType LockType
 			{
@@ -883,12 +883,12 @@ namespace PlayerIOClient.Internal
 			}
 			PlayerIOClient.Internal.PlayerIOChannel.LoadLockType _lockType;
 
-			public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.identifier301> ObjectIds
+			public System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.ObjectChangeset> ObjectIds
 			{
 				get { return _objectIds; }
 				set { _objectIds = value; }
 			}
-			System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.identifier301> _objectIds;
+			System.Collections.Generic.List<PlayerIOClient.Internal.PlayerIOChannel.ObjectChangeset> _objectIds;
 
 			public bool LoadExisting
 			{

@@ -117,34 +117,34 @@ namespace PlayerIOClient.Internal
 			public List<PlayerIOChannel.DatabaseObject> loaded { get { return Objects; } }
 		}
 
-		public class SaveObjectChangesInputMessage : PlayerIOChannel.identifier297
+		public class SaveObjectChangesInputMessage : PlayerIOChannel.SaveObjectChangesArgs
 		{
 			public PlayerIOChannel.LoadLockType lockType { set { LockType = value; } }
-			public List<PlayerIOChannel.identifier301> changesets { set { ObjectIds = value; } }
+			public List<PlayerIOChannel.ObjectChangeset> changesets { set { ObjectIds = value; } }
 			public bool createIfMissing { set { LoadExisting = value; } }
 		}
 
-		public class SaveObjectChangesOutputMessage : PlayerIOChannel.identifier307
+		public class SaveObjectChangesOutputMessage : PlayerIOChannel.SaveObjectChangesOutput
 		{
-			public List<string> failed { get { return identifier308; } }
+			public List<string> failed { get { return Versions; } }
 		}
 
-		public class DeleteObjectsInputMessage : PlayerIOChannel.identifier311
+		public class DeleteObjectsInputMessage : PlayerIOChannel.DeleteObjectsArgs
 		{
-			public List<PlayerIOChannel.ObjectID> objectIds { set { identifier312 = value; } }
+			public List<PlayerIOChannel.ObjectID> objectIds { set { ObjectIds = value; } }
 		}
 
-		public class LoadMatchingObjectsInputMessage : PlayerIOChannel.identifier315
+		public class LoadMatchingObjectsInputMessage : PlayerIOChannel.LoadMatchingObjectsArgs
 		{
-			public string table { set { identifier316 = value; } }
-			public string index { set { identifier317 = value; } }
-			public List<PlayerIOChannel.ValueObject> indexValue { set { identifier318 = value; } }
-			public int limit { set { identifier319 = value; } }
+			public string table { set { Table = value; } }
+			public string index { set { Index = value; } }
+			public List<PlayerIOChannel.ValueObject> indexValue { set { IndexValue = value; } }
+			public int limit { set { Limit = value; } }
 		}
 
-		public class LoadMatchingObjectsOutputMessage : PlayerIOChannel.identifier320
+		public class LoadMatchingObjectsOutputMessage : PlayerIOChannel.LoadMatchingObjectsOutput
 		{
-			public List<PlayerIOChannel.DatabaseObject> loaded { get { return identifier321; } }
+			public List<PlayerIOChannel.DatabaseObject> loaded { get { return Objects; } }
 		}
 
 		public class LoadIndexRangeInputMessage : PlayerIOChannel.LoadIndexRangeArgs

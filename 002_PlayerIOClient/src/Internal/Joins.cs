@@ -39,20 +39,10 @@ namespace PlayerIOClient.Internal
 			public List<identifier204> Endpoints { get { return identifier218; } set { identifier218 = value; } }
 		}
 
-		public partial class identifier297
+		public partial class SaveObjectChangesArgs
 		{
-			public LoadLockType identifier298 { get { return LockType; } set { LockType = value; } }
-			public List<identifier301> identifier299 { get { return ObjectIds; } set { ObjectIds = value; } }
-			public bool identifier300 { get { return LoadExisting; } set { LoadExisting = value; } }
-		}
-
-		public partial class LoadIndexRangeArgs
-		{
-			public string Table { get { return identifier324; } set { identifier324 = value; } }
-			public string Index { get { return identifier325; } set { identifier325 = value; } }
-			public List<ValueObject> StartIndexValue { get { return identifier326; } set { identifier326 = value; } }
-			public List<ValueObject> StopIndexValue { get { return identifier327; } set { identifier327 = value; } }
-			public int Limit { get { return identifier328; } set { identifier328 = value; } }
+			public List<ObjectChangeset> Changesets { get { return ObjectIds; } set { ObjectIds = value; } }
+			public bool CreateIfMissing { get { return LoadExisting; } set { LoadExisting = value; } }
 		}
 
 		public partial class identifier385
@@ -86,35 +76,12 @@ namespace PlayerIOClient.Internal
 			public List<KeyValuePair> ProviderResults { get { return identifier413; } set { identifier413 = value; } }
 			public VaultContents VaultContents { get { return identifier414; } set { identifier414 = value; } }
 		}
-		public partial class identifier614
+		public partial class KongregateConnectRequest
 		{
-			public string identifier615 { get { return GameId; } set { GameId = value; } }
-			public string identifier616 { get { return Token; } set { Token = value; } }
-			public string identifier617 { get { return PartnerId; } set { PartnerId = value; } }
-			public List<string> identifier618 { get { return PlayerInsightSegments; } set { PlayerInsightSegments = value; } }
-			public string identifier619 { get { return ClientAPI; } set { ClientAPI = value; } }
-			public List<KeyValuePair> identifier620 { get { return ClientInfo; } set { ClientInfo = value; } }
+			public string UserId { get { return Token; } set { Token = value; } }
+			public string GameAuthToken { get { return PartnerId; } set { PartnerId = value; } }
 		}
 
-		public partial class FacebookOAuthConnectRequest
-		{
-			public string GameId { get { return identifier637; } set { identifier637 = value; } }
-			public string AccessToken { get { return identifier638; } set { identifier638 = value; } }
-			public string PartnerId { get { return identifier639; } set { identifier639 = value; } }
-			public List<string> PlayerInsightSegments { get { return identifier640; } set { identifier640 = value; } }
-			public string ClientAPI { get { return identifier641; } set { identifier641 = value; } }
-			public List<KeyValuePair> ClientInfo { get { return identifier642; } set { identifier642 = value; } }
-		}
-
-		public partial class FacebookOAuthConnectResponse
-		{
-			public string AuthToken { get { return identifier644; } set { identifier644 = value; } }
-			public string UserId { get { return identifier645; } set { identifier645 = value; } }
-			public bool ShowBranding { get { return identifier646; } set { identifier646 = value; } }
-			public string GameFSRedirectMap { get { return identifier647; } set { identifier647 = value; } }
-			public string FacebookUserId { get { return identifier648; } set { identifier648 = value; } }
-			public string PartnerId { get { return identifier649; } set { identifier649 = value; } }
-		}
 		public partial class identifier409
 		{
 			public string Provider { get { return identifier410; } set { identifier410 = value; } }

@@ -65,8 +65,8 @@ namespace PlayerIOClient
 		/// <summary>Writes the whole object over the stored one.</summary>
 		internal void Save(DatabaseObject obj, Callback successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			PlayerIOChannel.identifier301 changes = new PlayerIOChannel.identifier301 { identifier302 = obj.Table, identifier303 = obj.Key, identifier305 = ToWire(obj.properties), identifier306 = true };
-			channel.SaveObjectChanges(PlayerIOChannel.LoadLockType.NoLocks, new List<PlayerIOChannel.identifier301> { changes }, false, versions =>
+			PlayerIOChannel.ObjectChangeset changes = new PlayerIOChannel.ObjectChangeset { Table = obj.Table, Key = obj.Key, Changes = ToWire(obj.properties), FullOverwrite = true };
+			channel.SaveObjectChanges(PlayerIOChannel.LoadLockType.NoLocks, new List<PlayerIOChannel.ObjectChangeset> { changes }, false, versions =>
 			{
 				if (successCallback != null)
 					successCallback();

@@ -6,7 +6,7 @@ namespace PlayerIOClient.Internal
 {
     public abstract partial class PlayerIOChannel
     {
-        public partial class identifier297 : PlayerIOClient.Internal.MPB.IMessage
+        public partial class SaveObjectChangesArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
@@ -19,7 +19,7 @@ namespace PlayerIOClient.Internal
                         case 1:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
-                                    this.identifier298 = (PlayerIOChannel.LoadLockType)reader.ReadInt32();
+                                    this.LockType = (PlayerIOChannel.LoadLockType)reader.ReadInt32();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "LockType");
                                 break;
                             }
@@ -27,8 +27,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier299 == null) this.identifier299 = new System.Collections.Generic.List<PlayerIOChannel.identifier301>();
-                                    this.identifier299.Add(reader.ReadMessage<PlayerIOChannel.identifier301>(new PlayerIOChannel.identifier301()));
+                                    if (this.Changesets == null) this.Changesets = new System.Collections.Generic.List<PlayerIOChannel.ObjectChangeset>();
+                                    this.Changesets.Add(reader.ReadMessage<PlayerIOChannel.ObjectChangeset>(new PlayerIOChannel.ObjectChangeset()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Changesets");
                                 break;
@@ -36,7 +36,7 @@ namespace PlayerIOClient.Internal
                         case 3:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
-                                    this.identifier300 = reader.ReadBool();
+                                    this.CreateIfMissing = reader.ReadBool();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "CreateIfMissing");
                                 break;
                             }
@@ -50,15 +50,15 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier298 != PlayerIOChannel.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size((int)this.identifier298);
-                if (this.identifier299 != null && this.identifier299.Count > 0)
+                if (this.LockType != PlayerIOChannel.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size((int)this.LockType);
+                if (this.Changesets != null && this.Changesets.Count > 0)
                 {
-                    foreach(PlayerIOChannel.identifier301 m in this.identifier299)
+                    foreach(PlayerIOChannel.ObjectChangeset m in this.Changesets)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier300 != false) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.identifier300);
+                if (this.CreateIfMissing != false) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.CreateIfMissing);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -66,10 +66,10 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier301 : PlayerIOClient.Internal.MPB.IMessage
+        public class ObjectChangeset : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
-            public string identifier302
+            public string Table
             {
                 get
                 {
@@ -81,7 +81,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private string key;
-            public string identifier303
+            public string Key
             {
                 get
                 {
@@ -93,7 +93,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private string onlyIfVersion;
-            public string identifier304
+            public string OnlyIfVersion
             {
                 get
                 {
@@ -105,7 +105,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private System.Collections.Generic.List<PlayerIOChannel.ObjectProperty> changes;
-            public System.Collections.Generic.List<PlayerIOChannel.ObjectProperty> identifier305
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectProperty> Changes
             {
                 get
                 {
@@ -117,7 +117,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private bool fullOverwrite;
-            public bool identifier306
+            public bool FullOverwrite
             {
                 get
                 {
@@ -130,24 +130,24 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier302 != null)
+                if (this.Table != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier302);
+                    writer.WriteString(this.Table);
                 }
-                if (this.identifier303 != null)
+                if (this.Key != null)
                 {
                     writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier303);
+                    writer.WriteString(this.Key);
                 }
-                if (this.identifier304 != null)
+                if (this.OnlyIfVersion != null)
                 {
                     writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier304);
+                    writer.WriteString(this.OnlyIfVersion);
                 }
-                if (this.identifier305 != null && this.identifier305.Count > 0)
+                if (this.Changes != null && this.Changes.Count > 0)
                 {
-                    foreach (PlayerIOChannel.ObjectProperty m in this.identifier305)
+                    foreach (PlayerIOChannel.ObjectProperty m in this.Changes)
                     {
                         if (m != null)
                         {
@@ -156,10 +156,10 @@ namespace PlayerIOClient.Internal
                         }
                     }
                 }
-                if (this.identifier306 != false)
+                if (this.FullOverwrite != false)
                 {
                     writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.Varint);
-                    writer.WriteBool(this.identifier306);
+                    writer.WriteBool(this.FullOverwrite);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
@@ -173,21 +173,21 @@ namespace PlayerIOClient.Internal
                         case 1:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-                                    this.identifier302 = reader.ReadString();
+                                    this.Table = reader.ReadString();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-                                    this.identifier303 = reader.ReadString();
+                                    this.Key = reader.ReadString();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Key");
                                 break;
                             }
                         case 3:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-                                    this.identifier304 = reader.ReadString();
+                                    this.OnlyIfVersion = reader.ReadString();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "OnlyIfVersion");
                                 break;
                             }
@@ -195,8 +195,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier305 == null) this.identifier305 = new System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>();
-                                    this.identifier305.Add(reader.ReadMessage<PlayerIOChannel.ObjectProperty>(new PlayerIOChannel.ObjectProperty()));
+                                    if (this.Changes == null) this.Changes = new System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>();
+                                    this.Changes.Add(reader.ReadMessage<PlayerIOChannel.ObjectProperty>(new PlayerIOChannel.ObjectProperty()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "Changes");
                                 break;
@@ -204,7 +204,7 @@ namespace PlayerIOClient.Internal
                         case 5:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
-                                    this.identifier306 = reader.ReadBool();
+                                    this.FullOverwrite = reader.ReadBool();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "FullOverwrite");
                                 break;
                             }
@@ -218,17 +218,17 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier302 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier302);
-                if (this.identifier303 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier303);
-                if (this.identifier304 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier304);
-                if (this.identifier305 != null && this.identifier305.Count > 0)
+                if (this.Table != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Table);
+                if (this.Key != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Key);
+                if (this.OnlyIfVersion != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.OnlyIfVersion);
+                if (this.Changes != null && this.Changes.Count > 0)
                 {
-                    foreach(PlayerIOChannel.ObjectProperty m in this.identifier305)
+                    foreach(PlayerIOChannel.ObjectProperty m in this.Changes)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier306 != false) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.identifier306);
+                if (this.FullOverwrite != false) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.FullOverwrite);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -236,10 +236,10 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier307 : PlayerIOClient.Internal.MPB.IMessage
+        public class SaveObjectChangesOutput : PlayerIOClient.Internal.MPB.IMessage
         {
             private System.Collections.Generic.List<string> versions;
-            public System.Collections.Generic.List<string> identifier308
+            public System.Collections.Generic.List<string> Versions
             {
                 get
                 {
@@ -252,9 +252,9 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier308 != null && this.identifier308.Count > 0)
+                if (this.Versions != null && this.Versions.Count > 0)
                 {
-                    foreach (string m in this.identifier308)
+                    foreach (string m in this.Versions)
                     {
                         if (m != null)
                         {
@@ -276,8 +276,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier308 == null) this.identifier308 = new System.Collections.Generic.List<string>();
-                                    this.identifier308.Add(reader.ReadString());
+                                    if (this.Versions == null) this.Versions = new System.Collections.Generic.List<string>();
+                                    this.Versions.Add(reader.ReadString());
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Versions");
                                 break;
@@ -292,9 +292,9 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier308 != null && this.identifier308.Count > 0)
+                if (this.Versions != null && this.Versions.Count > 0)
                 {
-                    foreach(string m in this.identifier308)
+                    foreach(string m in this.Versions)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(m);
                     }
@@ -306,17 +306,17 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public abstract class identifier310<T>
+        public abstract class SaveObjectChangesCall<T>
         {
             public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             public PlayerIOChannel.LoadLockType LockType;
-            public System.Collections.Generic.List<PlayerIOChannel.identifier301> Changesets;
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectChangeset> Changesets;
             public bool CreateIfMissing;
             private bool inUse = false;
             public T Call()
             {
-                return this.Convert(this.Channel.Call<PlayerIOChannel.identifier297, PlayerIOChannel.identifier307, PlayerIOClient.PlayerIOError>(88, new PlayerIOChannel.identifier297{identifier298 = this.LockType, identifier299 = this.Changesets, identifier300 = this.CreateIfMissing}));
+                return this.Convert(this.Channel.Call<PlayerIOChannel.SaveObjectChangesArgs, PlayerIOChannel.SaveObjectChangesOutput, PlayerIOClient.PlayerIOError>(88, new PlayerIOChannel.SaveObjectChangesArgs{LockType = this.LockType, Changesets = this.Changesets, CreateIfMissing = this.CreateIfMissing}));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -324,24 +324,24 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<PlayerIOChannel.identifier297, PlayerIOChannel.identifier307, PlayerIOClient.PlayerIOError>(88, new PlayerIOChannel.identifier297{identifier298 = this.LockType, identifier299 = this.Changesets, identifier300 = this.CreateIfMissing}, new Callback<PlayerIOChannel.identifier307>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.SaveObjectChangesArgs, PlayerIOChannel.SaveObjectChangesOutput, PlayerIOClient.PlayerIOError>(88, new PlayerIOChannel.SaveObjectChangesArgs{LockType = this.LockType, Changesets = this.Changesets, CreateIfMissing = this.CreateIfMissing}, new Callback<PlayerIOChannel.SaveObjectChangesOutput>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(PlayerIOChannel.identifier307 output)
+            private void success(PlayerIOChannel.SaveObjectChangesOutput output)
             {
                 T s = this.Convert(output);
                 if (this.onSuccess != null) this.onSuccess(s);
             }
-            public abstract T Convert(PlayerIOChannel.identifier307 output);
+            public abstract T Convert(PlayerIOChannel.SaveObjectChangesOutput output);
         }
-        public class identifier311 : PlayerIOClient.Internal.MPB.IMessage
+        public class DeleteObjectsArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             private System.Collections.Generic.List<PlayerIOChannel.ObjectID> objectIds;
-            public System.Collections.Generic.List<PlayerIOChannel.ObjectID> identifier312
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectID> ObjectIds
             {
                 get
                 {
@@ -354,9 +354,9 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier312 != null && this.identifier312.Count > 0)
+                if (this.ObjectIds != null && this.ObjectIds.Count > 0)
                 {
-                    foreach (PlayerIOChannel.ObjectID m in this.identifier312)
+                    foreach (PlayerIOChannel.ObjectID m in this.ObjectIds)
                     {
                         if (m != null)
                         {
@@ -378,8 +378,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier312 == null) this.identifier312 = new System.Collections.Generic.List<PlayerIOChannel.ObjectID>();
-                                    this.identifier312.Add(reader.ReadMessage<PlayerIOChannel.ObjectID>(new PlayerIOChannel.ObjectID()));
+                                    if (this.ObjectIds == null) this.ObjectIds = new System.Collections.Generic.List<PlayerIOChannel.ObjectID>();
+                                    this.ObjectIds.Add(reader.ReadMessage<PlayerIOChannel.ObjectID>(new PlayerIOChannel.ObjectID()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "ObjectIds");
                                 break;
@@ -394,9 +394,9 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier312 != null && this.identifier312.Count > 0)
+                if (this.ObjectIds != null && this.ObjectIds.Count > 0)
                 {
-                    foreach(PlayerIOChannel.ObjectID m in this.identifier312)
+                    foreach(PlayerIOChannel.ObjectID m in this.ObjectIds)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
@@ -408,7 +408,7 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier313 : PlayerIOClient.Internal.MPB.IMessage
+        public class DeleteObjectsOutput : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -433,7 +433,7 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier314
+        public class DeleteObjectsCall
         {
             public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback onSuccess;
@@ -441,7 +441,7 @@ namespace PlayerIOClient.Internal
             private bool inUse = false;
             public void Call()
             {
-                this.Channel.Call<PlayerIOChannel.identifier311, PlayerIOChannel.identifier313, PlayerIOClient.PlayerIOError>(91, new PlayerIOChannel.identifier311{identifier312 = this.ObjectIds});
+                this.Channel.Call<PlayerIOChannel.DeleteObjectsArgs, PlayerIOChannel.DeleteObjectsOutput, PlayerIOClient.PlayerIOError>(91, new PlayerIOChannel.DeleteObjectsArgs{ObjectIds = this.ObjectIds});
             }
             public void CallAsync(Callback onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -449,22 +449,22 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<PlayerIOChannel.identifier311, PlayerIOChannel.identifier313, PlayerIOClient.PlayerIOError>(91, new PlayerIOChannel.identifier311{identifier312 = this.ObjectIds}, new Callback<PlayerIOChannel.identifier313>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.DeleteObjectsArgs, PlayerIOChannel.DeleteObjectsOutput, PlayerIOClient.PlayerIOError>(91, new PlayerIOChannel.DeleteObjectsArgs{ObjectIds = this.ObjectIds}, new Callback<PlayerIOChannel.DeleteObjectsOutput>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(PlayerIOChannel.identifier313 output)
+            private void success(PlayerIOChannel.DeleteObjectsOutput output)
             {
                 if (this.onSuccess != null) this.onSuccess();
             }
         }
-        public class identifier315 : PlayerIOClient.Internal.MPB.IMessage
+        public class LoadMatchingObjectsArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
-            public string identifier316
+            public string Table
             {
                 get
                 {
@@ -476,7 +476,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private string index;
-            public string identifier317
+            public string Index
             {
                 get
                 {
@@ -488,7 +488,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private System.Collections.Generic.List<PlayerIOChannel.ValueObject> indexValue;
-            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> identifier318
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> IndexValue
             {
                 get
                 {
@@ -500,7 +500,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private int limit;
-            public int identifier319
+            public int Limit
             {
                 get
                 {
@@ -513,19 +513,19 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier316 != null)
+                if (this.Table != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier316);
+                    writer.WriteString(this.Table);
                 }
-                if (this.identifier317 != null)
+                if (this.Index != null)
                 {
                     writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier317);
+                    writer.WriteString(this.Index);
                 }
-                if (this.identifier318 != null && this.identifier318.Count > 0)
+                if (this.IndexValue != null && this.IndexValue.Count > 0)
                 {
-                    foreach (PlayerIOChannel.ValueObject m in this.identifier318)
+                    foreach (PlayerIOChannel.ValueObject m in this.IndexValue)
                     {
                         if (m != null)
                         {
@@ -534,10 +534,10 @@ namespace PlayerIOClient.Internal
                         }
                     }
                 }
-                if (this.identifier319 != 0)
+                if (this.Limit != 0)
                 {
                     writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.Varint);
-                    writer.WriteInt32(this.identifier319);
+                    writer.WriteInt32(this.Limit);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
@@ -551,14 +551,14 @@ namespace PlayerIOClient.Internal
                         case 1:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-                                    this.identifier316 = reader.ReadString();
+                                    this.Table = reader.ReadString();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-                                    this.identifier317 = reader.ReadString();
+                                    this.Index = reader.ReadString();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Index");
                                 break;
                             }
@@ -566,8 +566,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier318 == null) this.identifier318 = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
-                                    this.identifier318.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
+                                    if (this.IndexValue == null) this.IndexValue = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.IndexValue.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "IndexValue");
                                 break;
@@ -575,7 +575,7 @@ namespace PlayerIOClient.Internal
                         case 4:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
-                                    this.identifier319 = reader.ReadInt32();
+                                    this.Limit = reader.ReadInt32();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "Limit");
                                 break;
                             }
@@ -589,16 +589,16 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier316 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier316);
-                if (this.identifier317 != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier317);
-                if (this.identifier318 != null && this.identifier318.Count > 0)
+                if (this.Table != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Table);
+                if (this.Index != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Index);
+                if (this.IndexValue != null && this.IndexValue.Count > 0)
                 {
-                    foreach(PlayerIOChannel.ValueObject m in this.identifier318)
+                    foreach(PlayerIOChannel.ValueObject m in this.IndexValue)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier319 != 0) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.identifier319);
+                if (this.Limit != 0) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.Limit);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -606,10 +606,10 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier320 : PlayerIOClient.Internal.MPB.IMessage
+        public class LoadMatchingObjectsOutput : PlayerIOClient.Internal.MPB.IMessage
         {
             private System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> objects;
-            public System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> identifier321
+            public System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> Objects
             {
                 get
                 {
@@ -622,9 +622,9 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier321 != null && this.identifier321.Count > 0)
+                if (this.Objects != null && this.Objects.Count > 0)
                 {
-                    foreach (PlayerIOChannel.DatabaseObject m in this.identifier321)
+                    foreach (PlayerIOChannel.DatabaseObject m in this.Objects)
                     {
                         if (m != null)
                         {
@@ -646,8 +646,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier321 == null) this.identifier321 = new System.Collections.Generic.List<PlayerIOChannel.DatabaseObject>();
-                                    this.identifier321.Add(reader.ReadMessage<PlayerIOChannel.DatabaseObject>(new PlayerIOChannel.DatabaseObject()));
+                                    if (this.Objects == null) this.Objects = new System.Collections.Generic.List<PlayerIOChannel.DatabaseObject>();
+                                    this.Objects.Add(reader.ReadMessage<PlayerIOChannel.DatabaseObject>(new PlayerIOChannel.DatabaseObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Objects");
                                 break;
@@ -662,9 +662,9 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier321 != null && this.identifier321.Count > 0)
+                if (this.Objects != null && this.Objects.Count > 0)
                 {
-                    foreach(PlayerIOChannel.DatabaseObject m in this.identifier321)
+                    foreach(PlayerIOChannel.DatabaseObject m in this.Objects)
                     {
                         if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
@@ -676,7 +676,7 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public abstract class identifier322<T>
+        public abstract class LoadMatchingObjectsCall<T>
         {
             public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback<T> onSuccess;
@@ -687,7 +687,7 @@ namespace PlayerIOClient.Internal
             private bool inUse = false;
             public T Call()
             {
-                return this.Convert(this.Channel.Call<PlayerIOChannel.identifier315, PlayerIOChannel.identifier320, PlayerIOClient.PlayerIOError>(94, new PlayerIOChannel.identifier315{identifier316 = this.Table, identifier317 = this.Index, identifier318 = this.IndexValue, identifier319 = this.Limit}));
+                return this.Convert(this.Channel.Call<PlayerIOChannel.LoadMatchingObjectsArgs, PlayerIOChannel.LoadMatchingObjectsOutput, PlayerIOClient.PlayerIOError>(94, new PlayerIOChannel.LoadMatchingObjectsArgs{Table = this.Table, Index = this.Index, IndexValue = this.IndexValue, Limit = this.Limit}));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -695,24 +695,24 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<PlayerIOChannel.identifier315, PlayerIOChannel.identifier320, PlayerIOClient.PlayerIOError>(94, new PlayerIOChannel.identifier315{identifier316 = this.Table, identifier317 = this.Index, identifier318 = this.IndexValue, identifier319 = this.Limit}, new Callback<PlayerIOChannel.identifier320>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.LoadMatchingObjectsArgs, PlayerIOChannel.LoadMatchingObjectsOutput, PlayerIOClient.PlayerIOError>(94, new PlayerIOChannel.LoadMatchingObjectsArgs{Table = this.Table, Index = this.Index, IndexValue = this.IndexValue, Limit = this.Limit}, new Callback<PlayerIOChannel.LoadMatchingObjectsOutput>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(PlayerIOChannel.identifier320 output)
+            private void success(PlayerIOChannel.LoadMatchingObjectsOutput output)
             {
                 T s = this.Convert(output);
                 if (this.onSuccess != null) this.onSuccess(s);
             }
-            public abstract T Convert(PlayerIOChannel.identifier320 output);
+            public abstract T Convert(PlayerIOChannel.LoadMatchingObjectsOutput output);
         }
         public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
-            public string identifier324
+            public string Table
             {
                 get
                 {
@@ -724,7 +724,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private string index;
-            public string identifier325
+            public string Index
             {
                 get
                 {
@@ -736,7 +736,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private System.Collections.Generic.List<PlayerIOChannel.ValueObject> startIndexValue;
-            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> identifier326
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> StartIndexValue
             {
                 get
                 {
@@ -748,7 +748,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private System.Collections.Generic.List<PlayerIOChannel.ValueObject> stopIndexValue;
-            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> identifier327
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> StopIndexValue
             {
                 get
                 {
@@ -760,7 +760,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private int limit;
-            public int identifier328
+            public int Limit
             {
                 get
                 {
@@ -773,19 +773,19 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier324 != null)
+                if (this.Table != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier324);
+                    writer.WriteString(this.Table);
                 }
-                if (this.identifier325 != null)
+                if (this.Index != null)
                 {
                     writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier325);
+                    writer.WriteString(this.Index);
                 }
-                if (this.identifier326 != null && this.identifier326.Count > 0)
+                if (this.StartIndexValue != null && this.StartIndexValue.Count > 0)
                 {
-                    foreach (PlayerIOChannel.ValueObject m in this.identifier326)
+                    foreach (PlayerIOChannel.ValueObject m in this.StartIndexValue)
                     {
                         if (m != null)
                         {
@@ -794,9 +794,9 @@ namespace PlayerIOClient.Internal
                         }
                     }
                 }
-                if (this.identifier327 != null && this.identifier327.Count > 0)
+                if (this.StopIndexValue != null && this.StopIndexValue.Count > 0)
                 {
-                    foreach (PlayerIOChannel.ValueObject m in this.identifier327)
+                    foreach (PlayerIOChannel.ValueObject m in this.StopIndexValue)
                     {
                         if (m != null)
                         {
@@ -805,10 +805,10 @@ namespace PlayerIOClient.Internal
                         }
                     }
                 }
-                if (this.identifier328 != 0)
+                if (this.Limit != 0)
                 {
                     writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.Varint);
-                    writer.WriteInt32(this.identifier328);
+                    writer.WriteInt32(this.Limit);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
@@ -822,14 +822,14 @@ namespace PlayerIOClient.Internal
                         case 1:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-                                    this.identifier324 = reader.ReadString();
+                                    this.Table = reader.ReadString();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
-                                    this.identifier325 = reader.ReadString();
+                                    this.Index = reader.ReadString();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Index");
                                 break;
                             }
@@ -837,8 +837,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier326 == null) this.identifier326 = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
-                                    this.identifier326.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
+                                    if (this.StartIndexValue == null) this.StartIndexValue = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.StartIndexValue.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "StartIndexValue");
                                 break;
@@ -847,8 +847,8 @@ namespace PlayerIOClient.Internal
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier327 == null) this.identifier327 = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
-                                    this.identifier327.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
+                                    if (this.StopIndexValue == null) this.StopIndexValue = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.StopIndexValue.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "StopIndexValue");
                                 break;
@@ -856,7 +856,7 @@ namespace PlayerIOClient.Internal
                         case 5:
                             {
                                 if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
-                                    this.identifier328 = reader.ReadInt32();
+                                    this.Limit = reader.ReadInt32();
                                 else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "Limit");
                                 break;
                             }

@@ -107,20 +107,20 @@ namespace PlayerIOServer.WebApi
 					}
 				return new PlayerIOChannel.GetObjectsOutput { Objects = loaded };
 			});
-			api.On<PlayerIOChannel.identifier297>(88, true, (args, call) =>
+			api.On<PlayerIOChannel.SaveObjectChangesArgs>(88, true, (args, call) =>
 			{
 				List<string> versions = new List<string>();
-				foreach (PlayerIOChannel.identifier301 change in args.identifier299)
+				foreach (PlayerIOChannel.ObjectChangeset change in args.Changesets)
 				{
-					Store.StoredObject stored = store.Find(change.identifier302, change.identifier303);
-					if (stored == null && !args.identifier300)
-						throw new ApiError(ErrorCode.BigDBObjectDoesNotExist, "There is no object in " + change.identifier302 + " with the key " + change.identifier303);
-					stored = stored ?? store.Add(change.identifier302, change.identifier303, null);
-					if (change.identifier304 != null && change.identifier304 != stored.Version.ToString())
+					Store.StoredObject stored = store.Find(change.Table, change.Key);
+					if (stored == null && !args.CreateIfMissing)
+						throw new ApiError(ErrorCode.BigDBObjectDoesNotExist, "There is no object in " + change.Table + " with the key " + change.Key);
+					stored = stored ?? store.Add(change.Table, change.Key, null);
+					if (change.OnlyIfVersion != null && change.OnlyIfVersion != stored.Version.ToString())
 						throw new ApiError(ErrorCode.GeneralError, "The object has changed since it was loaded");
-					if (change.identifier306)
+					if (change.FullOverwrite)
 						stored.Properties = new List<PlayerIOChannel.ObjectProperty>();
-					foreach (PlayerIOChannel.ObjectProperty p in change.identifier305 ?? new List<PlayerIOChannel.ObjectProperty>())
+					foreach (PlayerIOChannel.ObjectProperty p in change.Changes ?? new List<PlayerIOChannel.ObjectProperty>())
 					{
 						stored.Properties.RemoveAll(old => old.Name == p.Name);
 						stored.Properties.Add(p);
@@ -128,7 +128,7 @@ namespace PlayerIOServer.WebApi
 					stored.Version++;
 					versions.Add(stored.Version.ToString());
 				}
-				return new PlayerIOChannel.identifier307 { identifier308 = versions };
+				return new PlayerIOChannel.SaveObjectChangesOutput { Versions = versions };
 			});
 			api.On<PlayerIOChannel.LoadMyPlayerObjectArgs>(103, true, (args, call) =>
 			{

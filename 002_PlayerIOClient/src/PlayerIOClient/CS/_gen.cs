@@ -605,7 +605,7 @@ namespace PlayerIOClient
                 bool inUse = false;
             }
 
-            public partial class identifier614 : Message
+            public partial class KongregateConnectRequest : Message
             {
                 string gameId;
                 string token;

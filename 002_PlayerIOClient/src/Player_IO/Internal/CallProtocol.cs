@@ -8,7 +8,7 @@ namespace PlayerIOClient.Internal {
             /// <summary>
             /// State for Player Insight
             /// </summary>
-            public global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState PlayerInsightState { get => rm; set => rm = value; }
+            public global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState PlayerInsightState { get => playerInsightState; set => playerInsightState = value; }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {

@@ -19,7 +19,7 @@ namespace PlayerIOClient.Internal
 	using UserLeftRoomOutputMessage = PlayerIOChannel.NoResult;
 	using WriteErrorOutputMessage = PlayerIOChannel.LogItemResult;
 	using UpdateRoomOutputMessage = PlayerIOChannel.CreateRoomResult;
-	using DeleteObjectsOutputMessage = PlayerIOChannel.identifier313;
+	using DeleteObjectsOutputMessage = PlayerIOChannel.DeleteObjectsOutput;
 	using DeleteIndexRangeOutputMessage = PlayerIOChannel.DeleteIndexRangeOutput;
 	using LoadMyPlayerObjectInputMessage = PlayerIOChannel.LoadMyPlayerObjectArgs;
 	using PayVaultUsePaymentInfoOutputMessage = PlayerIOChannel.CommerceGetProvidersOutput;
@@ -28,7 +28,7 @@ namespace PlayerIOClient.Internal
 	using BasicObjectMessage = PlayerIOChannel.DatabaseObject;
 	using BasicObjectInputMessage = PlayerIOChannel.NewDatabaseObject;
 	using BasicObjectIdInputMessage = PlayerIOChannel.ObjectID;
-	using BasicObjectChangesetMessage = PlayerIOChannel.identifier301;
+	using BasicObjectChangesetMessage = PlayerIOChannel.ObjectChangeset;
 	using SerializableValueMessage = PlayerIOChannel.ValueObject;
 	using SaveLockType = PlayerIOChannel.LoadLockType;
 	using TransactionMessage = PlayerIOChannel.PaymentHistoryEntry;

@@ -2,26 +2,26 @@ namespace PlayerIOClient.Internal
 {
     #region Messages
     public abstract partial class PlayerIOChannel {
-        public partial class identifier614 : PlayerIOClient.Internal.MPB.IMessage
+        public partial class KongregateConnectRequest : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
-                if (this.identifier615 != null)
+                if (this.GameId != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier615);
+                    writer.WriteString(this.GameId);
                 }
-                if (this.identifier616 != null)
+                if (this.UserId != null)
                 {
                     writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier616);
+                    writer.WriteString(this.UserId);
                 }
-                if (this.identifier617 != null)
+                if (this.GameAuthToken != null)
                 {
                     writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier617);
+                    writer.WriteString(this.GameAuthToken);
                 }
-                if ((this.identifier618 != null) && (this.identifier618.Count > 0)) {
-                    foreach (global::System.String element in this.identifier618) {
+                if ((this.PlayerInsightSegments != null) && (this.PlayerInsightSegments.Count > 0)) {
+                    foreach (global::System.String element in this.PlayerInsightSegments) {
                         if (element != null)
                         {
                             writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -29,13 +29,13 @@ namespace PlayerIOClient.Internal
                         }
                     }
                 }
-                if (this.identifier619 != null)
+                if (this.ClientAPI != null)
                 {
                     writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier619);
+                    writer.WriteString(this.ClientAPI);
                 }
-                if ((this.identifier620 != null) && (this.identifier620.Count > 0)) {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.identifier620) {
+                if ((this.ClientInfo != null) && (this.ClientInfo.Count > 0)) {
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.ClientInfo) {
                         if (element != null)
                         {
                             writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -52,7 +52,7 @@ namespace PlayerIOClient.Internal
                     switch (tag) {
                         case 1:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier615 = reader.ReadString();
+                                this.GameId = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "GameId");
@@ -60,7 +60,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 2:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier616 = reader.ReadString();
+                                this.UserId = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "UserId");
@@ -68,7 +68,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 3:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier617 = reader.ReadString();
+                                this.GameAuthToken = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "GameAuthToken");
@@ -76,10 +76,10 @@ namespace PlayerIOClient.Internal
                             break;
                         case 4:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                if (this.identifier618 == null) {
-                                    this.identifier618 = new global::System.Collections.Generic.List<global::System.String>();
+                                if (this.PlayerInsightSegments == null) {
+                                    this.PlayerInsightSegments = new global::System.Collections.Generic.List<global::System.String>();
                                 }
-                                this.identifier618.Add(reader.ReadString());
+                                this.PlayerInsightSegments.Add(reader.ReadString());
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "PlayerInsightSegments");
@@ -87,7 +87,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 5:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier619 = reader.ReadString();
+                                this.ClientAPI = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "ClientAPI");
@@ -95,10 +95,10 @@ namespace PlayerIOClient.Internal
                             break;
                         case 6:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                if (this.identifier620 == null) {
-                                    this.identifier620 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
+                                if (this.ClientInfo == null) {
+                                    this.ClientInfo = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
                                 }
-                                this.identifier620.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair()));
+                                this.ClientInfo.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair()));
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(6, "ClientInfo");
@@ -118,31 +118,31 @@ namespace PlayerIOClient.Internal
                     return this.cachedSize;
                 }
                 int totalSize = 0;
-                if (this.identifier615 != null)
+                if (this.GameId != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier615);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.GameId);
                 }
-                if (this.identifier616 != null)
+                if (this.UserId != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier616);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.UserId);
                 }
-                if (this.identifier617 != null)
+                if (this.GameAuthToken != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier617);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.GameAuthToken);
                 }
-                if ((this.identifier618 != null) && (this.identifier618.Count > 0)) {
-                    foreach (global::System.String element in this.identifier618) {
+                if ((this.PlayerInsightSegments != null) && (this.PlayerInsightSegments.Count > 0)) {
+                    foreach (global::System.String element in this.PlayerInsightSegments) {
                         if (element != null) {
                             totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(element);
                         }
                     }
                 }
-                if (this.identifier619 != null)
+                if (this.ClientAPI != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier619);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.ClientAPI);
                 }
-                if ((this.identifier620 != null) && (this.identifier620.Count > 0)) {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.identifier620) {
+                if ((this.ClientInfo != null) && (this.ClientInfo.Count > 0)) {
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.ClientInfo) {
                         if (element != null) {
                             totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(6) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(element, sizeCacheId);
                         }
@@ -153,44 +153,44 @@ namespace PlayerIOClient.Internal
                 return totalSize;
             }
         }
-        public class identifier621 : PlayerIOClient.Internal.MPB.IMessage
+        public class KongregateConnectResponse : PlayerIOClient.Internal.MPB.IMessage
         {
-            private global::System.String qq;
-            public global::System.String identifier622 { get { return this.qq; } set { this.qq = value; } }
-            private global::System.String qr;
-            public global::System.String identifier623 { get { return this.qr; } set { this.qr = value; } }
-            private global::System.Boolean qs = default(global::System.Boolean);
-            public global::System.Boolean identifier624 { get { return this.qs; } set { this.qs = value; } }
-            private global::System.String qt;
-            public global::System.String identifier625 { get { return this.qt; } set { this.qt = value; } }
-            private PlayerIOChannel.PlayerInsightState qu;
-            public PlayerIOChannel.PlayerInsightState identifier626 { get { return this.qu; } set { this.qu = value; } }
+            private global::System.String token;
+            public global::System.String Token { get { return this.token; } set { this.token = value; } }
+            private global::System.String userId;
+            public global::System.String UserId { get { return this.userId; } set { this.userId = value; } }
+            private global::System.Boolean showBranding = default(global::System.Boolean);
+            public global::System.Boolean ShowBranding { get { return this.showBranding; } set { this.showBranding = value; } }
+            private global::System.String gameFSRedirectMap;
+            public global::System.String GameFSRedirectMap { get { return this.gameFSRedirectMap; } set { this.gameFSRedirectMap = value; } }
+            private PlayerIOChannel.PlayerInsightState playerInsightState;
+            public PlayerIOChannel.PlayerInsightState PlayerInsightState { get { return this.playerInsightState; } set { this.playerInsightState = value; } }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
-                if (this.identifier622 != null)
+                if (this.Token != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier622);
+                    writer.WriteString(this.Token);
                 }
-                if (this.identifier623 != null)
+                if (this.UserId != null)
                 {
                     writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier623);
+                    writer.WriteString(this.UserId);
                 }
-                if (this.identifier624 != default(global::System.Boolean))
+                if (this.ShowBranding != default(global::System.Boolean))
                 {
                     writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
-                    writer.WriteBool(this.identifier624);
+                    writer.WriteBool(this.ShowBranding);
                 }
-                if (this.identifier625 != null)
+                if (this.GameFSRedirectMap != null)
                 {
                     writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier625);
+                    writer.WriteString(this.GameFSRedirectMap);
                 }
-                if (this.identifier626 != null)
+                if (this.PlayerInsightState != null)
                 {
                     writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteMessage(this.identifier626, sizeCacheId);
+                    writer.WriteMessage(this.PlayerInsightState, sizeCacheId);
                 }
             }
 
@@ -201,7 +201,7 @@ namespace PlayerIOClient.Internal
                     switch (tag) {
                         case 1:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier622 = reader.ReadString();
+                                this.Token = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Token");
@@ -209,7 +209,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 2:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier623 = reader.ReadString();
+                                this.UserId = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "UserId");
@@ -217,7 +217,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 3:
                             if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
-                                this.identifier624 = reader.ReadBool();
+                                this.ShowBranding = reader.ReadBool();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "ShowBranding");
@@ -225,7 +225,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 4:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier625 = reader.ReadString();
+                                this.GameFSRedirectMap = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "GameFSRedirectMap");
@@ -233,7 +233,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 5:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier626 = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState>(new global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState());
+                                this.PlayerInsightState = reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState>(new global::PlayerIOClient.Internal.PlayerIOChannel.PlayerInsightState());
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "PlayerInsightState");
@@ -253,32 +253,32 @@ namespace PlayerIOClient.Internal
                     return this.cachedSize;
                 }
                 int totalSize = 0;
-                if (this.identifier622 != null)
+                if (this.Token != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier622);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Token);
                 }
-                if (this.identifier623 != null)
+                if (this.UserId != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier623);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.UserId);
                 }
-                if (this.identifier624 != default(global::System.Boolean))
+                if (this.ShowBranding != default(global::System.Boolean))
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.identifier624);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.ShowBranding);
                 }
-                if (this.identifier625 != null)
+                if (this.GameFSRedirectMap != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier625);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.GameFSRedirectMap);
                 }
-                if (this.identifier626 != null)
+                if (this.PlayerInsightState != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(this.identifier626, sizeCacheId);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(this.PlayerInsightState, sizeCacheId);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = totalSize;
                 return totalSize;
             }
         }
-        public abstract class identifier627<T> {
+        public abstract class KongregateConnectRequestCaller<T> {
             public PlayerIOChannel Channel;
             public string GameId;
             public string UserId;
@@ -289,61 +289,61 @@ namespace PlayerIOClient.Internal
             
             Callback<T> onSuccess;
             bool inUse = false; 
-            public abstract T Convert(identifier621 output);
+            public abstract T Convert(KongregateConnectResponse output);
             public T Call() {
-                identifier614 request = new identifier614();
-                request.identifier615 = GameId;
-                request.identifier616 = UserId;
-                request.identifier617 = GameAuthToken;
-                request.identifier618 = PlayerInsightSegments;
-                request.identifier619 = ClientAPI;
-                request.identifier620 = DictionaryConverter.Convert(ClientInfo);
-                return Convert(Channel.Call<identifier614, identifier621, PlayerIOError>(412, request));
+                KongregateConnectRequest request = new KongregateConnectRequest();
+                request.GameId = GameId;
+                request.UserId = UserId;
+                request.GameAuthToken = GameAuthToken;
+                request.PlayerInsightSegments = PlayerInsightSegments;
+                request.ClientAPI = ClientAPI;
+                request.ClientInfo = DictionaryConverter.Convert(ClientInfo);
+                return Convert(Channel.Call<KongregateConnectRequest, KongregateConnectResponse, PlayerIOError>(412, request));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
                 if (!inUse) {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    identifier614 request = new identifier614();
-                    request.identifier615 = GameId;
-                    request.identifier616 = UserId;
-                    request.identifier617 = GameAuthToken;
-                    request.identifier618 = PlayerInsightSegments;
-                    request.identifier619 = ClientAPI;
-                    request.identifier620 = DictionaryConverter.Convert(ClientInfo);
-                    Channel.Call<identifier614, identifier621, PlayerIOError>(412, request, success, onError);
+                    KongregateConnectRequest request = new KongregateConnectRequest();
+                    request.GameId = GameId;
+                    request.UserId = UserId;
+                    request.GameAuthToken = GameAuthToken;
+                    request.PlayerInsightSegments = PlayerInsightSegments;
+                    request.ClientAPI = ClientAPI;
+                    request.ClientInfo = DictionaryConverter.Convert(ClientInfo);
+                    Channel.Call<KongregateConnectRequest, KongregateConnectResponse, PlayerIOError>(412, request, success, onError);
                 }
                 else throw new global::System.Exception("Caller already in use");
             }
-            void success(identifier621 output) {
+            void success(KongregateConnectResponse output) {
                 T converted = Convert(output);
                 if (onSuccess != null) onSuccess(converted);
             }
         }
-        public class identifier628 : PlayerIOClient.Internal.MPB.IMessage
+        public class GetCaptchaRequest : PlayerIOClient.Internal.MPB.IMessage
         {
-            private global::System.String qv;
-            public global::System.String identifier629 { get { return this.qv; } set { this.qv = value; } }
-            private global::System.Int32 qw = default(global::System.Int32);
-            public global::System.Int32 identifier630 { get { return this.qw; } set { this.qw = value; } }
-            private global::System.Int32 qx = default(global::System.Int32);
-            public global::System.Int32 identifier631 { get { return this.qx; } set { this.qx = value; } }
+            private global::System.String gameId;
+            public global::System.String GameId { get { return this.gameId; } set { this.gameId = value; } }
+            private global::System.Int32 width = default(global::System.Int32);
+            public global::System.Int32 Width { get { return this.width; } set { this.width = value; } }
+            private global::System.Int32 height = default(global::System.Int32);
+            public global::System.Int32 Height { get { return this.height; } set { this.height = value; } }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
-                if (this.identifier629 != null)
+                if (this.GameId != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier629);
+                    writer.WriteString(this.GameId);
                 }
-                if (this.identifier630 != default(global::System.Int32))
+                if (this.Width != default(global::System.Int32))
                 {
                     writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.Varint);
-                    writer.WriteInt32(this.identifier630);
+                    writer.WriteInt32(this.Width);
                 }
-                if (this.identifier631 != default(global::System.Int32))
+                if (this.Height != default(global::System.Int32))
                 {
                     writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.Varint);
-                    writer.WriteInt32(this.identifier631);
+                    writer.WriteInt32(this.Height);
                 }
             }
 
@@ -354,7 +354,7 @@ namespace PlayerIOClient.Internal
                     switch (tag) {
                         case 1:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier629 = reader.ReadString();
+                                this.GameId = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "GameId");
@@ -362,7 +362,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 2:
                             if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
-                                this.identifier630 = reader.ReadInt32();
+                                this.Width = reader.ReadInt32();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Width");
@@ -370,7 +370,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 3:
                             if (type == PlayerIOClient.Internal.MPB.WireType.Varint) {
-                                this.identifier631 = reader.ReadInt32();
+                                this.Height = reader.ReadInt32();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "Height");
@@ -390,40 +390,40 @@ namespace PlayerIOClient.Internal
                     return this.cachedSize;
                 }
                 int totalSize = 0;
-                if (this.identifier629 != null)
+                if (this.GameId != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier629);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.GameId);
                 }
-                if (this.identifier630 != default(global::System.Int32))
+                if (this.Width != default(global::System.Int32))
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.identifier630);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.Width);
                 }
-                if (this.identifier631 != default(global::System.Int32))
+                if (this.Height != default(global::System.Int32))
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.identifier631);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.Height);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = totalSize;
                 return totalSize;
             }
         }
-        public class identifier632 : PlayerIOClient.Internal.MPB.IMessage
+        public class GetCaptchaResponse : PlayerIOClient.Internal.MPB.IMessage
         {
-            private global::System.String qy;
-            public global::System.String identifier633 { get { return this.qy; } set { this.qy = value; } }
-            private global::System.String qz;
-            public global::System.String identifier634 { get { return this.qz; } set { this.qz = value; } }
+            private global::System.String captchaKey;
+            public global::System.String CaptchaKey { get { return this.captchaKey; } set { this.captchaKey = value; } }
+            private global::System.String captchaImageUrl;
+            public global::System.String CaptchaImageUrl { get { return this.captchaImageUrl; } set { this.captchaImageUrl = value; } }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
-                if (this.identifier633 != null)
+                if (this.CaptchaKey != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier633);
+                    writer.WriteString(this.CaptchaKey);
                 }
-                if (this.identifier634 != null)
+                if (this.CaptchaImageUrl != null)
                 {
                     writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier634);
+                    writer.WriteString(this.CaptchaImageUrl);
                 }
             }
 
@@ -434,7 +434,7 @@ namespace PlayerIOClient.Internal
                     switch (tag) {
                         case 1:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier633 = reader.ReadString();
+                                this.CaptchaKey = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "CaptchaKey");
@@ -442,7 +442,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 2:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier634 = reader.ReadString();
+                                this.CaptchaImageUrl = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "CaptchaImageUrl");
@@ -462,20 +462,20 @@ namespace PlayerIOClient.Internal
                     return this.cachedSize;
                 }
                 int totalSize = 0;
-                if (this.identifier633 != null)
+                if (this.CaptchaKey != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier633);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.CaptchaKey);
                 }
-                if (this.identifier634 != null)
+                if (this.CaptchaImageUrl != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier634);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.CaptchaImageUrl);
                 }
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = totalSize;
                 return totalSize;
             }
         }
-        public abstract class identifier635<T> {
+        public abstract class GetCaptchaRequestCaller<T> {
             public PlayerIOChannel Channel;
             public string GameId;
             public int Width;
@@ -483,64 +483,64 @@ namespace PlayerIOClient.Internal
             
             Callback<T> onSuccess;
             bool inUse = false; 
-            public abstract T Convert(identifier632 output);
+            public abstract T Convert(GetCaptchaResponse output);
             public T Call() {
-                identifier628 request = new identifier628();
-                request.identifier629 = GameId;
-                request.identifier630 = Width;
-                request.identifier631 = Height;
-                return Convert(Channel.Call<identifier628, identifier632, PlayerIOError>(415, request));
+                GetCaptchaRequest request = new GetCaptchaRequest();
+                request.GameId = GameId;
+                request.Width = Width;
+                request.Height = Height;
+                return Convert(Channel.Call<GetCaptchaRequest, GetCaptchaResponse, PlayerIOError>(415, request));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
                 if (!inUse) {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    identifier628 request = new identifier628();
-                    request.identifier629 = GameId;
-                    request.identifier630 = Width;
-                    request.identifier631 = Height;
-                    Channel.Call<identifier628, identifier632, PlayerIOError>(415, request, success, onError);
+                    GetCaptchaRequest request = new GetCaptchaRequest();
+                    request.GameId = GameId;
+                    request.Width = Width;
+                    request.Height = Height;
+                    Channel.Call<GetCaptchaRequest, GetCaptchaResponse, PlayerIOError>(415, request, success, onError);
                 }
                 else throw new global::System.Exception("Caller already in use");
             }
-            void success(identifier632 output) {
+            void success(GetCaptchaResponse output) {
                 T converted = Convert(output);
                 if (onSuccess != null) onSuccess(converted);
             }
         }
         public partial class FacebookOAuthConnectRequest : PlayerIOClient.Internal.MPB.IMessage
         {
-            private global::System.String ra;
-            public global::System.String identifier637 { get { return this.ra; } set { this.ra = value; } }
-            private global::System.String rb;
-            public global::System.String identifier638 { get { return this.rb; } set { this.rb = value; } }
-            private global::System.String rc;
-            public global::System.String identifier639 { get { return this.rc; } set { this.rc = value; } }
-            private global::System.Collections.Generic.List<global::System.String> rd;
-            public global::System.Collections.Generic.List<global::System.String> identifier640 { get { return this.rd; } set { this.rd = value; } }
-            private global::System.String re;
-            public global::System.String identifier641 { get { return this.re; } set { this.re = value; } }
-            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> rf;
-            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> identifier642 { get { return this.rf; } set { this.rf = value; } }
+            private global::System.String gameId;
+            public global::System.String GameId { get { return this.gameId; } set { this.gameId = value; } }
+            private global::System.String accessToken;
+            public global::System.String AccessToken { get { return this.accessToken; } set { this.accessToken = value; } }
+            private global::System.String partnerId;
+            public global::System.String PartnerId { get { return this.partnerId; } set { this.partnerId = value; } }
+            private global::System.Collections.Generic.List<global::System.String> playerInsightSegments;
+            public global::System.Collections.Generic.List<global::System.String> PlayerInsightSegments { get { return this.playerInsightSegments; } set { this.playerInsightSegments = value; } }
+            private global::System.String clientAPI;
+            public global::System.String ClientAPI { get { return this.clientAPI; } set { this.clientAPI = value; } }
+            private global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> clientInfo;
+            public global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair> ClientInfo { get { return this.clientInfo; } set { this.clientInfo = value; } }
 
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
-                if (this.identifier637 != null)
+                if (this.GameId != null)
                 {
                     writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier637);
+                    writer.WriteString(this.GameId);
                 }
-                if (this.identifier638 != null)
+                if (this.AccessToken != null)
                 {
                     writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier638);
+                    writer.WriteString(this.AccessToken);
                 }
-                if (this.identifier639 != null)
+                if (this.PartnerId != null)
                 {
                     writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier639);
+                    writer.WriteString(this.PartnerId);
                 }
-                if ((this.identifier640 != null) && (this.identifier640.Count > 0)) {
-                    foreach (global::System.String element in this.identifier640) {
+                if ((this.PlayerInsightSegments != null) && (this.PlayerInsightSegments.Count > 0)) {
+                    foreach (global::System.String element in this.PlayerInsightSegments) {
                         if (element != null)
                         {
                             writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -548,13 +548,13 @@ namespace PlayerIOClient.Internal
                         }
                     }
                 }
-                if (this.identifier641 != null)
+                if (this.ClientAPI != null)
                 {
                     writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
-                    writer.WriteString(this.identifier641);
+                    writer.WriteString(this.ClientAPI);
                 }
-                if ((this.identifier642 != null) && (this.identifier642.Count > 0)) {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.identifier642) {
+                if ((this.ClientInfo != null) && (this.ClientInfo.Count > 0)) {
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.ClientInfo) {
                         if (element != null)
                         {
                             writer.WriteTag(6, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
@@ -571,7 +571,7 @@ namespace PlayerIOClient.Internal
                     switch (tag) {
                         case 1:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier637 = reader.ReadString();
+                                this.GameId = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "GameId");
@@ -579,7 +579,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 2:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier638 = reader.ReadString();
+                                this.AccessToken = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "AccessToken");
@@ -587,7 +587,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 3:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier639 = reader.ReadString();
+                                this.PartnerId = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "PartnerId");
@@ -595,10 +595,10 @@ namespace PlayerIOClient.Internal
                             break;
                         case 4:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                if (this.identifier640 == null) {
-                                    this.identifier640 = new global::System.Collections.Generic.List<global::System.String>();
+                                if (this.PlayerInsightSegments == null) {
+                                    this.PlayerInsightSegments = new global::System.Collections.Generic.List<global::System.String>();
                                 }
-                                this.identifier640.Add(reader.ReadString());
+                                this.PlayerInsightSegments.Add(reader.ReadString());
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "PlayerInsightSegments");
@@ -606,7 +606,7 @@ namespace PlayerIOClient.Internal
                             break;
                         case 5:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                this.identifier641 = reader.ReadString();
+                                this.ClientAPI = reader.ReadString();
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "ClientAPI");
@@ -614,10 +614,10 @@ namespace PlayerIOClient.Internal
                             break;
                         case 6:
                             if (type == PlayerIOClient.Internal.MPB.WireType.LengthDelimited) {
-                                if (this.identifier642 == null) {
-                                    this.identifier642 = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
+                                if (this.ClientInfo == null) {
+                                    this.ClientInfo = new global::System.Collections.Generic.List<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>();
                                 }
-                                this.identifier642.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair()));
+                                this.ClientInfo.Add(reader.ReadMessage<global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair>(new global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair()));
                             }
                             else {
                                 throw new PlayerIOClient.Internal.MPB.InvalidPacketException(6, "ClientInfo");
@@ -637,31 +637,31 @@ namespace PlayerIOClient.Internal
                     return this.cachedSize;
                 }
                 int totalSize = 0;
-                if (this.identifier637 != null)
+                if (this.GameId != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier637);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.GameId);
                 }
-                if (this.identifier638 != null)
+                if (this.AccessToken != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier638);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.AccessToken);
                 }
-                if (this.identifier639 != null)
+                if (this.PartnerId != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier639);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.PartnerId);
                 }
-                if ((this.identifier640 != null) && (this.identifier640.Count > 0)) {
-                    foreach (global::System.String element in this.identifier640) {
+                if ((this.PlayerInsightSegments != null) && (this.PlayerInsightSegments.Count > 0)) {
+                    foreach (global::System.String element in this.PlayerInsightSegments) {
                         if (element != null) {
                             totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(element);
                         }
                     }
                 }
-                if (this.identifier641 != null)
+                if (this.ClientAPI != null)
                 {
-                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.identifier641);
+                    totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.ClientAPI);
                 }
-                if ((this.identifier642 != null) && (this.identifier642.Count > 0)) {
-                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.identifier642) {
+                if ((this.ClientInfo != null) && (this.ClientInfo.Count > 0)) {
+                    foreach (global::PlayerIOClient.Internal.PlayerIOChannel.KeyValuePair element in this.ClientInfo) {
                         if (element != null) {
                             totalSize += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(6) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(element, sizeCacheId);
                         }
@@ -674,19 +674,19 @@ namespace PlayerIOClient.Internal
         }
          public partial class FacebookOAuthConnectResponse : PlayerIOClient.Internal.MPB.IMessage
         {
-            private global::System.String rg;
-            public global::System.String identifier644 { get { return this.rg; } set { this.rg = value; } }
-            private global::System.String rh;
-            public global::System.String identifier645 { get { return this.rh; } set { this.rh = value; } }
-            private global::System.Boolean ri = default(global::System.Boolean);
-            public global::System.Boolean identifier646 { get { return this.ri; } set { this.ri = value; } }
-            private global::System.String rj;
-            public global::System.String identifier647 { get { return this.rj; } set { this.rj = value; } }
-            private global::System.String rk;
-            public global::System.String identifier648 { get { return this.rk; } set { this.rk = value; } }
-            private global::System.String rl;
-            public global::System.String identifier649 { get { return this.rl; } set { this.rl = value; } }
-            private PlayerIOChannel.PlayerInsightState rm;
+            private global::System.String authToken;
+            public global::System.String AuthToken { get { return this.authToken; } set { this.authToken = value; } }
+            private global::System.String userId;
+            public global::System.String UserId { get { return this.userId; } set { this.userId = value; } }
+            private global::System.Boolean showBranding = default(global::System.Boolean);
+            public global::System.Boolean ShowBranding { get { return this.showBranding; } set { this.showBranding = value; } }
+            private global::System.String gameFSRedirectMap;
+            public global::System.String GameFSRedirectMap { get { return this.gameFSRedirectMap; } set { this.gameFSRedirectMap = value; } }
+            private global::System.String facebookUserId;
+            public global::System.String FacebookUserId { get { return this.facebookUserId; } set { this.facebookUserId = value; } }
+            private global::System.String partnerId;
+            public global::System.String PartnerId { get { return this.partnerId; } set { this.partnerId = value; } }
+            private PlayerIOChannel.PlayerInsightState playerInsightState;
         }
     }
     #endregion
