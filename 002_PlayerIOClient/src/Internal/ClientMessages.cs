@@ -222,48 +222,48 @@ namespace PlayerIOClient.Internal
 			public string reason { set { Reason = value; } }
 		}
 
-		public class PayVaultDebitOutputMessage : PlayerIOChannel.identifier385
+		public class PayVaultDebitOutputMessage : PlayerIOChannel.AwardCoinsOutput
 		{
 			public PlayerIOChannel.VaultContents vaultContents { get { return VaultContents; } }
 		}
 
-		public class PayVaultBuyInputMessage : PlayerIOChannel.identifier388
+		public class PayVaultBuyInputMessage : PlayerIOChannel.PayVaultBuyInput
 		{
-			public List<PlayerIOChannel.identifier391> items { set { identifier389 = value; } }
-			public bool storeItems { set { identifier390 = value; } }
+			public List<PlayerIOChannel.PayVaultBuyItemInfo> items { set { Items = value; } }
+			public bool storeItems { set { StoreItems = value; } }
 		}
 
-		public class PayVaultBuyOutputMessage : PlayerIOChannel.identifier394
+		public class PayVaultBuyOutputMessage : PlayerIOChannel.PayVaultBuyOutput
 		{
-			public PlayerIOChannel.VaultContents vaultContents { get { return identifier395; } }
+			public PlayerIOChannel.VaultContents vaultContents { get { return VaultContents; } }
 		}
 
-		public class PayVaultGiveInputMessage : PlayerIOChannel.identifier397
+		public class PayVaultGiveInputMessage : PlayerIOChannel.PayVaultGiveInput
 		{
-			public List<PlayerIOChannel.identifier391> items { set { identifier398 = value; } }
+			public List<PlayerIOChannel.PayVaultBuyItemInfo> items { set { Items = value; } }
 		}
 
-		public class PayVaultGiveOutputMessage : PlayerIOChannel.identifier399
+		public class PayVaultGiveOutputMessage : PlayerIOChannel.PayVaultGiveOutput
 		{
-			public PlayerIOChannel.VaultContents vaultContents { get { return identifier400; } }
+			public PlayerIOChannel.VaultContents vaultContents { get { return VaultContents; } }
 		}
 
-		public class PayVaultPaymentInfoInputMessage : PlayerIOChannel.identifier402
+		public class PayVaultPaymentInfoInputMessage : PlayerIOChannel.PayVaultPaymentInfoInput
 		{
-			public string provider { set { identifier403 = value; } }
-			public List<PlayerIOChannel.KeyValuePair> purchaseArguments { set { identifier404 = value; } }
-			public List<PlayerIOChannel.identifier391> items { set { identifier405 = value; } }
+			public string provider { set { Provider = value; } }
+			public List<PlayerIOChannel.KeyValuePair> purchaseArguments { set { PurchaseArguments = value; } }
+			public List<PlayerIOChannel.PayVaultBuyItemInfo> items { set { Items = value; } }
 		}
 
-		public class PayVaultPaymentInfoOutputMessage : PlayerIOChannel.identifier406
+		public class PayVaultPaymentInfoOutputMessage : PlayerIOChannel.PayVaultPaymentInfoOutput
 		{
-			public List<PlayerIOChannel.KeyValuePair> values { get { return identifier407; } }
+			public List<PlayerIOChannel.KeyValuePair> values { get { return ProviderArguments; } }
 		}
 
-		public class PayVaultUsePaymentInfoInputMessage : PlayerIOChannel.identifier409
+		public class PayVaultUsePaymentInfoInputMessage : PlayerIOChannel.CommerceGetProvidersInput
 		{
-			public string provider { set { identifier410 = value; } }
-			public List<PlayerIOChannel.KeyValuePair> providerArguments { set { identifier411 = value; } }
+			public string provider { set { Provider = value; } }
+			public List<PlayerIOChannel.KeyValuePair> providerArguments { set { ProviderArguments = value; } }
 		}
 
 		public class PartnerPayTriggerInputMessage : PlayerIOChannel.CommerceVaultConsumeInput

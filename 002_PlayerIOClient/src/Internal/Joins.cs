@@ -55,10 +55,6 @@ namespace PlayerIOClient.Internal
 			public int Limit { get { return identifier328; } set { identifier328 = value; } }
 		}
 
-		public partial class identifier385
-		{
-			public VaultContents identifier386 { get { return VaultContents; } set { VaultContents = value; } }
-		}
 		public partial class identifier698
 		{
 			public string ClusterAccessKey { get { return identifier699; } set { identifier699 = value; } }
@@ -81,11 +77,6 @@ namespace PlayerIOClient.Internal
 			long tu { get { return longSetting; } set { longSetting = value; } }
 		}
 
-		public partial class CommerceGetProvidersOutput
-		{
-			public List<KeyValuePair> ProviderResults { get { return identifier413; } set { identifier413 = value; } }
-			public VaultContents VaultContents { get { return identifier414; } set { identifier414 = value; } }
-		}
 		public partial class identifier614
 		{
 			public string identifier615 { get { return GameId; } set { GameId = value; } }
@@ -114,11 +105,6 @@ namespace PlayerIOClient.Internal
 			public string GameFSRedirectMap { get { return identifier647; } set { identifier647 = value; } }
 			public string FacebookUserId { get { return identifier648; } set { identifier648 = value; } }
 			public string PartnerId { get { return identifier649; } set { identifier649 = value; } }
-		}
-		public partial class identifier409
-		{
-			public string Provider { get { return identifier410; } set { identifier410 = value; } }
-			public List<KeyValuePair> ProviderArguments { get { return identifier411; } set { identifier411 = value; } }
 		}
 		public partial class ServerStatusMessageUsedResources
 		{

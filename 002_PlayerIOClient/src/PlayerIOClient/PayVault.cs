@@ -43,9 +43,9 @@ namespace PlayerIOClient
 		/// <summary>Buys the items with coins at their PayVault prices; the vault keeps them when storeItems is set.</summary>
 		public void Buy(bool storeItems, string[] itemKeys, Callback successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			List<PlayerIOChannel.identifier391> items = new List<PlayerIOChannel.identifier391>();
+			List<PlayerIOChannel.PayVaultBuyItemInfo> items = new List<PlayerIOChannel.PayVaultBuyItemInfo>();
 			foreach (string itemKey in itemKeys)
-				items.Add(new PlayerIOChannel.identifier391 { identifier392 = itemKey });
+				items.Add(new PlayerIOChannel.PayVaultBuyItemInfo { ItemKey = itemKey });
 			channel.PayVaultBuy(items, storeItems, contents => Update(contents, successCallback), errorCallback);
 		}
 

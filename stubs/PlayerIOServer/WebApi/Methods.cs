@@ -142,29 +142,29 @@ namespace PlayerIOServer.WebApi
 			api.On<PlayerIOChannel.SpendCoinsInput>(169, true, (args, call) =>
 				new PlayerIOChannel.SpendCoinsOutput { VaultContents = Store.ToMessage(ChangeCoins(store.VaultOf(call.UserId), (int)args.Amount)) });
 			api.On<PlayerIOChannel.AwardCoinsInput>(172, true, (args, call) =>
-				new PlayerIOChannel.identifier385 { VaultContents = Store.ToMessage(ChangeCoins(store.VaultOf(call.UserId), -(int)args.Amount)) });
-			api.On<PlayerIOChannel.identifier388>(175, true, (args, call) =>
+				new PlayerIOChannel.AwardCoinsOutput { VaultContents = Store.ToMessage(ChangeCoins(store.VaultOf(call.UserId), -(int)args.Amount)) });
+			api.On<PlayerIOChannel.PayVaultBuyInput>(175, true, (args, call) =>
 			{
 				Store.Vault vault = store.VaultOf(call.UserId);
 				int price = 0;
 				List<PlayerIOChannel.VaultItem> bought = new List<PlayerIOChannel.VaultItem>();
-				foreach (PlayerIOChannel.identifier391 item in args.identifier389)
+				foreach (PlayerIOChannel.PayVaultBuyItemInfo item in args.Items)
 				{
-					Store.StoredObject data = store.Find(Store.PayVaultItemsTable, item.identifier392);
+					Store.StoredObject data = store.Find(Store.PayVaultItemsTable, item.ItemKey);
 					PlayerIOChannel.ValueObject itemPrice = data == null ? null : Store.Property(data, "PriceCoins");
 					if (itemPrice == null)
-						throw new ApiError(ErrorCode.UnknownPayVaultItem, "The item " + item.identifier392 + " has no price in coins");
+						throw new ApiError(ErrorCode.UnknownPayVaultItem, "The item " + item.ItemKey + " has no price in coins");
 					price += itemPrice.Int;
 					bought.Add(new PlayerIOChannel.VaultItem
 					{
-						Id = Guid.NewGuid().ToString("N"), ItemKey = item.identifier392,
+						Id = Guid.NewGuid().ToString("N"), ItemKey = item.ItemKey,
 						PurchaseDate = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), Properties = data.Properties,
 					});
 				}
 				ChangeCoins(vault, -price);
-				if (args.identifier390)
+				if (args.StoreItems)
 					vault.Items.AddRange(bought);
-				return new PlayerIOChannel.identifier394 { identifier395 = Store.ToMessage(vault) };
+				return new PlayerIOChannel.PayVaultBuyOutput { VaultContents = Store.ToMessage(vault) };
 			});
 		}
 

@@ -2,7 +2,6 @@ using pb = PlayerIOClient.Internal.MPB;
 
 namespace PlayerIOClient.Internal
 {
-    using CommerceGetProvidersInput = PlayerIOChannel.identifier409;
     using P2PGameNetwork = PlayerIOChannel;
     using Converter = DictionaryConverter;
     public abstract partial class PlayerIOChannel {

@@ -659,7 +659,7 @@ namespace PlayerIOClient.Internal {
 			}
 		}
 		
-		public partial class identifier385 : PlayerIOClient.Internal.MPB.Message {
+		public partial class AwardCoinsOutput : PlayerIOClient.Internal.MPB.Message {
 			private PlayerIOClient.Internal.PlayerIOChannel.VaultContents _VaultContents;
 			public PlayerIOClient.Internal.PlayerIOChannel.VaultContents VaultContents { get { return _VaultContents; } set { _VaultContents = value; } }
 			

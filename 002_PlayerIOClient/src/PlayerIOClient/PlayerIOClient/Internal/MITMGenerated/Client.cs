@@ -33,7 +33,7 @@ namespace PlayerIOClient.Internal
 	using SaveLockType = PlayerIOChannel.LoadLockType;
 	using TransactionMessage = PlayerIOChannel.PaymentHistoryEntry;
 	using PayVaultContentsMessage = PlayerIOChannel.VaultContents;
-	using AvailableMessage = PlayerIOChannel.identifier391;
+	using AvailableMessage = PlayerIOChannel.PayVaultBuyItemInfo;
     /// <summary>
     /// Private protocol between client and server.
     /// </summary>

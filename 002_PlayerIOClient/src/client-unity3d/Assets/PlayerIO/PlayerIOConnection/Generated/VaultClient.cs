@@ -6,14 +6,14 @@ using PlayerIOClient.Internal;
 
 namespace PlayerIOClient.Internal {
 	public abstract partial class PlayerIOChannel {
-		public partial class @identifier385:PlayerIOClient.Internal.MPB.IMessage {
+		public partial class AwardCoinsOutput:PlayerIOClient.Internal.MPB.IMessage {
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
 				int tag;
 				PlayerIOClient.Internal.MPB.WireType wireType;
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
-						identifier386=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
+						VaultContents=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -21,7 +21,7 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier386!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(identifier386,sizeCacheId);
+				if(VaultContents!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(VaultContents,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -29,51 +29,51 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public abstract class @identifier387<T> {
+		public abstract class AwardCoinsCall<T> {
 			public PlayerIOChannel Channel;
 			private bool inUse=false;
 			private Callback<T> onSuccess;
 			public uint Amount;
 			public string Reason;
-			public abstract T Convert(PlayerIOChannel.identifier385 output);
+			public abstract T Convert(PlayerIOChannel.AwardCoinsOutput output);
 			public T Call(){
-				return Convert(Channel.Call<PlayerIOChannel.AwardCoinsInput,PlayerIOChannel.identifier385,PlayerIOError>(172,new PlayerIOChannel.AwardCoinsInput{Amount=Amount,Reason=Reason}));
+				return Convert(Channel.Call<PlayerIOChannel.AwardCoinsInput,PlayerIOChannel.AwardCoinsOutput,PlayerIOError>(172,new PlayerIOChannel.AwardCoinsInput{Amount=Amount,Reason=Reason}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<PlayerIOChannel.AwardCoinsInput,PlayerIOChannel.identifier385,PlayerIOError>(172,new PlayerIOChannel.AwardCoinsInput{Amount=Amount,Reason=Reason},success,onError);
+					Channel.Call<PlayerIOChannel.AwardCoinsInput,PlayerIOChannel.AwardCoinsOutput,PlayerIOError>(172,new PlayerIOChannel.AwardCoinsInput{Amount=Amount,Reason=Reason},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
-			private void success(PlayerIOChannel.identifier385 output){
+			private void success(PlayerIOChannel.AwardCoinsOutput output){
 				var returnValue=Convert(output);
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public class @identifier388:PlayerIOClient.Internal.MPB.IMessage {
-			private System.Collections.Generic.List<PlayerIOChannel.identifier391>@items;
+		public class PayVaultBuyInput:PlayerIOClient.Internal.MPB.IMessage {
+			private System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>@items;
 			private bool @storeItems;
-			public System.Collections.Generic.List<PlayerIOChannel.identifier391>@identifier389{
+			public System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>Items{
 				get{return @items;}
 				set{@items=(value);}
 			}
-			public bool @identifier390{
+			public bool StoreItems{
 				get{return @storeItems;}
 				set{@storeItems=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
-				if(identifier389!=null&&identifier389.Count>0)
-				foreach(PlayerIOChannel.identifier391 msg in identifier389){
+				if(Items!=null&&Items.Count>0)
+				foreach(PlayerIOChannel.PayVaultBuyItemInfo msg in Items){
 					if(msg!=null){
 						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
-				if(identifier390){
+				if(StoreItems){
 					writer.WriteTag(2,WireType.Varint);
-					writer.WriteBool(identifier390);
+					writer.WriteBool(StoreItems);
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
@@ -82,12 +82,12 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Items");
-						if(identifier389==null) identifier389=new System.Collections.Generic.List<PlayerIOChannel.identifier391>();
-						identifier389.Add(reader.ReadMessage<PlayerIOChannel.identifier391>(new PlayerIOChannel.identifier391()));
+						if(Items==null) Items=new System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>();
+						Items.Add(reader.ReadMessage<PlayerIOChannel.PayVaultBuyItemInfo>(new PlayerIOChannel.PayVaultBuyItemInfo()));
 						break;
 					case 2:
 						if(wireType!=WireType.Varint)throw new InvalidPacketException(2,"StoreItems");
-						identifier390=reader.ReadBool();
+						StoreItems=reader.ReadBool();
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -95,10 +95,10 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier389!=null&&identifier389.Count>0)
-				foreach(PlayerIOChannel.identifier391 msg in identifier389)
+				if(Items!=null&&Items.Count>0)
+				foreach(PlayerIOChannel.PayVaultBuyItemInfo msg in Items)
 					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
-				if(identifier390) size+=MessageSize.GetTagSize(2)+MessageSize.GetBoolSize(identifier390);
+				if(StoreItems) size+=MessageSize.GetTagSize(2)+MessageSize.GetBoolSize(StoreItems);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -106,24 +106,24 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public class @identifier391:PlayerIOClient.Internal.MPB.IMessage {
+		public class PayVaultBuyItemInfo:PlayerIOClient.Internal.MPB.IMessage {
 			private string @itemKey;
 			private System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>@payload;
-			public string @identifier392{
+			public string ItemKey{
 				get{return @itemKey;}
 				set{@itemKey=(value);}
 			}
-			public System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>@identifier393{
+			public System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>Payload{
 				get{return @payload;}
 				set{@payload=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
-				if(identifier392!=null){
+				if(ItemKey!=null){
 					writer.WriteTag(1,WireType.LengthDelimited);
-					writer.WriteString(identifier392);
+					writer.WriteString(ItemKey);
 				}
-				if(identifier393!=null&&identifier393.Count>0)
-				foreach(PlayerIOChannel.ObjectProperty msg in identifier393){
+				if(Payload!=null&&Payload.Count>0)
+				foreach(PlayerIOChannel.ObjectProperty msg in Payload){
 					if(msg!=null){
 						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -136,12 +136,12 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"ItemKey");
-						identifier392=reader.ReadString();
+						ItemKey=reader.ReadString();
 						break;
 					case 2:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"Payload");
-						if(identifier393==null) identifier393=new System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>();
-						identifier393.Add(reader.ReadMessage<PlayerIOChannel.ObjectProperty>(new PlayerIOChannel.ObjectProperty()));
+						if(Payload==null) Payload=new System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>();
+						Payload.Add(reader.ReadMessage<PlayerIOChannel.ObjectProperty>(new PlayerIOChannel.ObjectProperty()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -149,9 +149,9 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier392!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier392);
-				if(identifier393!=null&&identifier393.Count>0)
-				foreach(PlayerIOChannel.ObjectProperty msg in identifier393)
+				if(ItemKey!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(ItemKey);
+				if(Payload!=null&&Payload.Count>0)
+				foreach(PlayerIOChannel.ObjectProperty msg in Payload)
 					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -160,16 +160,16 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public class @identifier394:PlayerIOClient.Internal.MPB.IMessage {
+		public class PayVaultBuyOutput:PlayerIOClient.Internal.MPB.IMessage {
 			private PlayerIOChannel.VaultContents@vaultContents;
-			public PlayerIOChannel.VaultContents@identifier395{
+			public PlayerIOChannel.VaultContents@VaultContents{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
-				if(identifier395!=null){
+				if(VaultContents!=null){
 					writer.WriteTag(1,WireType.LengthDelimited);
-					writer.WriteMessage(identifier395,sizeCacheId);
+					writer.WriteMessage(VaultContents,sizeCacheId);
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
@@ -178,7 +178,7 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
-						identifier395=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
+						VaultContents=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -186,7 +186,7 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier395!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(identifier395,sizeCacheId);
+				if(VaultContents!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(VaultContents,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -194,38 +194,38 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public abstract class @identifier396<T> {
+		public abstract class PayVaultBuyCall<T> {
 			public PlayerIOChannel Channel;
 			private bool inUse=false;
 			private Callback<T> onSuccess;
-			public System.Collections.Generic.List<PlayerIOChannel.identifier391> Items;
+			public System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo> Items;
 			public bool StoreItems;
-			public abstract T Convert(PlayerIOChannel.identifier394 output);
+			public abstract T Convert(PlayerIOChannel.PayVaultBuyOutput output);
 			public T Call(){
-				return Convert(Channel.Call<PlayerIOChannel.identifier388,PlayerIOChannel.identifier394,PlayerIOError>(175,new PlayerIOChannel.identifier388{identifier389=Items,identifier390=StoreItems}));
+				return Convert(Channel.Call<PlayerIOChannel.PayVaultBuyInput,PlayerIOChannel.PayVaultBuyOutput,PlayerIOError>(175,new PlayerIOChannel.PayVaultBuyInput{Items=Items,StoreItems=StoreItems}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<PlayerIOChannel.identifier388,PlayerIOChannel.identifier394,PlayerIOError>(175,new PlayerIOChannel.identifier388{identifier389=Items,identifier390=StoreItems},success,onError);
+					Channel.Call<PlayerIOChannel.PayVaultBuyInput,PlayerIOChannel.PayVaultBuyOutput,PlayerIOError>(175,new PlayerIOChannel.PayVaultBuyInput{Items=Items,StoreItems=StoreItems},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
-			private void success(PlayerIOChannel.identifier394 output){
+			private void success(PlayerIOChannel.PayVaultBuyOutput output){
 				var returnValue=Convert(output);
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public class @identifier397:PlayerIOClient.Internal.MPB.IMessage {
-			private System.Collections.Generic.List<PlayerIOChannel.identifier391>@items;
-			public System.Collections.Generic.List<PlayerIOChannel.identifier391>@identifier398{
+		public class PayVaultGiveInput:PlayerIOClient.Internal.MPB.IMessage {
+			private System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>@items;
+			public System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>Items{
 				get{return @items;}
 				set{@items=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
-				if(identifier398!=null&&identifier398.Count>0)
-				foreach(PlayerIOChannel.identifier391 msg in identifier398){
+				if(Items!=null&&Items.Count>0)
+				foreach(PlayerIOChannel.PayVaultBuyItemInfo msg in Items){
 					if(msg!=null){
 						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -238,8 +238,8 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Items");
-						if(identifier398==null) identifier398=new System.Collections.Generic.List<PlayerIOChannel.identifier391>();
-						identifier398.Add(reader.ReadMessage<PlayerIOChannel.identifier391>(new PlayerIOChannel.identifier391()));
+						if(Items==null) Items=new System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>();
+						Items.Add(reader.ReadMessage<PlayerIOChannel.PayVaultBuyItemInfo>(new PlayerIOChannel.PayVaultBuyItemInfo()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -247,8 +247,8 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier398!=null&&identifier398.Count>0)
-				foreach(PlayerIOChannel.identifier391 msg in identifier398)
+				if(Items!=null&&Items.Count>0)
+				foreach(PlayerIOChannel.PayVaultBuyItemInfo msg in Items)
 					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -257,16 +257,16 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public class @identifier399:PlayerIOClient.Internal.MPB.IMessage {
+		public class PayVaultGiveOutput:PlayerIOClient.Internal.MPB.IMessage {
 			private PlayerIOChannel.VaultContents@vaultContents;
-			public PlayerIOChannel.VaultContents@identifier400{
+			public PlayerIOChannel.VaultContents@VaultContents{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
-				if(identifier400!=null){
+				if(VaultContents!=null){
 					writer.WriteTag(1,WireType.LengthDelimited);
-					writer.WriteMessage(identifier400,sizeCacheId);
+					writer.WriteMessage(VaultContents,sizeCacheId);
 				}
 			}
 			public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader){
@@ -275,7 +275,7 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"VaultContents");
-						identifier400=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
+						VaultContents=reader.ReadMessage<PlayerIOChannel.VaultContents>(new PlayerIOChannel.VaultContents());
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -283,7 +283,7 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier400!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(identifier400,sizeCacheId);
+				if(VaultContents!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(VaultContents,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
@@ -291,58 +291,58 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public abstract class @identifier401<T> {
+		public abstract class PayVaultGiveCall<T> {
 			public PlayerIOChannel Channel;
 			private bool inUse=false;
 			private Callback<T> onSuccess;
-			public System.Collections.Generic.List<PlayerIOChannel.identifier391> Items;
-			public abstract T Convert(PlayerIOChannel.identifier399 output);
+			public System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo> Items;
+			public abstract T Convert(PlayerIOChannel.PayVaultGiveOutput output);
 			public T Call(){
-				return Convert(Channel.Call<PlayerIOChannel.identifier397,PlayerIOChannel.identifier399,PlayerIOError>(178,new PlayerIOChannel.identifier397{identifier398=Items}));
+				return Convert(Channel.Call<PlayerIOChannel.PayVaultGiveInput,PlayerIOChannel.PayVaultGiveOutput,PlayerIOError>(178,new PlayerIOChannel.PayVaultGiveInput{Items=Items}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<PlayerIOChannel.identifier397,PlayerIOChannel.identifier399,PlayerIOError>(178,new PlayerIOChannel.identifier397{identifier398=Items},success,onError);
+					Channel.Call<PlayerIOChannel.PayVaultGiveInput,PlayerIOChannel.PayVaultGiveOutput,PlayerIOError>(178,new PlayerIOChannel.PayVaultGiveInput{Items=Items},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
-			private void success(PlayerIOChannel.identifier399 output){
+			private void success(PlayerIOChannel.PayVaultGiveOutput output){
 				var returnValue=Convert(output);
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public class @identifier402:PlayerIOClient.Internal.MPB.IMessage {
+		public class PayVaultPaymentInfoInput:PlayerIOClient.Internal.MPB.IMessage {
 			private string@provider;
 			private System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@purchaseArguments;
-			private System.Collections.Generic.List<PlayerIOChannel.identifier391>@items;
-			public string@identifier403{
+			private System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>@items;
+			public string@Provider{
 				get{return @provider;}
 				set{@provider=(value);}
 			}
-			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@identifier404{
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>PurchaseArguments{
 				get{return @purchaseArguments;}
 				set{@purchaseArguments=(value);}
 			}
-			public System.Collections.Generic.List<PlayerIOChannel.identifier391>@identifier405{
+			public System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>Items{
 				get{return @items;}
 				set{@items=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
-				if(identifier403!=null){
+				if(Provider!=null){
 					writer.WriteTag(1,WireType.LengthDelimited);
-					writer.WriteString(identifier403);
+					writer.WriteString(Provider);
 				}
-				if(identifier404!=null&&identifier404.Count>0)
-				foreach(PlayerIOChannel.KeyValuePair msg in identifier404){
+				if(PurchaseArguments!=null&&PurchaseArguments.Count>0)
+				foreach(PlayerIOChannel.KeyValuePair msg in PurchaseArguments){
 					if(msg!=null){
 						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
 					}
 				}
-				if(identifier405!=null&&identifier405.Count>0)
-				foreach(PlayerIOChannel.identifier391 msg in identifier405){
+				if(Items!=null&&Items.Count>0)
+				foreach(PlayerIOChannel.PayVaultBuyItemInfo msg in Items){
 					if(msg!=null){
 						writer.WriteTag(3,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -355,17 +355,17 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Provider");
-						identifier403=reader.ReadString();
+						Provider=reader.ReadString();
 						break;
 					case 2:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"PurchaseArguments");
-						if(identifier404==null) identifier404=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
-						identifier404.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
+						if(PurchaseArguments==null) PurchaseArguments=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
+						PurchaseArguments.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 						break;
 					case 3:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(3,"Items");
-						if(identifier405==null) identifier405=new System.Collections.Generic.List<PlayerIOChannel.identifier391>();
-						identifier405.Add(reader.ReadMessage<PlayerIOChannel.identifier391>(new PlayerIOChannel.identifier391()));
+						if(Items==null) Items=new System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo>();
+						Items.Add(reader.ReadMessage<PlayerIOChannel.PayVaultBuyItemInfo>(new PlayerIOChannel.PayVaultBuyItemInfo()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -373,12 +373,12 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier403!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier403);
-				if(identifier404!=null&&identifier404.Count>0)
-				foreach(PlayerIOChannel.KeyValuePair msg in identifier404)
+				if(Provider!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(Provider);
+				if(PurchaseArguments!=null&&PurchaseArguments.Count>0)
+				foreach(PlayerIOChannel.KeyValuePair msg in PurchaseArguments)
 					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
-				if(identifier405!=null&&identifier405.Count>0)
-				foreach(PlayerIOChannel.identifier391 msg in identifier405)
+				if(Items!=null&&Items.Count>0)
+				foreach(PlayerIOChannel.PayVaultBuyItemInfo msg in Items)
 					if(msg!=null) size+=MessageSize.GetTagSize(3)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -387,15 +387,15 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public class @identifier406:PlayerIOClient.Internal.MPB.IMessage {
+		public class PayVaultPaymentInfoOutput:PlayerIOClient.Internal.MPB.IMessage {
 			private System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@providerArguments;
-			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@identifier407{
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>ProviderArguments{
 				get{return @providerArguments;}
 				set{@providerArguments=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
-				if(identifier407!=null&&identifier407.Count>0)
-				foreach(PlayerIOChannel.KeyValuePair msg in identifier407){
+				if(ProviderArguments!=null&&ProviderArguments.Count>0)
+				foreach(PlayerIOChannel.KeyValuePair msg in ProviderArguments){
 					if(msg!=null){
 						writer.WriteTag(1,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -408,8 +408,8 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"ProviderArguments");
-						if(identifier407==null) identifier407=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
-						identifier407.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
+						if(ProviderArguments==null) ProviderArguments=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
+						ProviderArguments.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -417,8 +417,8 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier407!=null&&identifier407.Count>0)
-				foreach(PlayerIOChannel.KeyValuePair msg in identifier407)
+				if(ProviderArguments!=null&&ProviderArguments.Count>0)
+				foreach(PlayerIOChannel.KeyValuePair msg in ProviderArguments)
 					if(msg!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -427,48 +427,48 @@ namespace PlayerIOClient.Internal {
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 		}
-		public abstract class @identifier408<T> {
+		public abstract class PayVaultPaymentInfoCall<T> {
 			public PlayerIOChannel Channel;
 			private bool inUse=false;
 			private Callback<T> onSuccess;
 			public string Provider;
 			public System.Collections.Generic.Dictionary<string,string>PurchaseArguments;
-			public System.Collections.Generic.List<PlayerIOChannel.identifier391> Items;
-			public abstract T Convert(PlayerIOChannel.identifier406 output);
+			public System.Collections.Generic.List<PlayerIOChannel.PayVaultBuyItemInfo> Items;
+			public abstract T Convert(PlayerIOChannel.PayVaultPaymentInfoOutput output);
 			public T Call(){
-				return Convert(Channel.Call<PlayerIOChannel.identifier402,PlayerIOChannel.identifier406,PlayerIOError>(181,new PlayerIOChannel.identifier402{identifier403=Provider,identifier404=DictionaryConverter.Convert(PurchaseArguments),identifier405=Items}));
+				return Convert(Channel.Call<PlayerIOChannel.PayVaultPaymentInfoInput,PlayerIOChannel.PayVaultPaymentInfoOutput,PlayerIOError>(181,new PlayerIOChannel.PayVaultPaymentInfoInput{Provider=Provider,PurchaseArguments=DictionaryConverter.Convert(PurchaseArguments),Items=Items}));
 			}
 			public void CallAsync(Callback<T> onSuccess,Callback<PlayerIOError> onError){
 				if(!inUse){
 					inUse=true;
 					this.onSuccess=onSuccess;
-					Channel.Call<PlayerIOChannel.identifier402,PlayerIOChannel.identifier406,PlayerIOError>(181,new PlayerIOChannel.identifier402{identifier403=Provider,identifier404=DictionaryConverter.Convert(PurchaseArguments),identifier405=Items},success,onError);
+					Channel.Call<PlayerIOChannel.PayVaultPaymentInfoInput,PlayerIOChannel.PayVaultPaymentInfoOutput,PlayerIOError>(181,new PlayerIOChannel.PayVaultPaymentInfoInput{Provider=Provider,PurchaseArguments=DictionaryConverter.Convert(PurchaseArguments),Items=Items},success,onError);
 				}
 				else throw new Exception("Caller already in use");
 			}
-			private void success(PlayerIOChannel.identifier406 output){
+			private void success(PlayerIOChannel.PayVaultPaymentInfoOutput output){
 				var returnValue=Convert(output);
 				if(onSuccess!=null) onSuccess(returnValue);
 			}
 		}
-		public partial class @identifier409:PlayerIOClient.Internal.MPB.IMessage {
+		public partial class CommerceGetProvidersInput:PlayerIOClient.Internal.MPB.IMessage {
 			private string@provider;
 			private System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@providerArguments;
-			public string@identifier410{
+			public string@Provider{
 				get{return @provider;}
 				set{@provider=(value);}
 			}
-			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@identifier411{
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>ProviderArguments{
 				get{return @providerArguments;}
 				set{@providerArguments=(value);}
 			}
 			public void Serialize(PlayerIOClient.Internal.MPB.Writer writer,object sizeCacheId){
-				if(identifier410!=null){
+				if(Provider!=null){
 					writer.WriteTag(1,WireType.LengthDelimited);
-					writer.WriteString(identifier410);
+					writer.WriteString(Provider);
 				}
-				if(identifier411!=null&&identifier411.Count>0)
-				foreach(PlayerIOChannel.KeyValuePair msg in identifier411){
+				if(ProviderArguments!=null&&ProviderArguments.Count>0)
+				foreach(PlayerIOChannel.KeyValuePair msg in ProviderArguments){
 					if(msg!=null){
 						writer.WriteTag(2,WireType.LengthDelimited);
 						writer.WriteMessage(msg,sizeCacheId);
@@ -481,12 +481,12 @@ namespace PlayerIOClient.Internal {
 				while(reader.ReadHeader(out tag,out wireType))switch(tag){
 					case 1:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(1,"Provider");
-						identifier410=reader.ReadString();
+						Provider=reader.ReadString();
 						break;
 					case 2:
 						if(wireType!=WireType.LengthDelimited)throw new InvalidPacketException(2,"ProviderArguments");
-						if(identifier411==null) identifier411=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
-						identifier411.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
+						if(ProviderArguments==null) ProviderArguments=new System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>();
+						ProviderArguments.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 						break;
 					default:reader.Skip(tag,wireType);break;
 				}
@@ -494,9 +494,9 @@ namespace PlayerIOClient.Internal {
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId) return cachedSize;
 				int size=0;
-				if(identifier410!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(identifier410);
-				if(identifier411!=null&&identifier411.Count>0)
-				foreach(PlayerIOChannel.KeyValuePair msg in identifier411)
+				if(Provider!=null) size+=MessageSize.GetTagSize(1)+MessageSize.GetStringSize(Provider);
+				if(ProviderArguments!=null&&ProviderArguments.Count>0)
+				foreach(PlayerIOChannel.KeyValuePair msg in ProviderArguments)
 					if(msg!=null) size+=MessageSize.GetTagSize(2)+MessageSize.GetMessageSize(msg,sizeCacheId);
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
@@ -508,11 +508,11 @@ namespace PlayerIOClient.Internal {
 		public partial class @CommerceGetProvidersOutput:PlayerIOClient.Internal.MPB.IMessage {
 			private System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@keyValues;
 			private PlayerIOChannel.VaultContents@vaultContents;
-			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>@identifier413{
+			public System.Collections.Generic.List<PlayerIOChannel.KeyValuePair>ProviderResults{
 				get{return @keyValues;}
 				set{@keyValues=(value);}
 			}
-			public PlayerIOChannel.VaultContents@identifier414{
+			public PlayerIOChannel.VaultContents@VaultContents{
 				get{return @vaultContents;}
 				set{@vaultContents=(value);}
 			}
