@@ -19,26 +19,12 @@ namespace PlayerIOClient.Internal
 			public bool CreateIfMissing { get { return LoadExisting; } set { LoadExisting = value; } }
 		}
 
-		public partial class identifier385
-		{
-			public VaultContents identifier386 { get { return VaultContents; } set { VaultContents = value; } }
-		}
-		public partial class CommerceGetProvidersOutput
-		{
-			public List<KeyValuePair> ProviderResults { get { return identifier413; } set { identifier413 = value; } }
-			public VaultContents VaultContents { get { return identifier414; } set { identifier414 = value; } }
-		}
 		public partial class KongregateConnectRequest
 		{
 			public string UserId { get { return Token; } set { Token = value; } }
 			public string GameAuthToken { get { return PartnerId; } set { PartnerId = value; } }
 		}
 
-		public partial class identifier409
-		{
-			public string Provider { get { return identifier410; } set { identifier410 = value; } }
-			public List<KeyValuePair> ProviderArguments { get { return identifier411; } set { identifier411 = value; } }
-		}
 		public partial class ServerStatusMessageUsedResources
 		{
 			public uint GameId { get { return SimulationsPerSecond; } set { SimulationsPerSecond = value; } }
