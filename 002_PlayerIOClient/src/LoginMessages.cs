@@ -2,7 +2,7 @@ namespace PlayerIOClient.Internal
 {
     #region Messages
     public abstract partial class PlayerIOChannel {
-        public partial class KongregateConnectRequest : PlayerIOClient.Internal.MPB.IMessage
+        public partial class TokenConnectArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId) {
                 if (this.GameId != null)
@@ -153,7 +153,7 @@ namespace PlayerIOClient.Internal
                 return totalSize;
             }
         }
-        public class KongregateConnectResponse : PlayerIOClient.Internal.MPB.IMessage
+        public class TokenConnectOutput : PlayerIOClient.Internal.MPB.IMessage
         {
             private global::System.String token;
             public global::System.String Token { get { return this.token; } set { this.token = value; } }
@@ -278,7 +278,7 @@ namespace PlayerIOClient.Internal
                 return totalSize;
             }
         }
-        public abstract class KongregateConnectRequestCaller<T> {
+        public abstract class TokenConnectCaller<T> {
             public PlayerIOChannel Channel;
             public string GameId;
             public string UserId;
@@ -289,33 +289,33 @@ namespace PlayerIOClient.Internal
             
             Callback<T> onSuccess;
             bool inUse = false; 
-            public abstract T Convert(KongregateConnectResponse output);
+            public abstract T Convert(TokenConnectOutput output);
             public T Call() {
-                KongregateConnectRequest request = new KongregateConnectRequest();
+                TokenConnectArgs request = new TokenConnectArgs();
                 request.GameId = GameId;
                 request.UserId = UserId;
                 request.GameAuthToken = GameAuthToken;
                 request.PlayerInsightSegments = PlayerInsightSegments;
                 request.ClientAPI = ClientAPI;
                 request.ClientInfo = DictionaryConverter.Convert(ClientInfo);
-                return Convert(Channel.Call<KongregateConnectRequest, KongregateConnectResponse, PlayerIOError>(412, request));
+                return Convert(Channel.Call<TokenConnectArgs, TokenConnectOutput, PlayerIOError>(412, request));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOError> onError) {
                 if (!inUse) {
                     inUse = true;
                     this.onSuccess = onSuccess;
-                    KongregateConnectRequest request = new KongregateConnectRequest();
+                    TokenConnectArgs request = new TokenConnectArgs();
                     request.GameId = GameId;
                     request.UserId = UserId;
                     request.GameAuthToken = GameAuthToken;
                     request.PlayerInsightSegments = PlayerInsightSegments;
                     request.ClientAPI = ClientAPI;
                     request.ClientInfo = DictionaryConverter.Convert(ClientInfo);
-                    Channel.Call<KongregateConnectRequest, KongregateConnectResponse, PlayerIOError>(412, request, success, onError);
+                    Channel.Call<TokenConnectArgs, TokenConnectOutput, PlayerIOError>(412, request, success, onError);
                 }
                 else throw new global::System.Exception("Caller already in use");
             }
-            void success(KongregateConnectResponse output) {
+            void success(TokenConnectOutput output) {
                 T converted = Convert(output);
                 if (onSuccess != null) onSuccess(converted);
             }

@@ -19,7 +19,7 @@ namespace PlayerIOClient.Internal
 			public bool CreateIfMissing { get { return LoadExisting; } set { LoadExisting = value; } }
 		}
 
-		public partial class KongregateConnectRequest
+		public partial class TokenConnectArgs
 		{
 			public string UserId { get { return Token; } set { Token = value; } }
 			public string GameAuthToken { get { return PartnerId; } set { PartnerId = value; } }

@@ -605,7 +605,7 @@ namespace PlayerIOClient
                 bool inUse = false;
             }
 
-            public partial class KongregateConnectRequest : Message
+            public partial class TokenConnectArgs : Message
             {
                 string gameId;
                 string token;
