@@ -96,7 +96,7 @@ namespace PlayerIOClient.Internal
 			}
 		}
 
-		public partial class AchievementsProgressMaxArgs
+		public partial class identifier528
 		{
 			public void Deserialize(Reader reader)
 			{

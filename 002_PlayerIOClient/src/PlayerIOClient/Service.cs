@@ -1051,8 +1051,8 @@ namespace PlayerIOClient.Internal
         }
         #endregion
 
-        #region Message AchievementsProgressMaxArgs
-        public partial class AchievementsProgressMaxArgs : IMessage
+        #region Message identifier528
+        public partial class identifier528 : IMessage
         {
             private string achievementId;
             private int progress;
