@@ -19,12 +19,12 @@ namespace PlayerIOClient
 	/// <summary>Creates and joins multiplayer rooms.</summary>
 	public class Multiplayer
 	{
-		readonly identifier136 channel;
+		readonly PlayerIOChannel channel;
 
 		/// <summary>When set, rooms are development rooms and are joined on this server instead of the one the web API names.</summary>
 		public ServerEndpoint DevelopmentServer { get; set; }
 
-		internal Multiplayer(identifier136 channel)
+		internal Multiplayer(PlayerIOChannel channel)
 		{
 			this.channel = channel;
 		}
@@ -33,7 +33,7 @@ namespace PlayerIOClient
 		{
 			channel.CreateJoinRoom(roomId, roomType, visible, roomData, joinData, DevelopmentServer != null, output =>
 			{
-				ServerEndpoint endpoint = DevelopmentServer ?? new ServerEndpoint(output.Endpoints[0].identifier205, output.Endpoints[0].identifier206);
+				ServerEndpoint endpoint = DevelopmentServer ?? new ServerEndpoint(output.Endpoints[0].Address, output.Endpoints[0].Port);
 				new Connection(endpoint.Address, endpoint.Port, output.JoinKey, successCallback, errorCallback);
 			}, errorCallback);
 		}

@@ -4,40 +4,40 @@ using System.Text;
 
 namespace PlayerIOClient.Internal
 {
-    public abstract partial class identifier136
+    public abstract partial class PlayerIOChannel
     {
-        public partial class identifier297 : PlayerIOClient.Internal.MPB.identifier937
+        public partial class SaveObjectChangesArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
-                                    this.identifier298 = (identifier136.LoadLockType)reader.ReadInt32();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "LockType");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
+                                    this.LockType = (PlayerIOChannel.LoadLockType)reader.ReadInt32();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "LockType");
                                 break;
                             }
                         case 2:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier299 == null) this.identifier299 = new System.Collections.Generic.List<identifier136.identifier301>();
-                                    this.identifier299.Add(reader.ReadMessage<identifier136.identifier301>(new identifier136.identifier301()));
+                                    if (this.Changesets == null) this.Changesets = new System.Collections.Generic.List<PlayerIOChannel.ObjectChangeset>();
+                                    this.Changesets.Add(reader.ReadMessage<PlayerIOChannel.ObjectChangeset>(new PlayerIOChannel.ObjectChangeset()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Changesets");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Changesets");
                                 break;
                             }
                         case 3:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
-                                    this.identifier300 = reader.ReadBool();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "CreateIfMissing");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
+                                    this.CreateIfMissing = reader.ReadBool();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "CreateIfMissing");
                                 break;
                             }
                         default:
@@ -50,15 +50,15 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier298 != identifier136.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetInt32Size((int)this.identifier298);
-                if (this.identifier299 != null && this.identifier299.Count > 0)
+                if (this.LockType != PlayerIOChannel.LoadLockType.NoLocks) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size((int)this.LockType);
+                if (this.Changesets != null && this.Changesets.Count > 0)
                 {
-                    foreach(identifier136.identifier301 m in this.identifier299)
+                    foreach(PlayerIOChannel.ObjectChangeset m in this.Changesets)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier300 != false) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetBoolSize(this.identifier300);
+                if (this.CreateIfMissing != false) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.CreateIfMissing);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -66,10 +66,10 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier301 : PlayerIOClient.Internal.MPB.identifier937
+        public class ObjectChangeset : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
-            public string identifier302
+            public string Table
             {
                 get
                 {
@@ -81,7 +81,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private string key;
-            public string identifier303
+            public string Key
             {
                 get
                 {
@@ -93,7 +93,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private string onlyIfVersion;
-            public string identifier304
+            public string OnlyIfVersion
             {
                 get
                 {
@@ -104,8 +104,8 @@ namespace PlayerIOClient.Internal
                     this.onlyIfVersion = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.ObjectProperty> changes;
-            public System.Collections.Generic.List<identifier136.ObjectProperty> identifier305
+            private System.Collections.Generic.List<PlayerIOChannel.ObjectProperty> changes;
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectProperty> Changes
             {
                 get
                 {
@@ -117,7 +117,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private bool fullOverwrite;
-            public bool identifier306
+            public bool FullOverwrite
             {
                 get
                 {
@@ -130,82 +130,82 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier302 != null)
+                if (this.Table != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
-                    writer.WriteString(this.identifier302);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
+                    writer.WriteString(this.Table);
                 }
-                if (this.identifier303 != null)
+                if (this.Key != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
-                    writer.WriteString(this.identifier303);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
+                    writer.WriteString(this.Key);
                 }
-                if (this.identifier304 != null)
+                if (this.OnlyIfVersion != null)
                 {
-                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
-                    writer.WriteString(this.identifier304);
+                    writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
+                    writer.WriteString(this.OnlyIfVersion);
                 }
-                if (this.identifier305 != null && this.identifier305.Count > 0)
+                if (this.Changes != null && this.Changes.Count > 0)
                 {
-                    foreach (identifier136.ObjectProperty m in this.identifier305)
+                    foreach (PlayerIOChannel.ObjectProperty m in this.Changes)
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
                 }
-                if (this.identifier306 != false)
+                if (this.FullOverwrite != false)
                 {
-                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier950.Varint);
-                    writer.WriteBool(this.identifier306);
+                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.Varint);
+                    writer.WriteBool(this.FullOverwrite);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
-                                    this.identifier302 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Table");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
+                                    this.Table = reader.ReadString();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
-                                    this.identifier303 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Key");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
+                                    this.Key = reader.ReadString();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Key");
                                 break;
                             }
                         case 3:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
-                                    this.identifier304 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "OnlyIfVersion");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
+                                    this.OnlyIfVersion = reader.ReadString();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "OnlyIfVersion");
                                 break;
                             }
                         case 4:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier305 == null) this.identifier305 = new System.Collections.Generic.List<identifier136.ObjectProperty>();
-                                    this.identifier305.Add(reader.ReadMessage<identifier136.ObjectProperty>(new identifier136.ObjectProperty()));
+                                    if (this.Changes == null) this.Changes = new System.Collections.Generic.List<PlayerIOChannel.ObjectProperty>();
+                                    this.Changes.Add(reader.ReadMessage<PlayerIOChannel.ObjectProperty>(new PlayerIOChannel.ObjectProperty()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "Changes");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "Changes");
                                 break;
                             }
                         case 5:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
-                                    this.identifier306 = reader.ReadBool();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(5, "FullOverwrite");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
+                                    this.FullOverwrite = reader.ReadBool();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "FullOverwrite");
                                 break;
                             }
                         default:
@@ -218,17 +218,17 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier302 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier302);
-                if (this.identifier303 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier303);
-                if (this.identifier304 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier304);
-                if (this.identifier305 != null && this.identifier305.Count > 0)
+                if (this.Table != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Table);
+                if (this.Key != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Key);
+                if (this.OnlyIfVersion != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.OnlyIfVersion);
+                if (this.Changes != null && this.Changes.Count > 0)
                 {
-                    foreach(identifier136.ObjectProperty m in this.identifier305)
+                    foreach(PlayerIOChannel.ObjectProperty m in this.Changes)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier306 != false) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(5) + PlayerIOClient.Internal.MPB.identifier946.GetBoolSize(this.identifier306);
+                if (this.FullOverwrite != false) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(5) + PlayerIOClient.Internal.MPB.MessageSize.GetBoolSize(this.FullOverwrite);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -236,10 +236,10 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier307 : PlayerIOClient.Internal.MPB.identifier937
+        public class SaveObjectChangesOutput : PlayerIOClient.Internal.MPB.IMessage
         {
             private System.Collections.Generic.List<string> versions;
-            public System.Collections.Generic.List<string> identifier308
+            public System.Collections.Generic.List<string> Versions
             {
                 get
                 {
@@ -252,13 +252,13 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier308 != null && this.identifier308.Count > 0)
+                if (this.Versions != null && this.Versions.Count > 0)
                 {
-                    foreach (string m in this.identifier308)
+                    foreach (string m in this.Versions)
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteString(m);
                         }
                     }
@@ -267,19 +267,19 @@ namespace PlayerIOClient.Internal
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier308 == null) this.identifier308 = new System.Collections.Generic.List<string>();
-                                    this.identifier308.Add(reader.ReadString());
+                                    if (this.Versions == null) this.Versions = new System.Collections.Generic.List<string>();
+                                    this.Versions.Add(reader.ReadString());
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Versions");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Versions");
                                 break;
                             }
                         default:
@@ -292,11 +292,11 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier308 != null && this.identifier308.Count > 0)
+                if (this.Versions != null && this.Versions.Count > 0)
                 {
-                    foreach(string m in this.identifier308)
+                    foreach(string m in this.Versions)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(m);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(m);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -306,17 +306,17 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public abstract class identifier310<T>
+        public abstract class SaveObjectChangesCall<T>
         {
-            public PlayerIOClient.Internal.identifier136 Channel;
+            public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback<T> onSuccess;
-            public identifier136.LoadLockType LockType;
-            public System.Collections.Generic.List<identifier136.identifier301> Changesets;
+            public PlayerIOChannel.LoadLockType LockType;
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectChangeset> Changesets;
             public bool CreateIfMissing;
             private bool inUse = false;
             public T Call()
             {
-                return this.Convert(this.Channel.Call<identifier136.identifier297, identifier136.identifier307, PlayerIOClient.PlayerIOError>(88, new identifier136.identifier297{identifier298 = this.LockType, identifier299 = this.Changesets, identifier300 = this.CreateIfMissing}));
+                return this.Convert(this.Channel.Call<PlayerIOChannel.SaveObjectChangesArgs, PlayerIOChannel.SaveObjectChangesOutput, PlayerIOClient.PlayerIOError>(88, new PlayerIOChannel.SaveObjectChangesArgs{LockType = this.LockType, Changesets = this.Changesets, CreateIfMissing = this.CreateIfMissing}));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -324,24 +324,24 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<identifier136.identifier297, identifier136.identifier307, PlayerIOClient.PlayerIOError>(88, new identifier136.identifier297{identifier298 = this.LockType, identifier299 = this.Changesets, identifier300 = this.CreateIfMissing}, new Callback<identifier136.identifier307>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.SaveObjectChangesArgs, PlayerIOChannel.SaveObjectChangesOutput, PlayerIOClient.PlayerIOError>(88, new PlayerIOChannel.SaveObjectChangesArgs{LockType = this.LockType, Changesets = this.Changesets, CreateIfMissing = this.CreateIfMissing}, new Callback<PlayerIOChannel.SaveObjectChangesOutput>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(identifier136.identifier307 output)
+            private void success(PlayerIOChannel.SaveObjectChangesOutput output)
             {
                 T s = this.Convert(output);
                 if (this.onSuccess != null) this.onSuccess(s);
             }
-            public abstract T Convert(identifier136.identifier307 output);
+            public abstract T Convert(PlayerIOChannel.SaveObjectChangesOutput output);
         }
-        public class identifier311 : PlayerIOClient.Internal.MPB.identifier937
+        public class DeleteObjectsArgs : PlayerIOClient.Internal.MPB.IMessage
         {
-            private System.Collections.Generic.List<identifier136.ObjectID> objectIds;
-            public System.Collections.Generic.List<identifier136.ObjectID> identifier312
+            private System.Collections.Generic.List<PlayerIOChannel.ObjectID> objectIds;
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectID> ObjectIds
             {
                 get
                 {
@@ -354,13 +354,13 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier312 != null && this.identifier312.Count > 0)
+                if (this.ObjectIds != null && this.ObjectIds.Count > 0)
                 {
-                    foreach (identifier136.ObjectID m in this.identifier312)
+                    foreach (PlayerIOChannel.ObjectID m in this.ObjectIds)
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
@@ -369,19 +369,19 @@ namespace PlayerIOClient.Internal
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier312 == null) this.identifier312 = new System.Collections.Generic.List<identifier136.ObjectID>();
-                                    this.identifier312.Add(reader.ReadMessage<identifier136.ObjectID>(new identifier136.ObjectID()));
+                                    if (this.ObjectIds == null) this.ObjectIds = new System.Collections.Generic.List<PlayerIOChannel.ObjectID>();
+                                    this.ObjectIds.Add(reader.ReadMessage<PlayerIOChannel.ObjectID>(new PlayerIOChannel.ObjectID()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "ObjectIds");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "ObjectIds");
                                 break;
                             }
                         default:
@@ -394,11 +394,11 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier312 != null && this.identifier312.Count > 0)
+                if (this.ObjectIds != null && this.ObjectIds.Count > 0)
                 {
-                    foreach(identifier136.ObjectID m in this.identifier312)
+                    foreach(PlayerIOChannel.ObjectID m in this.ObjectIds)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -408,7 +408,7 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier313 : PlayerIOClient.Internal.MPB.identifier937
+        public class DeleteObjectsOutput : PlayerIOClient.Internal.MPB.IMessage
         {
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
@@ -416,7 +416,7 @@ namespace PlayerIOClient.Internal
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     reader.Skip(__tag, __fieldtype);
@@ -433,15 +433,15 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier314
+        public class DeleteObjectsCall
         {
-            public PlayerIOClient.Internal.identifier136 Channel;
+            public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback onSuccess;
-            public System.Collections.Generic.List<identifier136.ObjectID> ObjectIds;
+            public System.Collections.Generic.List<PlayerIOChannel.ObjectID> ObjectIds;
             private bool inUse = false;
             public void Call()
             {
-                this.Channel.Call<identifier136.identifier311, identifier136.identifier313, PlayerIOClient.PlayerIOError>(91, new identifier136.identifier311{identifier312 = this.ObjectIds});
+                this.Channel.Call<PlayerIOChannel.DeleteObjectsArgs, PlayerIOChannel.DeleteObjectsOutput, PlayerIOClient.PlayerIOError>(91, new PlayerIOChannel.DeleteObjectsArgs{ObjectIds = this.ObjectIds});
             }
             public void CallAsync(Callback onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -449,22 +449,22 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<identifier136.identifier311, identifier136.identifier313, PlayerIOClient.PlayerIOError>(91, new identifier136.identifier311{identifier312 = this.ObjectIds}, new Callback<identifier136.identifier313>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.DeleteObjectsArgs, PlayerIOChannel.DeleteObjectsOutput, PlayerIOClient.PlayerIOError>(91, new PlayerIOChannel.DeleteObjectsArgs{ObjectIds = this.ObjectIds}, new Callback<PlayerIOChannel.DeleteObjectsOutput>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(identifier136.identifier313 output)
+            private void success(PlayerIOChannel.DeleteObjectsOutput output)
             {
                 if (this.onSuccess != null) this.onSuccess();
             }
         }
-        public class identifier315 : PlayerIOClient.Internal.MPB.identifier937
+        public class LoadMatchingObjectsArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
-            public string identifier316
+            public string Table
             {
                 get
                 {
@@ -476,7 +476,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private string index;
-            public string identifier317
+            public string Index
             {
                 get
                 {
@@ -487,8 +487,8 @@ namespace PlayerIOClient.Internal
                     this.index = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.ValueObject> indexValue;
-            public System.Collections.Generic.List<identifier136.ValueObject> identifier318
+            private System.Collections.Generic.List<PlayerIOChannel.ValueObject> indexValue;
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> IndexValue
             {
                 get
                 {
@@ -500,7 +500,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private int limit;
-            public int identifier319
+            public int Limit
             {
                 get
                 {
@@ -513,70 +513,70 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier316 != null)
+                if (this.Table != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
-                    writer.WriteString(this.identifier316);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
+                    writer.WriteString(this.Table);
                 }
-                if (this.identifier317 != null)
+                if (this.Index != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
-                    writer.WriteString(this.identifier317);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
+                    writer.WriteString(this.Index);
                 }
-                if (this.identifier318 != null && this.identifier318.Count > 0)
+                if (this.IndexValue != null && this.IndexValue.Count > 0)
                 {
-                    foreach (identifier136.ValueObject m in this.identifier318)
+                    foreach (PlayerIOChannel.ValueObject m in this.IndexValue)
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
                 }
-                if (this.identifier319 != 0)
+                if (this.Limit != 0)
                 {
-                    writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.Varint);
-                    writer.WriteInt32(this.identifier319);
+                    writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.Varint);
+                    writer.WriteInt32(this.Limit);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
-                                    this.identifier316 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Table");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
+                                    this.Table = reader.ReadString();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
-                                    this.identifier317 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Index");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
+                                    this.Index = reader.ReadString();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Index");
                                 break;
                             }
                         case 3:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier318 == null) this.identifier318 = new System.Collections.Generic.List<identifier136.ValueObject>();
-                                    this.identifier318.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
+                                    if (this.IndexValue == null) this.IndexValue = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.IndexValue.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "IndexValue");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "IndexValue");
                                 break;
                             }
                         case 4:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
-                                    this.identifier319 = reader.ReadInt32();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "Limit");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
+                                    this.Limit = reader.ReadInt32();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "Limit");
                                 break;
                             }
                         default:
@@ -589,16 +589,16 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier316 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier316);
-                if (this.identifier317 != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(2) + PlayerIOClient.Internal.MPB.identifier946.GetStringSize(this.identifier317);
-                if (this.identifier318 != null && this.identifier318.Count > 0)
+                if (this.Table != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Table);
+                if (this.Index != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(2) + PlayerIOClient.Internal.MPB.MessageSize.GetStringSize(this.Index);
+                if (this.IndexValue != null && this.IndexValue.Count > 0)
                 {
-                    foreach(identifier136.ValueObject m in this.identifier318)
+                    foreach(PlayerIOChannel.ValueObject m in this.IndexValue)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(3) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(3) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
-                if (this.identifier319 != 0) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(4) + PlayerIOClient.Internal.MPB.identifier946.GetInt32Size(this.identifier319);
+                if (this.Limit != 0) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(4) + PlayerIOClient.Internal.MPB.MessageSize.GetInt32Size(this.Limit);
                 this.cachedSizeId = sizeCacheId;
                 this.cachedSize = size;
                 return size;
@@ -606,10 +606,10 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public class identifier320 : PlayerIOClient.Internal.MPB.identifier937
+        public class LoadMatchingObjectsOutput : PlayerIOClient.Internal.MPB.IMessage
         {
-            private System.Collections.Generic.List<identifier136.DatabaseObject> objects;
-            public System.Collections.Generic.List<identifier136.DatabaseObject> identifier321
+            private System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> objects;
+            public System.Collections.Generic.List<PlayerIOChannel.DatabaseObject> Objects
             {
                 get
                 {
@@ -622,13 +622,13 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier321 != null && this.identifier321.Count > 0)
+                if (this.Objects != null && this.Objects.Count > 0)
                 {
-                    foreach (identifier136.DatabaseObject m in this.identifier321)
+                    foreach (PlayerIOChannel.DatabaseObject m in this.Objects)
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
@@ -637,19 +637,19 @@ namespace PlayerIOClient.Internal
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier321 == null) this.identifier321 = new System.Collections.Generic.List<identifier136.DatabaseObject>();
-                                    this.identifier321.Add(reader.ReadMessage<identifier136.DatabaseObject>(new identifier136.DatabaseObject()));
+                                    if (this.Objects == null) this.Objects = new System.Collections.Generic.List<PlayerIOChannel.DatabaseObject>();
+                                    this.Objects.Add(reader.ReadMessage<PlayerIOChannel.DatabaseObject>(new PlayerIOChannel.DatabaseObject()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Objects");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Objects");
                                 break;
                             }
                         default:
@@ -662,11 +662,11 @@ namespace PlayerIOClient.Internal
             {
                 if (this.cachedSizeId == sizeCacheId) return this.cachedSize;
                 int size = 0;
-                if (this.identifier321 != null && this.identifier321.Count > 0)
+                if (this.Objects != null && this.Objects.Count > 0)
                 {
-                    foreach(identifier136.DatabaseObject m in this.identifier321)
+                    foreach(PlayerIOChannel.DatabaseObject m in this.Objects)
                     {
-                        if(m != null) size += PlayerIOClient.Internal.MPB.identifier946.GetTagSize(1) + PlayerIOClient.Internal.MPB.identifier946.GetMessageSize(m, sizeCacheId);
+                        if(m != null) size += PlayerIOClient.Internal.MPB.MessageSize.GetTagSize(1) + PlayerIOClient.Internal.MPB.MessageSize.GetMessageSize(m, sizeCacheId);
                     }
                 }
                 this.cachedSizeId = sizeCacheId;
@@ -676,18 +676,18 @@ namespace PlayerIOClient.Internal
             private object cachedSizeId = null;
             private int cachedSize = 0;
         }
-        public abstract class identifier322<T>
+        public abstract class LoadMatchingObjectsCall<T>
         {
-            public PlayerIOClient.Internal.identifier136 Channel;
+            public PlayerIOClient.Internal.PlayerIOChannel Channel;
             private Callback<T> onSuccess;
             public string Table;
             public string Index;
-            public System.Collections.Generic.List<identifier136.ValueObject> IndexValue;
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> IndexValue;
             public int Limit;
             private bool inUse = false;
             public T Call()
             {
-                return this.Convert(this.Channel.Call<identifier136.identifier315, identifier136.identifier320, PlayerIOClient.PlayerIOError>(94, new identifier136.identifier315{identifier316 = this.Table, identifier317 = this.Index, identifier318 = this.IndexValue, identifier319 = this.Limit}));
+                return this.Convert(this.Channel.Call<PlayerIOChannel.LoadMatchingObjectsArgs, PlayerIOChannel.LoadMatchingObjectsOutput, PlayerIOClient.PlayerIOError>(94, new PlayerIOChannel.LoadMatchingObjectsArgs{Table = this.Table, Index = this.Index, IndexValue = this.IndexValue, Limit = this.Limit}));
             }
             public void CallAsync(Callback<T> onSuccess, Callback<PlayerIOClient.PlayerIOError> onError)
             {
@@ -695,24 +695,24 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    this.Channel.Call<identifier136.identifier315, identifier136.identifier320, PlayerIOClient.PlayerIOError>(94, new identifier136.identifier315{identifier316 = this.Table, identifier317 = this.Index, identifier318 = this.IndexValue, identifier319 = this.Limit}, new Callback<identifier136.identifier320>(success), onError);
+                    this.Channel.Call<PlayerIOChannel.LoadMatchingObjectsArgs, PlayerIOChannel.LoadMatchingObjectsOutput, PlayerIOClient.PlayerIOError>(94, new PlayerIOChannel.LoadMatchingObjectsArgs{Table = this.Table, Index = this.Index, IndexValue = this.IndexValue, Limit = this.Limit}, new Callback<PlayerIOChannel.LoadMatchingObjectsOutput>(success), onError);
                 }
                 else
                 {
                     throw new System.Exception("Caller already in use");
                 }
             }
-            private void success(identifier136.identifier320 output)
+            private void success(PlayerIOChannel.LoadMatchingObjectsOutput output)
             {
                 T s = this.Convert(output);
                 if (this.onSuccess != null) this.onSuccess(s);
             }
-            public abstract T Convert(identifier136.identifier320 output);
+            public abstract T Convert(PlayerIOChannel.LoadMatchingObjectsOutput output);
         }
-        public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.identifier937
+        public partial class LoadIndexRangeArgs : PlayerIOClient.Internal.MPB.IMessage
         {
             private string table;
-            public string identifier324
+            public string Table
             {
                 get
                 {
@@ -724,7 +724,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private string index;
-            public string identifier325
+            public string Index
             {
                 get
                 {
@@ -735,8 +735,8 @@ namespace PlayerIOClient.Internal
                     this.index = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.ValueObject> startIndexValue;
-            public System.Collections.Generic.List<identifier136.ValueObject> identifier326
+            private System.Collections.Generic.List<PlayerIOChannel.ValueObject> startIndexValue;
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> StartIndexValue
             {
                 get
                 {
@@ -747,8 +747,8 @@ namespace PlayerIOClient.Internal
                     this.startIndexValue = value;
                 }
             }
-            private System.Collections.Generic.List<identifier136.ValueObject> stopIndexValue;
-            public System.Collections.Generic.List<identifier136.ValueObject> identifier327
+            private System.Collections.Generic.List<PlayerIOChannel.ValueObject> stopIndexValue;
+            public System.Collections.Generic.List<PlayerIOChannel.ValueObject> StopIndexValue
             {
                 get
                 {
@@ -760,7 +760,7 @@ namespace PlayerIOClient.Internal
                 }
             }
             private int limit;
-            public int identifier328
+            public int Limit
             {
                 get
                 {
@@ -773,91 +773,91 @@ namespace PlayerIOClient.Internal
             }
             public void Serialize(PlayerIOClient.Internal.MPB.Writer writer, object sizeCacheId)
             {
-                if (this.identifier324 != null)
+                if (this.Table != null)
                 {
-                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
-                    writer.WriteString(this.identifier324);
+                    writer.WriteTag(1, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
+                    writer.WriteString(this.Table);
                 }
-                if (this.identifier325 != null)
+                if (this.Index != null)
                 {
-                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
-                    writer.WriteString(this.identifier325);
+                    writer.WriteTag(2, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
+                    writer.WriteString(this.Index);
                 }
-                if (this.identifier326 != null && this.identifier326.Count > 0)
+                if (this.StartIndexValue != null && this.StartIndexValue.Count > 0)
                 {
-                    foreach (identifier136.ValueObject m in this.identifier326)
+                    foreach (PlayerIOChannel.ValueObject m in this.StartIndexValue)
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(3, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(3, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
                 }
-                if (this.identifier327 != null && this.identifier327.Count > 0)
+                if (this.StopIndexValue != null && this.StopIndexValue.Count > 0)
                 {
-                    foreach (identifier136.ValueObject m in this.identifier327)
+                    foreach (PlayerIOChannel.ValueObject m in this.StopIndexValue)
                     {
                         if (m != null)
                         {
-                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.identifier950.LengthDelimited);
+                            writer.WriteTag(4, PlayerIOClient.Internal.MPB.WireType.LengthDelimited);
                             writer.WriteMessage(m, sizeCacheId);
                         }
                     }
                 }
-                if (this.identifier328 != 0)
+                if (this.Limit != 0)
                 {
-                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.identifier950.Varint);
-                    writer.WriteInt32(this.identifier328);
+                    writer.WriteTag(5, PlayerIOClient.Internal.MPB.WireType.Varint);
+                    writer.WriteInt32(this.Limit);
                 }
             }
             public void Deserialize(PlayerIOClient.Internal.MPB.Reader reader)
             {
                 int __tag;
-                PlayerIOClient.Internal.MPB.identifier950 __fieldtype;
+                PlayerIOClient.Internal.MPB.WireType __fieldtype;
                 while (reader.ReadHeader(out __tag, out __fieldtype))
                 {
                     switch (__tag)
                     {
                         case 1:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
-                                    this.identifier324 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(1, "Table");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
+                                    this.Table = reader.ReadString();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(1, "Table");
                                 break;
                             }
                         case 2:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
-                                    this.identifier325 = reader.ReadString();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(2, "Index");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
+                                    this.Index = reader.ReadString();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(2, "Index");
                                 break;
                             }
                         case 3:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier326 == null) this.identifier326 = new System.Collections.Generic.List<identifier136.ValueObject>();
-                                    this.identifier326.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
+                                    if (this.StartIndexValue == null) this.StartIndexValue = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.StartIndexValue.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(3, "StartIndexValue");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(3, "StartIndexValue");
                                 break;
                             }
                         case 4:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.LengthDelimited)
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.LengthDelimited)
                                 {
-                                    if (this.identifier327 == null) this.identifier327 = new System.Collections.Generic.List<identifier136.ValueObject>();
-                                    this.identifier327.Add(reader.ReadMessage<identifier136.ValueObject>(new identifier136.ValueObject()));
+                                    if (this.StopIndexValue == null) this.StopIndexValue = new System.Collections.Generic.List<PlayerIOChannel.ValueObject>();
+                                    this.StopIndexValue.Add(reader.ReadMessage<PlayerIOChannel.ValueObject>(new PlayerIOChannel.ValueObject()));
                                 }
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(4, "StopIndexValue");
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(4, "StopIndexValue");
                                 break;
                             }
                         case 5:
                             {
-                                if (__fieldtype == PlayerIOClient.Internal.MPB.identifier950.Varint)
-                                    this.identifier328 = reader.ReadInt32();
-                                else throw new PlayerIOClient.Internal.MPB.identifier938.identifier939(5, "Limit");
+                                if (__fieldtype == PlayerIOClient.Internal.MPB.WireType.Varint)
+                                    this.Limit = reader.ReadInt32();
+                                else throw new PlayerIOClient.Internal.MPB.InvalidPacketException(5, "Limit");
                                 break;
                             }
                         default:

@@ -8,15 +8,13 @@ namespace PlayerIOClient
 {
     namespace Internal
     {
-        using KeyValuePairMessage = identifier136.identifier152;
-        using PlayerInsightStateMessage = identifier136.identifier162;
-        using PlayerIOChannel = identifier136;
+        using KeyValuePairMessage = PlayerIOChannel.KeyValuePair;
+        using PlayerInsightStateMessage = PlayerIOChannel.PlayerInsightState;
         using Message = MPB.IMessage;
         using MessageStream = MPB.Writer;
         using MPReader = MPB.Reader;
         using MPExceptions = MPB.ProtocolErrors;
-        using DictionaryConverter = identifier864;
-        public abstract partial class identifier136
+        public abstract partial class PlayerIOChannel
         {
             public partial class RegisterArgs : Message
             {
@@ -607,7 +605,7 @@ namespace PlayerIOClient
                 bool inUse = false;
             }
 
-            public partial class identifier614 : Message
+            public partial class TokenConnectArgs : Message
             {
                 string gameId;
                 string token;

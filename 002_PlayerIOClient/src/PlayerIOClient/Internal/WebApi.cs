@@ -1,13 +1,13 @@
 namespace PlayerIOClient.Internal
 {
-    using WebApi = identifier136;
+    using WebApi = PlayerIOChannel;
     using IProto = MPB.IMessage;
     using ProtoBuf = MPB.ProtocolErrors;
     using System;
     using System.Collections.Generic;
     using PlayerIOClient.Internal.MPB;
 
-    public abstract partial class identifier136
+    public abstract partial class PlayerIOChannel
     {
         public partial class ServerStatusMessageUsedResources : IProto
         {
@@ -528,7 +528,7 @@ namespace PlayerIOClient.Internal
             
             public T Call()
             {
-                return Convert(Channel.Call<WebApi.identifier698, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.identifier698()
+                return Convert(Channel.Call<WebApi.ServerStatusMessage, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.ServerStatusMessage()
                 {
                     ClusterAccessKey = ClusterAccessKey,
                     ServerId = ServerId,
@@ -557,7 +557,7 @@ namespace PlayerIOClient.Internal
                 {
                     this.inUse = true;
                     this.onSuccess = onSuccess;
-                    Channel.Call<WebApi.identifier698, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.identifier698()
+                    Channel.Call<WebApi.ServerStatusMessage, WebApi.GetLiveMetricsOutput, PlayerIOError>(510, new WebApi.ServerStatusMessage()
                     {
                         ClusterAccessKey = ClusterAccessKey,
                         ServerId = ServerId,

@@ -7,68 +7,68 @@ using UnityEngine;
 
 namespace PlayerIOClient.Internal
 {
-	public abstract partial class identifier136
+	public abstract partial class PlayerIOChannel
 	{
-		public void ServerHeartbeat(string clusterAccessKey,string serverId,int appDomains,int serverTypes,int machineCPU,int processCPU,int memoryUsage,int avaliableMemory,int freeMemory,List<identifier136.ServerStatusMessageRunningRoom> runningRooms,List<identifier136.ServerStatusMessageUsedResources> usedResources,uint aPIRequests,uint aPIRequestsError,uint aPIRequestsFailed,uint aPIRequestsExecuting,uint aPIRequestsQueued,uint aPIRequestsTime,long serverUnixTimeUtc,Callback<identifier136.GetLiveMetricsOutput> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.GetLiveMetricsOutput> success = onSuccess==null?null:new Callback<identifier136.GetLiveMetricsOutput>(delegate(identifier136.GetLiveMetricsOutput args){onSuccess(args);});
-			identifier136.identifier698 input = new identifier136.identifier698{identifier699=clusterAccessKey,identifier700=serverId,AppDomains=appDomains,ServerTypes=serverTypes,MachineCPU=machineCPU,ProcessCPU=processCPU,MemoryUsage=memoryUsage,AvaliableMemory=avaliableMemory,FreeMemory=freeMemory,RunningRooms=runningRooms,UsedResources=usedResources,APIRequests=aPIRequests,APIRequestsError=aPIRequestsError,APIRequestsFailed=aPIRequestsFailed,APIRequestsExecuting=aPIRequestsExecuting,APIRequestsQueued=aPIRequestsQueued,APIRequestsTime=aPIRequestsTime,ServerUnixTimeUtc=serverUnixTimeUtc};
+		public void ServerHeartbeat(string clusterAccessKey,string serverId,int appDomains,int serverTypes,int machineCPU,int processCPU,int memoryUsage,int avaliableMemory,int freeMemory,List<PlayerIOChannel.ServerStatusMessageRunningRoom> runningRooms,List<PlayerIOChannel.ServerStatusMessageUsedResources> usedResources,uint aPIRequests,uint aPIRequestsError,uint aPIRequestsFailed,uint aPIRequestsExecuting,uint aPIRequestsQueued,uint aPIRequestsTime,long serverUnixTimeUtc,Callback<PlayerIOChannel.GetLiveMetricsOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<PlayerIOChannel.GetLiveMetricsOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.GetLiveMetricsOutput>(delegate(PlayerIOChannel.GetLiveMetricsOutput args){onSuccess(args);});
+			PlayerIOChannel.ServerStatusMessage input = new PlayerIOChannel.ServerStatusMessage{ClusterAccessKey=clusterAccessKey,ServerId=serverId,AppDomains=appDomains,ServerTypes=serverTypes,MachineCPU=machineCPU,ProcessCPU=processCPU,MemoryUsage=memoryUsage,AvaliableMemory=avaliableMemory,FreeMemory=freeMemory,RunningRooms=runningRooms,UsedResources=usedResources,APIRequests=aPIRequests,APIRequestsError=aPIRequestsError,APIRequestsFailed=aPIRequestsFailed,APIRequestsExecuting=aPIRequestsExecuting,APIRequestsQueued=aPIRequestsQueued,APIRequestsTime=aPIRequestsTime,ServerUnixTimeUtc=serverUnixTimeUtc};
 			this.Call(510,input,success,onError);
 		}
 		public List<string> GetGameAssemblyUrl(string clusterAccessKey,string gameCodeId){
-			identifier136.GetFileUrlsOutput output=this.Call<identifier136.GetFileUrlsInput,identifier136.GetFileUrlsOutput,PlayerIOError>(513,new identifier136.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId});
+			PlayerIOChannel.GetFileUrlsOutput output=this.Call<PlayerIOChannel.GetFileUrlsInput,PlayerIOChannel.GetFileUrlsOutput,PlayerIOError>(513,new PlayerIOChannel.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId});
 			return output.FileUrls;
 		}
 		public void GetGameAssemblyUrl(string clusterAccessKey,string gameCodeId,Callback<List<string>> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.GetFileUrlsOutput> success = onSuccess==null?null:new Callback<identifier136.GetFileUrlsOutput>(delegate(identifier136.GetFileUrlsOutput args){onSuccess(args.FileUrls);});
-			identifier136.GetFileUrlsInput input = new identifier136.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId};
+			Callback<PlayerIOChannel.GetFileUrlsOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.GetFileUrlsOutput>(delegate(PlayerIOChannel.GetFileUrlsOutput args){onSuccess(args.FileUrls);});
+			PlayerIOChannel.GetFileUrlsInput input = new PlayerIOChannel.GetFileUrlsInput{ClusterAccessKey=clusterAccessKey,GameCodeId=gameCodeId};
 			this.Call(513,input,success,onError);
 		}
-		public identifier136.CreateUserOutput DevServerLogin(string username,string password){
-			identifier136.CreateUserOutput output=this.Call<identifier136.CreateUserInput,identifier136.CreateUserOutput,PlayerIOError>(524,new identifier136.CreateUserInput{Username=username,Password=password});
+		public PlayerIOChannel.CreateUserOutput DevServerLogin(string username,string password){
+			PlayerIOChannel.CreateUserOutput output=this.Call<PlayerIOChannel.CreateUserInput,PlayerIOChannel.CreateUserOutput,PlayerIOError>(524,new PlayerIOChannel.CreateUserInput{Username=username,Password=password});
 			return output;
 		}
-		public void DevServerLogin(string username,string password,Callback<identifier136.CreateUserOutput> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.CreateUserOutput> success = onSuccess==null?null:new Callback<identifier136.CreateUserOutput>(delegate(identifier136.CreateUserOutput args){onSuccess(args);});
-			identifier136.CreateUserInput input = new identifier136.CreateUserInput{Username=username,Password=password};
+		public void DevServerLogin(string username,string password,Callback<PlayerIOChannel.CreateUserOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<PlayerIOChannel.CreateUserOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.CreateUserOutput>(delegate(PlayerIOChannel.CreateUserOutput args){onSuccess(args);});
+			PlayerIOChannel.CreateUserInput input = new PlayerIOChannel.CreateUserInput{Username=username,Password=password};
 			this.Call(524,input,success,onError);
 		}
 		public string WebserviceOnlineTest(){
-			identifier136.StringParameter output=this.Call<identifier136.EmptyCall,identifier136.StringParameter,PlayerIOError>(533,new identifier136.EmptyCall());
+			PlayerIOChannel.StringParameter output=this.Call<PlayerIOChannel.EmptyCall,PlayerIOChannel.StringParameter,PlayerIOError>(533,new PlayerIOChannel.EmptyCall());
 			return output.Value;
 		}
 		public void WebserviceOnlineTest(Callback<string> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.StringParameter> success = onSuccess==null?null:new Callback<identifier136.StringParameter>(delegate(identifier136.StringParameter args){onSuccess(args.Value);});
-			this.Call(533,new identifier136.EmptyCall(),success,onError);
+			Callback<PlayerIOChannel.StringParameter> success = onSuccess==null?null:new Callback<PlayerIOChannel.StringParameter>(delegate(PlayerIOChannel.StringParameter args){onSuccess(args.Value);});
+			this.Call(533,new PlayerIOChannel.EmptyCall(),success,onError);
 		}
-		public identifier136.MyProfileOutput SocialRefresh(){
-			identifier136.MyProfileOutput output=this.Call<identifier136.MyProfileInput,identifier136.MyProfileOutput,PlayerIOError>(601,new identifier136.MyProfileInput());
+		public PlayerIOChannel.MyProfileOutput SocialRefresh(){
+			PlayerIOChannel.MyProfileOutput output=this.Call<PlayerIOChannel.MyProfileInput,PlayerIOChannel.MyProfileOutput,PlayerIOError>(601,new PlayerIOChannel.MyProfileInput());
 			return output;
 		}
-		public void SocialRefresh(Callback<identifier136.MyProfileOutput> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.MyProfileOutput> success = onSuccess==null?null:new Callback<identifier136.MyProfileOutput>(delegate(identifier136.MyProfileOutput args){onSuccess(args);});
-			this.Call(601,new identifier136.MyProfileInput(),success,onError);
+		public void SocialRefresh(Callback<PlayerIOChannel.MyProfileOutput> onSuccess,Callback<PlayerIOError> onError){
+			Callback<PlayerIOChannel.MyProfileOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.MyProfileOutput>(delegate(PlayerIOChannel.MyProfileOutput args){onSuccess(args);});
+			this.Call(601,new PlayerIOChannel.MyProfileInput(),success,onError);
 		}
-		public List<identifier136.FriendsOnlineUpdateProfile> SocialLoadProfiles(List<string> userIds){
-			identifier136.GetProfilesOutput output=this.Call<identifier136.GetProfilesInput,identifier136.GetProfilesOutput,PlayerIOError>(604,new identifier136.GetProfilesInput{UserIds=userIds});
+		public List<PlayerIOChannel.FriendsOnlineUpdateProfile> SocialLoadProfiles(List<string> userIds){
+			PlayerIOChannel.GetProfilesOutput output=this.Call<PlayerIOChannel.GetProfilesInput,PlayerIOChannel.GetProfilesOutput,PlayerIOError>(604,new PlayerIOChannel.GetProfilesInput{UserIds=userIds});
 			return output.Profiles;
 		}
-		public void SocialLoadProfiles(List<string> userIds,Callback<List<identifier136.FriendsOnlineUpdateProfile>> onSuccess,Callback<PlayerIOError> onError){
-			Callback<identifier136.GetProfilesOutput> success = onSuccess==null?null:new Callback<identifier136.GetProfilesOutput>(delegate(identifier136.GetProfilesOutput args){onSuccess(args.Profiles);});
-			identifier136.GetProfilesInput input = new identifier136.GetProfilesInput{UserIds=userIds};
+		public void SocialLoadProfiles(List<string> userIds,Callback<List<PlayerIOChannel.FriendsOnlineUpdateProfile>> onSuccess,Callback<PlayerIOError> onError){
+			Callback<PlayerIOChannel.GetProfilesOutput> success = onSuccess==null?null:new Callback<PlayerIOChannel.GetProfilesOutput>(delegate(PlayerIOChannel.GetProfilesOutput args){onSuccess(args.Profiles);});
+			PlayerIOChannel.GetProfilesInput input = new PlayerIOChannel.GetProfilesInput{UserIds=userIds};
 			this.Call(604,input,success,onError);
 		}
-		public class identifier138:identifier136
+		public class HttpChannel:PlayerIOChannel
 		{
 			private string endpointUrl;
-			public identifier138(string endpointUrl){this.endpointUrl=endpointUrl;}
+			public HttpChannel(string endpointUrl){this.endpointUrl=endpointUrl;}
 			private System.Collections.Hashtable headers=new System.Collections.Hashtable();
-			public override string identifier137{
+			public override string PlayerToken{
 				get{return headers["playertoken"]as string;}
 				set{headers=new System.Collections.Hashtable{{"playertoken",value}};}
 			}
 			private WWW getRequest<A>(int method,MPB.IMessage args){
 				try{
-					byte[] payload=MPB.identifier933.Serialize(args);
+					byte[] payload=MPB.MessageSerializer.Serialize(args);
 					return new WWW(endpointUrl+'/'+method,payload.Length>0?payload:new byte[1],headers);
 				}catch(Exception ex){UnityEngine.Debug.LogError(ex.ToString());throw;}
 			}
@@ -76,7 +76,7 @@ namespace PlayerIOClient.Internal
 				throw new PlayerIOError(ErrorCode.GeneralError,"Synchronous calls are not support with Unity3D, because they would stall the entire unity runtime");
 			}
 			public override void Call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error){
-				identifier20.Enqueue(call<A,O,E>(method,args,success,error));
+				RequestRunner.Enqueue(call<A,O,E>(method,args,success,error));
 			}
 			private IEnumerator call<A,O,E>(int method,A args,Callback<O> success,Callback<E> error) where A:MPB.IMessage,new() where O:MPB.IMessage,new() where E:Exception
 			{
@@ -87,7 +87,7 @@ namespace PlayerIOClient.Internal
 						using(MemoryStream response=new MemoryStream(www.bytes)){
 							if(readHeader(response)){
 								if(success!=null){
-									success(MPB.identifier933.Deserialize<O>(response));
+									success(MPB.MessageSerializer.Deserialize<O>(response));
 								}
 							}else{
 								if(error!=null){
@@ -111,13 +111,13 @@ namespace PlayerIOClient.Internal
 					ushort len=(ushort)((responseStream.ReadByte()<<8)|responseStream.ReadByte());
 					byte[] data=new byte[len];
 					responseStream.Read(data,0,data.Length);
-					this.identifier137=UTF8Encoding.UTF8.GetString(data,0,data.Length);
+					this.PlayerToken=UTF8Encoding.UTF8.GetString(data,0,data.Length);
 				}
 				bool success=responseStream.ReadByte()==1;
 				return success;
 			}
 		}
-		public partial class identifier143:MPB.identifier937
+		public partial class ConnectArgs:MPB.IMessage
 		{
 			private string _gameId;
 			private string _connectionId;
@@ -126,56 +126,56 @@ namespace PlayerIOClient.Internal
 			private string _partnerId;
 			private List<string> _playerInsightSegments;
 			private string _clientAPI;
-			private List<identifier152> _clientInfo;
-			public string identifier144{get{return _gameId;}set{_gameId=value;}}
-			public string identifier145{get{return _connectionId;}set{_connectionId=value;}}
-			public string identifier146{get{return _userId;}set{_userId=value;}}
-			public string identifier147{get{return _auth;}set{_auth=value;}}
-			public string identifier148{get{return _partnerId;}set{_partnerId=value;}}
-			public List<string> identifier149{get{return _playerInsightSegments;}set{_playerInsightSegments=value;}}
-			public string identifier150{get{return _clientAPI;}set{_clientAPI=value;}}
-			public List<identifier136.identifier152> identifier151{get{return _clientInfo;}set{_clientInfo=value;}}
+			private List<KeyValuePair> _clientInfo;
+			public string GameId{get{return _gameId;}set{_gameId=value;}}
+			public string ConnectionId{get{return _connectionId;}set{_connectionId=value;}}
+			public string UserId{get{return _userId;}set{_userId=value;}}
+			public string Auth{get{return _auth;}set{_auth=value;}}
+			public string PartnerId{get{return _partnerId;}set{_partnerId=value;}}
+			public List<string> PlayerInsightSegments{get{return _playerInsightSegments;}set{_playerInsightSegments=value;}}
+			public string ClientAPI{get{return _clientAPI;}set{_clientAPI=value;}}
+			public List<PlayerIOChannel.KeyValuePair> ClientInfo{get{return _clientInfo;}set{_clientInfo=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
-				if(identifier144!=null){
-					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier144);
+				if(GameId!=null){
+					writer.WriteTag(1,MPB.WireType.LengthDelimited);
+					writer.WriteString(GameId);
 				}
-				if(identifier145!=null){
-					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier145);
+				if(ConnectionId!=null){
+					writer.WriteTag(2,MPB.WireType.LengthDelimited);
+					writer.WriteString(ConnectionId);
 				}
-				if(identifier146!=null){
-					writer.WriteTag(3,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier146);
+				if(UserId!=null){
+					writer.WriteTag(3,MPB.WireType.LengthDelimited);
+					writer.WriteString(UserId);
 				}
-				if(identifier147!=null){
-					writer.WriteTag(4,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier147);
+				if(Auth!=null){
+					writer.WriteTag(4,MPB.WireType.LengthDelimited);
+					writer.WriteString(Auth);
 				}
-				if(identifier148!=null){
-					writer.WriteTag(5,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier148);
+				if(PartnerId!=null){
+					writer.WriteTag(5,MPB.WireType.LengthDelimited);
+					writer.WriteString(PartnerId);
 				}
-				if(identifier149!=null&&identifier149.Count>0){
-					foreach(string item in identifier149)
+				if(PlayerInsightSegments!=null&&PlayerInsightSegments.Count>0){
+					foreach(string item in PlayerInsightSegments)
 					{
 						if(item!=null){
-							writer.WriteTag(6,MPB.identifier950.LengthDelimited);
+							writer.WriteTag(6,MPB.WireType.LengthDelimited);
 							writer.WriteString(item);
 						}
 					}
 				}
-				if(identifier150!=null){
-					writer.WriteTag(7,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier150);
+				if(ClientAPI!=null){
+					writer.WriteTag(7,MPB.WireType.LengthDelimited);
+					writer.WriteString(ClientAPI);
 				}
-				if(identifier151!=null&&identifier151.Count>0){
-					foreach(identifier136.identifier152 item in identifier151)
+				if(ClientInfo!=null&&ClientInfo.Count>0){
+					foreach(PlayerIOChannel.KeyValuePair item in ClientInfo)
 					{
 						if(item!=null){
-							writer.WriteTag(8,MPB.identifier950.LengthDelimited);
+							writer.WriteTag(8,MPB.WireType.LengthDelimited);
 							writer.WriteMessage(item,sizeCacheId);
 						}
 					}
@@ -183,68 +183,68 @@ namespace PlayerIOClient.Internal
 			}
 			public void Deserialize(MPB.Reader reader){
 				int tag;
-				MPB.identifier950 type;
+				MPB.WireType type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier144 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							GameId = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(1,"GameId");
+							throw new MPB.InvalidPacketException(1,"GameId");
 						}
 						break;
 					case 2:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier145 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							ConnectionId = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(2,"ConnectionId");
+							throw new MPB.InvalidPacketException(2,"ConnectionId");
 						}
 						break;
 					case 3:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier146 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							UserId = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(3,"UserId");
+							throw new MPB.InvalidPacketException(3,"UserId");
 						}
 						break;
 					case 4:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier147 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							Auth = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(4,"Auth");
+							throw new MPB.InvalidPacketException(4,"Auth");
 						}
 						break;
 					case 5:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier148 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							PartnerId = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(5,"PartnerId");
+							throw new MPB.InvalidPacketException(5,"PartnerId");
 						}
 						break;
 					case 6:
-						if(type==MPB.identifier950.LengthDelimited){
-							if(identifier149==null){
-								identifier149=new List<string>();
+						if(type==MPB.WireType.LengthDelimited){
+							if(PlayerInsightSegments==null){
+								PlayerInsightSegments=new List<string>();
 							}
-							identifier149.Add(reader.ReadString());
+							PlayerInsightSegments.Add(reader.ReadString());
 						}else{
-							throw new MPB.identifier938.identifier939(6,"PlayerInsightSegments");
+							throw new MPB.InvalidPacketException(6,"PlayerInsightSegments");
 						}
 						break;
 					case 7:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier150 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							ClientAPI = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(7,"ClientAPI");
+							throw new MPB.InvalidPacketException(7,"ClientAPI");
 						}
 						break;
 					case 8:
-						if(type==MPB.identifier950.LengthDelimited){
-							if(identifier151==null){
-								identifier151=new List<identifier136.identifier152>();
+						if(type==MPB.WireType.LengthDelimited){
+							if(ClientInfo==null){
+								ClientInfo=new List<PlayerIOChannel.KeyValuePair>();
 							}
-							identifier151.Add(reader.ReadMessage<identifier136.identifier152>(new identifier136.identifier152()));
+							ClientInfo.Add(reader.ReadMessage<PlayerIOChannel.KeyValuePair>(new PlayerIOChannel.KeyValuePair()));
 						}else{
-							throw new MPB.identifier938.identifier939(8,"ClientInfo");
+							throw new MPB.InvalidPacketException(8,"ClientInfo");
 						}
 						break;
 					default:
@@ -255,38 +255,38 @@ namespace PlayerIOClient.Internal
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier144!=null){
-					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier144);
+				if(GameId!=null){
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(GameId);
 				}
-				if(identifier145!=null){
-					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier145);
+				if(ConnectionId!=null){
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(ConnectionId);
 				}
-				if(identifier146!=null){
-					size+=MPB.identifier946.GetTagSize(3)+MPB.identifier946.GetStringSize(identifier146);
+				if(UserId!=null){
+					size+=MPB.MessageSize.GetTagSize(3)+MPB.MessageSize.GetStringSize(UserId);
 				}
-				if(identifier147!=null){
-					size+=MPB.identifier946.GetTagSize(4)+MPB.identifier946.GetStringSize(identifier147);
+				if(Auth!=null){
+					size+=MPB.MessageSize.GetTagSize(4)+MPB.MessageSize.GetStringSize(Auth);
 				}
-				if(identifier148!=null){
-					size+=MPB.identifier946.GetTagSize(5)+MPB.identifier946.GetStringSize(identifier148);
+				if(PartnerId!=null){
+					size+=MPB.MessageSize.GetTagSize(5)+MPB.MessageSize.GetStringSize(PartnerId);
 				}
-				if(identifier149!=null&&identifier149.Count>0){
-					foreach(string item in identifier149)
+				if(PlayerInsightSegments!=null&&PlayerInsightSegments.Count>0){
+					foreach(string item in PlayerInsightSegments)
 					{
 						if(item!=null){
 							size+=
-							MPB.identifier946.GetTagSize(6)+MPB.identifier946.GetStringSize(item);
+							MPB.MessageSize.GetTagSize(6)+MPB.MessageSize.GetStringSize(item);
 						}
 					}
 				}
-				if(identifier150!=null){
-					size+=MPB.identifier946.GetTagSize(7)+MPB.identifier946.GetStringSize(identifier150);
+				if(ClientAPI!=null){
+					size+=MPB.MessageSize.GetTagSize(7)+MPB.MessageSize.GetStringSize(ClientAPI);
 				}
-				if(identifier151!=null&&identifier151.Count>0){
-					foreach(identifier136.identifier152 item in identifier151)
+				if(ClientInfo!=null&&ClientInfo.Count>0){
+					foreach(PlayerIOChannel.KeyValuePair item in ClientInfo)
 					{
 						if(item!=null){
-							size+=MPB.identifier946.GetTagSize(8)+MPB.identifier946.GetMessageSize(item,sizeCacheId);
+							size+=MPB.MessageSize.GetTagSize(8)+MPB.MessageSize.GetMessageSize(item,sizeCacheId);
 						}
 					}
 				}
@@ -295,40 +295,40 @@ namespace PlayerIOClient.Internal
 				return size;
 			}
 		}
-		public class identifier152:MPB.identifier937
+		public class KeyValuePair:MPB.IMessage
 		{
 			private string _key;
 			private string _value;
-			public string identifier153{get{return _key;}set{_key=value;}}
-			public string identifier154{get{return _value;}set{_value=value;}}
+			public string Key{get{return _key;}set{_key=value;}}
+			public string Value{get{return _value;}set{_value=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
-				if(identifier153!=null){
-					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier153);
+				if(Key!=null){
+					writer.WriteTag(1,MPB.WireType.LengthDelimited);
+					writer.WriteString(Key);
 				}
-				if(identifier154!=null){
-					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier154);
+				if(Value!=null){
+					writer.WriteTag(2,MPB.WireType.LengthDelimited);
+					writer.WriteString(Value);
 				}
 			}
 			public void Deserialize(MPB.Reader reader){
 				int tag;
-				MPB.identifier950 type;
+				MPB.WireType type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier153 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							Key = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(1,"Key");
+							throw new MPB.InvalidPacketException(1,"Key");
 						}
 						break;
 					case 2:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier154 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							Value = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(2,"Value");
+							throw new MPB.InvalidPacketException(2,"Value");
 						}
 						break;
 					default:
@@ -339,103 +339,103 @@ namespace PlayerIOClient.Internal
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier153!=null){
-					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier153);
+				if(Key!=null){
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(Key);
 				}
-				if(identifier154!=null){
-					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier154);
+				if(Value!=null){
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(Value);
 				}
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
 			}
 		}
-		public class identifier155:MPB.identifier937
+		public class ConnectOutput:MPB.IMessage
 		{
 			private string _token;
 			private string _userId;
 			private bool _showBranding;
 			private string _gameFSRedirectMap;
 			private string _partnerId;
-			private identifier162 _playerInsightState;
-			public string identifier156{get{return _token;}set{_token=value;}}
-			public string identifier157{get{return _userId;}set{_userId=value;}}
-			public bool identifier158{get{return _showBranding;}set{_showBranding=value;}}
-			public string identifier159{get{return _gameFSRedirectMap;}set{_gameFSRedirectMap=value;}}
-			public string identifier160{get{return _partnerId;}set{_partnerId=value;}}
-			public identifier136.identifier162 identifier161{get{return _playerInsightState;}set{_playerInsightState=value;}}
+			private PlayerInsightState _playerInsightState;
+			public string Token{get{return _token;}set{_token=value;}}
+			public string UserId{get{return _userId;}set{_userId=value;}}
+			public bool ShowBranding{get{return _showBranding;}set{_showBranding=value;}}
+			public string GameFSRedirectMap{get{return _gameFSRedirectMap;}set{_gameFSRedirectMap=value;}}
+			public string PartnerId{get{return _partnerId;}set{_partnerId=value;}}
+			public PlayerIOChannel.PlayerInsightState PlayerInsightState{get{return _playerInsightState;}set{_playerInsightState=value;}}
 			private object cachedSizeId=null;
 			private int cachedSize=0;
 			public void Serialize(MPB.Writer writer,object sizeCacheId){
-				if(identifier156!=null){
-					writer.WriteTag(1,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier156);
+				if(Token!=null){
+					writer.WriteTag(1,MPB.WireType.LengthDelimited);
+					writer.WriteString(Token);
 				}
-				if(identifier157!=null){
-					writer.WriteTag(2,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier157);
+				if(UserId!=null){
+					writer.WriteTag(2,MPB.WireType.LengthDelimited);
+					writer.WriteString(UserId);
 				}
-				if(identifier158){
-					writer.WriteTag(3,MPB.identifier950.Varint);
-					writer.WriteBool(identifier158);
+				if(ShowBranding){
+					writer.WriteTag(3,MPB.WireType.Varint);
+					writer.WriteBool(ShowBranding);
 				}
-				if(identifier159!=null){
-					writer.WriteTag(4,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier159);
+				if(GameFSRedirectMap!=null){
+					writer.WriteTag(4,MPB.WireType.LengthDelimited);
+					writer.WriteString(GameFSRedirectMap);
 				}
-				if(identifier160!=null){
-					writer.WriteTag(5,MPB.identifier950.LengthDelimited);
-					writer.WriteString(identifier160);
+				if(PartnerId!=null){
+					writer.WriteTag(5,MPB.WireType.LengthDelimited);
+					writer.WriteString(PartnerId);
 				}
-				if(identifier161!=null){
-					writer.WriteTag(6,MPB.identifier950.LengthDelimited);
-					writer.WriteMessage(identifier161,sizeCacheId);
+				if(PlayerInsightState!=null){
+					writer.WriteTag(6,MPB.WireType.LengthDelimited);
+					writer.WriteMessage(PlayerInsightState,sizeCacheId);
 				}
 			}
 			public void Deserialize(MPB.Reader reader){
 				int tag;
-				MPB.identifier950 type;
+				MPB.WireType type;
 				while(reader.ReadHeader(out tag,out type))switch(tag){
 					case 1:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier156 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							Token = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(1,"Token");
+							throw new MPB.InvalidPacketException(1,"Token");
 						}
 						break;
 					case 2:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier157 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							UserId = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(2,"UserId");
+							throw new MPB.InvalidPacketException(2,"UserId");
 						}
 						break;
 					case 3:
-						if(type==MPB.identifier950.Varint){
-							identifier158 = reader.ReadBool();
+						if(type==MPB.WireType.Varint){
+							ShowBranding = reader.ReadBool();
 						}else{
-							throw new MPB.identifier938.identifier939(3,"ShowBranding");
+							throw new MPB.InvalidPacketException(3,"ShowBranding");
 						}
 						break;
 					case 4:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier159 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							GameFSRedirectMap = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(4,"GameFSRedirectMap");
+							throw new MPB.InvalidPacketException(4,"GameFSRedirectMap");
 						}
 						break;
 					case 5:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier160 = reader.ReadString();
+						if(type==MPB.WireType.LengthDelimited){
+							PartnerId = reader.ReadString();
 						}else{
-							throw new MPB.identifier938.identifier939(5,"PartnerId");
+							throw new MPB.InvalidPacketException(5,"PartnerId");
 						}
 						break;
 					case 6:
-						if(type==MPB.identifier950.LengthDelimited){
-							identifier161 = reader.ReadMessage<identifier136.identifier162>(new identifier136.identifier162());
+						if(type==MPB.WireType.LengthDelimited){
+							PlayerInsightState = reader.ReadMessage<PlayerIOChannel.PlayerInsightState>(new PlayerIOChannel.PlayerInsightState());
 						}else{
-							throw new MPB.identifier938.identifier939(6,"PlayerInsightState");
+							throw new MPB.InvalidPacketException(6,"PlayerInsightState");
 						}
 						break;
 					default:
@@ -446,36 +446,36 @@ namespace PlayerIOClient.Internal
 			public int CalculateSize(object sizeCacheId){
 				if(cachedSizeId==sizeCacheId)return cachedSize;
 				int size=0;
-				if(identifier156!=null){
-					size+=MPB.identifier946.GetTagSize(1)+MPB.identifier946.GetStringSize(identifier156);
+				if(Token!=null){
+					size+=MPB.MessageSize.GetTagSize(1)+MPB.MessageSize.GetStringSize(Token);
 				}
-				if(identifier157!=null){
-					size+=MPB.identifier946.GetTagSize(2)+MPB.identifier946.GetStringSize(identifier157);
+				if(UserId!=null){
+					size+=MPB.MessageSize.GetTagSize(2)+MPB.MessageSize.GetStringSize(UserId);
 				}
-				if(identifier158){
-					size+=MPB.identifier946.GetTagSize(3)+MPB.identifier946.GetBoolSize(identifier158);
+				if(ShowBranding){
+					size+=MPB.MessageSize.GetTagSize(3)+MPB.MessageSize.GetBoolSize(ShowBranding);
 				}
-				if(identifier159!=null){
-					size+=MPB.identifier946.GetTagSize(4)+MPB.identifier946.GetStringSize(identifier159);
+				if(GameFSRedirectMap!=null){
+					size+=MPB.MessageSize.GetTagSize(4)+MPB.MessageSize.GetStringSize(GameFSRedirectMap);
 				}
-				if(identifier160!=null){
-					size+=MPB.identifier946.GetTagSize(5)+MPB.identifier946.GetStringSize(identifier160);
+				if(PartnerId!=null){
+					size+=MPB.MessageSize.GetTagSize(5)+MPB.MessageSize.GetStringSize(PartnerId);
 				}
-				if(identifier161!=null){
+				if(PlayerInsightState!=null){
 					size+=
-					MPB.identifier946.GetTagSize(6)+MPB.identifier946.GetMessageSize(identifier161,sizeCacheId);
+					MPB.MessageSize.GetTagSize(6)+MPB.MessageSize.GetMessageSize(PlayerInsightState,sizeCacheId);
 				}
 				cachedSizeId=sizeCacheId;
 				cachedSize=size;
 				return size;
 			}
 		}
-		public partial class identifier162:MPB.identifier937
+		public partial class PlayerInsightState:MPB.IMessage
 		{
 			private int _schemaVersion;
-			private List<identifier152> _attributes;
-			public int identifier163{get{return _schemaVersion;}set{_schemaVersion=value;}}
-			public List<identifier136.identifier152> identifier164{get{return _attributes;}set{_attributes=value;}}
+			private List<KeyValuePair> _attributes;
+			public int SchemaVersion{get{return _schemaVersion;}set{_schemaVersion=value;}}
+			public List<PlayerIOChannel.KeyValuePair> Attributes{get{return _attributes;}set{_attributes=value;}}
 		}
 	}
 }

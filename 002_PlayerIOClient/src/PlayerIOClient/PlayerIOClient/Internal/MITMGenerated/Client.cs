@@ -8,38 +8,38 @@ using PlayerIOClient.Internal.MPB;
 namespace PlayerIOClient.Internal
 {
 	using Message = MPB.IMessage;
-	using ParameterSerializer = MPB.identifier933;
-	using FieldConvert = identifier864;
-	using PlayerIOErrorMessage = identifier136.ConnectError;
-	using PlayerIORegistrationErrorMessage = identifier136.RegistrationErrorOutput;
-	using ConnectOutputMessage = identifier136.identifier155;
-	using AuthenticateOutputMessage = identifier136.AuthenticateOutput;
-	using JoinRoomOutputMessage = identifier136.identifier201;
-	using CreateJoinRoomOutputMessage = identifier136.JoinResult;
-	using UserLeftRoomOutputMessage = identifier136.NoResult;
-	using WriteErrorOutputMessage = identifier136.LogItemResult;
-	using UpdateRoomOutputMessage = identifier136.CreateRoomResult;
-	using DeleteObjectsOutputMessage = identifier136.identifier313;
-	using DeleteIndexRangeOutputMessage = identifier136.DeleteIndexRangeOutput;
-	using LoadMyPlayerObjectInputMessage = identifier136.LoadMyPlayerObjectArgs;
-	using PayVaultUsePaymentInfoOutputMessage = identifier136.CommerceGetProvidersOutput;
-	using PartnerPayTriggerOutputMessage = identifier136.CommerceVaultConsumeOutput;
-	using PartnerPaySetTagOutputMessage = identifier136.SetPartnerOutput;
-	using BasicObjectMessage = identifier136.DatabaseObject;
-	using BasicObjectInputMessage = identifier136.NewDatabaseObject;
-	using BasicObjectIdInputMessage = identifier136.ObjectID;
-	using BasicObjectChangesetMessage = identifier136.identifier301;
-	using SerializableValueMessage = identifier136.ValueObject;
-	using SaveLockType = identifier136.LoadLockType;
-	using TransactionMessage = identifier136.PaymentHistoryEntry;
-	using PayVaultContentsMessage = identifier136.VaultContents;
-	using AvailableMessage = identifier136.identifier391;
+	using ParameterSerializer = MPB.MessageSerializer;
+	using FieldConvert = DictionaryConverter;
+	using PlayerIOErrorMessage = PlayerIOChannel.ConnectError;
+	using PlayerIORegistrationErrorMessage = PlayerIOChannel.RegistrationErrorOutput;
+	using ConnectOutputMessage = PlayerIOChannel.ConnectOutput;
+	using AuthenticateOutputMessage = PlayerIOChannel.AuthenticateOutput;
+	using JoinRoomOutputMessage = PlayerIOChannel.JoinRoomOutput;
+	using CreateJoinRoomOutputMessage = PlayerIOChannel.JoinResult;
+	using UserLeftRoomOutputMessage = PlayerIOChannel.NoResult;
+	using WriteErrorOutputMessage = PlayerIOChannel.LogItemResult;
+	using UpdateRoomOutputMessage = PlayerIOChannel.CreateRoomResult;
+	using DeleteObjectsOutputMessage = PlayerIOChannel.DeleteObjectsOutput;
+	using DeleteIndexRangeOutputMessage = PlayerIOChannel.DeleteIndexRangeOutput;
+	using LoadMyPlayerObjectInputMessage = PlayerIOChannel.LoadMyPlayerObjectArgs;
+	using PayVaultUsePaymentInfoOutputMessage = PlayerIOChannel.CommerceGetProvidersOutput;
+	using PartnerPayTriggerOutputMessage = PlayerIOChannel.CommerceVaultConsumeOutput;
+	using PartnerPaySetTagOutputMessage = PlayerIOChannel.SetPartnerOutput;
+	using BasicObjectMessage = PlayerIOChannel.DatabaseObject;
+	using BasicObjectInputMessage = PlayerIOChannel.NewDatabaseObject;
+	using BasicObjectIdInputMessage = PlayerIOChannel.ObjectID;
+	using BasicObjectChangesetMessage = PlayerIOChannel.ObjectChangeset;
+	using SerializableValueMessage = PlayerIOChannel.ValueObject;
+	using SaveLockType = PlayerIOChannel.LoadLockType;
+	using TransactionMessage = PlayerIOChannel.PaymentHistoryEntry;
+	using PayVaultContentsMessage = PlayerIOChannel.VaultContents;
+	using AvailableMessage = PlayerIOChannel.PayVaultBuyItemInfo;
     /// <summary>
     /// Private protocol between client and server.
     /// </summary>
     public abstract partial class Client
     {
-        public abstract string identifier137 { get; set; }
+        public abstract string PlayerToken { get; set; }
         
         public abstract O Call<A, O, E>(int methodId, A args)
             where A : Message, new()
