@@ -20,7 +20,7 @@ namespace HostTests
 
 		// A registered player (the account made on the server, the first start signs in and makes the profile) with
 		// the given cash; then each command list is one more start of the same player, its log checked in turn.
-		static void Play(string user, int cash, Action<Server, string> setUp, params (string commands, Action<Server, string, string> check)[] starts)
+		static void Play(string user, int cash, Action<Server, string, string> setUp, params (string commands, Action<Server, string, string> check)[] starts)
 		{
 			Server server = new Server();
 			string prefs = Path.Combine(Path.GetTempPath(), "store-test-" + Guid.NewGuid().ToString("N"));
@@ -35,7 +35,7 @@ namespace HostTests
 				SecureProfileData profile = server.Rooms.Store.LoadProfile(userId);
 				profile.cash = cash;
 				server.Rooms.Store.SaveProfile(userId, profile);
-				setUp?.Invoke(server, userId);
+				setUp?.Invoke(server, userId, prefs);
 				foreach ((string commands, Action<Server, string, string> check) in starts)
 				{
 					string log = Start(server, prefs, "wait 600\n" + commands);
@@ -87,7 +87,7 @@ namespace HostTests
 		[Fact]
 		public void EquippedItemStaysEquippedAfterARestart()
 		{
-			Play("wearer", 0, (server, userId) => server.Rooms.Store.GiveItem(userId, "711"),
+			Play("wearer", 0, (server, userId, prefs) => server.Rooms.Store.GiveItem(userId, "711"),
 				("tap button_store\nwait 60\ntap clothes\nwait 60\ntap button_equip\nwait 120\n", (server, userId, log) =>
 					Assert.Equal(711, server.Rooms.Store.LoadProfile(userId).GetEquipment(SkinSlot.Hat))),
 				("tap button_store\nwait 60\ntap clothes\nwait 60\nprint\n", (server, userId, log) =>
@@ -109,6 +109,20 @@ namespace HostTests
 				Assert.Equal(1995, server.Store.VaultOf(userId).Coins);
 				Assert.Equal(100, server.Rooms.Store.LoadProfile(userId).cash);
 			}));
+		}
+
+		// After a new level the store's categories count, each in its own store's red dot, the items that unlock at the
+		// player's level (the default, level 1): the Speed Buff; the ticket and both ice packs; the Starter and Red
+		// Jackets and the Wool Hat; the Starter Board and the Helmet; Backflip, Spin and Method.
+		[Fact]
+		public void ANewLevelLightsEachStoresRedDotWithItsOwnItems()
+		{
+			Play("newlevel", 0, (server, userId, prefs) =>
+			{
+				string file = Path.Combine(prefs, "playerprefs.json");
+				File.WriteAllText(file, new Regex("\\{").Replace(File.ReadAllText(file), "{\"newLevelAchieved\": 1,", 1));
+			}, ("tap button_store\nwait 60\nprint\n", (server, userId, log) => Assert.Matches(@"text   redDotTextBuff: 1\r?\ntext   redDotTextCurrency: 3\r?\n" +
+				@"text   redDotTextClothes: 3\r?\ntext   redDotTextGear: 2\r?\ntext   redDotTextTricks: 3\r?\n", log)));
 		}
 
 		// Leaving the tricks store and coming back spawns its pooled elements again; a trick bought with ice then is

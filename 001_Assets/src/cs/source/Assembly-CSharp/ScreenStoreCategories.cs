@@ -219,25 +219,28 @@ public class ScreenStoreCategories : PoolScreen
     //check if something is in the currency store
     public bool IsCurrencyStoreItem( SharedGameData.SkinSlot slot )
     {
-        return slot == SharedGameData.SkinSlot.Buff;
+        return slot == SharedGameData.SkinSlot.Resource || slot == SharedGameData.SkinSlot.StoreButton;
     }
 
     //check if something is in the clothes store
     public bool IsClothesStoreItem( SharedGameData.SkinSlot slot )
     {
-        return slot == SharedGameData.SkinSlot.Buff;
+        return slot == SharedGameData.SkinSlot.Ski || slot == SharedGameData.SkinSlot.Face || slot == SharedGameData.SkinSlot.Goggles ||
+               slot == SharedGameData.SkinSlot.Hat || slot == SharedGameData.SkinSlot.Outfit;
     }
 
     //check if something is in the gear store
     public bool IsGearStoreItem( SharedGameData.SkinSlot slot )
     {
-        return slot == SharedGameData.SkinSlot.Buff;
+        return BaseGame.MySecureProfileData.isSkier ?
+               slot == SharedGameData.SkinSlot.Skis || slot == SharedGameData.SkinSlot.LeftPole || slot == SharedGameData.SkinSlot.Swag :
+               slot == SharedGameData.SkinSlot.Boards || slot == SharedGameData.SkinSlot.Helmet || slot == SharedGameData.SkinSlot.Triangular;
     }
 
     //check if something is in the tricks store
     public bool IsTricksStoreItem( SharedGameData.SkinSlot slot )
     {
-        return slot == SharedGameData.SkinSlot.Buff;
+        return slot == (BaseGame.MySecureProfileData.isSkier ? SharedGameData.SkinSlot.SkierTrick : SharedGameData.SkinSlot.BasicTrick);
     }
 
     // Button responses
