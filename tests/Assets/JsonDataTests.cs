@@ -16,7 +16,13 @@ namespace Tests.Assets
 		[Fact]
 		public void LoadsEntriesByIdTypeAndPath()
 		{
+			// a load handler that reads the data finds it loaded, and the data loads once
+			int loads = 0;
+			JsonManager.OnLoadCallback onLoad = () => { if (++loads == 1) Assert.NotEmpty(JsonManager.JsonData); };
+			JsonManager.OnLoadEvent += onLoad;
 			UIStateEntry login = JsonManager.GetEntry<UIStateEntry>(101);
+			JsonManager.OnLoadEvent -= onLoad;
+			Assert.Equal(1, loads);
 			Assert.Equal("ScreenLogin", login.screen.name);
 			Assert.Empty(login.backStack);
 			Assert.Same(login, ((UIStateEntries)JsonManager.JsonData["NonSync/UIStates"]).entries[0]);

@@ -56,11 +56,11 @@ public class JsonManager
 		var remoteSyncAssets = GetRemoteSyncData();
 		PutAssetListInJsonDictionary(remoteSyncAssets);
 
+		isLoaded = true;
+
 		if (OnLoadEvent != null) {
 			OnLoadEvent();
 		}
-
-		isLoaded = true;
 	}
 
 	public static void PutAssetListInJsonDictionary(List<UnityEngine.Object> jsonAssetList)
