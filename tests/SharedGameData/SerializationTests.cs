@@ -56,6 +56,7 @@ namespace SharedGameDataTests
             SingleEliminationTournamentData tournament = TournamentTests.FourPlayerTournament();
             tournament.PutPlayersIntoBrackets();
             tournament.GetBracket(0, 1).gameId = "game2";
+            string winner = tournament.GetBracket(0, 0).winnerId = tournament.GetBracket(0, 0).playerIds[0];
             tournament.chatData.AddMessage("Ann", "ann", "hi", new DateTime(2015, 3, 1));
 
             DatabaseObject dbObj = new DatabaseObject();
@@ -71,6 +72,8 @@ namespace SharedGameDataTests
                 Assert.Equal("tournament1", copy.tournamentId);
                 Assert.Equal(tournament.playerIds, copy.playerIds);
                 Assert.Equal(tournament.GetBracket(0, 1).playerIds, copy.GetBracketFromGameId("game2").playerIds);
+                // a first-round bracket keeps its winner, so that bracket is no longer the winner's active one
+                Assert.Equal(winner, copy.GetBracket(0, 0).winnerId);
                 Assert.Equal("hi", copy.chatData.messages[0].message);
             }
         }

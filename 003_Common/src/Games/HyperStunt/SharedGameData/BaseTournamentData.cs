@@ -624,8 +624,7 @@ namespace SharedGameData
                     }
                     bw.Write(bracket.transmitId);
                     bw.Write(bracket.gameId);
-                    if (i == rounds.Count - 1)
-                        bw.Write(bracket.winnerId == null ? "" : bracket.winnerId);
+                    bw.Write(bracket.winnerId == null ? "" : bracket.winnerId);
                 }
             }
 
@@ -669,8 +668,7 @@ namespace SharedGameData
                     }
                     bracket.transmitId = br.ReadString();
                     bracket.gameId = br.ReadString();
-                    if (i == rounds.Count - 1)
-                        bracket.winnerId = br.ReadString();
+                    bracket.winnerId = br.ReadString();
                 }
             }
 
