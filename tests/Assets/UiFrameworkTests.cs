@@ -174,6 +174,22 @@ namespace Tests.Assets
 			Frames(1);
 		}
 
+		// A text's hit box follows its string: a longer string after the start widens the collider to the new text.
+		[Fact]
+		public void ATextsHitBoxFollowsItsString()
+		{
+			GameObject go = new GameObject("text");
+			BoxCollider box = go.AddComponent<BoxCollider>();
+			QUALARAText text = go.AddComponent<QUALARAText>();
+			text.SetUnlocalizedText("ab");
+			Frames(1);
+			float width = box.size.x;
+			text.SetUnlocalizedText("abcdef");
+			Assert.Equal(3.0f * width, box.size.x, 3);
+			Object.Destroy(go);
+			Frames(1);
+		}
+
 		[Fact]
 		public void MusicSliderSetsTheVolumeMusicManagerReads()
 		{

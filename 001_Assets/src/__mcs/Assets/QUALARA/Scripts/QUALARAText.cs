@@ -67,6 +67,8 @@ public class QUALARAText : QUALARABase
 		lines = QUALARATextData.Layout(displayed, CharWidth, maxWidth);
 		dirty = false;
 		initialized = true;
+		if (boxCollider != null && GetColliderWidth() > 0.0f && GetColliderHeight() > 0.0f)
+			boxCollider.size = new Vector3(GetColliderWidth(), GetColliderHeight(), boxCollider.size.z);
 		AnchorChanged();
 	}
 
