@@ -56,7 +56,7 @@ public class PhysicsBase : PoolObject
 		}
 		if (this.bRotateThisFrame)
 		{
-			this.skater.myTransform.position -= this.skater.rotationNode.position - this.skater.myTransform.position;
+			this.skater.myTransform.position += this.skater.rotationNode.position - this.skater.myTransform.position;
 			if (Mathf.Abs(this.facingSpeed) > 0f && Mathf.Abs(this.pitchSpeed) > 0f)
 			{
 				if (this.rightAndUpDecoupled)
@@ -105,7 +105,7 @@ public class PhysicsBase : PoolObject
 				this.rightAxis = Vector3.zero;
 				this.upAxis = Vector3.zero;
 			}
-			this.skater.myTransform.position += this.skater.rotationNode.position - this.skater.myTransform.position;
+			this.skater.myTransform.position -= this.skater.rotationNode.position - this.skater.myTransform.position;
 		}
 		this.oldPosition = this.skater.myTransform.position;
 		this.oldVelocity = this.velocity;
