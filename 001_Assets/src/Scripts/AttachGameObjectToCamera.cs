@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AttachToCamera : MonoBehaviour {
+public class AttachGameObjectToCamera : MonoBehaviour {
 
 	public GameObject ObjToAttach;
 	public string Objname;
